@@ -1,0 +1,351 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Collections.Generic;
+using DRAVEVIO.Robotics.Process.App;
+using System.Windows.Forms;
+using System.Diagnostics;
+
+namespace DRAVEVIO.Robotics.AutoTest
+{
+	/// <summary>
+	/// Static helpers that normalise generated program text, compare expected and produced files,
+	/// and clear output folders between runs.
+	/// </summary>
+	public class TestHelper
+	{
+        // match x.xxxE-xx
+        private static readonly Regex kRegexSmallNumberToZero = new Regex(@"\d\.\d+E-\d{2,}", RegexOptions.Compiled);
+
+        // for -0000.0000
+        private static readonly Regex kRegexNegativeZeroToZero = new Regex(@"(-0)([^\d]|$)", RegexOptions.Compiled);
+
+        /// <summary>
+        /// Returns null for null input. Numbers like "1.2E-05" become "0", and a standalone "-0"
+        /// loses its sign, so "x:=-0;" becomes "x:=0;".
+        /// </summary>
+        public static string RefineString(string src)
+        {
+            string s = null;
+            if (src != null)
+            {
+                s = kRegexSmallNumberToZero.Replace(src, "0");
+                // Group 1 is always "-0", so dropping the first character keeps the following
+                // delimiter.
+                s = kRegexNegativeZeroToZero.Replace(s, match => {
+                    string ss = match.ToString();
+                    return ss.Substring(1);
+                });
+            }
+            return s;
+        }
+
+        /// <summary>
+        /// Compare file
+        /// </summary>
+        public static bool CompareFile(FileDiff diff, string file0, string file1)
+        {
+            // Lines are compared only up to the shorter file's length. Both full line lists are
+            // stored in the diff for the report either way.
+            int index = 0;
+            string[] lines0 = File.ReadAllLines(file0);
+            string[] lines1 = File.ReadAllLines(file1);
+
+            diff.LeftLines.AddRange(lines0);
+            diff.RightLines.AddRange(lines1);
+
+            for (int i = 0; i < Math.Min(lines0.Length, lines1.Length); i++)
+            {
+                string s1 = lines0[i];
+                string s2 = lines1[i];
+
+                string s3 = Regex.Replace(s1, @"\s", "");
+                string s4 = Regex.Replace(s2, @"\s", "");
+
+                string ts3 = GetFormatDigit(s3);
+                string ts4 = GetFormatDigit(s4);
+            }
+
+            for (int i = 0; i < Math.Min(lines0.Length, lines1.Length); i++)
+            {
+                index = i + 1;
+                string s1 = lines0[i];
+                string s2 = lines1[i];
+
+                // All whitespace is removed first, so indentation and spacing never count as a
+                // difference.
+                string s3 = Regex.Replace(s1, @"\s", "");
+                string s4 = Regex.Replace(s2, @"\s", "");
+
+                string ts3 = GetFormatDigit(s3);
+                string ts4 = GetFormatDigit(s4);
+                // The first differing line marks the whole file as different and stops the
+                // comparison.
+                if (ts3 != ts4)
+                {
+                    diff.IsDiff = true;
+
+                    return false;
+                }
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Normalises every number in a line to exactly five decimals so that "12", "12.0" and
+        /// "12.00000" compare equal. The result is joined with commas, so it is only meant for
+        /// comparing with another result of this method.
+        /// </summary>
+        static public string GetFormatDigit(string Source)
+        {
+            Regex rgx1 = new Regex(@"\d*\.?\d+E\-?\d+", RegexOptions.IgnoreCase);
+
+            #region sprint14新增只判断_e生成实数的使用
+            // Exponent notation is expanded to plain decimal first, so later steps only ever see
+            // digits and one dot.
+            if (rgx1.IsMatch(Source))
+            {
+                foreach (Match match in rgx1.Matches(Source))
+                {
+                    if (rgx1.IsMatch(Source))
+                    {
+                        string matchText = match.Value;
+                        Source = Source.Replace(rgx1.Match(Source).Value, Convert_e_to_Double(matchText));
+                    }
+                    else
+                    {
+                        break;
+                    }
+                }
+            }
+
+
+            // Brackets, semicolons, ":=" and commas are stripped or turned into separators, so
+            // each number becomes its own token.
+            string _source = Source.Replace("[", "").Replace("]", "").Replace(";", "").Replace(":=", " ").Replace(",", " ");
+            int Scale = 5;
+            var OutPutStr =_source.Split(' ');
+            int OutPutN= 0;
+            for (int i = 0; i < OutPutStr.Length; i++)
+            {
+                var t = OutPutStr[i];
+                Regex NumberRgx = new Regex("^-?[1-9]\\d*$");//纯数字匹配
+                if (NumberRgx.IsMatch(t))
+                {
+                    double Tvalue = double.Parse(t);
+                    // A nonzero integer such as "12" becomes "12.0000000001". That gives it a dot,
+                    // and rounding below then cuts it to "12.00000". Zero does not match the
+                    // pattern and keeps no dot.
+                    Tvalue = Tvalue + Math.Pow(0.1, Scale + 5);
+                    OutPutStr[i] = Tvalue.ToString();
+                }
+                else
+                {
+                    continue;
+                }
+            }
+            string Source1 = string.Join(",", OutPutStr);
+            // Adding the tiny offset can make ToString produce exponent notation again, so it is
+            // expanded a second time.
+            if (rgx1.IsMatch(Source1))
+            {
+                foreach (Match match in rgx1.Matches(Source1))
+                {
+                    if (rgx1.IsMatch(Source1))
+                    {
+                        string matchText = match.Value;
+                        Source1 = Source1.Replace(rgx1.Match(Source1).Value, Convert_e_to_Double(matchText));
+                    }
+                    else
+                    {
+                        break;
+                    }
+                }
+            }
+            #endregion
+
+            string Source2 = Source1.ToString();
+            string[] Source3 = Source2.Split(',');
+            string[] Output1 = new string[Source2.Split(',').Length];
+            foreach (string item in Source3)
+            {
+                int i = 0;
+                // Tokens without a dot, such as names, keywords and "0", pass through unchanged.
+                if (!item.Contains('.'))
+                {
+                    Output1[OutPutN] = item;
+                    OutPutN++;
+                    continue;
+                }
+                else
+                {
+                    
+                    foreach (char item2 in item)
+                    {
+                        i++;
+                        if (item2.Equals('.'))
+                        {
+                            //mod 操作返回原样
+                            Regex rgx2 = new Regex(@"\.\bmod\b");
+                            if (rgx2.IsMatch(item))
+                            {
+                                Output1[OutPutN] = item;
+                                OutPutN++;
+                                break;
+                            }
+
+                            //取小数位数小于等于5位
+                            if (item.Length - item.LastIndexOf(".") < 7)
+                            {
+                                string s1 = item.Substring(0, i);
+                                string s2 = item.Substring(i);
+                                string dd1 = s2;
+                                for (int j = 0; j < Scale - dd1.Length; j++)
+                                {
+                                    s2 = s2 + "0";
+                                }
+                                Output1[OutPutN] = s1 + s2;
+                                OutPutN++;
+                            }
+                            else if (item.Length - item.LastIndexOf(".") == 7)
+                            {
+                                string s1 = item.Substring(0, i);
+                                string s2 = item.Substring(i);
+                                int int_s2 = int.Parse(s2);
+                                int_s2 = int_s2 + 5;
+                                string out_s2 = int_s2.ToString();
+                                string ssss = out_s2.PadLeft(Scale + 1, '0').Substring(0, Scale);
+                                Output1[OutPutN] = s1 + ssss;
+                                OutPutN++;
+                            }
+                            else
+                            {
+                                // Longer fractions are cut to six decimals first and then rounded
+                                // the same way. The left-padding keeps leading zeros, so
+                                // "0.000004" becomes "0.00000".
+                                var a = item.Remove(i + Scale + 1);
+                                string s1 = a.Substring(0, i);
+                                string s2 = a.Substring(i);
+                                int int_s2 = int.Parse(s2);
+                                int_s2 = int_s2 + 5;
+                                string out_s2 = int_s2.ToString();
+                                string ssss = out_s2;
+                                
+                                if (out_s2.Length == Scale + 1)
+                                {
+                                    var b =out_s2.Substring(0, Scale);
+                                    var out_c = s1 + b;
+                                    Output1[OutPutN] = out_c;
+                                    OutPutN++;
+                                }
+                                else
+                                {
+                                    for (int j = 0; j < Scale + 1 - out_s2.Length; j++)
+                                    {
+                                       
+                                        ssss = "0" + ssss;
+                                    }
+                                    var b = ssss.Substring(0, Scale);
+                                    var out_c = s1 + b;
+                                    Output1[OutPutN] = out_c;
+                                    OutPutN++;
+                                }
+                                
+                            }
+                            break;
+                        }
+                        
+                    }
+                }
+            }
+            return string.Join(",", Output1);//返回
+        }
+
+#region sprint14新增只判断_e生成实数的使用
+        /// <summary>
+        /// Expands each exponent number in the text through double and then decimal, so "1.5E-3"
+        /// becomes "0.0015".
+        /// </summary>
+        static public string Convert_e_to_Double(string text)
+        {
+            Regex rgx1 = new Regex(@"\d*\.?\d+E\-?\d+", RegexOptions.IgnoreCase);
+            var pattern = rgx1;
+            var message = text;
+            var output = message;
+            var matches = pattern.Matches(message);
+            foreach (Match match in matches)
+            {
+                var number_e = match.Groups[0].Value;
+                var number_to = Convert.ToDecimal(Convert.ToDouble(number_e));
+                output = output.Replace(number_e, number_to.ToString());
+
+            }
+            return output;
+        }
+#endregion
+
+        /// <summary>
+        /// Assert each rapid file are equal.
+        /// </summary>
+		public static void AssertRapidFilesAreEqual(TestCase testCase)
+		{
+            // Expected and produced files are paired by their position in the GetFiles result, not
+            // by name.
+            string[] paths = Directory.GetFiles(testCase.RapidPath);
+            string[] pathsInRunning = null;
+            if(Directory.Exists(testCase.RapidPathInRunning))
+            {
+                pathsInRunning = Directory.GetFiles(testCase.RapidPathInRunning);
+            }
+
+            // not exist directory should throw exception
+            Assert.IsTrue(pathsInRunning != null && pathsInRunning.Length > 0);
+            Assert.AreEqual(paths.Length, pathsInRunning.Length);
+            for(int i = 0; i < pathsInRunning.Length; i++)
+            {
+                RALogger.Debug("  Compare file {0}", new FileInfo(pathsInRunning[i]).Name);
+
+                FileDiff fileDiff = new FileDiff(new FileInfo(paths[i]).Name, new FileInfo(pathsInRunning[i]).Name);
+                // The diff is added before the assertion, so a failing file still appears in the
+                // report.
+                testCase.FileDiffs.Add(fileDiff);
+                Assert.IsTrue(CompareFile(fileDiff, paths[i], pathsInRunning[i]));
+            }
+		}
+
+        /// <summary>
+        /// Deletes the contents of the folder but keeps the folder itself. A missing folder is left
+        /// alone.
+        /// </summary>
+        public static void Empty(string dirname)
+        {
+            DirectoryInfo dir = new DirectoryInfo(dirname);
+            if (dir.Exists)
+            {
+                foreach (FileInfo fi in dir.GetFiles())
+                {
+                    fi.Delete();
+                }
+
+                foreach (var di in dir.GetDirectories())
+                {
+                    di.Delete(true);
+                }
+            }
+        }
+
+        public static void OpenReportInBrower(string uri)
+        {
+            if (File.Exists(uri))
+            {
+                RAApp.OpenURL(uri);
+            }
+            else
+            {
+                MessageBox.Show(string.Format("{0} Not Found", uri), Resources.AutoTest);
+            }
+        }
+	}
+}

@@ -1,0 +1,109 @@
+using System;
+using System.Reflection;
+
+namespace DRAVEVIO.Robotics.Process.PathEvent
+{
+    public static class ReflectionChanger
+	{
+        /// <summary>
+        /// Returns null when fieldName is not among the fields that GetFields finds on type itself.
+        /// Private fields declared on base classes are not in that set.
+        /// </summary>
+        internal static object GetInstanceField(Type type, object instance, string fieldName)
+        {
+            BindingFlags bindflags = BindingFlags.Instance | BindingFlags.Static| BindingFlags.Public
+                | BindingFlags.NonPublic;
+            var flag = false;
+            var allFields = GetAllField(type, instance);
+            foreach(var allField in allFields)
+            {
+                if(allField.Name == fieldName)
+                {
+                    flag = true;
+                    break;
+                }
+            }
+            if(flag)
+                return type.GetField(fieldName, bindflags).GetValue(instance);
+            else
+                return null;
+        }
+
+        /// <summary>
+        /// The name is checked against type, but the value is set through instance.GetType() with
+        /// ExactBinding. The value must match the field type exactly, with no conversion.
+        /// </summary>
+        internal static void ChangeInstanceField(Type type, object instance, string fieldName, Object value)
+        {
+            var flag = false;
+            var allFields = GetAllField(type, instance);
+            foreach (var allField in allFields)
+            {
+                if (allField.Name == fieldName)
+                {
+                    flag = true;
+                    break;
+                }
+            }
+            if (flag)
+                instance.GetType()
+                .GetField(fieldName, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.GetField | BindingFlags.ExactBinding)
+                .SetValue(instance, value);
+        }
+
+        /// <summary>
+        /// We need provide specificate type and specificate instance to invoke method
+        /// </summary>
+        /// <param name="type"></param>
+        /// <param name="instance"></param>
+        /// <param name="methodName"></param>
+        /// <param name="parameters"></param>
+        /// <returns></returns>
+        internal static object GetInstanceMethod(Type type,  object instance, string methodName, Object[] parameters)
+        {
+            try
+            {
+                BindingFlags bindflags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public
+                | BindingFlags.NonPublic;
+                var method = type.GetMethod(methodName, bindflags);
+                // A count mismatch returns null instead of invoking. By-ref results are written
+                // back into the parameters array.
+                if (method.GetParameters().Length == parameters.Length) 
+                    return method.Invoke(instance, bindflags, null, parameters, null);
+                else
+                    return null;
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+         }
+
+        internal static FieldInfo[] GetAllField(Type type, Object instance)
+        {
+            BindingFlags flags = BindingFlags.Instance|BindingFlags.Static | BindingFlags.Public
+                  | BindingFlags.NonPublic;
+            return type.GetFields(flags);
+        }
+
+        /// <summary>
+        /// Recursively copies every field into a new instance. This needs a parameterless
+        /// constructor. A field that fails to copy keeps its default value. Static fields are
+        /// assigned as well.
+        /// </summary>
+        public static T DeepCopyByReflection<T>(T obj)
+        {
+            //如果是字符串或值类型则直接返回
+            if (obj is string || obj.GetType().IsValueType) return obj;
+
+            object retval = Activator.CreateInstance(obj.GetType());
+            FieldInfo[] fields = obj.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
+            foreach (FieldInfo field in fields)
+            {
+                try { field.SetValue(retval, DeepCopyByReflection(field.GetValue(obj))); }
+                catch {  }
+            }
+            return (T)retval;
+        }
+    }
+}

@@ -1,0 +1,92 @@
+using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.Process.Machining.CommonData;
+
+namespace DRAVEVIO.Robotics.Process.DataExchanger
+{
+    public static class CommonDataAppender
+    {
+        public static void SMatrix4toMatrixAppendFunc(ref Matrix4 targetData, SMatrix4 resData, bool isMPP)
+        {
+            // A missing matrix resets the target to identity instead of keeping its old value.
+            if (resData == null)
+            {
+                targetData = Matrix4.Identity;
+                return;
+            }
+            // Only translation and XYZ Euler rotation are carried over, so any scale or shear in
+            // the source is lost; isMPP has no effect here.
+            Matrix4 temp4 = Matrix4.Identity;
+            temp4.Translation = resData.Translation;
+            temp4.EulerXYZ = resData.EulerXYZ;
+            targetData = temp4;
+        }
+        /// <summary>
+        /// Copies the three components one by one into the caller's vector.
+        /// </summary>
+        public static void SVector3toVector3AppendFunc(ref Vector3 targetData, SVector3 resData)
+        {
+            targetData.x = resData.x;
+            targetData.y = resData.y;
+            targetData.z = resData.z;
+        }
+        public static Machining.RobotTarget TargetNode2RobotTargetAppendFunc(Machining.RobotTarget targetData, TargetNode resData, bool isMPP)
+        {
+            if (targetData == null)
+            {
+                return null;
+            }
+            // The existing target is cloned so fields not exchanged survive and the original
+            // object is left as it was.
+            Machining.RobotTarget temp3 = targetData.Clone();
+            temp3.Collision = resData.Collision;
+            temp3.Config = resData.Config;
+            temp3.ExAxisValues = resData.ExAxisValues;
+            temp3.Joints = resData.Joints;
+            temp3.JointTarget = resData.JointTarget;
+            temp3.SimJoints = resData.SimJoints;
+            // Value assumes TargetInfoIndex is set; a null index throws.
+            temp3.TargetInfoIndex = resData.TargetInfoIndex.Value;
+            temp3.TargetName = resData.TargetName;
+            SMatrix4toMatrixAppendFunc(ref temp3.Mat, resData.Mat, isMPP);
+            SMatrix4toMatrixAppendFunc(ref temp3.MatInActiveWobj, resData.MatInActiveWobj, isMPP);
+            SMatrix4toMatrixAppendFunc(ref temp3.MatInWobj0, resData.MatInWobj0, isMPP);
+            SMatrix4toMatrixAppendFunc(ref temp3.TrackFrame, resData.TrackFrame, isMPP);
+            SVector3toVector3AppendFunc(ref temp3.TranslationForTrack, resData.TranslationForTrack);
+            switch (resData.ErrorType)
+            {
+                case MotionErrorType.AtMechanicalLimit:
+                    temp3.ErrorType = Motion.MotionErrorType.AtMechanicalLimit;
+                    break;
+                case MotionErrorType.ConfigurationError:
+                    temp3.ErrorType = Motion.MotionErrorType.ConfigurationError;
+                    break;
+                case MotionErrorType.NearCollLevel105:
+                    temp3.ErrorType = Motion.MotionErrorType.NearCollLevel105;
+                    break;
+                case MotionErrorType.NearCollLevel85:
+                    temp3.ErrorType = Motion.MotionErrorType.NearCollLevel85;
+                    break;
+                case MotionErrorType.NearCollLevel91:
+                    temp3.ErrorType = Motion.MotionErrorType.NearCollLevel91;
+                    break;
+                case MotionErrorType.OK:
+                    temp3.ErrorType = Motion.MotionErrorType.OK;
+                    break;
+                case MotionErrorType.Red:
+                    temp3.ErrorType = Motion.MotionErrorType.Red;
+                    break;
+                case MotionErrorType.Unknown:
+                    temp3.ErrorType = Motion.MotionErrorType.Unknow;
+                    break;
+                case MotionErrorType.Unreachable:
+                    temp3.ErrorType = Motion.MotionErrorType.Unreachable;
+                    break;
+                default:
+                    // Error kinds not listed fall back to OtherError.
+                    temp3.ErrorType = Motion.MotionErrorType.OtherError;
+                    break;
+            }
+            return temp3;
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using DRAVEVIO.Robotics.Process.Machining.CommonData;
+using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+using System.Collections.Generic;
+namespace DRAVEVIO.Robotics.Process.DataExchanger{
+    public static class LayoutAppender
+    {
+        /// <summary>
+        /// Restores each exchanged robot's initial joints onto every task whose mechanism has the
+        /// same display and model name; a robot with no match is skipped without error.
+        /// </summary>
+        public static void LayoutRobotAppendFunc(ProcessEntity resProcessEntity)
+        {
+            List<RobotData> resProcess = resProcessEntity.Data.Layout.RobotData;
+            // A layout with no robot list leaves all joints as they are.
+            if (resProcess==null)
+            {
+                return;
+            }
+            foreach (var temp in resProcess)
+            {
+                foreach (var item in Station.ActiveStation.Irc5Controllers)
+                {
+                    foreach (RsTask item1 in ((RsIrc5Controller)item).Tasks)
+                    {
+                        if(item1.Mechanism.DisplayName == temp.DisplayName && item1.Mechanism.ModelName == temp.ProperName)
+                        {
+                            item1.Mechanism.SetJointValues(temp.InitialJoints, true);
+                        }
+
+                    }
+
+                }   
+            }
+        }   
+    }
+}
