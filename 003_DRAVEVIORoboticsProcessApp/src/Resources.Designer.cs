@@ -32,7 +32,7 @@ namespace DRAVEVIO.Robotics.Process.App
             {
                 if (resourceMan == null)
                 {
-                    resourceMan = new ResourceManager("ABB.Robotics.Process.App.Resources", typeof(Resources).Assembly);
+                    resourceMan = new ResourceManager("DRAVEVIO.Robotics.Process.App.Resources", typeof(Resources).Assembly);
                 }
                 return resourceMan;
             }

@@ -1029,7 +1029,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
                         }
 
                         double[] excess = new double[6];
-                        if (checkMainAxesLimits(joints, ref excess) != -1)
+                        if (checkMainAxesLimits(joints, ref excess) == -1)
                         {
                             return MotionErrorType.None;
                         }

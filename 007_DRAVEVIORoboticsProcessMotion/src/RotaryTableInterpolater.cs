@@ -22,7 +22,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
                                         int index, 
                                         double min, 
                                         double max,
-                                        EnumStrategyType type = EnumStrategyType.InFrame )
+                                        EnumStrategyType type = EnumStrategyType.FIXED )
         {
             this.m_Table = new RotaryTable( oriPos, zDir,oriDir, index, min, max );
             this.m_StrategyType = type;
@@ -33,7 +33,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
                                         int index, 
                                         double min, 
                                         double max,
-                                        EnumStrategyType type = EnumStrategyType.InFrame )
+                                        EnumStrategyType type = EnumStrategyType.FIXED )
         {
             this.m_Table = new RotaryTable( mat4, index, min, max );
             this.m_StrategyType = type;

@@ -5,6 +5,8 @@ using System.Windows.Forms;
 
 namespace DRAVEVIO.Robotics.Process.UIControls
 {
+    using Math = System.Math;
+
     /// <summary>
     /// RAActivityIndicator
     /// </summary>

@@ -5,6 +5,8 @@ using System.Drawing;
 
 namespace DRAVEVIO.Robotics.Process.UIControls
 {
+    using Math = System.Math;
+
     public class RangeSlider : UserControl
     {
         /// <summary>

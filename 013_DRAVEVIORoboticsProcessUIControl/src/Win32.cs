@@ -11,6 +11,12 @@ namespace DRAVEVIO.Robotics.Process.UIControls
     public class Win32
 	{
 		/// <summary>
+		/// Scroll bar parts of the theme API, for DrawThemeBackground.
+		/// </summary>
+		internal const int SBP_THUMBBTNHORZ = 2;
+		internal const int SBP_GRIPPERHORZ = 8;
+
+		/// <summary>
 		/// Message codes for left and right button presses, in the client area and the non-client
 		/// area, for comparison against a received message.
 		/// </summary>

@@ -6,7 +6,7 @@ using System.Globalization;
 
 using DRAVEVIO.Robotics.RobotStudio;
 
-namespace DRAVEVIO.Robotics.MachiningPlus
+namespace DRAVEVIO.Robotics.Process.UIControls
 {
     public class SliderEx:System.Windows.Forms.Control
     {

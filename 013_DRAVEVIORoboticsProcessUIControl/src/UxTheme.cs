@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace DRAVEVIO.Robotics.MachiningPlus
+namespace DRAVEVIO.Robotics.Process.UIControls
 {
     public class UxTheme
     {

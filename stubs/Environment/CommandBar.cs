@@ -1,0 +1,105 @@
+// Stand-in for the host's ribbon and command bar (DRAVEVIO.Robotics.RobotStudio.Environment):
+// tabs, groups, buttons and popups as plain objects; Execute raises a button's command event.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace DRAVEVIO.Robotics.RobotStudio.Environment
+{
+    public class ExecuteCommandEventArgs : EventArgs
+    {
+        public string CommandId { get; private set; }
+
+        public ExecuteCommandEventArgs(string commandId) { CommandId = commandId; }
+    }
+
+    public delegate void ExecuteCommandEventHandler(object sender, ExecuteCommandEventArgs e);
+
+    public enum CommandBarPopupEnableMode
+    {
+        Enabled,
+        Disabled,
+        AvailableAutoEnabledChildrenAutoDisabled
+    }
+
+    public enum GalleryTextPosition
+    {
+        Bottom,
+        Right
+    }
+
+    public abstract class CommandBarControl
+    {
+        public string Id { get; private set; }
+        public string Caption { get; set; }
+        public Image Image { get; set; }
+        public Image LargeImage { get; set; }
+        public string HelpId { get; set; }
+        public string HelpText { get; set; }
+
+        protected CommandBarControl(string id, string caption)
+        {
+            Id = id;
+            Caption = caption;
+        }
+    }
+
+    public class CommandBarButton : CommandBarControl
+    {
+        public bool DefaultEnabled { get; set; }
+
+        public event ExecuteCommandEventHandler ExecuteCommand;
+
+        public CommandBarButton(string id) : this(id, id) { }
+
+        public CommandBarButton(string id, string caption) : base(id, caption) { }
+
+        /// <summary>What the host does when the button is clicked.</summary>
+        public void Execute()
+        {
+            ExecuteCommand?.Invoke(this, new ExecuteCommandEventArgs(Id));
+        }
+    }
+
+    public class CommandBarGalleryPopup : CommandBarControl
+    {
+        private readonly List<CommandBarControl> _gallery = new List<CommandBarControl>();
+
+        public CommandBarButton ClickButton { get; set; }
+        public CommandBarPopupEnableMode Enabled { get; set; }
+        public GalleryTextPosition GalleryTextPosition { get; set; }
+        public IList<CommandBarControl> GalleryControls { get { return _gallery; } }
+
+        public CommandBarGalleryPopup(string id, string caption) : base(id, caption) { }
+    }
+
+    public class RibbonGroup
+    {
+        private readonly List<CommandBarControl> _controls = new List<CommandBarControl>();
+
+        public string Id { get; private set; }
+        public string Caption { get; set; }
+        public IList<CommandBarControl> Controls { get { return _controls; } }
+
+        public RibbonGroup(string id, string caption)
+        {
+            Id = id;
+            Caption = caption;
+        }
+    }
+
+    public class RibbonTab
+    {
+        private readonly List<RibbonGroup> _groups = new List<RibbonGroup>();
+
+        public string Id { get; private set; }
+        public string Caption { get; set; }
+        public IList<RibbonGroup> Groups { get { return _groups; } }
+
+        public RibbonTab(string id, string caption)
+        {
+            Id = id;
+            Caption = caption;
+        }
+    }
+}

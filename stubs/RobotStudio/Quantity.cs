@@ -1,0 +1,67 @@
+// Stand-in for the host's measuring units (DRAVEVIO.Robotics.RobotStudio.Quantity): a quantity has
+// an active display unit that converts SI values to display text and back.
+using System;
+using System.Globalization;
+
+namespace DRAVEVIO.Robotics.RobotStudio
+{
+    public class MeasuringUnit
+    {
+        public string Name { get; private set; }
+
+        /// <summary>Display units in one SI unit (1000 for millimetres when SI is metres).</summary>
+        public double Scale { get; private set; }
+
+        public int Decimals { get; private set; }
+
+        public MeasuringUnit(string name, double scale, int decimals)
+        {
+            Name = name;
+            Scale = scale;
+            Decimals = decimals;
+        }
+
+        public string ConvertFromSIToDisplayString(double value)
+        {
+            return ConvertFromSIToDisplayString(value, Decimals);
+        }
+
+        public string ConvertFromSIToDisplayString(double value, int decimals)
+        {
+            return System.Math.Round(value * Scale, decimals).ToString("F" + decimals, CultureInfo.CurrentCulture);
+        }
+
+        public double ConvertToSI(double displayValue)
+        {
+            return displayValue / Scale;
+        }
+    }
+
+    public class Quantity
+    {
+        private MeasuringUnit _active;
+
+        /// <summary>A plain number, shown as it is.</summary>
+        public static readonly Quantity None = new Quantity("None", new MeasuringUnit("", 1, 2));
+
+        public string Name { get; private set; }
+
+        public Quantity(string name, MeasuringUnit unit)
+        {
+            Name = name;
+            _active = unit;
+        }
+
+        public MeasuringUnit ActiveMeasuringUnit
+        {
+            get { return _active; }
+            set
+            {
+                _active = value;
+                ActiveMeasuringUnitChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public event EventHandler ActiveMeasuringUnitChanged;
+    }
+}
