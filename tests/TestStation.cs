@@ -37,7 +37,7 @@ namespace DRAVEVIO.Robotics.Tests
             double[] max = { Deg(180), Deg(150), Deg(75), Deg(400), Deg(120), Deg(400) };
             double[] min = { Deg(-180), Deg(-90), Deg(-180), Deg(-400), Deg(-125), Deg(-400) };
             Matrix4 flange = Matrix4.Identity;
-            flange.t = new Vector3(0, 0, 0.135);
+            flange.Translation = new Vector3(0, 0, 0.135);
             return new Mechanism("IRB_6axis", "IRB 6axis", MechanismType.SerialArmRobot, dh, new JointType[6], min, max, new double[6], flange);
         }
 

@@ -261,7 +261,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     TargetInfoHelper.MatMM2M(ref target);
                     //调用IKSolver的可达性计算
 
-                    if (path.KIN.ReachabilityToWristCenterPos(target, ref reason))
+                    if (path.KIN.ReachabilityToWristCenterPos(target, out reason))
                     {
                         // Every item gets NONE or IRREACHABLE. Items after an exception keep their
                         // old ErrorType, and 2 is returned.

@@ -24,11 +24,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// </summary>
         private Regex _commentRegex = new Regex(@"\s*[%;(]", RegexOptions.Compiled);
         /// <summary>
-        /// Captures a letter and its number, e.g. "X-12.5" gives key X and value -12.5. Only
-        /// unsigned integers match without a point, so "X-12" is not captured. The lookahead
-        /// rejects a number followed by another digit or point.
+        /// Captures a letter and its number, e.g. "X-12.5" gives key X and value -12.5, and
+        /// "X-12" gives -12. The lookahead rejects a number followed by another digit or point.
         /// </summary>
-        private Regex _gcodeRegex = new Regex(@"(?<key>[a-zA-Z])(?<value>[\+-]?\d*\.\d*|\d+)(?=[^\.\d]|$)", RegexOptions.Compiled);
+        private Regex _gcodeRegex = new Regex(@"(?<key>[a-zA-Z])(?<value>[\+-]?(?:\d*\.\d*|\d+))(?=[^\.\d]|$)", RegexOptions.Compiled);
         private IndexRangeCollection _curIndexRangeCollection;
         /// <summary>
         /// Keyed by 1-based line number; only lines that produced at least one index range get an

@@ -413,9 +413,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 RAHelper.RACreateDirectory(sCurDir);
             }
 
-            // The path is joined with a literal backslash, so strControllerDir is expected to have
-            // no trailing separator.
-            string file = strControllerDir + "\\" + strFileName;
+            string file = Path.Combine(strControllerDir, strFileName);
             GcodeRuleLibrary ret = ReadXmlTemplate(file);
             if (ret == null)
             {

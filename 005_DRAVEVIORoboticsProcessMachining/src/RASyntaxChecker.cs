@@ -167,7 +167,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
             if (type == InputType.StationName ||
                 type == InputType.ToolName ||
                 type == InputType.MouldName ||
-                type == InputType.GroupName
+                type == InputType.GroupName ||
+                type == InputType.ModuleRoutine ||
+                type == InputType.String
                 )
             {
                 // A null name maps to EmptyModuleName, while a blank one maps to EmptyString.

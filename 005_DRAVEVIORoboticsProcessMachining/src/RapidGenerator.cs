@@ -78,7 +78,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// </summary>
         public string TemplateDir
         {
-            get { return _templateDir; }
+            // Unset, it is the system export library, where the default rule library ships.
+            get { return _templateDir ?? ExportRuleLibraryBuilder.SystemExportLibraryDir; }
             // Setting the folder also picks the template file from it.
             set { _templateDir = value; pvSetTemplateName(); }
         }
@@ -567,7 +568,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     // Unique by type and value pair.
                     if (!_processParameterList.Exists(item => item.Type == attr._UDEbehavior && item.Name == attr._value))
                     {
-                        _processParameterList.Add(new ProcessParameter(attr._UDEbehavior, attr._value));
+                        _processParameterList.Add(new ProcessParameter(attr._UDEbehavior, attr._value, null));
                     }
                 }
             }

@@ -30,15 +30,15 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 // the info unchanged and must be serializable itself.
                 switch (field.FieldType.FullName)
                 {
-                    case "ABB.Robotics.Math.Matrix4":
+                    case "DRAVEVIO.Robotics.Math.Matrix4":
                         AddMatrix4(info, fullName, (Matrix4)fieldValue);
                         break;
 
-                    case "ABB.Robotics.Math.Vector3":
+                    case "DRAVEVIO.Robotics.Math.Vector3":
                         AddVector3(info, fullName, (Vector3)fieldValue);
                         break;
 
-                    case "ABB.Robotics.Math.Quaternion":
+                    case "DRAVEVIO.Robotics.Math.Quaternion":
                         AddQuaternion(info, fullName, (Quaternion)fieldValue);
                         break;
 
@@ -67,15 +67,15 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 Object fieldValue = null;
                 switch (field.FieldType.FullName)
                 {
-                    case "ABB.Robotics.Math.Matrix4":
+                    case "DRAVEVIO.Robotics.Math.Matrix4":
                         fieldValue = GetMatrix4(info, fullName);
                         break;
 
-                    case "ABB.Robotics.Math.Vector3":
+                    case "DRAVEVIO.Robotics.Math.Vector3":
                         fieldValue = GetVector3(info, fullName);
                         break;
 
-                    case "ABB.Robotics.Math.Quaternion":
+                    case "DRAVEVIO.Robotics.Math.Quaternion":
                         fieldValue = GetQuaternion(info, fullName);
                         break;
 

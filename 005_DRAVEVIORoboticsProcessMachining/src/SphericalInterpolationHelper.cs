@@ -4,6 +4,8 @@ using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.Process.Machining
 {
+    using Math = System.Math;
+
     /// <summary>
     /// Keeps tool orientation stable near vertical by rebuilding each frame from a fixed base
     /// frame. The instance holds state between calls (previous target, latched flag), so feed one
@@ -32,6 +34,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             WithZRotation = 0,
             NoZRotation = 1,
+            Z_AXIS_ROTATION = WithZRotation,
+            Z_AXIS_FREEROTATION = NoZRotation,
         }
 
         private enum eUserValueType

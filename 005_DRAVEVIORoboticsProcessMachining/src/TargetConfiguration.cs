@@ -638,7 +638,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 // The solution nearest _prevJoints is chosen. _prevJoints is not updated here, so
                 // simulation does not move the path's reference joints.
-                _kin.GetJointsClose2Prev(joints, _prevJoints, ref jointsClose2Prev, ref tmpErrText);
+                _kin.GetJointsClose2Prev(joints, _prevJoints, out jointsClose2Prev, out tmpErrText);
                 for (int i = 0; i < 6; i++)
                 {
                     target.SimJoints[i] = (float)jointsClose2Prev[i];
@@ -733,7 +733,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 // _prevJoints is overwritten with this solution, so the next target picks the
                 // closest equivalent pose. The order of targets therefore decides the result.
-                err = _kin.GetJointsClose2Prev(joints, _prevJoints, ref jointsClose2Prev, ref tmpErrText);
+                err = _kin.GetJointsClose2Prev(joints, _prevJoints, out jointsClose2Prev, out tmpErrText);
                 for (int i = 0; i < 6; i++)
                 {
                     _prevJoints[i] = target.Joints[i] = (float)jointsClose2Prev[i];

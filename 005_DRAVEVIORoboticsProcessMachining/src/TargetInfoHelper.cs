@@ -5,6 +5,8 @@ using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.Process.Machining
 {
+    using Math = System.Math;
+
     public static class TargetInfoHelper
     {
         // for Adjustment

@@ -97,7 +97,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             double newExAxisValue = 0.0;
             // The object frame is applied first, so the interpolator receives the pose in the
             // positioner base.
-            if (_interpolater.Interpolate(_interplatedAngle, _oframe * originMat, ref newMatInWobj0, ref newExAxisValue))
+            if (_interpolater.Interpolate(_interplatedAngle, _oframe * originMat, out newMatInWobj0, out newExAxisValue))
             {
                 // The angle is adjusted so it continues from the previous target instead of
                 // jumping by a full turn.

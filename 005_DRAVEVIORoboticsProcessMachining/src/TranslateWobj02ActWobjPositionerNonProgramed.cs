@@ -80,7 +80,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             Matrix4 newMatInWobj0 = Matrix4.Identity;
             // If reverse interpolation fails, matInActiveWobj keeps whatever value it had before.
-            if (_interpolater.ReverseInterpolate(_robBaseFrame * matInWobj0, ref newMatInWobj0, dExAxisValue))
+            if (_interpolater.ReverseInterpolate(_robBaseFrame * matInWobj0, out newMatInWobj0, dExAxisValue))
             {
                 matInActiveWobj = TargetInfoHelper.Transform2ActiveWobj(newMatInWobj0, _ofMatrix);
             }

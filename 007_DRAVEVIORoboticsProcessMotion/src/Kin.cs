@@ -2360,7 +2360,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
             }            
             // Static limits must be loaded and their degree copies filled before IsParallelArm,
             // which compares against them.
-            mech.GetStaticJointLimits(ref min_jnt_all, ref max_jnt_all);
+            mech.GetStaticJointLimits(out min_jnt_all, out max_jnt_all);
             for (int i = 0; i < 6; i++)
             {
                 max_jnt_all[i] += _tolerance;
@@ -2460,7 +2460,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
             double[] jointsMax = new double[6];
             double[] jntMaxDeg = new double[6];
             double[] jntMinDeg = new double[6];
-            mech.GetJointLimits(ref jointsMin, ref jointsMax);
+            mech.GetJointLimits(out jointsMin, out jointsMax);
 
             // Converts the values from radians into degrees
             for (int i = 0; i < 6; i++)

@@ -10,6 +10,19 @@ namespace DRAVEVIO.Robotics.Process.Motion
 		
 		DistanceMode,
 		
-		ProjectionMode
+		ProjectionMode,
+		
+		/// <summary>
+		/// Offsets spread between key points along the path.
+		/// </summary>
+		KeyPoint,
+		
+		/// <summary>
+		/// Names that other parts use for the modes above.
+		/// </summary>
+		FIXED = FixedMode,
+		Fix = FixedMode,
+		DISTANCE = DistanceMode,
+		DeltaTrack = ProjectionMode
 	}
 }

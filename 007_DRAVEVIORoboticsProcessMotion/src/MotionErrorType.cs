@@ -23,6 +23,37 @@ namespace DRAVEVIO.Robotics.Process.Motion
 		
 		CircleUncertain,
 		
-		Collision = 9
+		Collision = 9,
+		
+		/// <summary>
+		/// The configuration asked for gives no solution.
+		/// </summary>
+		AxisConfiguration_Error,
+		
+		Joint_Error_Unsolved,
+		
+		/// <summary>
+		/// Unsolved because a large joint change is taken as unreachable.
+		/// </summary>
+		Joint_Error_Unsolved_Forced,
+		
+		/// <summary>
+		/// The joint values were given by the user, not solved.
+		/// </summary>
+		UserJoints,
+		
+		/// <summary>
+		/// Names that other parts use for the values above.
+		/// </summary>
+		e_NoError = None,
+		Ok = None,
+		NONE = None,
+		e_OutsideReach = OutsideReach,
+		Unreachable_Error = OutsideReach,
+		IRREACHABLE = OutsideReach,
+		e_OutOfRange = OutOfRange,
+		e_Singularity = Singularity,
+		e_NeedLowLevelNavigation = LargeJointChange,
+		SingularityOnRoute = CircleUncertain
 	}
 }

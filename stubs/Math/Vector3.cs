@@ -4,7 +4,7 @@ using System;
 
 namespace DRAVEVIO.Robotics.Math
 {
-    public enum Axis { X, Y, Z }
+    public enum Axis { X, Y, Z, Undefined }
 
     public struct Vector3
     {
@@ -18,6 +18,14 @@ namespace DRAVEVIO.Robotics.Math
             this.y = y;
             this.z = z;
         }
+
+        /// <summary>The first three components of a homogeneous column.</summary>
+        public Vector3(Vector4 v) : this(v.x, v.y, v.z) { }
+
+        public static Vector3 XVector { get { return new Vector3(1, 0, 0); } }
+        public static Vector3 YVector { get { return new Vector3(0, 1, 0); } }
+        public static Vector3 ZVector { get { return new Vector3(0, 0, 1); } }
+        public static Vector3 ZeroVector { get { return new Vector3(); } }
 
         public double this[int index]
         {
@@ -86,6 +94,6 @@ namespace DRAVEVIO.Robotics.Math
     {
         public static double DegToRad(double deg) { return deg * System.Math.PI / 180.0; }
         public static double RadToDeg(double rad) { return rad * 180.0 / System.Math.PI; }
-        public static bool AlmostEquals(double a, double b) { return System.Math.Abs(a - b) < 1e-9; }
+        public static bool AlmostEquals(this double a, double b) { return System.Math.Abs(a - b) < 1e-9; }
     }
 }

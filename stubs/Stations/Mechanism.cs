@@ -65,6 +65,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         private readonly Flange[] _flanges;
 
         public MechanismType MechanismType { get; private set; }
+
+        /// <summary>The task that moves the mechanism.</summary>
+        public RsTask Task { get; internal set; }
         public string ModelName { get; set; }
 
         /// <summary>The mechanism's base frame in the world.</summary>
@@ -127,16 +130,16 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return true;
         }
 
-        public void GetJointLimits(ref double[] min, ref double[] max)
+        public void GetJointLimits(out double[] min, out double[] max)
         {
             min = (double[])_min.Clone();
             max = (double[])_max.Clone();
         }
 
         /// <summary>The limits of the model, before any change made in the station.</summary>
-        public void GetStaticJointLimits(ref double[] min, ref double[] max)
+        public void GetStaticJointLimits(out double[] min, out double[] max)
         {
-            GetJointLimits(ref min, ref max);
+            GetJointLimits(out min, out max);
         }
 
         /// <summary>The frame of joint index (its axis is Z) in the mechanism's base frame at the present values.</summary>

@@ -37,7 +37,16 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         public IList<RsMechanicalUnit> MechanicalUnits { get { return _units; } }
 
-        public RsIrc5Controller(string name) : base(name) { }
+        /// <summary>
+        /// The virtual controller's system folder (HOME and the RAPID files under it): a folder on
+        /// this machine, by default the controller's name under VirtualControllerSettings.Folder.
+        /// </summary>
+        public string SystemPath { get; set; }
+
+        public RsIrc5Controller(string name) : base(name)
+        {
+            SystemPath = System.IO.Path.Combine(VirtualControllerSettings.Folder, name);
+        }
 
         public void AddTask(RsTask task)
         {
@@ -49,6 +58,27 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         {
             unit.Parent = this;
             _units.Add(unit);
+        }
+
+        /// <summary>The controller's logical axis numbers of a unit: 1 to 6 for a robot, 7 on for external axes in the order they were added.</summary>
+        internal int[] LogicalAxesOf(RsMechanicalUnit unit)
+        {
+            int first = 7;
+            if (unit.Mechanism.MechanismType != MechanismType.ExternalAxis)
+            {
+                first = 1;
+            }
+            else
+            {
+                foreach (RsMechanicalUnit u in _units)
+                {
+                    if (u == unit) break;
+                    if (u.Mechanism.MechanismType == MechanismType.ExternalAxis) first += u.Mechanism.GetJointValues().Length;
+                }
+            }
+            int[] axes = new int[unit.Mechanism.GetJointValues().Length];
+            for (int i = 0; i < axes.Length; i++) axes[i] = first + i;
+            return axes;
         }
 
         /// <summary>The mechanical units that the task moves, in the active station.</summary>
@@ -68,10 +98,53 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         private readonly List<RsDataDeclaration> _data = new List<RsDataDeclaration>();
 
+        private Mechanism _mechanism;
+
         /// <summary>The robot that the task moves.</summary>
-        public Mechanism Mechanism { get; set; }
+        public Mechanism Mechanism
+        {
+            get { return _mechanism; }
+            set
+            {
+                _mechanism = value;
+                if (value != null) value.Task = this;
+            }
+        }
 
         public IList<RsDataDeclaration> DataDeclarations { get { return _data; } }
+
+        public RsToolData ActiveTool { get; set; }
+
+        public RsWorkObject ActiveWorkObject { get; set; }
+
+        /// <summary>
+        /// A RAPID name: a letter, then letters, digits or underscores, at most 32 characters, and
+        /// no reserved word.
+        /// </summary>
+        public static bool IsValidRapidName(string name)
+        {
+            if (string.IsNullOrEmpty(name) || name.Length > 32 || !char.IsLetter(name[0]) || name[0] > 'z')
+            {
+                return false;
+            }
+            foreach (char c in name)
+            {
+                if (!(c == '_' || (c >= '0' && c <= '9') || (c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z')))
+                {
+                    return false;
+                }
+            }
+            return Array.IndexOf(ReservedWords, name.ToUpperInvariant()) < 0;
+        }
+
+        private static readonly string[] ReservedWords =
+        {
+            "ALIAS", "AND", "BACKWARD", "CASE", "CONNECT", "CONST", "DEFAULT", "DIV", "DO", "ELSE", "ELSEIF", "ENDFOR",
+            "ENDFUNC", "ENDIF", "ENDMODULE", "ENDPROC", "ENDRECORD", "ENDTEST", "ENDTRAP", "ENDWHILE", "ERROR", "EXIT",
+            "FALSE", "FOR", "FROM", "FUNC", "GOTO", "IF", "INOUT", "LOCAL", "MOD", "MODULE", "NOSTEPIN", "NOT", "NOVIEW",
+            "OR", "PERS", "PROC", "RAISE", "READONLY", "RECORD", "RETRY", "RETURN", "STEP", "SYSMODULE", "TEST", "THEN",
+            "TO", "TRAP", "TRUE", "TRYNEXT", "UNDO", "VAR", "VIEWONLY", "WHILE", "WITH", "XOR"
+        };
 
         public RsTask(string name) : base(name) { }
 
@@ -92,9 +165,25 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsDataDeclaration(string name) : base(name) { }
     }
 
+    /// <summary>The load a tool puts on the flange: mass (kg), centre of gravity, axes and moments of inertia.</summary>
+    public class LoadData
+    {
+        public double Mass { get; set; }
+        public Vector3 Cog { get; set; }
+        public Quaternion Aom { get; set; }
+        public Vector3 Inertia { get; set; }
+
+        public LoadData()
+        {
+            Aom = Quaternion.Identity;
+        }
+    }
+
     public class RsToolData : RsDataDeclaration
     {
         public bool RobotHold { get; set; }
+
+        public LoadData LoadData { get; private set; }
 
         /// <summary>The tool centre point; for a held tool, relative to the robot's flange.</summary>
         public Transform Frame { get; private set; }
@@ -103,12 +192,19 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         {
             RobotHold = true;
             Frame = new Transform();
+            LoadData = new LoadData();
         }
     }
 
     public class RsWorkObject : RsDataDeclaration
     {
         public bool RobotHold { get; set; }
+
+        /// <summary>The user frame is moved by a mechanical unit that the program commands.</summary>
+        public bool UserFrameProgrammed { get; set; }
+
+        /// <summary>The name of the mechanical unit that moves the user frame; empty for a fixed one.</summary>
+        public string UserFrameMechanicalUnit { get; set; }
 
         public Transform UserFrame { get; private set; }
 
@@ -119,6 +215,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         {
             UserFrame = new Transform();
             ObjectFrame = new Transform(UserFrame);
+            UserFrameMechanicalUnit = string.Empty;
         }
     }
 
@@ -130,17 +227,29 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         public Transform BaseFrame { get { return Mechanism.Transform; } }
 
+        public MechanicalUnitActivationMode ActivationMode { get; set; }
+
+        /// <summary>Whether the program may deactivate the unit.</summary>
+        public bool DeactivationAllowed { get; set; }
+
         public RsMechanicalUnit(Mechanism mechanism, RsTask task) : base(mechanism.Name)
         {
             Mechanism = mechanism;
             Task = task;
         }
 
-        /// <summary>The number of logical axes the controller gives the unit: one for each joint.</summary>
-        public int GetLogicalAxis()
+        /// <summary>The controller's logical axis number of each joint of the unit.</summary>
+        public int[] GetLogicalAxis()
         {
-            return Mechanism.GetJointValues().Length;
+            RsIrc5Controller controller = Parent as RsIrc5Controller;
+            return controller == null ? new int[0] : controller.LogicalAxesOf(this);
         }
+    }
+
+    public enum MechanicalUnitActivationMode
+    {
+        Active,
+        Inactive
     }
 
     /// <summary>A frame given relative to a parent frame (or to the world when it has none).</summary>
@@ -149,6 +258,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public Transform Parent { get; set; }
 
         public Matrix4 Matrix { get; set; }
+
+        /// <summary>The local position (metres) and rotations about X, Y and Z (radians).</summary>
+        public double X { get { return Matrix.Translation.x; } }
+        public double Y { get { return Matrix.Translation.y; } }
+        public double Z { get { return Matrix.Translation.z; } }
+        public double RX { get { return Matrix.EulerZYX.x; } }
+        public double RY { get { return Matrix.EulerZYX.y; } }
+        public double RZ { get { return Matrix.EulerZYX.z; } }
 
         public Matrix4 GlobalMatrix
         {

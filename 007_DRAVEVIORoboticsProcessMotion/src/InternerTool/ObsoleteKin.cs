@@ -689,9 +689,9 @@ namespace DRAVEVIO.Robotics.Process.Motion.InternerTool
                 this.DHWristOffset = 0.09;
             }
 
-            // GetStaticJointLimits receives the fields by ref, so after this call the limit fields
+            // GetStaticJointLimits sets the fields, so after this call the limit fields
             // hold what the mechanism returned.
-            mech.GetStaticJointLimits(ref DHMinLimitRad, ref DHMaxLimitRad);
+            mech.GetStaticJointLimits(out DHMinLimitRad, out DHMaxLimitRad);
             for (int index = 0; index < 6; index++)
             {
                 DHMaxLimitRad[index] = DHMaxLimitRad[index] + margin;
@@ -799,9 +799,9 @@ namespace DRAVEVIO.Robotics.Process.Motion.InternerTool
             double[] MaxLimitRad = new double[6];
             double[] MinLimit = new double[6];
             double[] MaxLimit = new double[6];
-            // GetJointLimits fills the two arrays by ref. Only the first six entries are read
+            // GetJointLimits sets the two arrays. Only the first six entries are read
             // below.
-            mech.GetJointLimits(ref MinLimitRad, ref MaxLimitRad);
+            mech.GetJointLimits(out MinLimitRad, out MaxLimitRad);
 
             for (int i = 0; i < 6; i++)
             {
