@@ -21,13 +21,19 @@ namespace DRAVEVIO.Robotics.Tests
         private RsToolData _spindle;
         private RsWorkObject _part;
 
+        private static readonly Matrix4 RobotBase = new Matrix4(new Vector3(0.1, -0.05, 0), new Vector3(0, 0, TestStation.Deg(20)));
+
         /// <summary>
-        /// The test station with a spindle (TCP 0.2 m out, 0.05 m aside) and a part frame turned 30° on a
-        /// table in front of the robot, both active; the settings are built as the add-in builds them.
+        /// The test station, its robot moved and turned, with a spindle (TCP 0.2 m out, 0.05 m aside) and a
+        /// part frame turned 30° on a table in front of the robot, both active; the settings are built as
+        /// the add-in builds them.
         /// </summary>
         private PathConvertSettings Open()
         {
             _s = TestStation.Open();
+            // The robot stands off the world origin, turned; wobj0 is its base frame.
+            _s.Robot.Transform.Matrix = RobotBase;
+            _s.WorkObject.UserFrame.Matrix = RobotBase;
             _spindle = new RsToolData("tSpindle");
             _spindle.Frame.Matrix = new Matrix4(new Vector3(0.05, 0, 0.2));
             _part = new RsWorkObject("wPart");
@@ -118,40 +124,30 @@ namespace DRAVEVIO.Robotics.Tests
         }
 
         [Fact]
-        public void TargetConfiguration_TargetOutOfReachIsFlaggedAndCounted()
+        public void Convert_TargetOutOfReachIsFlaggedAndCounted()
         {
             PathConvertSettings settings = Open();
-            TargetConfiguration solver = new TargetConfiguration();
-            solver.PrepareCalculation(settings);
-            TargetInfo far = Cl(5000, 0, 0);
-            far.MatInWobj0 = World(far);
-            TargetInfoHelper.MatM2MM(ref far.MatInWobj0);
-            RobotTarget t = new RobotTarget(far, 0);
-
-            ConfigurationResult result = solver.CalculateTarget(t);
-
-            Assert.Equal(MotionErrorType.OutsideReach, t.ErrorType);
-            Assert.False(t.IsSolved);
-            Assert.True(t.HasError);
-            Assert.Equal(1, result.OutsideReach);
-            Assert.Equal(0, result.HasConfig);
-
             List<RobotInstructionNode> path;
-            result = new ConfigurationResult();
+            ConfigurationResult result = new ConfigurationResult();
+
             Assert.Equal(0, ConvertCalculator.ConvertTargetInfo2RobotPathNode(new List<TargetInfo> { Cl(0, 0, 0), Cl(5000, 0, 0) }, settings, out path, ref result));
+
             Assert.Equal(2, result.Count);
             Assert.Equal(1, result.HasConfig);
             Assert.Equal(1, result.OutsideReach);
-            Assert.True(path[0].Target1.IsSolved);
-            Assert.False(path[1].Target1.IsSolved);
             Assert.Equal(0.5, result.Reachability(false));
+            Assert.True(path[0].Target1.IsSolved);
+            RobotTarget far = path[1].Target1;
+            Assert.Equal(MotionErrorType.OutsideReach, far.ErrorType);
+            Assert.False(far.IsSolved);
+            Assert.True(far.HasError);
         }
 
         [Fact]
         public void CheckReachability_MarksEachPointReachableOrNot()
         {
             PathConvertSettings settings = Open();
-            TargetInfo near = Cl(0, 0, 0), above = Cl(0, 0, 3000);
+            TargetInfo near = Cl(100, 50, 0), above = Cl(0, 0, 3000);
             near.ErrorType = MotionErrorType.IRREACHABLE;
 
             Assert.Equal(0, ConvertCalculator.CheckReachability(new List<TargetInfo> { near, above }, settings));
@@ -160,20 +156,27 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.Equal(MotionErrorType.IRREACHABLE, above.ErrorType);
         }
 
-        [Fact]
-        public void Convert_TrackFollowingTheTargetsCarriesTheRobotToFarPoints()
+        /// <summary>A one-axis track along the world X (0 to 4 m) carrying the robot, chosen in the settings with this mode.</summary>
+        private TrackInterpolationSetting AddTrack(PathConvertSettings settings, LinearTrackInterpolationMode mode)
         {
-            PathConvertSettings settings = Open();
-            _part.UserFrame.Matrix = new Matrix4(new Vector3(2.5, 1.1, 0.3), new Vector3(0, 0, TestStation.Deg(30)));
             Mechanism rail = new Mechanism("Track", "Track", MechanismType.ExternalAxis, new[] { new DenavitHartenbergParameters(0, 0, 0, 0) },
                 new[] { JointType.Prismatic }, new[] { 0.0 }, new[] { 4.0 }, new double[1], Matrix4.Identity);
             RsMechanicalUnit track = new RsMechanicalUnit(rail, _s.Task);
             _s.Station.Irc5Controllers[0].AddMechanicalUnit(track);
             settings._robotConfigSettings.ExAxisList = new[] { null, track };
             settings._targetConfigSettings.UpdateExAxis(settings._robotConfigSettings.ExAxisList);
-            TrackInterpolationSetting follow = (TrackInterpolationSetting)settings._targetConfigSettings.ExAxisSetting[StationSetting.kTrack];
-            follow.mode = LinearTrackInterpolationMode.DeltaTrack;
-            follow.formateCurrent();
+            TrackInterpolationSetting joint = (TrackInterpolationSetting)settings._targetConfigSettings.ExAxisSetting[StationSetting.kTrack];
+            joint.mode = mode;
+            joint.formateCurrent();
+            return joint;
+        }
+
+        [Fact]
+        public void Convert_TrackFollowingTheTargetsCarriesTheRobotToFarPoints()
+        {
+            PathConvertSettings settings = Open();
+            _part.UserFrame.Matrix = new Matrix4(new Vector3(2.5, 1.1, 0.3), new Vector3(0, 0, TestStation.Deg(30)));
+            AddTrack(settings, LinearTrackInterpolationMode.DeltaTrack);
 
             List<TargetInfo> cl = new List<TargetInfo> { Cl(0, 0, 0), Cl(400, 0, 0), Cl(400, 100, 0), Cl(2500, 0, 0) };
             List<RobotInstructionNode> path;
@@ -184,14 +187,80 @@ namespace DRAVEVIO.Robotics.Tests
             {
                 RobotTarget t = path[i].Target1;
                 Matrix4 expected = World(cl[i]);
-                // The track stands at the target's position along it (millimetres), the robot on it.
+                // The track stands at the target's place along it (millimetres), the robot on it.
                 Assert.Equal(expected.Translation.x * 1000, t.ExAxisValues[0], 6);
                 Assert.True(t.IsSolved);
-                _s.Robot.Transform.Matrix = new Matrix4(new Vector3(t.ExAxisValues[0] / 1000, 0, 0));
+                _s.Robot.Transform.Matrix = new Matrix4(new Vector3(t.ExAxisValues[0] / 1000, 0, 0)) * RobotBase;
                 Near(expected.Translation, Tcp(t.Joints).Translation);
             }
             // Past the end of the track it stops at its limit.
             Assert.Equal(4000, path[3].Target1.ExAxisValues[0], 6);
+        }
+
+        private static double[] TrackValues(PathConvertSettings settings, params double[] x)
+        {
+            List<TargetInfo> cl = new List<TargetInfo>();
+            foreach (double xi in x) cl.Add(Cl(xi, 0, 0));
+            List<RobotInstructionNode> path;
+            ConfigurationResult result = new ConfigurationResult();
+            Assert.Equal(0, ConvertCalculator.ConvertTargetInfo2RobotPathNode(cl, settings, out path, ref result));
+            return path.ConvertAll(n => Math.Round(n.Target1.ExAxisValues[0], 3)).ToArray();
+        }
+
+        [Fact]
+        public void Convert_TrackKeyPointsRideOverSmallStepsBackWithoutTurning()
+        {
+            PathConvertSettings settings = Open();
+            _part.UserFrame.Matrix = new Matrix4(new Vector3(0.5, 1.1, 0.3));
+            TrackInterpolationSetting joint = AddTrack(settings, LinearTrackInterpolationMode.KeyPoint);
+            joint.StartDis = 100;
+            joint.EndDis = 300;
+            joint.ReturnValve = 50;
+
+            // The track runs from 100 to 300 mm as the path runs along the part, there and back.
+            Assert.Equal(new double[] { 100, 200, 300, 200, 100 }, TrackValues(settings, 0, 500, 1000, 500, 0));
+            // A step back shorter than the return value: the track keeps going forward over it.
+            Assert.Equal(new[] { 100, 177.333, 178.667, 300 }, TrackValues(settings, 0, 400, 380, 1000));
+            // Short steps at the far end before the way back: the track eases off from its far end.
+            Assert.Equal(new[] { 100, 300, 299.333, 298.667, 100 }, TrackValues(settings, 0, 1000, 990, 1000, 0));
+        }
+
+        [Fact]
+        public void Convert_PartOnATurnTableIsTurnedToTheSetAngleAndReached()
+        {
+            Open();
+            Mechanism turner = new Mechanism("Table", "Table", MechanismType.ExternalAxis, new[] { new DenavitHartenbergParameters(0, 0, 0, 0) },
+                new[] { JointType.Rotational }, new[] { -Math.PI }, new[] { Math.PI }, new double[1], Matrix4.Identity);
+            turner.Transform.Matrix = new Matrix4(new Vector3(1.3, 0, 0.2));
+            _s.Station.Irc5Controllers[0].AddMechanicalUnit(new RsMechanicalUnit(turner, _s.Task));
+            // The part now sits on the table, which the program does not move.
+            _part.UserFrameProgrammed = false;
+            _part.UserFrameMechanicalUnit = "Table";
+            StationSetting station = new StationSetting();
+            Assert.NotNull(station.RotaryTable);
+            TargetConfigSetting config = new TargetConfigSetting();
+            config.UpdateExAxis(station.ExAxisList);
+            PositionerInterpolationSetting table = (PositionerInterpolationSetting)config.ExAxisSetting[StationSetting.kRotaryTable];
+            table.FixedValue = 90;
+            table.formateCurrent();
+
+            List<TargetInfo> cl = new List<TargetInfo> { Cl(0, 0, 0), Cl(50, 0, 0), Cl(50, 30, 0) };
+            List<RobotInstructionNode> path;
+            ConfigurationResult result = new ConfigurationResult();
+            Assert.Equal(0, ConvertCalculator.ConvertTargetInfo2RobotPathNode(cl, new PathConvertSettings(config, station, _spindle), out path, ref result));
+
+            Assert.Equal(3, result.HasConfig);
+            Matrix4 turned = turner.Transform.GlobalMatrix * new Matrix4(new Vector3(), new Vector3(0, 0, Math.PI / 2)) * _part.ObjectFrame.Matrix;
+            for (int i = 0; i < cl.Count; i++)
+            {
+                RobotTarget t = path[i].Target1;
+                Assert.Equal(90, t.ExAxisValues[0], 9);
+                // In the part the target is where the CL point is.
+                Near(cl[i].Mat.Translation, t.MatInActiveWobj.Translation);
+                Matrix4 m = cl[i].Mat;
+                TargetInfoHelper.MatMM2M(ref m);
+                Near((turned * m).Translation, Tcp(t.Joints).Translation);
+            }
         }
 
         [Fact]
@@ -236,8 +305,9 @@ namespace DRAVEVIO.Robotics.Tests
             b.MatInWobj0 = a.MatInWobj0 * new Matrix4(new Vector3(100, 0, 0), new Vector3(0, 0, TestStation.Deg(40)));
             List<TargetInfo> input = new List<TargetInfo> { a, b };
             Matrix4 aBefore = a.MatInWobj0;
-            Matrix4 partInMm = _part.ObjectFrame.GlobalMatrix;
+            Matrix4 partInMm = _part.ObjectFrame.GlobalMatrix, baseInMm = RobotBase;
             TargetInfoHelper.MatM2MM(ref partInMm);
+            TargetInfoHelper.MatM2MM(ref baseInMm);
 
             // Turn about the tool axis: the axis and position stay, every target gets the same turn.
             List<TargetInfo> output = TargetConfigCalculater.GetAdjustedTargetInfo(input, settings);
@@ -246,8 +316,8 @@ namespace DRAVEVIO.Robotics.Tests
             {
                 Near(input[i].MatInWobj0.Translation, output[i].MatInWobj0.Translation);
                 Near(input[i].MatInWobj0.GetAxisVector(Axis.Z), output[i].MatInWobj0.GetAxisVector(Axis.Z));
-                // The target in the part is the same pose.
-                Assert.True(output[i].MatInWobj0.AlmostEquals(partInMm * output[i].MatInActiveWobj));
+                // The target in the part is the same pose in the world.
+                Assert.True((baseInMm * output[i].MatInWobj0).AlmostEquals(partInMm * output[i].MatInActiveWobj));
             }
             Near(output[0].MatInWobj0.GetAxisVector(Axis.X), output[1].MatInWobj0.GetAxisVector(Axis.X));
 
@@ -268,6 +338,68 @@ namespace DRAVEVIO.Robotics.Tests
                 Near(input[i].MatInWobj0.GetAxisVector(Axis.Y), output[i].MatInWobj0.GetAxisVector(Axis.X));
                 Near(input[i].MatInWobj0.GetAxisVector(Axis.Z), output[i].MatInWobj0.GetAxisVector(Axis.Z));
             }
+        }
+
+        private static TargetInfo InWobj0(double x, Vector3 eulerZYX, double turn)
+        {
+            TargetInfo t = new TargetInfo();
+            t.MatInWobj0 = new Matrix4(new Vector3(x, 0, 500), eulerZYX) * new Matrix4(new Vector3(), new Vector3(0, 0, turn));
+            return t;
+        }
+
+        private static Vector3 Heading(Vector3 v)
+        {
+            v.z = 0;
+            v.Normalize();
+            return v;
+        }
+
+        [Fact]
+        public void AdjustedTargets_WithoutZRotationTheTurnFollowsTheToolLean()
+        {
+            PathConvertSettings settings = Open();
+            settings._targetConfigSettings.AxisSettings.NoZRotation = true;
+            settings._targetConfigSettings.AxisSettings.AngleZ = 0;
+            // Straight down, then leaning back toward -Y, then toward -X; each with a turn of its own.
+            List<TargetInfo> input = new List<TargetInfo>
+            {
+                InWobj0(1000, new Vector3(Math.PI, 0, 0), 0.4),
+                InWobj0(1050, new Vector3(Math.PI - 0.3, 0, 0), 0.7),
+                InWobj0(1100, new Vector3(Math.PI, 0.3, 0), -1.2),
+            };
+
+            List<TargetInfo> output = TargetConfigCalculater.GetAdjustedTargetInfo(input, settings);
+
+            for (int i = 0; i < 3; i++)
+            {
+                Near(input[i].MatInWobj0.Translation, output[i].MatInWobj0.Translation);
+                Near(input[i].MatInWobj0.GetAxisVector(Axis.Z), output[i].MatInWobj0.GetAxisVector(Axis.Z));
+            }
+            // X points the way the tool leans from its tip; the upright first target takes the next one's way.
+            Near(new Vector3(0, 1, 0), Heading(output[1].MatInWobj0.GetAxisVector(Axis.X)));
+            Near(new Vector3(1, 0, 0), Heading(output[2].MatInWobj0.GetAxisVector(Axis.X)));
+            Near(new Vector3(0, 1, 0), output[0].MatInWobj0.GetAxisVector(Axis.X));
+        }
+
+        [Fact]
+        public void UpdateRobotPath_SolvesEditedTargetsAtTheirNewPlaces()
+        {
+            PathConvertSettings settings = Open();
+            List<RobotInstructionNode> path;
+            ConfigurationResult result = new ConfigurationResult();
+            Assert.Equal(0, ConvertCalculator.ConvertTargetInfo2RobotPathNode(new List<TargetInfo> { Cl(0, 0, 0), Cl(50, 0, 0) }, settings, out path, ref result));
+            List<RobotTarget> targets = path.ConvertAll(n => n.Target1);
+            // The first is lifted by 30 mm and turned, the second moved out of reach.
+            TargetInfo lifted = new TargetInfo(new Matrix4(new Vector3(0, 0, 30), new Vector3(Math.PI, 0.2, 0.5)), false, e_MotionType.Linear, 100);
+
+            Assert.Equal(0, ConvertCalculator.UpdateRobotPath(targets[0], targets, new List<Matrix4> { lifted.Mat, Cl(5000, 0, 0).Mat }, settings));
+
+            Assert.True(targets[0].IsSolved);
+            Matrix4 tcp = Tcp(targets[0].Joints), expected = World(lifted);
+            Near(expected.Translation, tcp.Translation);
+            Near(expected.GetAxisVector(Axis.X), tcp.GetAxisVector(Axis.X));
+            Near(expected.GetAxisVector(Axis.Z), tcp.GetAxisVector(Axis.Z));
+            Assert.Equal(MotionErrorType.OutsideReach, targets[1].ErrorType);
         }
 
         [Fact]

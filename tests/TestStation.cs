@@ -38,7 +38,7 @@ namespace DRAVEVIO.Robotics.Tests
             double[] min = { Deg(-180), Deg(-90), Deg(-180), Deg(-400), Deg(-125), Deg(-400) };
             Matrix4 flange = Matrix4.Identity;
             flange.Translation = new Vector3(0, 0, 0.135);
-            return new Mechanism("IRB_6axis", "IRB 6axis", MechanismType.SerialArmRobot, dh, new JointType[6], min, max, new double[6], flange);
+            return new Mechanism("Arm_6axis", "Six-axis arm", MechanismType.SerialArmRobot, dh, new JointType[6], min, max, new double[6], flange);
         }
 
         public static TestStation Open()

@@ -67,8 +67,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// <returns></returns>
         public static ActionEventLibrary Load()
         {
-            // Returns null when no user file exists, even if the system file is present; callers
-            // treat null as an empty library.
+            // Returns null when neither file exists; callers treat null as an empty library.
             ActionEventLibrary UserLib = null;//用户
             ActionEventLibrary SysLib = null;//系统
             ActionEventLibrary AllLib = null;//所有数据
@@ -95,7 +94,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 RAHelper.RACreateDirectory(ActionEventLibrary.SysDatabaseDir);
             }
 
-            if (UserLib != null)
+            if (UserLib != null || SysLib != null)
             {
                 AllLib = new ActionEventLibrary();
                 AllLib.Append(UserLib);
@@ -170,7 +169,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// <returns></returns>
         public static bool DeleteEventInUserLib(string name)
         {
-            // Throws if Load returns null because no user file exists.
+            // Throws if Load returns null because neither library file exists.
             ActionEventLibrary userLibrary = ActionEventLibrary.Load();
 
             int target = -1;
@@ -196,7 +195,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// <param name="eventName"></param>
         /// <param name="pathEvent"></param>
         /// <returns></returns>
-        public static bool GetEventByName(string eventName, out PathEvent pathEvent)
+        public static bool GetEventByName(string eventName, ref PathEvent pathEvent)
         {
             ActionEventLibrary actionEventTemplates2 = new ActionEventLibrary();
             List<string[]> allEvents = GetAllLibItem(out actionEventTemplates2);

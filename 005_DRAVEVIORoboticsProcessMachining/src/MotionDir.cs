@@ -2,7 +2,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 {
     /// <summary>
     /// The way a motion runs along an axis: by sign of the axis, or by growing or shrinking
-    /// coordinate.
+    /// coordinate; the two pairs name the same two directions.
     /// </summary>
     public enum MotionDir
     {
@@ -10,8 +10,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
         Negative,
 
-        ToBigger,
+        ToBigger = Positive,
 
-        ToSmaller
+        ToSmaller = Negative
     }
 }

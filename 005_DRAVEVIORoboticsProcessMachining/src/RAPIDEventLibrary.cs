@@ -197,15 +197,13 @@ namespace DRAVEVIO.Robotics.Process.Machining
             // break. Example: three breaks become two, then one.
             buffer = buffer.Replace("\r\n\r\n", "\r\n").Replace("\r\n\r\n", "\r\n");
             File.WriteAllText(path, buffer.ToString());
-            Console.Read();
             return true;
         }
 
         /// <summary>
-        /// Reports whether either library holds a PROC line containing "PROC p_" plus the name.
-        /// This is a substring test, so the name "ab" also matches "p_abc". If both libraries
-        /// match, the system library is checked last and IsSys ends true. Missing files are created
-        /// empty first.
+        /// Reports whether either library holds a PROC line containing "PROC p_" plus the name
+        /// plus "()". If both libraries match, the system library is checked last and IsSys ends
+        /// true. Missing files are created empty first.
         /// </summary>
         public static bool CheckNameIsDuplicateInSysAndUserLib(string neweventName, out bool IsSys)
         {
@@ -233,7 +231,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 while ((structureLine = readFile.ReadLine()) != null)
                 {
-                    if (structureLine.Contains($"PROC p_" + neweventName))
+                    if (structureLine.Contains($"PROC p_" + neweventName + "()"))
                     {
                         status = true;
                         IsSys = false;
@@ -245,7 +243,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 while ((structureLine = readFile.ReadLine()) != null)
                 {
-                    if (structureLine.Contains($"PROC p_" + neweventName))
+                    if (structureLine.Contains($"PROC p_" + neweventName + "()"))
                     {
                         status = true;
                         IsSys = true;
