@@ -413,7 +413,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 RAHelper.RACreateDirectory(sCurDir);
             }
 
-            string file = Path.Combine(strControllerDir, strFileName);
+            // The path is joined with a literal backslash, so strControllerDir is expected to have
+            // no trailing separator.
+            string file = strControllerDir + "\\" + strFileName;
             GcodeRuleLibrary ret = ReadXmlTemplate(file);
             if (ret == null)
             {
