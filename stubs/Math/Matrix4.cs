@@ -62,7 +62,7 @@ namespace DRAVEVIO.Robotics.Math
             {
                 for (int c = 0; c < 4; c++)
                 {
-                    Vector4 col = c == 0 ? x : c == 1 ? y : c == 2 ? z : t;
+                    Vector4 col = Column(c);
                     if (double.IsNaN(col.x) || double.IsNaN(col.y) || double.IsNaN(col.z) || double.IsNaN(col.w)) return true;
                 }
                 return false;
@@ -81,7 +81,7 @@ namespace DRAVEVIO.Robotics.Math
             {
                 for (int r = 0; r < 4; r++)
                 {
-                    double a = (c == 0 ? x : c == 1 ? y : c == 2 ? z : t)[r], b = (c == 0 ? m.x : c == 1 ? m.y : c == 2 ? m.z : m.t)[r];
+                    double a = Column(c)[r], b = m.Column(c)[r];
                     if (System.Math.Abs(a - b) > 1e-6) return false;
                 }
             }
@@ -110,7 +110,9 @@ namespace DRAVEVIO.Robotics.Math
         }
 
         /// <summary>Element of the rotation part, row r and column c.</summary>
-        private double R(int r, int c) { return (c == 0 ? x : c == 1 ? y : z)[r]; }
+        private Vector4 Column(int c) { return c == 0 ? x : c == 1 ? y : c == 2 ? z : t; }
+
+        private double R(int r, int c) { return Column(c)[r]; }
 
         private void SetRotation(Vector3 ax, Vector3 ay, Vector3 az)
         {
