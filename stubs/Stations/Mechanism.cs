@@ -1,8 +1,10 @@
 // Stand-in for the host's mechanism (DRAVEVIO.Robotics.RobotStudio.Stations.Mechanism): joint
 // values, home position and limits, and forward transforms computed from Denavit-Hartenberg
 // parameters in the modified (proximal) convention: each joint carries the A and Alpha of the link
-// before it, then its own Theta and D.
+// before it, then its own Theta and D. A mechanism is a graphic component: its bounding box spans its
+// base, joint frames and flange.
 using System;
+using System.Collections.Generic;
 using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
@@ -50,11 +52,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>The flange frame in the mechanism's base frame with every joint at zero.</summary>
         public Matrix4 Offset { get { return _mechanism.ChainTransform(new double[_mechanism.NumberOfJoints], _mechanism.NumberOfJoints - 1) * _local; } }
 
+        /// <summary>The flange frame in the mechanism's base frame at the present joint values.</summary>
+        internal Matrix4 LocalMatrix { get { return _mechanism.ChainTransform(_mechanism.GetJointValues(), _mechanism.NumberOfJoints - 1) * _local; } }
+
         /// <summary>The flange frame in the world at the present joint values.</summary>
-        public Matrix4 GlobalMatrix { get { return _mechanism.Transform.GlobalMatrix * _mechanism.ChainTransform(_mechanism.GetJointValues(), _mechanism.NumberOfJoints - 1) * _local; } }
+        public Matrix4 GlobalMatrix { get { return _mechanism.Transform.GlobalMatrix * LocalMatrix; } }
     }
 
-    public class Mechanism : ProjectObject
+    public class Mechanism : GraphicComponent
     {
         private readonly DenavitHartenbergParameters[] _dh;
         private readonly JointType[] _types;
@@ -70,9 +75,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsTask Task { get; internal set; }
         public string ModelName { get; set; }
 
-        /// <summary>The mechanism's base frame in the world.</summary>
-        public Transform Transform { get; private set; }
-
         internal int NumberOfJoints { get { return _dh.Length; } }
 
         /// <param name="flange">the flange frame relative to the frame of the last joint</param>
@@ -87,7 +89,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             _max = maxLimits;
             _home = home;
             _values = (double[])home.Clone();
-            Transform = new Transform();
             _flanges = new[] { new Flange(this, flange) };
         }
 
@@ -146,6 +147,20 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public Matrix4 GetJointTransform(int index)
         {
             return ChainTransform(_values, index);
+        }
+
+        /// <summary>The base, each joint's frame and the flange at the present values: the links' reach, for the bounding box.</summary>
+        internal override void CollectPoints(List<Vector3> points)
+        {
+            points.Add(new Vector3());
+            for (int i = 0; i < NumberOfJoints; i++)
+            {
+                points.Add(ChainTransform(_values, i).Translation);
+            }
+            foreach (Flange flange in _flanges)
+            {
+                points.Add(flange.LocalMatrix.Translation);
+            }
         }
 
         internal Matrix4 ChainTransform(double[] values, int last)

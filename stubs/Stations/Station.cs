@@ -7,7 +7,7 @@ using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
-    public class Station : Project
+    public partial class Station : Project
     {
         private readonly List<RsIrc5Controller> _controllers = new List<RsIrc5Controller>();
 
