@@ -6,18 +6,6 @@ using System.Collections.Generic;
 namespace DRAVEVIO.Robotics.Process.Machining.CommonData
 {
     /// <summary>
-    /// Marks which position in the tree a node entry refers to. None is the default for new nodes.
-    /// </summary>
-    public enum GuidPostioner 
-    { 
-        None,
-        CommitOnly,
-        Self, 
-        LastNode, 
-        ChildrenNode
-    }
-
-    /// <summary>
     /// Node of a Guid tree that records this node and the previous node by Guid, name and type.
     /// </summary>
     public class GuidTree

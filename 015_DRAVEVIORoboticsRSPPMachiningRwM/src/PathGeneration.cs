@@ -397,7 +397,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RwMFCInterface
         {
             double rate = para.RetreatChangeRate;  //0~100 percentage
             double force = para.GetCompoundApproachForce() * para.ZeroContactForce / 100;  //0~100 percentage, and usually negative force
-            force = Math.Abs(force); //unsigned number
+            force = System.Math.Abs(force); //unsigned number
             string text = string.Format("\tFCPressLEnd {0},{1},\\ForceChange :={2},\\ZeroContactValue := {3};\r\n",
                             targetname, speed, rate, force);
             sw.Write(text);
@@ -421,8 +421,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RwMFCInterface
             int apcount = _path.LastApproachIndex + 1;
             int procount = _path.FirstWithdrawIndex - apcount;
             int wcount = _path.Count - apcount - procount;
-            int m = Math.Max(apcount, procount);
-            m = Math.Max(m, wcount);
+            int m = System.Math.Max(apcount, procount);
+            m = System.Math.Max(m, wcount);
             _targetnameformatlength = m.ToString().Length;
         }
 

@@ -234,6 +234,18 @@ namespace DRAVEVIO.Robotics.Math
         }
 
         public override string ToString() { return string.Format("{0} {1}", t, Quaternion); }
+
+        /// <summary>Rotations about X, Y and Z (radians) that, applied as Rx * Ry * Rz, give the rotation part.</summary>
+        public Vector3 EulerXYZ
+        {
+            get
+            {
+                double ry = System.Math.Asin(System.Math.Max(-1, System.Math.Min(1, R(0, 2))));
+                if (System.Math.Abs(R(0, 2)) < 1 - 1e-12)
+                    return new Vector3(System.Math.Atan2(-R(1, 2), R(2, 2)), ry, System.Math.Atan2(-R(0, 1), R(0, 0)));
+                return new Vector3(System.Math.Atan2(R(2, 1), R(1, 1)), ry, 0);
+            }
+        }
     }
 
     public struct BoundingBox

@@ -166,14 +166,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     }
 
     /// <summary>The load a tool puts on the flange: mass (kg), centre of gravity, axes and moments of inertia.</summary>
-    public class LoadData
+    public class ToolLoadData
     {
         public double Mass { get; set; }
         public Vector3 Cog { get; set; }
         public Quaternion Aom { get; set; }
         public Vector3 Inertia { get; set; }
 
-        public LoadData()
+        public ToolLoadData()
         {
             Aom = Quaternion.Identity;
         }
@@ -183,7 +183,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public bool RobotHold { get; set; }
 
-        public LoadData LoadData { get; private set; }
+        public ToolLoadData LoadData { get; private set; }
 
         /// <summary>The tool centre point; for a held tool, relative to the robot's flange.</summary>
         public Transform Frame { get; private set; }
@@ -192,7 +192,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         {
             RobotHold = true;
             Frame = new Transform();
-            LoadData = new LoadData();
+            LoadData = new ToolLoadData();
         }
     }
 
@@ -280,5 +280,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             Parent = parent;
             Matrix = Matrix4.Identity;
         }
+
+        /// <summary>The local position (metres).</summary>
+        public Vector3 Translation { get { return Matrix.Translation; } }
     }
 }

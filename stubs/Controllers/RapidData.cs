@@ -1,0 +1,157 @@
+// Stand-in for the controller SDK's RAPID data types (DRAVEVIO.Robotics.Controllers.RapidDomain):
+// robtarget, tooldata, wobjdata, speeddata, zonedata, loaddata and the records they are made of.
+// Each holds its components as RAPID num (single precision) and ToString writes the RAPID literal,
+// e.g. [[600,0,800],[1,0,0,0],[0,0,0,0],[9E+09,9E+09,9E+09,9E+09,9E+09,9E+09]].
+using System.Globalization;
+
+namespace DRAVEVIO.Robotics.Controllers.RapidDomain
+{
+    internal static class RapidText
+    {
+        public static string Num(float value) { return value.ToString(CultureInfo.InvariantCulture); }
+
+        public static string Bool(bool value) { return value ? "TRUE" : "FALSE"; }
+    }
+
+    /// <summary>RAPID pos: a position in mm.</summary>
+    public struct Pos
+    {
+        public float X;
+        public float Y;
+        public float Z;
+
+        public override string ToString() { return "[" + RapidText.Num(X) + "," + RapidText.Num(Y) + "," + RapidText.Num(Z) + "]"; }
+    }
+
+    /// <summary>RAPID orient: a quaternion, Q1 the scalar part.</summary>
+    public struct Orient
+    {
+        public float Q1;
+        public float Q2;
+        public float Q3;
+        public float Q4;
+
+        public override string ToString()
+        {
+            return "[" + RapidText.Num(Q1) + "," + RapidText.Num(Q2) + "," + RapidText.Num(Q3) + "," + RapidText.Num(Q4) + "]";
+        }
+    }
+
+    /// <summary>RAPID confdata: the quadrants of axes 1, 4 and 6 and the configuration number.</summary>
+    public struct ConfData
+    {
+        public int Cf1;
+        public int Cf4;
+        public int Cf6;
+        public int Cfx;
+
+        public override string ToString() { return "[" + Cf1 + "," + Cf4 + "," + Cf6 + "," + Cfx + "]"; }
+    }
+
+    /// <summary>RAPID extjoint: six external axes, 9E+09 for an axis that is not used.</summary>
+    public struct ExtJoint
+    {
+        public float Eax_a;
+        public float Eax_b;
+        public float Eax_c;
+        public float Eax_d;
+        public float Eax_e;
+        public float Eax_f;
+
+        public override string ToString()
+        {
+            return "[" + RapidText.Num(Eax_a) + "," + RapidText.Num(Eax_b) + "," + RapidText.Num(Eax_c) + ","
+                + RapidText.Num(Eax_d) + "," + RapidText.Num(Eax_e) + "," + RapidText.Num(Eax_f) + "]";
+        }
+    }
+
+    /// <summary>RAPID pose: a frame.</summary>
+    public struct Pose
+    {
+        public Pos Trans;
+        public Orient Rot;
+
+        public override string ToString() { return "[" + Trans + "," + Rot + "]"; }
+    }
+
+    public struct RobTarget
+    {
+        public Pos Trans;
+        public Orient Rot;
+        public ConfData Robconf;
+        public ExtJoint Extax;
+
+        public override string ToString() { return "[" + Trans + "," + Rot + "," + Robconf + "," + Extax + "]"; }
+    }
+
+    /// <summary>RAPID loaddata: mass (kg), centre of gravity, axes of moment and the moments of inertia.</summary>
+    public struct LoadData
+    {
+        public float Mass;
+        public Pos Cog;
+        public Orient Aom;
+        public float Ix;
+        public float Iy;
+        public float Iz;
+
+        public override string ToString()
+        {
+            return "[" + RapidText.Num(Mass) + "," + Cog + "," + Aom + "," + RapidText.Num(Ix) + "," + RapidText.Num(Iy) + "," + RapidText.Num(Iz) + "]";
+        }
+    }
+
+    public struct ToolData
+    {
+        public bool Robhold;
+        public Pose Tframe;
+        public LoadData Tload;
+
+        public override string ToString() { return "[" + RapidText.Bool(Robhold) + "," + Tframe + "," + Tload + "]"; }
+    }
+
+    public struct WobjData
+    {
+        public bool Robhold;
+        public bool Ufprog;
+        public string Ufmec;
+        public Pose Uframe;
+        public Pose Oframe;
+
+        public override string ToString()
+        {
+            return "[" + RapidText.Bool(Robhold) + "," + RapidText.Bool(Ufprog) + ",\"" + Ufmec + "\"," + Uframe + "," + Oframe + "]";
+        }
+    }
+
+    /// <summary>RAPID speeddata: TCP (mm/s), reorientation (deg/s), linear and rotating external axes.</summary>
+    public struct SpeedData
+    {
+        public float V_tcp;
+        public float V_ori;
+        public float V_leax;
+        public float V_reax;
+
+        public override string ToString()
+        {
+            return "[" + RapidText.Num(V_tcp) + "," + RapidText.Num(V_ori) + "," + RapidText.Num(V_leax) + "," + RapidText.Num(V_reax) + "]";
+        }
+    }
+
+    /// <summary>RAPID zonedata: fine point or the zone sizes (mm, deg).</summary>
+    public struct ZoneData
+    {
+        public bool Finep;
+        public float Pzone_tcp;
+        public float Pzone_ori;
+        public float Pzone_eax;
+        public float Zone_ori;
+        public float Zone_leax;
+        public float Zone_reax;
+
+        public override string ToString()
+        {
+            return "[" + RapidText.Bool(Finep) + "," + RapidText.Num(Pzone_tcp) + "," + RapidText.Num(Pzone_ori) + "," + RapidText.Num(Pzone_eax) + ","
+                + RapidText.Num(Zone_ori) + "," + RapidText.Num(Zone_leax) + "," + RapidText.Num(Zone_reax) + "]";
+        }
+    }
+}
