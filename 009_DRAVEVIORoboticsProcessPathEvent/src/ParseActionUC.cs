@@ -1,6 +1,7 @@
+using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using ABBInternal.ElementToolControls;
-using ABBInternal.GUISupport;
+using DRAVEVIOInternal.ElementToolControls;
+using DRAVEVIOInternal.GUISupport;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

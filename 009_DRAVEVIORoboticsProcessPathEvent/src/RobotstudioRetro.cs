@@ -3,8 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using ABBInternal.GUISupport;
-using ABBInternal.ElementToolControls;
+using DRAVEVIOInternal.GUISupport;
+using DRAVEVIOInternal.ElementToolControls;
 using DRAVEVIO.Robotics.RobotStudio;
 using System.Diagnostics;
 

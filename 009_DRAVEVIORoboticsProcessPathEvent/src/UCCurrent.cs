@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using DRAVEVIO.Robotics.Process.App.Utility;
 using DRAVEVIO.Robotics.Process.UIControls;
 using System.Drawing;
 using DRAVEVIO.Robotics.RobotStudio;

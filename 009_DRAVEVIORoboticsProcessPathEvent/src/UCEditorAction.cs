@@ -186,7 +186,7 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
             RsActionInstruction rsActionInstruction = RobotStudioRetro.CreateActionInstruction(comboBox_Template_Template,
                 ParseActionUC.createInstructionHelper, Station.ActiveStation.ActiveTask);
             this.applyChangeIntoPathEvent(rsActionInstruction, textBox_Lib_EventName.Text, textBox_Lib_Description.Text);
-            DataUpdate(flagUpdateTree: true);
+            DataUpdate(doneOrNot: true);
             // oldName follows the applied name so a later duplicate check does not flag the
             // event's own name.
             oldName = pathEvent.Name;
@@ -371,7 +371,7 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
             this.askApplyOrNot();
             // The tree refresh runs on every close, after the optional apply. DataUpdate is called
             // with no null check, so a handler must be attached before the form closes.
-            this.DataUpdate(flagUpdateTree: true);
+            this.DataUpdate(doneOrNot: true);
         }
 
         private void button_Lib_OK_Click(object sender, EventArgs e)

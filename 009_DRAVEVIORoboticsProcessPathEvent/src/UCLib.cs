@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.RAPID;
-using DRAVEVIO.Robotics.Process.RAPID.Utility;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;

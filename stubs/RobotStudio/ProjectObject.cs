@@ -71,7 +71,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
     /// The host's undo history: changes added between BeginUndoStep and EndUndoStep form one step;
     /// Undo takes back the latest step, Redo does it again.
     /// </summary>
-    public class UndoContext
+    public partial class UndoContext
     {
         private class UndoStep
         {

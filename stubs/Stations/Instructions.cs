@@ -9,7 +9,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         WorkObject,
         ZoneData,
-        PayLoad
+        PayLoad,
+        Undefined
     }
 
     public enum TrigValidity
@@ -18,6 +19,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public class RsInstruction : ProjectObject
     {
+        private readonly RsInstructionArgumentCollection _arguments = new RsInstructionArgumentCollection();
+
+        public RsInstructionArgumentCollection InstructionArguments { get { return _arguments; } }
+
         public RsInstruction(string name) : base(name) { }
     }
 
@@ -43,15 +48,28 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     /// <summary>An instruction made from an instruction template, e.g. "SetDO".</summary>
     public class RsActionInstruction : RsInstruction
     {
-        private readonly List<RsInstructionArgument> _arguments = new List<RsInstructionArgument>();
-
         public string InstructionTemplateName { get; private set; }
-        public IList<RsInstructionArgument> InstructionArguments { get { return _arguments; } }
         public TrigValidity? TrigValidity { get; set; }
 
         public RsActionInstruction(string templateName) : base(templateName)
         {
             InstructionTemplateName = templateName;
+        }
+
+        /// <summary>An instruction of the task's description of that name, with the arguments of one of its templates.</summary>
+        public RsActionInstruction(RsTask task, string instructionName, string templateName) : this(templateName)
+        {
+            Name = instructionName;
+            foreach (RsInstructionTemplate template in task.InstructionDescriptions[instructionName].InstructionTemplates)
+            {
+                if (template.Name == templateName)
+                {
+                    foreach (RsInstructionArgument argument in template.InstructionArguments)
+                    {
+                        InstructionArguments.Add(new RsInstructionArgument(argument.Name, argument.Value) { Enabled = argument.Enabled });
+                    }
+                }
+            }
         }
     }
 
@@ -62,5 +80,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public IList<RsInstruction> Instructions { get { return _instructions; } }
 
         public RsPathProcedure(string name) : base(name) { }
+
+        public string ModuleName { get; set; }
+        public bool ShowName { get; set; }
+        public bool Synchronize { get; set; }
+        public bool Visible { get; set; }
     }
 }

@@ -94,7 +94,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
     }
 
-    public class RsTask : ProjectObject
+    public partial class RsTask : ProjectObject
     {
         private readonly List<RsDataDeclaration> _data = new List<RsDataDeclaration>();
 
