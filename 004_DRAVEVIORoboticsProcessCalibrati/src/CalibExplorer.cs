@@ -168,15 +168,18 @@ namespace DRAVEVIO.Robotics.Process.Calibration
         #endregion
         #region public methods
         /// <summary>
-        /// The calibration is removed from the collection before the name check, so its current
-        /// name does not count as a conflict. It is removed even when the rename is rejected.
+        /// The calibration is taken out of the collection for the name check, so its current name
+        /// does not count as a conflict, and put back at its place whether or not the name is taken.
         /// </summary>
         public bool TryRename(string name)
         {
             TreeNodeCalibrationCollection calibCollectNode = Parent as TreeNodeCalibrationCollection;
 
+            int index = calibCollectNode.CalibrationCollection.IndexOf(_calibration);
             calibCollectNode.CalibrationCollection.Remove(_calibration);
-            if (calibCollectNode.CalibrationCollection.IsValidRapidName(name))
+            bool valid = calibCollectNode.CalibrationCollection.IsValidRapidName(name);
+            calibCollectNode.CalibrationCollection.Insert(index, _calibration);
+            if (valid)
             {
                 this.Text = name;
                 _calibration.Name = name;

@@ -65,3 +65,12 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public event EventHandler ActiveMeasuringUnitChanged;
     }
 }
+
+namespace DRAVEVIO.Robotics.RobotStudio
+{
+    /// <summary>The host's built-in quantities that its entry controls show values in.</summary>
+    public enum BuiltinQuantity
+    {
+        Length
+    }
+}
