@@ -54,6 +54,21 @@ namespace DRAVEVIO.Robotics.Process.Motion
 		e_OutOfRange = OutOfRange,
 		e_Singularity = Singularity,
 		e_NeedLowLevelNavigation = LargeJointChange,
-		SingularityOnRoute = CircleUncertain
+		SingularityOnRoute = CircleUncertain,
+		AxisLim = OutOfRange,
+		MechJointLimitError = OutOfRange,
+		ConfigError = AxisConfiguration_Error,
+		NoValidConfigError = AxisConfiguration_Error,
+		
+		/// <summary>
+		/// States the path editor's target list shows (008 UCTargetListView): warnings in yellow, the
+		/// orientation limit in red, values not yet computed in blue. Numbered apart from the values above.
+		/// </summary>
+		ExTargetError = 20,
+		MechJointLimitHitError,
+		MechOrientationLimitHitError,
+		InvalidExtAxisValue,
+		MechOrientationLimitError,
+		DefaultValueError
 	}
 }

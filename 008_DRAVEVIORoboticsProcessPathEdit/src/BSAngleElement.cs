@@ -11,6 +11,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 		WorkAngle = 0,
 		TravelAngle = 1, 
 		RotZAngle = 2,
-		TCP_Z =3
+		TCP_Z =3,
+		EMAngle = WorkAngle
 	}
 }

@@ -6,10 +6,10 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 
-using Math = System.Math;
-
 namespace DRAVEVIO.Robotics.Process.PathEdit
 {
+    using Math = System.Math;
+
     public partial class LineGraphView : Control
     {
         const int kMarginLeft   = 15;

@@ -454,7 +454,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             // With one target the caption is set in SelectTarget to the handle's name.
             if (_selectedTargets.Count > 1)
             {
-                _setPositionTool.Caption = Resources.SetPosition + ": Multiple";
+                _setPositionTool.Caption = App.Resources.SetPosition + ": Multiple";
             }
             ToolWindow postTreeToolWindow = ToolWindowManager.SearchToolWindow(POST_TREE_STRING_ID);
             _setPositionTool.Dock(DockStyle.Top, postTreeToolWindow);
@@ -610,14 +610,14 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
                     if (IsSetPositionToolActive && _rsTarget != null)
                     {
-                        _setPositionTool.Caption = Resources.SetPosition + ": " + _rsTarget.Name;
+                        _setPositionTool.Caption = App.Resources.SetPosition + ": " + _rsTarget.Name;
                     }
                 }
                 else if (cnt == 1)
                 {
                     if (IsSetPositionToolActive)
                     {
-                        _setPositionTool.Caption = Resources.SetPosition + ": Multiple";
+                        _setPositionTool.Caption = App.Resources.SetPosition + ": Multiple";
                     }
                 }
 

@@ -122,11 +122,11 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             _graphicView.SelectedIndexChanged = GraphicViewSelectedIndexChanged;
             _graphicView.ReloadData();
 
-            _dynamicPreviewButton.Text = Resources.DynamicPreview;
-            label3.Text = Resources.MenuSmoothRotationAroundToolContact;
-            label4.Text = Resources.SelectedTargets;
-            _applyButton.Text = Resources.Apply;
-            _closeButton.Text = Resources.Close;
+            _dynamicPreviewButton.Text = App.Resources.DynamicPreview;
+            label3.Text = App.Resources.MenuSmoothRotationAroundToolContact;
+            label4.Text = App.Resources.SelectedTargets;
+            _applyButton.Text = App.Resources.Apply;
+            _closeButton.Text = App.Resources.Close;
         }
 
         private void DisableEdit(string msg)

@@ -79,11 +79,11 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             GetCurrentAnglePara();
             if (FixedToolAixs)
             {
-                _elementCombo.Items.AddRange(new object[] { Resources.TCPZAxis });
+                _elementCombo.Items.AddRange(new object[] { App.Resources.TCPZAxis });
             }
             else
             {
-                _elementCombo.Items.AddRange(new object[] { Resources.TiltAngledeg, Resources.LeadAngledeg, Resources.BeltSanderRotAngle, Resources.TCPZAxis });
+                _elementCombo.Items.AddRange(new object[] { App.Resources.TiltAngledeg, App.Resources.LeadAngledeg, App.Resources.BeltSanderRotAngle, App.Resources.TCPZAxis });
             }
         }
 
@@ -95,12 +95,12 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             _graphicView.dataSource = this;
             _graphicView.SelectedIndexChanged = GraphicViewSelectedIndexChanged;
 
-            label3.Text = Resources.MenuSmoothBeltSanderAngle;
-            label4.Text = Resources.SelectedTargets;
-            label1.Text = Resources.SmoothElement;
-            _dynamicPreviewButton.Text = Resources.DynamicPreview;
-            _applyButton.Text = Resources.Apply;
-            _closeButton.Text = Resources.Close;
+            label3.Text = App.Resources.MenuSmoothBeltSanderAngle;
+            label4.Text = App.Resources.SelectedTargets;
+            label1.Text = App.Resources.SmoothElement;
+            _dynamicPreviewButton.Text = App.Resources.DynamicPreview;
+            _applyButton.Text = App.Resources.Apply;
+            _closeButton.Text = App.Resources.Close;
         }
 
         void GetCurrentAnglePara()
@@ -265,7 +265,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         private void _elementCombo_SelectedIndexChanged(object sender, EventArgs e)
         {
             WriteYValue();
-            _yUnit = Resources.Degree;
+            _yUnit = App.Resources.Degree;
             _yAxis = "-200, -100, 0, 100, 200";
 
             // The slider is clamped to plus or minus 180 degrees for every element.

@@ -14,6 +14,8 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 
 namespace DRAVEVIO.Robotics.Process.PathEdit
 {
+    using Math = System.Math;
+
     public partial class UCSetPositionSmooth : UserControl, IToolWindowCtrl, IGraphicViewDataSource
     {
         private ToolWindow _toolWindow;
@@ -70,12 +72,12 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             _graphicView.SelectedIndexChanged = GraphicViewSelectedIndexChanged;
             _graphicView.ReloadData();
 
-            label3.Text = Resources.MenuSmoothPosition;
-            label4.Text = Resources.SelectedTargets;
-            label1.Text = Resources.SmoothElement;
-            _dynamicPreviewButton.Text = Resources.DynamicPreview;
-            _applyButton.Text = Resources.Apply;
-            _closeButton.Text = Resources.Close;
+            label3.Text = App.Resources.MenuSmoothPosition;
+            label4.Text = App.Resources.SelectedTargets;
+            label1.Text = App.Resources.SmoothElement;
+            _dynamicPreviewButton.Text = App.Resources.DynamicPreview;
+            _applyButton.Text = App.Resources.Apply;
+            _closeButton.Text = App.Resources.Close;
         }
 
         private void DisableEdit(string msg)
@@ -279,12 +281,12 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 case PositionElement.Rx:
                 case PositionElement.Ry:
                 case PositionElement.Rz:
-                    _yUnit = Resources.Degree;
+                    _yUnit = App.Resources.Degree;
                     _yAxis = "-200, -100, 0, 100, 200";
                     SetSliderRange(-180, 180);
                     break;
                 default:
-                    _yUnit = Resources.mm;
+                    _yUnit = App.Resources.mm;
                     _yAxis = "-200, -100, 0, 100, 200";
                     SetSliderRange(-200, 200);
                     break;

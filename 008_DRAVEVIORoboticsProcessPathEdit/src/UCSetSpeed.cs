@@ -26,9 +26,9 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         public UCSetSpeed()
         {
             InitializeComponent();
-            label1.Text = Resources.SpeedInfo;
-            _applyButton.Text = Resources.Apply;
-            _closeButton.Text = Resources.Close;
+            label1.Text = App.Resources.SpeedInfo;
+            _applyButton.Text = App.Resources.Apply;
+            _closeButton.Text = App.Resources.Close;
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         /// <summary>
         /// static rather than const because the value comes from resources at run time.
         /// </summary>
-        public static string CAPTION = Resources.MenuSetSpeed;
+        public static string CAPTION = App.Resources.MenuSetSpeed;
         public const string ID = "SetSpeed";
 
         public Action DidUpdate

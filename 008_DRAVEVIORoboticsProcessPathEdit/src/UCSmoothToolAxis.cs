@@ -13,7 +13,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
     public class UCSmoothToolAxis : UserControl, IToolWindowCtrl
     {
         public const string ID = @"SmoothToolAxis";
-        public static string CAPTION = Resources.MenuSmoothToolAxis;
+        public static string CAPTION = App.Resources.MenuSmoothToolAxis;
         ToolWindow _toolWindow;
         public PathEdit PathEdit { get; set; }
         public UCTargetListView TargetListView { get; set; }
@@ -67,10 +67,10 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             Controls.Add(_infoLabel);
             _infoLabel.Visible = false;
             InitializeComponent();
-            label4.Text = Resources.SelectedTargets;
-            _dynamicPreviewButton.Text = Resources.DynamicPreview;
-            _applyButton.Text = Resources.Apply;
-            _closeButton.Text = Resources.Close;
+            label4.Text = App.Resources.SelectedTargets;
+            _dynamicPreviewButton.Text = App.Resources.DynamicPreview;
+            _applyButton.Text = App.Resources.Apply;
+            _closeButton.Text = App.Resources.Close;
         }
 
         public void ReloadData()

@@ -52,12 +52,30 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
 
         public CommandBarButton(string id) : this(id, id) { }
 
-        public CommandBarButton(string id, string caption) : base(id, caption) { }
+        public CommandBarButton(string id, string caption) : base(id, caption)
+        {
+            _buttons[id] = this;
+        }
 
         /// <summary>What the host does when the button is clicked.</summary>
         public void Execute()
         {
             ExecuteCommand?.Invoke(this, new ExecuteCommandEventArgs(Id));
+        }
+
+        private static readonly Dictionary<string, CommandBarButton> _buttons = new Dictionary<string, CommandBarButton>();
+
+        /// <summary>The host's own commands.</summary>
+        static CommandBarButton()
+        {
+            DRAVEVIO.Robotics.RobotStudio.Stations.Forms.SetPositionTool.AddCommand();
+        }
+
+        /// <summary>The button made with that id, or null.</summary>
+        public static CommandBarButton FromID(string id)
+        {
+            CommandBarButton button;
+            return _buttons.TryGetValue(id, out button) ? button : null;
         }
     }
 

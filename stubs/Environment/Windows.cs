@@ -38,13 +38,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         {
             IsDisposed = true;
         }
+
+        /// <summary>The help topic of the window; the host's own tools are found by it.</summary>
+        public string HelpId { get; set; }
+
+        public Control Control { get; set; }
     }
 
     public class ToolWindow : Window
     {
         private readonly Dictionary<string, bool> _tabVisibility = new Dictionary<string, bool>();
 
-        public Control Control { get; set; }
         public Size PreferredSize { get; set; }
         public bool ActiveTab { get; set; }
 
@@ -70,6 +74,24 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
             }
             base.Dispose();
         }
+
+        /// <summary>Places the window on that side of the reference window; the stand-in main window keeps one list.</summary>
+        public void Dock(DockStyle dockStyle, ToolWindow referenceWindow)
+        {
+        }
+
+        /// <summary>Closes the window: it leaves the main window.</summary>
+        public void Close()
+        {
+            Visible = false;
+            UIEnvironment.Windows.Remove(this);
+        }
+    }
+
+    /// <summary>A document window of the main frame, such as the station's 3D view.</summary>
+    public class DocumentWindow : Window
+    {
+        public DocumentWindow(string id) : base(id) { }
     }
 
     /// <summary>The windows of the main frame, in the order they were added.</summary>
@@ -118,5 +140,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public static WindowCollection Windows { get { return _windows; } }
 
         public static IList<RibbonTab> RibbonTabs { get { return _ribbonTabs; } }
+
+        /// <summary>The ribbon tab the user has open.</summary>
+        public static RibbonTab ActiveRibbonTab { get; set; }
     }
 }

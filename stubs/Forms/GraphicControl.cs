@@ -24,6 +24,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
         {
             return null;
         }
+        /// <summary>Redraws the 3D views; the stand-in's only view is the active one.</summary>
+        public static void UpdateAll()
+        {
+            if (ActiveGraphicControl != null)
+            {
+                ActiveGraphicControl.Invalidate();
+            }
+        }
     }
 
     public class GraphicPickEventArgs : EventArgs

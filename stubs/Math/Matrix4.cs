@@ -234,6 +234,12 @@ namespace DRAVEVIO.Robotics.Math
         }
 
         public override string ToString() { return string.Format("{0} {1}", t, Quaternion); }
+
+        /// <summary>Moves the frame by offset, given along its own axes.</summary>
+        public void TranslateLocal(Vector3 offset)
+        {
+            TranslateLocal(offset.x, offset.y, offset.z);
+        }
     }
 
     public struct BoundingBox

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace DRAVEVIO.Robotics.RobotStudio
 {
-    public class ProjectObject
+    public partial class ProjectObject
     {
         private readonly AttributeCollection _attributes = new AttributeCollection();
 
@@ -41,6 +41,15 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public void Add(string key, object value) { _values[key] = value; }
 
         public bool Remove(string key) { return _values.Remove(key); }
+
+        /// <summary>The value under the key when there is one of that type.</summary>
+        public bool TryGetValue<T>(string key, out T value)
+        {
+            object found;
+            bool ok = _values.TryGetValue(key, out found) && found is T;
+            value = ok ? (T)found : default(T);
+            return ok;
+        }
 
         public IEnumerator<KeyValuePair<string, object>> GetEnumerator() { return _values.GetEnumerator(); }
 

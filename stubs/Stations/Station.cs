@@ -96,7 +96,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsTask : ProjectObject
     {
-        private readonly List<RsDataDeclaration> _data = new List<RsDataDeclaration>();
+        private readonly RsDataDeclarationCollection _data = new RsDataDeclarationCollection();
 
         private Mechanism _mechanism;
 
@@ -111,7 +111,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             }
         }
 
-        public IList<RsDataDeclaration> DataDeclarations { get { return _data; } }
+        public RsDataDeclarationCollection DataDeclarations { get { return _data; } }
 
         public RsToolData ActiveTool { get; set; }
 
@@ -154,9 +154,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             _data.Add(declaration);
         }
 
-        public IList<RsDataDeclaration> FindDataDeclarationsByType(Type type)
+        public RsDataDeclarationCollection FindDataDeclarationsByType(Type type)
         {
-            return _data.FindAll(d => type.IsInstanceOfType(d));
+            RsDataDeclarationCollection found = new RsDataDeclarationCollection();
+            found.AddRange(_data.FindAll(d => type.IsInstanceOfType(d)));
+            return found;
         }
     }
 
