@@ -246,6 +246,12 @@ namespace DRAVEVIO.Robotics.Math
                 return new Vector3(System.Math.Atan2(R(2, 1), R(1, 1)), ry, 0);
             }
         }
+
+        /// <summary>Moves the frame by offset, given along its own axes.</summary>
+        public void TranslateLocal(Vector3 offset)
+        {
+            TranslateLocal(offset.x, offset.y, offset.z);
+        }
     }
 
     public struct BoundingBox

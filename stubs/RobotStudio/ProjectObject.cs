@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace DRAVEVIO.Robotics.RobotStudio
 {
-    public class ProjectObject
+    public partial class ProjectObject
     {
         private readonly AttributeCollection _attributes = new AttributeCollection();
 
@@ -42,6 +42,15 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
         public bool Remove(string key) { return _values.Remove(key); }
 
+        /// <summary>The value under the key when there is one of that type.</summary>
+        public bool TryGetValue<T>(string key, out T value)
+        {
+            object found;
+            bool ok = _values.TryGetValue(key, out found) && found is T;
+            value = ok ? (T)found : default(T);
+            return ok;
+        }
+
         public IEnumerator<KeyValuePair<string, object>> GetEnumerator() { return _values.GetEnumerator(); }
 
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
@@ -71,7 +80,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
     /// The host's undo history: changes added between BeginUndoStep and EndUndoStep form one step;
     /// Undo takes back the latest step, Redo does it again.
     /// </summary>
-    public class UndoContext
+    public partial class UndoContext
     {
         private class UndoStep
         {
