@@ -248,27 +248,38 @@ namespace DRAVEVIO.Robotics.Tests
         public void Libraries_ToolTemplatesAndNonProcessTemplatesAreSavedAndReadBack()
         {
             CAMSetup setup = Open();
-            string userLib = Path.Combine(RSHelper.GetRSHomeFolder(), "User Library");
-            if (Directory.Exists(userLib)) Directory.Delete(userLib, true);
+            string toolFile = Path.Combine(RSHelper.GetRSHomeFolder(), "User Library", "User Tool Library", "ToolTemplateLibrary.xml");
+            string nptFile = NPTLibrary.GetUserDatabasePath();
+            // The user's own library files are moved aside and put back.
+            foreach (string f in new[] { toolFile, nptFile }) if (File.Exists(f)) File.Move(f, f + ".aside");
+            try
+            {
+                ToolTemplateLibrary tools = setup.ToolLib.Copy();
+                tools.ToolTemplateCol.Add(new ToolTemplate { Name = "Ball6", Type = CAMToolTypes.BallCutter, TD = 6, HD = 6, HL = 40 });
+                Assert.Equal("Ball6_1", tools.GetValidName("Ball6", "_", 1));
+                tools.Save();
+                NPTLibrary npt = setup.TempLib.Copy();
+                NonProcessTemplate template = new NonProcessTemplate { Name = "Dive", Note = "down at 45" };
+                template.posList.Add(new Matrix4(new Vector3(0, -30, -30)));
+                npt.ApproachCol.Add(template);
+                npt.ExportLibrary(nptFile);
 
-            ToolTemplateLibrary tools = setup.ToolLib.Copy();
-            tools.ToolTemplateCol.Add(new ToolTemplate { Name = "Ball6", Type = CAMToolTypes.BallCutter, TD = 6, HD = 6, HL = 40 });
-            Assert.Equal("Ball6_1", tools.GetValidName("Ball6", "_", 1));
-            tools.Save();
-            NPTLibrary npt = setup.TempLib.Copy();
-            NonProcessTemplate template = new NonProcessTemplate { Name = "Dive", Note = "down at 45" };
-            template.posList.Add(new Matrix4(new Vector3(0, -30, -30)));
-            npt.ApproachCol.Add(template);
-            npt.ExportLibrary(NPTLibrary.GetUserDatabasePath());
-
-            new StationSerializer().OnLoad();
-            ToolTemplate ball = CAMSetup.Instance.ToolLib.FindTemplate("Ball6");
-            Assert.Equal(CAMToolTypes.BallCutter, ball.Type);
-            Assert.Equal(40, ball.HL);
-            NonProcessTemplate dive = CAMSetup.Instance.TempLib.ApproachCol.FindTemplate("Dive");
-            Assert.Equal("down at 45", dive.Note);
-            Assert.True(Near(dive.posList[0].Translation, new Vector3(0, -30, -30)));
-            Directory.Delete(userLib, true);
+                new StationSerializer().OnLoad();
+                ToolTemplate ball = CAMSetup.Instance.ToolLib.FindTemplate("Ball6");
+                Assert.Equal(CAMToolTypes.BallCutter, ball.Type);
+                Assert.Equal(40, ball.HL);
+                NonProcessTemplate dive = CAMSetup.Instance.TempLib.ApproachCol.FindTemplate("Dive");
+                Assert.Equal("down at 45", dive.Note);
+                Assert.True(Near(dive.posList[0].Translation, new Vector3(0, -30, -30)));
+            }
+            finally
+            {
+                foreach (string f in new[] { toolFile, nptFile })
+                {
+                    File.Delete(f);
+                    if (File.Exists(f + ".aside")) File.Move(f + ".aside", f);
+                }
+            }
         }
 
         [Fact]

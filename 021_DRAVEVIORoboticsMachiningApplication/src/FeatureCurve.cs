@@ -217,11 +217,23 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             List<List<KeyValuePair<Edge, bool>>> chains = new List<List<KeyValuePair<Edge, bool>>>();
             while (left.Count > 0)
             {
-                // Start from an edge whose start meets no other edge, so an open chain runs end to end.
-                Edge first = left.FirstOrDefault(e => !left.Any(o => o != e && (Meets(End(o, false), Start(e, false)) || Meets(Start(o, false), Start(e, false))))) ?? left[0];
+                // Start from a free end of a chain (an end no other edge meets), so an open chain runs end to end.
+                Edge first = left[0];
+                bool firstReversed = false;
+                foreach (Edge e in left)
+                {
+                    bool startFree = !left.Any(o => o != e && (Meets(Start(o, false), Start(e, false)) || Meets(End(o, false), Start(e, false))));
+                    bool endFree = !left.Any(o => o != e && (Meets(Start(o, false), End(e, false)) || Meets(End(o, false), End(e, false))));
+                    if (startFree || endFree)
+                    {
+                        first = e;
+                        firstReversed = !startFree;
+                        break;
+                    }
+                }
                 left.Remove(first);
-                List<KeyValuePair<Edge, bool>> chain = new List<KeyValuePair<Edge, bool>> { new KeyValuePair<Edge, bool>(first, false) };
-                Vector3 tail = End(first, false);
+                List<KeyValuePair<Edge, bool>> chain = new List<KeyValuePair<Edge, bool>> { new KeyValuePair<Edge, bool>(first, firstReversed) };
+                Vector3 tail = End(first, firstReversed);
                 bool grown = true;
                 while (grown)
                 {

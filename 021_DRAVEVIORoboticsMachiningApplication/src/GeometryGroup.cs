@@ -26,8 +26,8 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             FrameInWobj = Matrix4.Identity;
         }
 
-        /// <summary>A group under parent (a work object) named after its kind.</summary>
-        protected GeometryGroup(CAMGroup parent) : this()
+        /// <summary>Puts a new group under parent (a work object), named after its kind.</summary>
+        protected void Place(CAMGroup parent)
         {
             Name = SyntaxChecker.GetUniqueCAMName(GetType().Name);
             Parent = parent;
@@ -218,8 +218,8 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         {
             GeometryGroup copy = (GeometryGroup)System.Activator.CreateInstance(GetType());
             copy.CopyParam(this);
+            // The copy runs on the same curves until it is generated into a container of its own.
             copy.Entity.GeomCurves = Entity.GeomCurves == null ? null : Entity.GeomCurves.Select(c => c.Clone()).ToArray();
-            copy._container = _container;
             copy.Parent = Parent;
             return copy;
         }
@@ -227,10 +227,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         /// <summary>Deletes the group, its curves' container and its operations.</summary>
         public override void Delete()
         {
-            if (Parent != null)
-            {
-                RemoveContainer();
-            }
+            RemoveContainer();
             foreach (CAMOperation op in Children.OfType<CAMOperation>().ToArray())
             {
                 op.Delete();
@@ -361,9 +358,9 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             SelectedEdges = new EdgeChain();
         }
 
-        public EdgeGeometry(CAMGroup parent) : base(parent)
+        public EdgeGeometry(CAMGroup parent) : this()
         {
-            SelectedEdges = new EdgeChain();
+            Place(parent);
         }
 
         [XmlIgnore]
@@ -477,15 +474,9 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             Repeat = 1;
         }
 
-        public ProjectionGeometry(CAMGroup parent) : base(parent)
+        public ProjectionGeometry(CAMGroup parent) : this()
         {
-            DriverCurves = new List<WireWrapper>();
-            PointSets = new List<PointSet>();
-            ProjectVector = -Vector3.ZVector;
-            Type = CreateCurveType.LineArray;
-            Interval = 0.03;
-            LineLength = 0.3;
-            Repeat = 1;
+            Place(parent);
         }
 
         public CreateCurveType Type { get; set; }
@@ -504,7 +495,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         public int Repeat { get; set; }
 
         /// <summary>Turn of the lines about the frame's Z from its X, degrees.</summary>
-        public int AngleFromX { get; set; }
+        public double AngleFromX { get; set; }
 
         public List<WireWrapper> DriverCurves { get; set; }
 
@@ -603,11 +594,9 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             PlaneRepeat = 1;
         }
 
-        public IntersectionGeometry(CAMGroup parent) : base(parent)
+        public IntersectionGeometry(CAMGroup parent) : this()
         {
-            Type = PlaneCreationType.Parallel;
-            PlaneInterval = 0.03;
-            PlaneRepeat = 1;
+            Place(parent);
         }
 
         public PlaneCreationType Type { get; set; }
@@ -672,11 +661,9 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             IsUCurve = true;
         }
 
-        public UVCurveGeometry(CAMGroup parent) : base(parent)
+        public UVCurveGeometry(CAMGroup parent) : this()
         {
-            End = 1;
-            Repeat = 1;
-            IsUCurve = true;
+            Place(parent);
         }
 
         public double Start { get; set; }
@@ -747,9 +734,9 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             PointSets = new List<PointSet>();
         }
 
-        public CustomizedGeometry(CAMGroup parent) : base(parent)
+        public CustomizedGeometry(CAMGroup parent) : this()
         {
-            PointSets = new List<PointSet>();
+            Place(parent);
         }
 
         public List<PointSet> PointSets { get; set; }
@@ -825,9 +812,9 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             PointList = new List<CAMPoint>();
         }
 
-        public PointGeometry(CAMGroup parent) : base(parent)
+        public PointGeometry(CAMGroup parent) : this()
         {
-            PointList = new List<CAMPoint>();
+            Place(parent);
         }
 
         public List<CAMPoint> PointList { get; set; }
