@@ -110,6 +110,8 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.True(Near(Position(process.First()), new Vector3(0, 0, 100)) || Near(Position(process.First()), new Vector3(300, 200, 100)));
             CAMInstructionNode approach = op.CAMPath.First(), depart = op.CAMPath.Last();
             Assert.Equal(ProcessType.ApproachStart, approach.ProcessType);
+            // Named from task, program and operation when the preferences list no parts.
+            Assert.Equal("Instruction_T_ROB1_Program_Operation_1", approach.Name);
             Assert.Equal(ProcessType.DepartEnd, depart.ProcessType);
             Assert.True(Near(Position(approach), Position(process.First()) + new Vector3(0, 0, 50)));
             Assert.True(Near(Position(depart), Position(process.Last()) + new Vector3(0, 0, 50)));
@@ -134,7 +136,7 @@ namespace DRAVEVIO.Robotics.Tests
 
             op.InterDistance = 0;
             Assert.Equal(1112, op.GenerateOperation());
-            op.InterDistance = 10;
+            op.InterDistance = 0.01;
             op.BufferDistance = 60;
             Assert.Equal(1123, op.GenerateOperation());
             op.BufferDistance = 0;

@@ -22,7 +22,8 @@ namespace DRAVEVIO.Robotics.MachiningApplication
     /// geometry group, in the order of its program. Generating it makes the contact points (CL
     /// points, mm in the work object) with their tool axis, the approach, depart and transfer
     /// moves, and converts them into robot targets and instructions through the path conversion
-    /// of Process.Machining. Lengths are in mm, angles in degrees.
+    /// of Process.Machining. Lengths are in mm and angles in degrees, but for the interpolation
+    /// settings, which are in metres and radians.
     /// </summary>
     public abstract class CAMOperation : CAMObject
     {
@@ -51,9 +52,9 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             DepartingRadius = 20;
             Transfer = TransferType.Direct;
             SafeZ = 50;
-            InterDistance = 10;
-            InterAngle = 5;
-            InterTorlerance = 0.5;
+            InterDistance = 0.01;
+            InterAngle = Globals.DegToRad(5);
+            InterTorlerance = 0.0005;
             UseMoveJForNonProcess = true;
             CCWDirection = true;
             ToolAxisVector = -Vector3.ZVector;
@@ -172,13 +173,13 @@ namespace DRAVEVIO.Robotics.MachiningApplication
 
         public PathEndSetting PathEndSetting { get; set; }
 
-        /// <summary>Step between process targets along a curve, mm.</summary>
+        /// <summary>Step between process targets along a curve, m.</summary>
         public double InterDistance { get; set; }
 
-        /// <summary>A turn of the curve sharper than this (degrees) gets a target of its own.</summary>
+        /// <summary>A turn of the curve sharper than this (radians) gets a target of its own.</summary>
         public double InterAngle { get; set; }
 
-        /// <summary>How far the chords may stray from the curve, mm.</summary>
+        /// <summary>How far the chords may stray from the curve, m.</summary>
         public double InterTorlerance { get; set; }
 
         public InterpolationMethod InterMethod { get; set; }
@@ -197,6 +198,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         /// <summary>The cutter touches on the left of the travel; otherwise on the right.</summary>
         public bool CCWDirection { get; set; }
 
+        /// <summary>With a flexible contact and side machining, the contact climbs the cutter target by target.</summary>
         public bool UseContactArea { get; set; }
 
         /// <summary>Height (mm) over which the contact climbs the cutter, target by target.</summary>
@@ -208,10 +210,10 @@ namespace DRAVEVIO.Robotics.MachiningApplication
 
         public double ApproachLength { get; set; }
 
-        /// <summary>Tilt of a linear approach about the travel direction, degrees.</summary>
+        /// <summary>Tilt (Ry, degrees) of a linear approach from the tool axis, towards the travel.</summary>
         public double ApproachAngle { get; set; }
 
-        /// <summary>Tilt of a linear approach about the side direction, degrees.</summary>
+        /// <summary>Turn (Rz, degrees) of the tilted approach about the tool axis.</summary>
         public double ApproachAngle2 { get; set; }
 
         public double ApproachArcAngle { get; set; }
@@ -451,8 +453,8 @@ namespace DRAVEVIO.Robotics.MachiningApplication
                 if (tool.ToolData.RobotHold && wobj.RobotHold) return 1105;
                 if (!tool.ToolData.RobotHold && !wobj.RobotHold) return 1106;
             }
-            if (System.Math.Abs(ApproachAngle) >= 90 || System.Math.Abs(ApproachAngle2) >= 90) return 1107;
-            if (System.Math.Abs(DepartingAngle) >= 90 || System.Math.Abs(DepartingAngle2) >= 90) return 1108;
+            if (System.Math.Abs(ApproachAngle) >= 90) return 1107;
+            if (System.Math.Abs(DepartingAngle) >= 90) return 1108;
             if (InterTorlerance <= 0) return 1110;
             if (InterAngle <= 0) return 1111;
             if (InterDistance <= 0) return 1112;
@@ -523,12 +525,58 @@ namespace DRAVEVIO.Robotics.MachiningApplication
                 node.Speed = node.SpeedInfo.TCP;
                 node.SpeedName = node.SpeedInfo.Name;
                 node.ToolContactHeight = pi.HValue;
-                node.NumberName = string.Format("{0}_{1}", ExportName, i + 1);
+                node.NumberName = InstructionName(prefs.InstructionNameComponents, pi.Type, i + 1);
                 CAMPath.Add(node);
             }
             _operationData.NeedRecalculate = false;
             Status = CAMPath.All(n => n.Targets.All(t => t.IsSolved)) ? CAMStatus.Right : CAMStatus.Wrong;
             return 0;
+        }
+
+        /// <summary>
+        /// The name of the index-th instruction from the parts the preferences list (task, program
+        /// and operation when they list none), joined by '_'; the index ends it when not listed.
+        /// </summary>
+        private string InstructionName(List<NameComponent> components, ProcessType type, int index)
+        {
+            if (components == null || components.Count == 0)
+            {
+                components = new List<NameComponent> { NameComponent.TaskName, NameComponent.ProgramName, NameComponent.OperationName };
+            }
+            CAMProgramGroup program = _programParent as CAMProgramGroup;
+            List<string> parts = new List<string>();
+            foreach (NameComponent component in components)
+            {
+                switch (component)
+                {
+                    case NameComponent.TaskName:
+                        parts.Add(CAMWorkobj == null || CAMWorkobj.Task == null ? null : CAMWorkobj.Task.Name);
+                        break;
+                    case NameComponent.ProgramName:
+                        parts.Add(_programParent == null ? null : _programParent.Name);
+                        break;
+                    case NameComponent.ProgramId:
+                        parts.Add(program == null ? null : program.ProgramID.ToString());
+                        break;
+                    case NameComponent.OperationName:
+                        parts.Add(Name);
+                        break;
+                    case NameComponent.OperationId:
+                        parts.Add(OperationID.ToString());
+                        break;
+                    case NameComponent.ProcessType:
+                        parts.Add(type.ToString());
+                        break;
+                    case NameComponent.InstructionIndex:
+                        parts.Add(index.ToString());
+                        break;
+                }
+            }
+            if (!components.Contains(NameComponent.InstructionIndex))
+            {
+                parts.Add(index.ToString());
+            }
+            return string.Join("_", parts.Where(p => !string.IsNullOrEmpty(p)));
         }
 
         private static bool IsProcess(ProcessType type)

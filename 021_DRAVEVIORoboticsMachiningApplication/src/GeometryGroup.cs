@@ -584,7 +584,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         }
     }
 
-    /// <summary>The cut area cut by a set of planes: parallel planes stepped along the frame's X, or planes turned about its Z.</summary>
+    /// <summary>The cut area cut by a set of planes: parallel planes stepped along the frame's X, or planes turned about its Z (see IntersectSurfaceByPlane).</summary>
     public class IntersectionGeometry : GeometryGroup
     {
         public IntersectionGeometry()
@@ -601,12 +601,12 @@ namespace DRAVEVIO.Robotics.MachiningApplication
 
         public PlaneCreationType Type { get; set; }
 
-        /// <summary>Distance between parallel planes (m), or turn between planes about the frame's Z (degrees).</summary>
+        /// <summary>Distance between parallel planes, m.</summary>
         public double PlaneInterval { get; set; }
 
         public int PlaneRepeat { get; set; }
 
-        /// <summary>Turn of the first plane about the frame's Z, degrees.</summary>
+        /// <summary>Turn between cylinder planes about the frame's Z, degrees.</summary>
         public double AngleFromX { get; set; }
 
         public override void CopyParam(GeometryGroup g)
@@ -630,7 +630,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             {
                 return 1013;
             }
-            if (PlaneInterval <= 0 && PlaneRepeat > 1)
+            if (Type != PlaneCreationType.Cylinder && PlaneInterval <= 0 && PlaneRepeat > 1)
             {
                 return 1014;
             }

@@ -331,24 +331,26 @@ namespace DRAVEVIO.Robotics.MachiningApplication
     /// <summary>The planes of intersection geometry.</summary>
     public static class IntersectSurfaceByPlane
     {
-        /// <summary>Each plane as a point and a normal (world): see IntersectionGeometry.</summary>
+        /// <summary>
+        /// Each plane as a point and a normal (world): parallel planes square to the frame's X,
+        /// interval (m) apart along it; cylinder planes through the frame's Z, each turned angle
+        /// (degrees) further about it from the frame's XZ plane.
+        /// </summary>
         internal static List<KeyValuePair<Vector3, Vector3>> Planes(Matrix4 frame, PlaneCreationType type, double interval, double angle, int repeat)
         {
             List<KeyValuePair<Vector3, Vector3>> planes = new List<KeyValuePair<Vector3, Vector3>>();
-            Vector3 z = frame.GetAxisVector(Axis.Z);
+            Vector3 x = frame.GetAxisVector(Axis.X);
             for (int i = 0; i < repeat; i++)
             {
-                Matrix4 turned = frame;
                 if (type == PlaneCreationType.Cylinder)
                 {
-                    turned.Rotate(frame.Translation, z, Globals.DegToRad(angle + interval * i));
+                    Matrix4 turned = frame;
+                    turned.Rotate(frame.Translation, frame.GetAxisVector(Axis.Z), Globals.DegToRad(angle * i));
                     planes.Add(new KeyValuePair<Vector3, Vector3>(frame.Translation, turned.GetAxisVector(Axis.Y)));
                 }
                 else
                 {
-                    turned.Rotate(frame.Translation, z, Globals.DegToRad(angle));
-                    Vector3 n = turned.GetAxisVector(Axis.X);
-                    planes.Add(new KeyValuePair<Vector3, Vector3>(frame.Translation + n * (interval * i), n));
+                    planes.Add(new KeyValuePair<Vector3, Vector3>(frame.Translation + x * (interval * i), x));
                 }
             }
             return planes;

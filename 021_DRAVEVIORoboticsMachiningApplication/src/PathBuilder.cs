@@ -153,7 +153,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             {
                 int last = kept[kept.Count - 1];
                 Vector3 a = samples[i].Point - samples[last].Point, b = samples[i + 1].Point - samples[i].Point;
-                bool turns = a.Length() > 1e-9 && b.Length() > 1e-9 && Globals.RadToDeg(a.Angle(b)) > _op.InterAngle;
+                bool turns = a.Length() > 1e-9 && b.Length() > 1e-9 && a.Angle(b) > _op.InterAngle;
                 if (turns || !NearChord(samples, last, i + 1))
                 {
                     kept.Add(i);
@@ -165,7 +165,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             for (int i = 1; i < corners.Count; i++)
             {
                 Sample a = corners[i - 1], b = corners[i];
-                int steps = System.Math.Max(1, (int)System.Math.Ceiling(a.Point.Distance(b.Point) / _op.InterDistance - 1e-9));
+                int steps = System.Math.Max(1, (int)System.Math.Ceiling(a.Point.Distance(b.Point) / (_op.InterDistance * 1000) - 1e-9));
                 for (int k = 1; k <= steps; k++)
                 {
                     double f = (double)k / steps;
@@ -186,7 +186,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             {
                 Vector3 p = samples[i].Point;
                 double t = len2 > 0 ? System.Math.Max(0, System.Math.Min(1, (p - a).Dot(ab) / len2)) : 0;
-                if ((a + ab * t).Distance(p) > _op.InterTorlerance)
+                if ((a + ab * t).Distance(p) > _op.InterTorlerance * 1000)
                 {
                     return false;
                 }
@@ -258,7 +258,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         {
             double h = _tool.ContactHValue;
             int n = _op.ContactAreaCycleTargetNumber;
-            if (_op.UseContactArea && _tool.SideMachining && n > 1)
+            if (_op is FlexibleContactPointOperation && _op.UseContactArea && _tool.SideMachining && n > 1)
             {
                 h += _op.ContactAreaHeight * (_processCount % n) / (n - 1);
             }
@@ -330,13 +330,14 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             return new PosInfo(e_MotionType.Linear, type, rcs, ccs, rcs, from.IsCCW) { HValue = from.HValue };
         }
 
-        /// <summary>The retract direction (away from the part) tilted by the two angles about the contact frame's X and Y.</summary>
-        private static Vector3 Retract(PosInfo p, double angle, double angle2)
+        /// <summary>The retract direction (away from the part): the tool axis tilted by ry about the contact frame's Y, turned by rz about its Z.</summary>
+        private static Vector3 Retract(PosInfo p, double ry, double rz)
         {
             Matrix4 m = p.CCSMat;
             m.Translation = new Vector3();
-            m.Rotate(m.GetAxisVector(Axis.X), Globals.DegToRad(angle));
-            m.Rotate(m.GetAxisVector(Axis.Y), Globals.DegToRad(angle2));
+            Vector3 z = m.GetAxisVector(Axis.Z);
+            m.Rotate(m.GetAxisVector(Axis.Y), Globals.DegToRad(ry));
+            m.Rotate(z, Globals.DegToRad(rz));
             return -m.GetAxisVector(Axis.Z);
         }
 
