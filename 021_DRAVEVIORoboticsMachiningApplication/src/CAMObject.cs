@@ -83,8 +83,9 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         }
 
         /// <summary>
-        /// Pastes a copy of obj, with its children, under parent, each copy under a unique name. A
-        /// copied operation keeps its tool and program and is put under parent in its place.
+        /// Pastes a copy of obj, with its children, under parent, each copy under a unique name and
+        /// with an ID of its own. A copied operation keeps its tool and program and is put under
+        /// parent in its place.
         /// </summary>
         public static CAMObject copyObject(CAMObject obj, CAMGroup parent)
         {
@@ -105,12 +106,17 @@ namespace DRAVEVIO.Robotics.MachiningApplication
                 {
                     op.ProgramParent = parent;
                 }
+                op.AcceptAdd();
                 copy = op;
             }
             else
             {
                 copy = obj.Clone();
                 copy.Parent = parent;
+                if (copy is CAMProgramGroup)
+                {
+                    ((CAMProgramGroup)copy).ProgramID = CAMProgramGroup.NextProgramID();
+                }
                 CAMGroup group = obj as CAMGroup;
                 if (group != null)
                 {

@@ -20,13 +20,19 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         /// <summary>A program under parent with the next free ID and a home position at the robot's home.</summary>
         public CAMProgramGroup(CAMGroup parent, string name)
         {
-            ProgramID = CAMSetup.Instance.ProgramRoot.Children.OfType<CAMProgramGroup>().Select(p => p.ProgramID).DefaultIfEmpty(0).Max() + 1;
+            ProgramID = NextProgramID();
             Name = name;
             hp = HomePosition.AtRobotHome(name + "_HP");
             Parent = parent;
         }
 
         public int ProgramID { get; set; }
+
+        /// <summary>One more than the highest program ID in the model.</summary>
+        internal static int NextProgramID()
+        {
+            return CAMSetup.Instance.ProgramRoot.Children.OfType<CAMProgramGroup>().Select(p => p.ProgramID).DefaultIfEmpty(0).Max() + 1;
+        }
 
         public bool enableHome { get; set; }
 
