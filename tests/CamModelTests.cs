@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DRAVEVIO.Robotics.MachiningApplication;
+using DRAVEVIO.Robotics.Process.Calibration;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Process.Machining;
@@ -219,6 +220,7 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.Equal(0, op.GenerateOperation());
             setup.Preferences.SafePlaneDefaultHeight = 123;
             setup.RapidGenerator._ExportSettings.exportUserDefinedAtts.ModuleName = "mBox";
+            setup.CalibrationCollection.Add(new CCCalibration("Calib_1"));
             List<Vector3> targets = op.RobotTargets.Select(t => t.MatInActiveWobj.Translation).ToList();
 
             StationSerializer serializer = new StationSerializer();
@@ -229,6 +231,7 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.NotSame(setup, loaded);
             Assert.Equal(123, loaded.Preferences.SafePlaneDefaultHeight);
             Assert.Equal("mBox", loaded.RapidGenerator._ExportSettings.exportUserDefinedAtts.ModuleName);
+            Assert.Equal("Calib_1", Assert.Single(loaded.CalibrationCollection).Name);
             CAMWorkobject wobj = Assert.IsType<CAMWorkobject>(Assert.Single(loaded.GeomRoot.Children));
             Assert.Same(_wBox, wobj.WorkObj);
             EdgeGeometry geom = Assert.IsType<EdgeGeometry>(Assert.Single(wobj.Children));

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using DRAVEVIO.Robotics.Process.Calibration;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 
@@ -49,6 +50,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             ProgramRoot = new ProgramRoot { Name = "Program" };
             Preferences = new MachiningPreferences();
             RapidGenerator = new RapidGenerator();
+            CalibrationCollection = new CCCalibrationCollection();
         }
 
         public GeometryRoot GeomRoot { get; internal set; }
@@ -60,6 +62,9 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         public MachiningPreferences Preferences { get; internal set; }
 
         public RapidGenerator RapidGenerator { get; internal set; }
+
+        /// <summary>The calibrations that the Support group creates and exports.</summary>
+        public CCCalibrationCollection CalibrationCollection { get; internal set; }
 
         /// <summary>The robot, tool, work object and external axes the paths are made for; read from the active task at first use.</summary>
         public StationSetting StationSettings

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using DRAVEVIO.Robotics.Process.Calibration;
 using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Process.Machining;
 
@@ -32,6 +34,8 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             public byte[] RapidGenerator { get; set; }
 
             public int HomePositionCount { get; set; }
+
+            public byte[] Calibrations { get; set; }
         }
 
         /// <summary>The station holds a saved model.</summary>
@@ -58,7 +62,8 @@ namespace DRAVEVIO.Robotics.MachiningApplication
                 Preferences = setup.Preferences,
                 StationSettings = Persistence.ToBytes(setup.StationSettings),
                 RapidGenerator = Persistence.ToBytes(setup.RapidGenerator),
-                HomePositionCount = HomePosition.hpCount
+                HomePositionCount = HomePosition.hpCount,
+                Calibrations = ToProtoBytes(setup.CalibrationCollection)
             };
             RASerializerHelper.SaveObjectToStation(kRecordName, typeof(Record), record);
             return RecordExists;
@@ -90,6 +95,13 @@ namespace DRAVEVIO.Robotics.MachiningApplication
                 setup.StationSettings = settings;
             }
             HomePosition.hpCount = record.HomePositionCount;
+            if (record.Calibrations != null)
+            {
+                using (MemoryStream stream = new MemoryStream(record.Calibrations))
+                {
+                    setup.CalibrationCollection = ProtoBuf.Serializer.Deserialize<CCCalibrationCollection>(stream);
+                }
+            }
 
             Dictionary<string, CAMGroup> groups = new Dictionary<string, CAMGroup>();
             foreach (CAMGroup root in new[] { setup.GeomRoot, setup.ToolRoot, setup.ProgramRoot })
@@ -118,6 +130,15 @@ namespace DRAVEVIO.Robotics.MachiningApplication
                 CAMStatus status = geom.Status;
                 geom.GenerateGeometry();
                 geom.Status = geom.Status == CAMStatus.Right ? status : geom.Status;
+            }
+        }
+
+        private static byte[] ToProtoBytes(CCCalibrationCollection calibrations)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                ProtoBuf.Serializer.Serialize(stream, calibrations);
+                return stream.ToArray();
             }
         }
 
