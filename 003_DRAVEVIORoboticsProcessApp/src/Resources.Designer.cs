@@ -644,6 +644,7 @@ namespace DRAVEVIO.Robotics.Process.App
         public static string PathTools => Get("PathTools");
         public static string Pattern => Get("Pattern");
         public static string PatternConfig => Get("PatternConfig");
+        public static string Pause => Get("Pause");
         public static string PleaseCreateOperationFirst => Get("PleaseCreateOperationFirst");
         public static string PleaseSelectAPartFirst => Get("PleaseSelectAPartFirst");
         public static string PleaseSelectGeometry => Get("PleaseSelectGeometry");

@@ -69,6 +69,14 @@ namespace DRAVEVIO.Robotics.Process.Motion
 		MechOrientationLimitHitError,
 		InvalidExtAxisValue,
 		MechOrientationLimitError,
-		DefaultValueError
+		DefaultValueError,
+		
+		/// <summary>
+		/// Names that 012's quick simulator reads: OutOfReach for OutsideReach, then a target outside
+		/// the workspace on a linear move or by a workspace rule. Numbered apart from the values above.
+		/// </summary>
+		OutOfReach = OutsideReach,
+		OutOfWorkspaceMovel = 30,
+		OutOfWorkspaceRule
 	}
 }

@@ -117,7 +117,11 @@ namespace DRAVEVIO.Robotics.Process.Simulation{
         /// <summary>
         /// The mechanical unit, RAPID task or EIO-I not ready for motion
         /// </summary>
-        NotReady             = 16384
+        NotReady             = 16384,
+        /// <summary>
+        /// The name UCTargetBar reads for NotReady: no target reached yet
+        /// </summary>
+        IsNoTarget           = NotReady
         
     }
 

@@ -573,6 +573,10 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 					break;
 				}
 
+				// The points on the way to this target are inserted before it, once, so they are
+				// checked first.
+				this.Data.Interpolate(this.Data.CurrentIndex);
+
 				// When a collision stops the run with CollisionStop set, CurrentIndex is not
 				// advanced, so Resume starts again at the colliding target.
 				if (!this.CheckTarget(this.Data.CurrentIndex))
@@ -689,7 +693,9 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 			else
 			{
 				base.Stop();
-				// A stop while running rewinds to the first target and redraws only that target.
+				// A stop while running ends the run, rewinds to the first target and redraws only
+				// that target.
+				this._cancellationPending = true;
 				this.Data.CurrentIndex = 0;
 				if (this.OnUpdate != null)
 				{

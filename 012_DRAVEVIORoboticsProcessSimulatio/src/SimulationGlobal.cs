@@ -1,6 +1,7 @@
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.Discovery;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
+using DRAVEVIO.Robotics.Process.Motion;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using System.Collections.Generic;

@@ -16,7 +16,7 @@ namespace DRAVEVIO.Robotics.Controllers
         RobotStudio
     }
 
-    public class ControllerInfo
+    public partial class ControllerInfo
     {
         internal RsIrc5Controller StationController { get; private set; }
 
@@ -49,7 +49,7 @@ namespace DRAVEVIO.Robotics.Controllers
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
-    public class Controller
+    public partial class Controller
     {
         public ControllerInfo Info { get; private set; }
         public string Name { get { return Info.Name; } }
@@ -73,7 +73,7 @@ namespace DRAVEVIO.Robotics.Controllers
 namespace DRAVEVIO.Robotics.Controllers.Discovery
 {
     /// <summary>Finds the virtual controllers of the active station; it scans no network.</summary>
-    public class NetworkScanner
+    public partial class NetworkScanner
     {
         public ControllerInfoCollection Controllers { get; private set; }
 
@@ -99,7 +99,7 @@ namespace DRAVEVIO.Robotics.Controllers.Discovery
 
 namespace DRAVEVIO.Robotics.Controllers.RapidDomain
 {
-    public class Task
+    public partial class Task
     {
         public string Name { get; private set; }
 
@@ -110,10 +110,11 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         {
             Name = task.Name;
             Motion = task.Mechanism != null;
+            StationTask = task;
         }
     }
 
-    public class Rapid
+    public partial class Rapid
     {
         private readonly RsIrc5Controller _controller;
 

@@ -23,3 +23,43 @@ namespace DRAVEVIO.Robotics.Controllers.ConfigurationDomain
     {
     }
 }
+
+namespace DRAVEVIO.Robotics.Controllers.EventLogDomain
+{
+    /// <summary>The event log of a controller.</summary>
+    public class EventLog
+    {
+    }
+}
+
+namespace DRAVEVIO.Robotics.Controllers.Messaging
+{
+    /// <summary>A message queue of a controller.</summary>
+    public class MessageQueue
+    {
+    }
+}
+
+namespace DRAVEVIO.Robotics.Controllers.MotionDomain
+{
+    /// <summary>The motion system of a controller.</summary>
+    public class MotionSystem
+    {
+    }
+}
+
+namespace DRAVEVIO.Robotics.Controllers.SafetyDomain
+{
+    /// <summary>The safety controller of a controller.</summary>
+    public class SafetyController
+    {
+    }
+}
+
+namespace DRAVEVIO.Robotics.Controllers.UserDomain
+{
+    /// <summary>The user authorization system of a controller.</summary>
+    public class UserAuthorizationSystem
+    {
+    }
+}

@@ -73,7 +73,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
     }
 
-    public class RsPathProcedure : ProjectObject
+    public partial class RsPathProcedure : ProjectObject
     {
         private readonly List<RsInstruction> _instructions = new List<RsInstruction>();
 

@@ -12,7 +12,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public enum MechanismType
     {
         Robot,
-        SerialArmRobot,
+        /// <summary>A robot arm: 007's Kin and 012's collision detector take the same robot as either.</summary>
+        SerialArmRobot = Robot,
         ExternalAxis
     }
 
@@ -59,7 +60,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public Matrix4 GlobalMatrix { get { return _mechanism.Transform.GlobalMatrix * LocalMatrix; } }
     }
 
-    public class Mechanism : GraphicComponent
+    public partial class Mechanism : GraphicComponent
     {
         private readonly DenavitHartenbergParameters[] _dh;
         private readonly JointType[] _types;

@@ -28,7 +28,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
     }
 
-    public class RsIrc5Controller : ProjectObject
+    public partial class RsIrc5Controller : ProjectObject
     {
         private readonly List<RsTask> _tasks = new List<RsTask>();
         private readonly List<RsMechanicalUnit> _units = new List<RsMechanicalUnit>();

@@ -42,7 +42,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     }
 
     /// <summary>A target in the station: a robtarget shown in its work object.</summary>
-    public class RsTarget : ProjectObject
+    public partial class RsTarget : ProjectObject
     {
         private RsWorkObject _workObject;
 
