@@ -49,14 +49,14 @@ namespace DRAVEVIO.Robotics.Tests
             return c;
         }
 
-        /// <summary>A generated operation along the top edge whose midpoint (in the box's frame) is given.</summary>
-        public CAMOperation AddOperation(Vector3 edgeMidPoint)
+        /// <summary>A generated operation along the top edge whose midpoint (in the box's frame) is given, in Program or the program given.</summary>
+        public CAMOperation AddOperation(Vector3 edgeMidPoint, CAMProgramGroup program = null)
         {
             Face top = Box.Bodies[0].Faces.Single(f => f.GetEdges().All(e => e.StartVertex.Position.z > 0.09 && e.EndVertex.Position.z > 0.09));
             EdgeGeometry geom = new EdgeGeometry(Wobj);
             geom.SelectedEdges.BuildChain(top.GetEdges().Where(e => e.MidPoint.Distance(edgeMidPoint) < 1e-6));
             geom.GenerateGeometry();
-            CAMOperation op = new FixedContactPointOperation(geom, Tool, Program);
+            CAMOperation op = new FixedContactPointOperation(geom, Tool, program ?? Program);
             op.AcceptAdd();
             op.GenerateOperation();
             return op;

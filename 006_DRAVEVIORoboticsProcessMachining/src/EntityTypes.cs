@@ -3,7 +3,9 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
     public enum EntityType
     {
         Wobj,
-        Cutter
+        Cutter,
+        isWobj = Wobj,
+        isTool = Cutter
     }
 
 
@@ -11,7 +13,9 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
     {
         Rotational,
         Prismatic,
-        Undefined
+        Undefined,
+        Free,
+        Revolute = Rotational
     }
 
     public enum MotionErrorType
@@ -28,7 +32,29 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
         WristFlip = 5,
         LargeJointChange = 6,
         CircleUncertain = 7,
-        Collision = 9
+        Collision = 9,
+        /// <summary>
+        /// The names the data exchange writes from the path solver's errors and reads back, with
+        /// the values above where they mean the same.
+        /// </summary>
+        NONE = None,
+        OK = None,
+        UNKNOWN = Other,
+        Unknown = Other,
+        POINT_UNREACHABLE = OutsideReach,
+        Unreachable = OutsideReach,
+        JOINT_BEYOND_LIMIT = OutOfRange,
+        AtMechanicalLimit = OutOfRange,
+        WRIST_SINGULARITY = Singularity,
+        ConfigurationError = 10,
+        CONFIGURATION_ERROR = ConfigurationError,
+        CONFIGURATION_OFFSET_NOT_ALLOWED_ON_ROBOT,
+        SHOULDER_SINGULARITY,
+        ELBOW_SINGULARITY,
+        NearCollLevel85,
+        NearCollLevel91,
+        NearCollLevel105,
+        Red
     }
 
 
@@ -45,7 +71,8 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
     {
         None,
         Shrink,
-        Extend
+        Extend,
+        NA = None
     }
 
 
@@ -54,14 +81,18 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
 
         Zig,
         Zigzag,
-        None
+        None,
+        Parallel,
+        Perpendicular,
+        NA = None
     }
 
     public enum PowerPacTag
     {
         Mpp,
         CAMCovert,
-        None
+        None,
+        IsPowerPac = Mpp
     }
 
     public enum ProcessType
@@ -84,6 +115,63 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
         SafePosition,
         StartSearch,
         Virtual,
+        /// <summary>
+        /// The moves, actions and processes of the machining paths, by their names there.
+        /// </summary>
+        PathOpimize,
+        RapidMoveInstruction,
+        RetrunToTheStartHome,
+        CirclularMove,
+        CircularArcTransitionWithTheFlange,
+        CircularArcTransitionWithTheAngle,
+        CircularArcTransitionToTheFlangeSurface,
+        PerpendicularToFlangeInternal,
+        PerpendicularToFlangeExternal,
+        PerpendicularToFlangeExternalWithContactLineEdge,
+        SpindleOpen,
+        SpindleClose,
+        SpindleRotate,
+        MinimumQuantityLubrication,
+        WaitingTime,
+        WaitDI,
+        PreTouch,
+        PostTouch,
+        IndependentAxes,
+        IndependentCoord,
+        ExternalMachine,
+        Move,
+        Normal,
+        Machining,
+        Milling,
+        Drill,
+        DrillGundrill,
+        Drilling,
+        Tapping,
+        Grinding,
+        Burring,
+        Deburring,
+        Deglue_PD,
+        Clipping,
+        Flanging,
+        Stretch,
+        Setp,
+        CabinetMouth,
+        Waterjet,
+        Arc,
+        Welding,
+        WeldAC,
+        WeldDC,
+        spotwelding,
+        Gluing,
+        SpraybondingBead,
+        SpraybondingHandrun,
+        Riveting,
+        RiveNut,
+        Twisting,
+        LightMarking,
+        Measuring,
+        noprocess,
+        Undefined,
         Max
     }
 
@@ -96,7 +184,17 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
         Linear = 0,
         Joint = 1,
         Circular = 2,
-        AbsJoint = 3
+        AbsJoint = 3,
+        fine,
+        nozone,
+        JTrigger,
+        MoveL = Linear,
+        MoveJ = Joint,
+        MoveC = Circular,
+        MoveAbsJ = AbsJoint,
+        linear = Linear,
+        joint = Joint,
+        @default = None
     }
 
 
@@ -104,8 +202,8 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
     {
         MPP,
         CAMConvert,
-        UDE
-
+        UDE,
+        IsMPPData = MPP
     }
 
     public enum TaskType
@@ -126,7 +224,14 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
         NodeLevel,
         SafePlaneLevel,
         HomePositionLevel,
-        None
+        None,
+        Process = ProcessLevel,
+        operationlevel = OperationLevel,
+        Wobj = GeometryLevel,
+        Cutter = CutterLevel,
+        MachiningData = NodeLevel,
+        SafePlane = SafePlaneLevel,
+        HomePosition = HomePositionLevel
     }
 
     public enum SafePathType
@@ -149,7 +254,10 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
         Use_Approach_Departing,
         Lift_Safe_Height,
         Direct,
-        None
+        None,
+        SafeZ,
+        Scurve,
+        NA = None
     }
 
     #region Cutter Mach Object property
@@ -162,7 +270,10 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
         Linear,
         Arc,
         Select_Template,
-        None
+        None,
+        Block,
+        Line = Linear,
+        NA = None
     }
 
     public enum CutterTypes
@@ -173,7 +284,13 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
         Swallow_Cutter,
         SphericalTipCutter,
         CylinderCutter,
-        None
+        None,
+        TCutter = T_Cutter,
+        ChamferCutter = Chamfer_Cutter,
+        FlameCutter = Flame_Cutter,
+        SwallowCutter = Swallow_Cutter,
+        BallCutter = SphericalTipCutter,
+        Unknown = None
     }
 
     public enum DepartingType
@@ -182,14 +299,21 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
         Arc,
         Select_Template,
         Same_as_Approach,
-        None
+        None,
+        Block,
+        Back,
+        Line = Linear,
+        NA = None
     }
 
     public enum ToolAxisType
     {
         Part_Normal,
         Fixed_Axis,
-        None
+        None,
+        WO,
+        Default = Part_Normal,
+        UserDefined = Fixed_Axis
     }
 
     public enum ToolRollType
@@ -197,7 +321,11 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
         FOLLOW_TYPE,
         FIXED_TOOL_AXIS,
         Z_AXIS_ROTATION,
-        None
+        None,
+        BackTrack,
+        External,
+        FirstMatInfo,
+        NA = None
     }
     #endregion Cutter Mach Object property
 

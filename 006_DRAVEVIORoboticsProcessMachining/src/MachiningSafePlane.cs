@@ -7,7 +7,9 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
     public enum SafePlaneMountEnum
     {
         CurrentWobj,
-        WCS
+        WCS,
+        WO = CurrentWobj,
+        Global = WCS
     }
 
     public class MachiningSafePlane : MachObject

@@ -77,6 +77,30 @@ namespace DRAVEVIO.Robotics.Process.Motion
 		/// </summary>
 		OutOfReach = OutsideReach,
 		OutOfWorkspaceMovel = 30,
-		OutOfWorkspaceRule
+		OutOfWorkspaceRule,
+		
+		/// <summary>
+		/// Names that 018's data exchange maps to and from the common data model: the solver's
+		/// errors by their names there, with the values above where they mean the same. Numbered
+		/// apart from the values above.
+		/// </summary>
+		UNKNOWN = Other,
+		Unknow = Other,
+		OtherError = Other,
+		OK = None,
+		POINT_UNREACHABLE = OutsideReach,
+		Unreachable = OutsideReach,
+		JOINT_BEYOND_LIMIT = OutOfRange,
+		AtMechanicalLimit = OutOfRange,
+		WRIST_SINGULARITY = Singularity,
+		CONFIGURATION_ERROR = AxisConfiguration_Error,
+		ConfigurationError = AxisConfiguration_Error,
+		CONFIGURATION_OFFSET_NOT_ALLOWED_ON_ROBOT = 40,
+		SHOULDER_SINGULARITY,
+		ELBOW_SINGULARITY,
+		NearCollLevel85,
+		NearCollLevel91,
+		NearCollLevel105,
+		Red
 	}
 }

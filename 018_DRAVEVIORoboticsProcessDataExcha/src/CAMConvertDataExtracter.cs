@@ -359,13 +359,13 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
             return list;
         }
 
-        public static List<PathEvent> PathEventExtractFunc(List<PathEvent> resPathEvents)
+        public static List<Machining.PathEvent> PathEventExtractFunc(List<Machining.PathEvent> resPathEvents)
         {
             // A null list becomes a new empty list. A non-null list is returned as the same
             // instance.
             if (resPathEvents == null)
             {
-                return new List<PathEvent>();
+                return new List<Machining.PathEvent>();
             }
             return resPathEvents;
         }

@@ -221,9 +221,9 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
             syncRobotInstructionNode.ToolContactHeight = resRobotInstructionNode.ToolContactHeight;
             syncRobotInstructionNode.StatusInt = resRobotInstructionNode.StatusInt;
         }
-        public static List<PathEvent> PathEventLibExtractFunc()
+        public static List<Machining.PathEvent> PathEventLibExtractFunc()
         {
-            List<PathEvent> output = new List<PathEvent>();
+            List<Machining.PathEvent> output = new List<Machining.PathEvent>();
             ActionEventLibrary myActionEventLibrary;
 
             List<string[]> itemsStrList = new List<string[]>();
@@ -254,7 +254,7 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
             
             for (int i = 0; i < itemsStrList.Count; i++)
             {
-                PathEvent curEvent = new PathEvent();
+                Machining.PathEvent curEvent = new Machining.PathEvent();
                 // Column 3 selects the source library. A RAPID item also needs column 4 to be a
                 // boolean string for the pre/post flag, or Convert.ToBoolean throws a
                 // FormatException.
@@ -264,7 +264,7 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
                         curESop = string.Empty;
                     string order = itemsStrList[i][0];
                     bool isPreEvent = System.Convert.ToBoolean(itemsStrList[i][4]);
-                    RAPIDEventLibrary.GetEventByName(order, isPreEvent, ref curECommonEvent, ref curESop);
+                    RAPIDEventLibrary.GetEventByName(order, isPreEvent, out curECommonEvent, out curESop);
                     curEvent = EventConverter.ConvertTypingRAPID2PathEvent(order, curECommonEvent, curESop);
                 }
                 else

@@ -13,11 +13,12 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
                 targetData = Matrix4.Identity;
                 return;
             }
-            // Only translation and XYZ Euler rotation are carried over, so any scale or shear in
-            // the source is lost; isMPP has no effect here.
+            // Only translation and rotation are carried over, so any scale or shear in the source
+            // is lost; isMPP has no effect here. The rotation is read from the quaternion, which is
+            // what a saved matrix keeps (its Euler angles are not saved).
             Matrix4 temp4 = Matrix4.Identity;
             temp4.Translation = resData.Translation;
-            temp4.EulerXYZ = resData.EulerXYZ;
+            temp4.Quaternion = new Quaternion(resData.Quaternion.q1, resData.Quaternion.q2, resData.Quaternion.q3, resData.Quaternion.q4);
             targetData = temp4;
         }
         /// <summary>

@@ -52,19 +52,19 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
 
                 switch (tool)
                 {
-                    case ChamferCutter _:
+                    case MachiningApplication.ChamferCutter _:
                         currentCutters.Type = CutterTypes.ChamferCutter;
                         break;
 
-                    case TCutter _:
+                    case MachiningApplication.TCutter _:
                         currentCutters.Type = CutterTypes.TCutter;
                         break;
 
-                    case SwallowCutter _:
+                    case MachiningApplication.SwallowCutter _:
                         currentCutters.Type = CutterTypes.SwallowCutter;
                         break;
 
-                    case FlameCutter _:
+                    case MachiningApplication.FlameCutter _:
                         currentCutters.Type = CutterTypes.FlameCutter;
                         break;
 
@@ -185,7 +185,7 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
         static CoordAttachment FindCoordAttachmentbyRS(RsToolData tooldata)
         {
             CoordAttachment coordAttachment = new CoordAttachment();
-            Attachment attachment = tooldata.FindAttachmentRecursiveUpwards() == null ? null : tooldata.FindAttachmentRecursiveUpwards();
+            var attachment = tooldata.FindAttachmentRecursiveUpwards() == null ? null : tooldata.FindAttachmentRecursiveUpwards();
             // The entity type is set before the null check, but it is discarded when no attachment
             // is found.
             coordAttachment.entityType = EntityType.isTool;
@@ -704,7 +704,7 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
         /// </summary>
         /// <param name="resOperationData"></param>
         /// <returns></returns>
-        public static PathStartEndEvent PathStartEndEventExtractFunc(OperationData resOperationData)
+        public static PathStartEndEvent PathStartEndEventExtractFunc(Machining.OperationData resOperationData)
         {
             PathStartEndEvent result = new PathStartEndEvent();
 
@@ -1049,7 +1049,7 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
         static CoordAttachment FindCoordAttachmentbyRS(RsWorkObject Wobj)
         {
             CoordAttachment coordAttachment = new CoordAttachment();
-            Attachment attachment = Wobj.FindAttachmentRecursiveUpwards() == null ? null: Wobj.FindAttachmentRecursiveUpwards();
+            var attachment = Wobj.FindAttachmentRecursiveUpwards() == null ? null: Wobj.FindAttachmentRecursiveUpwards();
 
 
             // A work object with no attachment up its hierarchy gets a null CoordAttachment.

@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using Newtonsoft.Json.Linq;
 
 namespace DRAVEVIO.Robotics.Process.DataExchanger
 {
@@ -125,7 +126,51 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
             {
                 jsonString = reader.ReadToEnd();
             }
-            return jsonString;
+            return MergeParts(zip, jsonString);
+        }
+
+        /// <summary>
+        /// A v2 package (as SaveProcessFile writes it) names each part's entry in the process entry:
+        /// the parts are put back in their places, so that the result reads as one process. Other
+        /// versions hold the whole process in that entry and are returned as they are.
+        /// </summary>
+        private static string MergeParts(ZipArchive zip, string jsonString)
+        {
+            JObject process = JObject.Parse(jsonString);
+            if ((string)process["Version"] != "v2")
+            {
+                return jsonString;
+            }
+            Func<JToken, JToken> part = name =>
+            {
+                using (var reader = new StreamReader(zip.GetEntry((string)name).Open(), Encoding.UTF8))
+                {
+                    return JToken.Parse(reader.ReadToEnd());
+                }
+            };
+            JObject data = (JObject)process["Data"];
+            foreach (JObject program in data["ProgramCollection"])
+            {
+                program["Data"] = new JObject
+                {
+                    ["HP"] = program["HP"],
+                    ["EnableHome"] = program["EnableHome"],
+                    ["OperationList"] = new JArray(program["Operations"].Select(part))
+                };
+            }
+            data["Layout"]["ModelData"] = new JArray(data["Layout"]["ModelData"].Select(part));
+            foreach (string list in new[] { "ExAxis", "CutterCollection", "WobjCollection" })
+            {
+                data[list] = new JArray(data[list].Select(part));
+            }
+            data["EventLibrary"] = part(data["EventLibrary"][0]);
+            JObject sysData = (JObject)data["SysDataList"];
+            data["SysDataList"] = new JObject
+            {
+                ["speedInfos"] = (string)sysData["SpeedInfo"] == "" ? null : part(sysData["SpeedInfo"]),
+                ["zoneInfos"] = (string)sysData["ZoneInfo"] == "" ? null : part(sysData["ZoneInfo"])
+            };
+            return process.ToString();
         }
     }
 }

@@ -3,7 +3,7 @@
 namespace DRAVEVIO.Robotics.Controllers.FileSystemDomain
 {
     /// <summary>The file system of a controller.</summary>
-    public class FileSystem
+    public partial class FileSystem
     {
     }
 }
@@ -11,7 +11,7 @@ namespace DRAVEVIO.Robotics.Controllers.FileSystemDomain
 namespace DRAVEVIO.Robotics.Controllers.IOSystemDomain
 {
     /// <summary>An IO signal of a controller.</summary>
-    public class Signal
+    public partial class Signal
     {
     }
 }

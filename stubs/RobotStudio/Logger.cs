@@ -53,5 +53,10 @@ namespace DRAVEVIO.Robotics.RobotStudio
         {
             AddMessage(new LogMessage(text, LogMessageSeverity.Information));
         }
+
+        public static void AddMessage(string text, LogMessageSeverity severity)
+        {
+            AddMessage(new LogMessage(text, severity));
+        }
     }
 }

@@ -2,6 +2,7 @@
 // station's list of them): which object, such as a work object, is attached to which, such as a part.
 // Plain records; moving the parent does not move the child here.
 using System.Collections.Generic;
+using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
@@ -22,5 +23,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             AttachmentParent = parent;
             AttachmentChild = child;
         }
+
+        /// <summary>Where the child sits in the parent's frame.</summary>
+        public Matrix4 Offset { get; set; } = Matrix4.Identity;
     }
 }

@@ -14,13 +14,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         Robot,
         /// <summary>A robot arm: 007's Kin and 012's collision detector take the same robot as either.</summary>
         SerialArmRobot = Robot,
-        ExternalAxis
+        ExternalAxis,
+        /// <summary>A track or positioner that moves the robot or the work: 018 takes external axes as either.</summary>
+        ExternalPositioner = ExternalAxis
     }
 
     public enum JointType
     {
         Rotational,
-        Prismatic
+        Prismatic,
+        Free,
+        Revolute = Rotational
     }
 
     public class DenavitHartenbergParameters

@@ -219,6 +219,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             ObjectFrame = new Transform(UserFrame);
             UserFrameMechanicalUnit = string.Empty;
         }
+
+        /// <summary>The size (m) its frame is drawn at, and whether it is shown.</summary>
+        public double FrameSize { get; set; } = 0.1;
+        public bool UIVisible { get; set; } = true;
     }
 
     public class RsMechanicalUnit : ProjectObject
@@ -284,6 +288,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
 
         /// <summary>The local position (metres).</summary>
-        public Vector3 Translation { get { return Matrix.Translation; } }
+        public Vector3 Translation
+        {
+            get { return Matrix.Translation; }
+            set { Matrix4 m = Matrix; m.Translation = value; Matrix = m; }
+        }
     }
 }

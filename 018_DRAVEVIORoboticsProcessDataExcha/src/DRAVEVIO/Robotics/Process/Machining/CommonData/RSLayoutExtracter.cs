@@ -2,6 +2,7 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 namespace DRAVEVIO.Robotics.Process.Machining.CommonData
 {
     public partial class RSLayoutExtracter
