@@ -748,6 +748,7 @@ namespace DRAVEVIO.Robotics.Process.App
         public static string SeeWhatsNew => Get("SeeWhatsNew");
         public static string SELECT_TARGET_IN_LIST => Get("SELECT_TARGET_IN_LIST");
         public static string SelectAll => Get("SelectAll");
+        public static string SelectController => Get("SelectController");
         public static string SelectedColumns => Get("SelectedColumns");
         public static string SelectedCurve => Get("SelectedCurve");
         public static string SelectedEdges => Get("SelectedEdges");
@@ -830,6 +831,7 @@ namespace DRAVEVIO.Robotics.Process.App
         public static string SwitchUseRAPID => Get("SwitchUseRAPID");
         public static string Sync => Get("Sync");
         public static string SynctoHMI => Get("SynctoHMI");
+        public static string SystemName => Get("SystemName");
         public static string Target => Get("Target");
         public static string TARGET_CONFIG_TAG => Get("TARGET_CONFIG_TAG");
         public static string TARGET_PAGE2_SOLVABILITY => Get("TARGET_PAGE2_SOLVABILITY");
