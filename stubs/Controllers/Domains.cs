@@ -56,6 +56,14 @@ namespace DRAVEVIO.Robotics.Controllers.SafetyDomain
     }
 }
 
+namespace DRAVEVIO.Robotics.Controllers.UserAccounts
+{
+    /// <summary>A user account of a controller.</summary>
+    public class UserAccount
+    {
+    }
+}
+
 namespace DRAVEVIO.Robotics.Controllers.UserDomain
 {
     /// <summary>The user authorization system of a controller.</summary>

@@ -29,7 +29,9 @@ namespace DRAVEVIO.Robotics.Controllers
     /// <summary>The run level of a controller's system; a started system runs in AutoRun.</summary>
     public enum Level
     {
-        AutoRun
+        AutoRun,
+        /// <summary>The emulator's name for a started system's level: ready to run.</summary>
+        ControllerReady = AutoRun
     }
 
     public enum NetworkScannerSearchCriterias

@@ -11,6 +11,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public string CommandId { get; private set; }
 
         public ExecuteCommandEventArgs(string commandId) { CommandId = commandId; }
+
+        public string Id { get { return CommandId; } }
     }
 
     public delegate void ExecuteCommandEventHandler(object sender, ExecuteCommandEventArgs e);
@@ -77,6 +79,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
             CommandBarButton button;
             return _buttons.TryGetValue(id, out button) ? button : null;
         }
+        /// <summary>The state of a toggle button.</summary>
+        public bool DefaultChecked { get; set; }
+
+        public bool IsChecked { get { return DefaultChecked; } }
+
+        public bool Enabled { get; set; } = true;
     }
 
     public class CommandBarGalleryPopup : CommandBarControl

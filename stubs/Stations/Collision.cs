@@ -67,7 +67,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         None,
         NearMiss,
-        Collision
+        Collision,
+        /// <summary>The emulator's name for two components in contact: they collide.</summary>
+        Touch = Collision
     }
 
     public enum CollisionEvent

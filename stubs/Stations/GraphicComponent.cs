@@ -21,7 +21,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
     }
 
-    public class GraphicComponent : ProjectObject
+    public partial class GraphicComponent : ProjectObject
     {
         internal GraphicComponentCollection Owner;
 
@@ -168,7 +168,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
     }
 
-    public class GraphicComponentCollection : ProjectObjectCollection<GraphicComponent>
+    public partial class GraphicComponentCollection : ProjectObjectCollection<GraphicComponent>
     {
         internal GraphicComponentCollection(ProjectObject owner) : base(owner) { }
 

@@ -14,13 +14,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         Running,
         Paused,
         Completed,
-        Failed
+        Failed,
+        /// <summary>The emulator's names for a running simulation, which executes the RAPID programs.</summary>
+        Started = Running,
+        ExecutingRapid = Running
     }
 
     public enum VirtualTimeMode
     {
         Estimated,
-        Sim
+        Sim,
+        Scalable
     }
 
     public class TaskConfiguration
@@ -125,7 +129,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
 
         /// <summary>Starts the programs of the simulated controllers' active tasks; fails when one cannot run.</summary>
-        public static void StartAsync()
+        public static System.Threading.Tasks.Task StartAsync()
         {
             foreach (ProjectObject obj in ActiveConfiguration.SimulatedObjects)
             {
@@ -140,12 +144,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                         && !controller.VirtualController.CanRun(task))
                     {
                         SetState(SimulationState.Failed);
-                        return;
+                        return System.Threading.Tasks.Task.CompletedTask;
                     }
                 }
             }
             RunControllers(true);
             SetState(SimulationState.Running);
+            return System.Threading.Tasks.Task.CompletedTask;
         }
 
         public static void PauseAsync()
@@ -176,6 +181,16 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                     controller.VirtualController.Running = run;
                 }
             }
+        }
+
+        /// <summary>Stops a simulation that is not stopped already.</summary>
+        public static System.Threading.Tasks.Task StopAsync()
+        {
+            if (_state != SimulationState.Stopped)
+            {
+                Stop();
+            }
+            return System.Threading.Tasks.Task.CompletedTask;
         }
 
         private static void SetState(SimulationState state)
