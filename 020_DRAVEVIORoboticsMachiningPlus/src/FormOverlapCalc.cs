@@ -5,6 +5,7 @@ using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.MachiningApplication;
 using DRAVEVIO.Robotics.Process.App;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
@@ -84,11 +85,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 }
             }
 
-            m_lbRatio.Text = Resources.OverlappingRatio;
+            m_lbRatio.Text = AppResources.OverlappingRatio;
             m_numericTextBoxRatio.Value = Ratio;
 
-            m_btnOK.Text = Resources.OK;
-            m_btnCancel.Text = Resources.Cancel;
+            m_btnOK.Text = AppResources.OK;
+            m_btnCancel.Text = AppResources.Cancel;
 
             if (m_comboSel.Items.Count > 0)
             {
@@ -98,7 +99,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             {
                 // With no usable tool the form closes during Load and then shows the warning.
                 this.Close();
-                MessageBox.Show(Resources.NoValidToolForCalculatingOverlappingRatio);
+                MessageBox.Show(AppResources.NoValidToolForCalculatingOverlappingRatio);
             }
             
         }
@@ -148,7 +149,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             // what enforces it; 100 would give a zero step.
             if (m_numericTextBoxRatio.Value >= 100 || m_numericTextBoxRatio.Value < 0)
             {
-                MessageBox.Show(Resources.InvalidOverlappingRatio);
+                MessageBox.Show(AppResources.InvalidOverlappingRatio);
                 return;
             }
 

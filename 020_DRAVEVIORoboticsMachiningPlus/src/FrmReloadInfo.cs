@@ -5,6 +5,7 @@ using DRAVEVIO.Robotics.AppFx;
 using DRAVEVIO.Robotics.MachiningApplication;
 using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
@@ -19,9 +20,9 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         {
             InitializeComponent();
 
-            this.Text = Resources.ReloadInfo;
-            BtnOK.Text = Resources.OK;
-            BtnCancel.Text = Resources.Cancel;
+            this.Text = AppResources.ReloadInfo;
+            BtnOK.Text = AppResources.OK;
+            BtnCancel.Text = AppResources.Cancel;
 
             string InfoString = "";
             foreach (targetfileInfo temp in setinfolist)

@@ -13,6 +13,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
@@ -50,13 +51,13 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             GraphicPicker.GraphicPick += new GraphicPickEventHandler(GraphicPicker_GraphicPick);
 
             InitializeComponent();
-            m_grpFaces.Text = Resources.SelectedFaces;
-            this.m_btnOK.Text = Resources.OK;
-            this.m_btnCancel.Text = Resources.Cancel;
+            m_grpFaces.Text = AppResources.SelectedFaces;
+            this.m_btnOK.Text = AppResources.OK;
+            this.m_btnCancel.Text = AppResources.Cancel;
 
-            toolTip1.SetToolTip(m_pbInfo, Resources.Tip_SupportRectangleSelection);
-            toolTip1.SetToolTip(m_btnDel, Resources.Tip_DeleteSelectedFace);
-            toolTip1.SetToolTip(m_btnAll, Resources.SelectAll);
+            toolTip1.SetToolTip(m_pbInfo, AppResources.Tip_SupportRectangleSelection);
+            toolTip1.SetToolTip(m_btnDel, AppResources.Tip_DeleteSelectedFace);
+            toolTip1.SetToolTip(m_btnAll, AppResources.SelectAll);
 
             // Update face wrappers
             this.m_lboxSelList.Items.Clear();
@@ -152,7 +153,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         {
             // The list box count equals _selObjects.Count because the two are kept in step.
             var count = m_lboxSelList.Items.Count;
-            _numLabel.Text = count + " " + Resources.Item;
+            _numLabel.Text = count + " " + AppResources.Item;
         }
 
         public void ResumeFaceColor()

@@ -21,6 +21,7 @@ using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.Simulation;
 using DRAVEVIO.Robotics.AppFx;
 using DRAVEVIO.Robotics.RSPP.Machining.RwMFCInterface;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
@@ -196,75 +197,75 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         {
             // Group and popup order here sets their order on the ribbon. It is also the traversal
             // order that the enable backup and restore depend on.
-            RibbonGroup CAMObjectGrp = new RibbonGroup(RIBBONGROUP_CAMOBJECT_ID, Resources.MachiningObjects);
+            RibbonGroup CAMObjectGrp = new RibbonGroup(RIBBONGROUP_CAMOBJECT_ID, AppResources.MachiningObjects);
             _ribbonTab.Groups.Add(CAMObjectGrp);
             // Every popup's click button shares the popup's id, so clicking the popup face runs
             // that id's case in btn_ExecuteCommand. For example, POP_GEOMETRY creates a geometry.
             CommandBarGalleryPopup popupGeometry = AddPopupToRibbonGroup(CAMObjectGrp, POP_GEOMETRY,
-                Resources.Geometry, "", ResManager.GetImage("_03_Create_Geometry_Button_32_32"), ResManager.GetImage("_03_Create_Geometry_Button_32_32"));
-            this.AddButtonToPopup(popupGeometry, RibbonMenu.BTN_CADMODEL_ID, Resources.ImportCADModel, "", ResManager.GetImage("xx_import_cad_model"), ResManager.GetImage("xx_import_cad_model"));
-            this.AddButtonToPopup(popupGeometry, RibbonMenu.BTN_CREATE_WOBJ, Resources.CreateWorkObject, "", ResManager.GetImage("_02_Create_WorkObject_Button_32_32_for_ribbon_menu"), ResManager.GetImage("_02_Create_WorkObject_Button_32_32_for_ribbon_menu"));
-            this.AddButtonToPopup(popupGeometry, RibbonMenu.BTN_CREATE_GEOM, Resources.CreateGeometry, "", ResManager.GetImage("_03_Create_Geometry_Button_32_32"), ResManager.GetImage("_03_Create_Geometry_Button_32_32"));
-            this.AddButtonToPopup(popupGeometry, RibbonMenu.BTN_CHECK_HEAL_GEOM, Resources.CheckHealModel, "", ResManager.GetImage("xx_heal_cad_model"), ResManager.GetImage("xx_heal_cad_model"));
+                AppResources.Geometry, "", ResManager.GetImage("_03_Create_Geometry_Button_32_32"), ResManager.GetImage("_03_Create_Geometry_Button_32_32"));
+            this.AddButtonToPopup(popupGeometry, RibbonMenu.BTN_CADMODEL_ID, AppResources.ImportCADModel, "", ResManager.GetImage("xx_import_cad_model"), ResManager.GetImage("xx_import_cad_model"));
+            this.AddButtonToPopup(popupGeometry, RibbonMenu.BTN_CREATE_WOBJ, AppResources.CreateWorkObject, "", ResManager.GetImage("_02_Create_WorkObject_Button_32_32_for_ribbon_menu"), ResManager.GetImage("_02_Create_WorkObject_Button_32_32_for_ribbon_menu"));
+            this.AddButtonToPopup(popupGeometry, RibbonMenu.BTN_CREATE_GEOM, AppResources.CreateGeometry, "", ResManager.GetImage("_03_Create_Geometry_Button_32_32"), ResManager.GetImage("_03_Create_Geometry_Button_32_32"));
+            this.AddButtonToPopup(popupGeometry, RibbonMenu.BTN_CHECK_HEAL_GEOM, AppResources.CheckHealModel, "", ResManager.GetImage("xx_heal_cad_model"), ResManager.GetImage("xx_heal_cad_model"));
 
             CommandBarGalleryPopup popupTool = AddPopupToRibbonGroup(CAMObjectGrp, POP_TOOL,
-                Resources.Tool, "", ResManager.GetImage("treenode_tooling_right_32_1"), ResManager.GetImage("treenode_tooling_right_32_1"));
-            this.AddButtonToPopup(popupTool, RibbonMenu.BTN_CREATE_TOOL, Resources.CreateTool, "", ResManager.GetImage("treenode_tooling_right_32_1"), ResManager.GetImage("treenode_tooling_right_32_1"));
-            this.AddButtonToPopup(popupTool, RibbonMenu.BTN_TOOL_LIBRARY, Resources.ToolLibrary, "", ResManager.GetImage("_04_Tool_Library_entry_button_32_32"), ResManager.GetImage("_04_Tool_Library_entry_button_32_32"));
+                AppResources.Tool, "", ResManager.GetImage("treenode_tooling_right_32_1"), ResManager.GetImage("treenode_tooling_right_32_1"));
+            this.AddButtonToPopup(popupTool, RibbonMenu.BTN_CREATE_TOOL, AppResources.CreateTool, "", ResManager.GetImage("treenode_tooling_right_32_1"), ResManager.GetImage("treenode_tooling_right_32_1"));
+            this.AddButtonToPopup(popupTool, RibbonMenu.BTN_TOOL_LIBRARY, AppResources.ToolLibrary, "", ResManager.GetImage("_04_Tool_Library_entry_button_32_32"), ResManager.GetImage("_04_Tool_Library_entry_button_32_32"));
 
             CommandBarGalleryPopup popupProgram = AddPopupToRibbonGroup(CAMObjectGrp, POP_PROGRAM,
-              Resources.Program, "", ResManager.GetImage("treenode_property_32"), ResManager.GetImage("treenode_property_32"));
-            this.AddButtonToPopup(popupProgram, RibbonMenu.BTN_CREATE_PROGRAM, Resources.CreateProgramGroup, "", ResManager.GetImage("treenode_property_32"), ResManager.GetImage("treenode_property_32"));
+              AppResources.Program, "", ResManager.GetImage("treenode_property_32"), ResManager.GetImage("treenode_property_32"));
+            this.AddButtonToPopup(popupProgram, RibbonMenu.BTN_CREATE_PROGRAM, AppResources.CreateProgramGroup, "", ResManager.GetImage("treenode_property_32"), ResManager.GetImage("treenode_property_32"));
 
             CommandBarGalleryPopup popupOperation = AddPopupToRibbonGroup(CAMObjectGrp, POP_OPERATION,
-              Resources.Operation, "", ResManager.GetImage("xx_create_operation"), ResManager.GetImage("xx_create_operation"));
-            this.AddButtonToPopup(popupOperation, RibbonMenu.BTN_CREATE_POLISHING_OPR, Resources.CreateOperation, "", ResManager.GetImage("xx_create_operation"), ResManager.GetImage("xx_create_operation"));
+              AppResources.Operation, "", ResManager.GetImage("xx_create_operation"), ResManager.GetImage("xx_create_operation"));
+            this.AddButtonToPopup(popupOperation, RibbonMenu.BTN_CREATE_POLISHING_OPR, AppResources.CreateOperation, "", ResManager.GetImage("xx_create_operation"), ResManager.GetImage("xx_create_operation"));
 
 
             // Path Tools
-            RibbonGroup PathToolGrp = new RibbonGroup(RIBBONGROUP_PATH_TOOL, Resources.PathTools);
+            RibbonGroup PathToolGrp = new RibbonGroup(RIBBONGROUP_PATH_TOOL, AppResources.PathTools);
             _ribbonTab.Groups.Add(PathToolGrp);
 
             CommandBarGalleryPopup popupSimulation = AddPopupToRibbonGroup(PathToolGrp, POP_SIMULATION,
-                Resources.Simulation, "", ResManager.GetImage("simulation_32"), ResManager.GetImage("simulation_32"));
-            this.AddButtonToPopup(popupSimulation, RibbonMenu.BTN_SIMULATE, Resources.Simulate, "", ResManager.GetImage("simulation_32"), ResManager.GetImage("simulation_32"));
-            this.AddButtonToPopup(popupSimulation, RibbonMenu.BTN_COLLISION_SET, Resources.SimulationSetting, "", ResManager.GetImage("convert_321"), ResManager.GetImage("convert_321"));
+                AppResources.Simulation, "", ResManager.GetImage("simulation_32"), ResManager.GetImage("simulation_32"));
+            this.AddButtonToPopup(popupSimulation, RibbonMenu.BTN_SIMULATE, AppResources.Simulate, "", ResManager.GetImage("simulation_32"), ResManager.GetImage("simulation_32"));
+            this.AddButtonToPopup(popupSimulation, RibbonMenu.BTN_COLLISION_SET, AppResources.SimulationSetting, "", ResManager.GetImage("convert_321"), ResManager.GetImage("convert_321"));
 
             CommandBarGalleryPopup popupPathEditor = AddPopupToRibbonGroup(PathToolGrp, POP_PATH_EDITOR,
-             Resources.PathEditor, "", ResManager.GetImage("robotpatheditor_321"), ResManager.GetImage("robotpatheditor_321"));
-            this.AddButtonToPopup(popupPathEditor, RibbonMenu.BTN_PATH_EDITOR, Resources.PathEditor, "", ResManager.GetImage("robotpatheditor_321"), ResManager.GetImage("robotpatheditor_321"));
-            this.AddButtonToPopup(popupPathEditor, RibbonMenu.BTN_PATH_OPTIMIZE, Resources.PathOptimize, "", ResManager.GetImage("optimizerobotpath_321"), ResManager.GetImage("optimizerobotpath_321"));
+             AppResources.PathEditor, "", ResManager.GetImage("robotpatheditor_321"), ResManager.GetImage("robotpatheditor_321"));
+            this.AddButtonToPopup(popupPathEditor, RibbonMenu.BTN_PATH_EDITOR, AppResources.PathEditor, "", ResManager.GetImage("robotpatheditor_321"), ResManager.GetImage("robotpatheditor_321"));
+            this.AddButtonToPopup(popupPathEditor, RibbonMenu.BTN_PATH_OPTIMIZE, AppResources.PathOptimize, "", ResManager.GetImage("optimizerobotpath_321"), ResManager.GetImage("optimizerobotpath_321"));
 
             CommandBarGalleryPopup popupExport = AddPopupToRibbonGroup(PathToolGrp, POP_EXPORT,
-                Resources.Export, "", ResManager.GetImage("exportrapid_321"), ResManager.GetImage("exportrapid_321"));
-            this.AddButtonToPopup(popupExport, RibbonMenu.BTN_EXPORT_SETTING, Resources.ExportSettings, "", ResManager.GetImage("exportsetting_32"), ResManager.GetImage("exportsetting_32"));
-            this.AddButtonToPopup(popupExport, RibbonMenu.BTN_EXPORT, Resources.ExportRAPID, "", ResManager.GetImage("exportrapid_321"), ResManager.GetImage("exportrapid_321"));
-            this.AddButtonToPopup(popupExport, RibbonMenu.BTN_EXPORTMFC, Resources.ExportToRWMFC, "", ResManager.GetImage("_66_Export_Force_control_code_32_321"), ResManager.GetImage("_66_Export_Force_control_code_32_321"));
+                AppResources.Export, "", ResManager.GetImage("exportrapid_321"), ResManager.GetImage("exportrapid_321"));
+            this.AddButtonToPopup(popupExport, RibbonMenu.BTN_EXPORT_SETTING, AppResources.ExportSettings, "", ResManager.GetImage("exportsetting_32"), ResManager.GetImage("exportsetting_32"));
+            this.AddButtonToPopup(popupExport, RibbonMenu.BTN_EXPORT, AppResources.ExportRAPID, "", ResManager.GetImage("exportrapid_321"), ResManager.GetImage("exportrapid_321"));
+            this.AddButtonToPopup(popupExport, RibbonMenu.BTN_EXPORTMFC, AppResources.ExportToRWMFC, "", ResManager.GetImage("_66_Export_Force_control_code_32_321"), ResManager.GetImage("_66_Export_Force_control_code_32_321"));
            
             // Support
-            RibbonGroup SupportGrp = new RibbonGroup(RIBBONGROUP_SUPPORT, Resources.Support);
+            RibbonGroup SupportGrp = new RibbonGroup(RIBBONGROUP_SUPPORT, AppResources.Support);
             _ribbonTab.Groups.Add(SupportGrp);
 
             CommandBarGalleryPopup popupCalibration = AddPopupToRibbonGroup(SupportGrp, POP_CALIBRATION,
-                Resources.Calibration, "", ResManager.GetImage("calibration_32"), ResManager.GetImage("calibration_32"));
+                AppResources.Calibration, "", ResManager.GetImage("calibration_32"), ResManager.GetImage("calibration_32"));
             // The calibration buttons use literal ids. These strings must match the literals in
             // btn_ExecuteCommand exactly.
-            this.AddButtonToPopup(popupCalibration, "BtnCalibrationExpolorer", Resources.CalibrationList, "", ResManager.GetImage("calibration_32"), ResManager.GetImage("calibration_32"));
-            this.AddButtonToPopup(popupCalibration, "BtnCalibrationRobotHoldTool", Resources.CreateCalibrationRobotHoldTool, "", ResManager.GetImage("calibration_32"), ResManager.GetImage("calibration_32"));
-            this.AddButtonToPopup(popupCalibration, "BtnCalibrationRobotHoldWobj", Resources.CreateCalibrationRobotHoldWorkObject, "", ResManager.GetImage("calibration_32"), ResManager.GetImage("calibration_32"));
-            this.AddButtonToPopup(popupCalibration, "BtnCalibrationExport", Resources.Export, "", ResManager.GetImage("exportrapid_321"), ResManager.GetImage("exportrapid_321"));
+            this.AddButtonToPopup(popupCalibration, "BtnCalibrationExpolorer", AppResources.CalibrationList, "", ResManager.GetImage("calibration_32"), ResManager.GetImage("calibration_32"));
+            this.AddButtonToPopup(popupCalibration, "BtnCalibrationRobotHoldTool", AppResources.CreateCalibrationRobotHoldTool, "", ResManager.GetImage("calibration_32"), ResManager.GetImage("calibration_32"));
+            this.AddButtonToPopup(popupCalibration, "BtnCalibrationRobotHoldWobj", AppResources.CreateCalibrationRobotHoldWorkObject, "", ResManager.GetImage("calibration_32"), ResManager.GetImage("calibration_32"));
+            this.AddButtonToPopup(popupCalibration, "BtnCalibrationExport", AppResources.Export, "", ResManager.GetImage("exportrapid_321"), ResManager.GetImage("exportrapid_321"));
 
-            RibbonGroup HelpGrp = new RibbonGroup(RIBBONGROUP_HELP, Resources.Help);
+            RibbonGroup HelpGrp = new RibbonGroup(RIBBONGROUP_HELP, AppResources.Help);
             _ribbonTab.Groups.Add(HelpGrp);
-            this.AddButtonToRibbonGroup(HelpGrp, BTN_PREFERENCES, Resources.Preferences, "", ResManager.GetImage("editstation_16"), ResManager.GetImage("editstation_32"));
+            this.AddButtonToRibbonGroup(HelpGrp, BTN_PREFERENCES, AppResources.Preferences, "", ResManager.GetImage("editstation_16"), ResManager.GetImage("editstation_32"));
           
             CommandBarGalleryPopup popupHelp = AddPopupToRibbonGroup(HelpGrp, POP_HELP,
-              Resources.Help, "", ResManager.GetImage("general_helpbook_32"), ResManager.GetImage("general_helpbook_32"));
-            AddButtonToPopup(popupHelp, RibbonMenu.BTN_HELP_CONTENTS, Resources.Contents, Resources.HelpContents, ResManager.GetImage("general_helpbook_32"), ResManager.GetImage("general_helpbook_32"));
-            AddButtonToPopup(popupHelp, RibbonMenu.BTN_HELP_TUTORIALIS, Resources.Tutorials, "", ResManager.GetImage("general_helpbook_32"), ResManager.GetImage("general_helpbook_32"));
-            AddButtonToPopup(popupHelp, RibbonMenu.BTN_HELP_PRODUCT_INFORMATION, Resources.ProductInformation, "", ResManager.GetImage("general_helpbook_32"), ResManager.GetImage("general_helpbook_32"));            
-            AddButtonToPopup(popupHelp, RibbonMenu.BTN_HELP_CHECK_UPDATE, Resources.CheckForUpdates, "", ResManager.GetImage("general_helpbook_32"), ResManager.GetImage("general_helpbook_32"));            
-            AddButtonToPopup(popupHelp, RibbonMenu.BTN_HELP_ABOUT, Resources.About, Resources.AboutMachining, ResManager.GetImage("general_helpbook_32"), ResManager.GetImage("general_helpbook_32"));
+              AppResources.Help, "", ResManager.GetImage("general_helpbook_32"), ResManager.GetImage("general_helpbook_32"));
+            AddButtonToPopup(popupHelp, RibbonMenu.BTN_HELP_CONTENTS, AppResources.Contents, AppResources.HelpContents, ResManager.GetImage("general_helpbook_32"), ResManager.GetImage("general_helpbook_32"));
+            AddButtonToPopup(popupHelp, RibbonMenu.BTN_HELP_TUTORIALIS, AppResources.Tutorials, "", ResManager.GetImage("general_helpbook_32"), ResManager.GetImage("general_helpbook_32"));
+            AddButtonToPopup(popupHelp, RibbonMenu.BTN_HELP_PRODUCT_INFORMATION, AppResources.ProductInformation, "", ResManager.GetImage("general_helpbook_32"), ResManager.GetImage("general_helpbook_32"));            
+            AddButtonToPopup(popupHelp, RibbonMenu.BTN_HELP_CHECK_UPDATE, AppResources.CheckForUpdates, "", ResManager.GetImage("general_helpbook_32"), ResManager.GetImage("general_helpbook_32"));            
+            AddButtonToPopup(popupHelp, RibbonMenu.BTN_HELP_ABOUT, AppResources.About, AppResources.AboutMachining, ResManager.GetImage("general_helpbook_32"), ResManager.GetImage("general_helpbook_32"));
             // The test entry is added only when CAMTestContext.CanTest is true when the ribbon is
             // built. It does not appear later if that value changes.
             if (CAMTestContext.CanTest)
@@ -272,18 +273,18 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 
             UIHelper.ShowFreeHand();
 
-            RibbonGroup PathPreviewGrp = new RibbonGroup(RIBBONGROUP_PATH_PREVIEW, Resources.PathPreview);
+            RibbonGroup PathPreviewGrp = new RibbonGroup(RIBBONGROUP_PATH_PREVIEW, AppResources.PathPreview);
             _ribbonTab.Groups.Add(PathPreviewGrp);
 
             #region Visual Studio Code
             CommandBarComboBox pathPreviewTabCombo = new CommandBarComboBox("PathPreviewTypeComboBox");
-            pathPreviewTabCombo.Caption = Resources.PathPreviewType;
-            pathPreviewTabCombo.HelpText = Resources.PathPreviewHelp;
+            pathPreviewTabCombo.Caption = AppResources.PathPreviewType;
+            pathPreviewTabCombo.HelpText = AppResources.PathPreviewHelp;
             pathPreviewTabCombo.Width = 100;
             // Item order must follow the PathPreviewType values, because the selected index is
             // cast to and from that enum. The first item is index 0.
-            pathPreviewTabCombo.Items.Add(new CommandBarComboBoxItem(Resources.ContactPath));
-            pathPreviewTabCombo.Items.Add(new CommandBarComboBoxItem(Resources.RobotPath));
+            pathPreviewTabCombo.Items.Add(new CommandBarComboBoxItem(AppResources.ContactPath));
+            pathPreviewTabCombo.Items.Add(new CommandBarComboBoxItem(AppResources.RobotPath));
             // The handler is attached before SelectedIndex is set, so setting the index may raise
             // SelectionChanged. That writes the same preference back and refreshes the preview
             // during construction.
@@ -292,14 +293,14 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             PathPreviewGrp.Controls.Add(pathPreviewTabCombo);
             PathPreviewGrp.SetControlLayout(pathPreviewTabCombo, RibbonControlLayout.Small, RibbonControlLayout.Small, RibbonControlLayout.Small);
 
-            CommandBarButton btnFrame = CreateCommandBarButton(BTN_PATHPREVIEW_SHOW_FRAME, Resources.Frame, ResManager.GetImage("xx_show_frame_16_16"), Resources.FrameHelp);
+            CommandBarButton btnFrame = CreateCommandBarButton(BTN_PATHPREVIEW_SHOW_FRAME, AppResources.Frame, ResManager.GetImage("xx_show_frame_16_16"), AppResources.FrameHelp);
             // Both toggle buttons start in the checked state saved in the preferences and flip
             // from there on each click.
             btnFrame.DefaultChecked = CAMSetup.Instance.Preferences.PathPreviewShowFrame;
             PathPreviewGrp.Controls.Add(btnFrame);
             PathPreviewGrp.SetControlLayout(btnFrame, RibbonControlLayout.Large, RibbonControlLayout.Large, RibbonControlLayout.Large);
 
-            CommandBarButton btnPath = CreateCommandBarButton(BTN_PATHPREVIEW_SHOW_PATH, Resources.Path, ResManager.GetImage("quicksim_verifypath_161"), Resources.PathHelp);
+            CommandBarButton btnPath = CreateCommandBarButton(BTN_PATHPREVIEW_SHOW_PATH, AppResources.Path, ResManager.GetImage("quicksim_verifypath_161"), AppResources.PathHelp);
             btnPath.DefaultChecked = CAMSetup.Instance.Preferences.PathPreviewShowPath;
             PathPreviewGrp.Controls.Add(btnPath);
             PathPreviewGrp.SetControlLayout(btnPath, RibbonControlLayout.Large, RibbonControlLayout.Large, RibbonControlLayout.Large);
@@ -503,7 +504,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                     this.Click_About();
                     break;
                 case RibbonMenu.BTN_HELP_PRODUCT_INFORMATION:
-                    RAApp.OpenURL(Resources.ProductInformationURL);
+                    RAApp.OpenURL(AppResources.ProductInformationURL);
                     break;
                 case RibbonMenu.BTN_HELP_CHECK_UPDATE:
                     CheckForUpdates();
@@ -528,7 +529,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             // The width is set before docking so the docked window opens at 240 pixels. The
             // explorer is a single shared instance, so repeated clicks reuse the same control.
             CalibrationExplorer.Instance.Width = 240;
-            ToolWindowManager.Add("CalibrationExplorer", Resources.Calibrations, CalibrationExplorer.Instance, DockStyle.Right, RibbonMenu.THIS_ADDIN_ID);
+            ToolWindowManager.Add("CalibrationExplorer", AppResources.Calibrations, CalibrationExplorer.Instance, DockStyle.Right, RibbonMenu.THIS_ADDIN_ID);
             // The collection is assigned after adding the window, and then the tree is rebuilt
             // from it.
             CalibrationExplorer.Instance.CalibrationCollection = CAMSetup.Instance.CalibrationCollection;
@@ -540,11 +541,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             // Each mode uses its own window id, so the robot-holds-tool editor and the
             // robot-holds-workobject editor can be open at the same time.
             if (robotHoldWobj)
-                ToolWindowManager.Add("CalibrationCreateEditorIdRobotHoldWobj", Resources.CreateCalibrationRobotHoldWorkObject,
+                ToolWindowManager.Add("CalibrationCreateEditorIdRobotHoldWobj", AppResources.CreateCalibrationRobotHoldWorkObject,
                                         new CreateCalibEditor(CAMSetup.Instance.CalibrationCollection, robotHoldWobj), DockStyle.Left, 
                                         RibbonMenu.THIS_ADDIN_ID);
             else
-                ToolWindowManager.Add("CalibrationCreateEditorIdRobotHoldTool", Resources.CreateCalibrationRobotHoldTool,
+                ToolWindowManager.Add("CalibrationCreateEditorIdRobotHoldTool", AppResources.CreateCalibrationRobotHoldTool,
                                         new CreateCalibEditor(CAMSetup.Instance.CalibrationCollection, robotHoldWobj),
                                         DockStyle.Left, RibbonMenu.THIS_ADDIN_ID);
         }
@@ -598,7 +599,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         private void Click_CreateWobj()
         {
             UICAMWorkobject uiCAMWobj = new UICAMWorkobject(null);
-            ToolWindowManager.Add(BTN_CREATE_WOBJ, Resources.CreateWorkObject, uiCAMWobj,
+            ToolWindowManager.Add(BTN_CREATE_WOBJ, AppResources.CreateWorkObject, uiCAMWobj,
                 DockStyle.Right, RibbonMenu.THIS_ADDIN_ID);
         }
 
@@ -608,14 +609,14 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             // node, or null, is passed on as the parent.
             NodeCAM parent = ONT.Instance.SelectedNode is NodeGeometryGroup ? null : ONT.Instance.SelectedNode;
             UIGeometryGroup uiGeomGrp = new UIGeometryGroup(parent);
-            ToolWindowManager.Add(BTN_CREATE_GEOM, Resources.CreateGeometry, uiGeomGrp,
+            ToolWindowManager.Add(BTN_CREATE_GEOM, AppResources.CreateGeometry, uiGeomGrp,
                 DockStyle.Right, RibbonMenu.THIS_ADDIN_ID);
         }
 
         private void Click_CreateTool()
         {
             UITool uiTool = new UITool(null);
-            ToolWindowManager.Add(BTN_CREATE_TOOL, Resources.CreateTool, uiTool,
+            ToolWindowManager.Add(BTN_CREATE_TOOL, AppResources.CreateTool, uiTool,
                 DockStyle.Right, RibbonMenu.THIS_ADDIN_ID);
         }
 
@@ -628,7 +629,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         private void Click_CreateProgram()
         {
             UIProgramGroup uiProgGrp = new UIProgramGroup(null);
-            ToolWindowManager.Add(BTN_CREATE_PROGRAM, Resources.CreateProgramGroup, uiProgGrp,
+            ToolWindowManager.Add(BTN_CREATE_PROGRAM, AppResources.CreateProgramGroup, uiProgGrp,
                 DockStyle.Right, RibbonMenu.THIS_ADDIN_ID);
         }
 
@@ -638,13 +639,13 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             // operation.
             NodeCAM parent = ONT.Instance.SelectedNode is NodeOperation ? null : ONT.Instance.SelectedNode;
             UIOperation uiOpr = new UIOperation(parent);
-            ToolWindowManager.Add(BTN_CREATE_OPR, Resources.CreateOperation, uiOpr, DockStyle.Right, RibbonMenu.THIS_ADDIN_ID);
+            ToolWindowManager.Add(BTN_CREATE_OPR, AppResources.CreateOperation, uiOpr, DockStyle.Right, RibbonMenu.THIS_ADDIN_ID);
         }
 
         private void Click_CheckHealGeom()
         {
             UCCheckHealGeometry healControl = new UCCheckHealGeometry();
-            ToolWindowManager.Add(RibbonMenu.BTN_CHECK_HEAL_GEOM, Resources.CheckHealModel, healControl, DockStyle.Left, RibbonMenu.THIS_ADDIN_ID);
+            ToolWindowManager.Add(RibbonMenu.BTN_CHECK_HEAL_GEOM, AppResources.CheckHealModel, healControl, DockStyle.Left, RibbonMenu.THIS_ADDIN_ID);
         }
 
         private void Click_PathEditor()
@@ -658,7 +659,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 MainClass.PathEditBridge.ShowPathEditor(camNode.Tag);
             }
             else
-                MessageBox.Show(Resources.PleaseSelectValidOperationOrOperationGroup);
+                MessageBox.Show(AppResources.PleaseSelectValidOperationOrOperationGroup);
         }
 
         private void Click_PathOptimize()
@@ -729,7 +730,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                     oeControl.OnOpen += new EventHandler(_beforeOpenOptimize);
                     oeControl.OnClose += new EventHandler(_afterCloseOptimize);
                     oeControl.OnConfirm += new EventHandler(_onConfirmOptimize);
-                    ToolWindowManager.Add(RibbonMenu.BTN_PATH_OPTIMIZE, Resources.PathOptimize, oeControl, DockStyle.Right, RibbonMenu.THIS_ADDIN_ID);
+                    ToolWindowManager.Add(RibbonMenu.BTN_PATH_OPTIMIZE, AppResources.PathOptimize, oeControl, DockStyle.Right, RibbonMenu.THIS_ADDIN_ID);
                     UIHelper.EnableRibbonAndTree(false);
                 }
                 else
@@ -738,13 +739,13 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                     tabControl.OnOpen += new EventHandler(_beforeOpenOptimize);
                     tabControl.OnClose += new EventHandler(_afterCloseOptimize);
                     tabControl.OnConfirm += new EventHandler(_onConfirmOptimize);
-                    ToolWindowManager.Add(RibbonMenu.BTN_PATH_OPTIMIZE, Resources.PathOptimize, tabControl, DockStyle.Right, RibbonMenu.THIS_ADDIN_ID);
+                    ToolWindowManager.Add(RibbonMenu.BTN_PATH_OPTIMIZE, AppResources.PathOptimize, tabControl, DockStyle.Right, RibbonMenu.THIS_ADDIN_ID);
                 }
 
 
             }
             else
-                MessageBox.Show(Resources.PleaseSelectGeometry);
+                MessageBox.Show(AppResources.PleaseSelectGeometry);
         }
         private void _beforeOpenOptimize(object sender, EventArgs arg)
         {
@@ -781,7 +782,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             if (camNode != null && camNode is NodeProgramGroup)
                 ExportBridge.Export((camNode as NodeProgramGroup).GetTag(), true);
             else
-                MessageBox.Show(Resources.PleaseSelectProgramGroup);
+                MessageBox.Show(AppResources.PleaseSelectProgramGroup);
         }
 
         private void Click_ExportMFC()
@@ -792,7 +793,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 
             if (nd == null)
             {
-                MessageBox.Show(Resources.PleaseSelectProgramGroup);
+                MessageBox.Show(AppResources.PleaseSelectProgramGroup);
                 return;
             }
 
@@ -806,13 +807,13 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             }
             else
             {
-                MessageBox.Show(Resources.PleaseSelectProgramGroup);
+                MessageBox.Show(AppResources.PleaseSelectProgramGroup);
                 return;
             }
 
             if (ops.Count <= 0)
             {
-                MessageBox.Show(Resources.ThereIsNoOperationUnderTheSelectedProgramGroup);
+                MessageBox.Show(AppResources.ThereIsNoOperationUnderTheSelectedProgramGroup);
                 return;
             }
 
@@ -851,7 +852,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 MainClass.SimulationBridge.ShowSimulation(camNode.Tag);
             }
             else
-                MessageBox.Show(Resources.PleaseSelectValidOperationOrOperationGroup);
+                MessageBox.Show(AppResources.PleaseSelectValidOperationOrOperationGroup);
         }
 
         private void Click_SetCollision()
@@ -859,7 +860,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             // With no open station, the dialog is never shown.
             if (!StationEntity.CheckStation())
             {
-                MessageBox.Show(Resources.TXT_WARNING_PLEASE_OPEN_STATION_FIRST);
+                MessageBox.Show(AppResources.TXT_WARNING_PLEASE_OPEN_STATION_FIRST);
                 return;
             }
 
@@ -896,15 +897,15 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 return;
             }
 
-            MessageBox.Show(Resources.NoHelpFileFound);
+            MessageBox.Show(AppResources.NoHelpFileFound);
         }
 
         private void Click_Tutorials()
         {
             string appFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // The tutorials live one folder above the add-in assembly's folder.
-            string tutorialsPath = Path.Combine(appFolder, @"..\", Resources.TutorialsPdfPath);
-            RAHelper.OpenPdf(tutorialsPath, Resources.NoTutorialFileFound);
+            string tutorialsPath = Path.Combine(appFolder, @"..\", AppResources.TutorialsPdfPath);
+            RAHelper.OpenPdf(tutorialsPath, AppResources.NoTutorialFileFound);
         }
 
         private void Click_About()
@@ -922,11 +923,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             {
                 if (MainClass.App.VersionChecker.HasNewVersion)
                 {
-                    info = String.Format(Resources.NewVersionIsReadyDoYouWantToUpdate, MainClass.App.VersionChecker.Version);
+                    info = String.Format(AppResources.NewVersionIsReadyDoYouWantToUpdate, MainClass.App.VersionChecker.Version);
                 }
                 else
                 {
-                    info = Resources.TheCurrentVersionIsTheLatest;
+                    info = AppResources.TheCurrentVersionIsTheLatest;
                 }
             }
 

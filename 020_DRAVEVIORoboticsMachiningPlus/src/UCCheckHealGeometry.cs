@@ -6,6 +6,7 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.Process.App;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 
 namespace DRAVEVIO.Robotics.MachiningPlus
@@ -212,11 +213,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
       {
         if(m_comboPart.Text == null || m_comboPart.Text == "")
         {
-          MessageBox.Show(Resources.PleaseSelectAPartFirst, Resources.CheckHealModel, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+          MessageBox.Show(AppResources.PleaseSelectAPartFirst, AppResources.CheckHealModel, MessageBoxButtons.OK, MessageBoxIcon.Warning);
           return;
         }
 
-        if (MessageBox.Show(Resources.HealPartOperationPrompt, Resources.CheckHealModel, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+        if (MessageBox.Show(AppResources.HealPartOperationPrompt, AppResources.CheckHealModel, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
           return;
 
         try
@@ -245,8 +246,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 
           curPartHealed.Name = name;
 
-          MessageBox.Show(Resources.HealPart + ": " + m_comboPart.Text + " " + Resources.Successful);
-          Logger.AddMessage(Resources.HealPart + ": " + m_comboPart.Text + " " + Resources.Successful);
+          MessageBox.Show(AppResources.HealPart + ": " + m_comboPart.Text + " " + AppResources.Successful);
+          Logger.AddMessage(AppResources.HealPart + ": " + m_comboPart.Text + " " + AppResources.Successful);
 
           System.Windows.Forms.Cursor.Current = Cursors.Default;
         }

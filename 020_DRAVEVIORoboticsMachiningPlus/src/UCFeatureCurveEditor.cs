@@ -12,6 +12,7 @@ using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.Process;
 using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Process.UIControls;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
@@ -23,15 +24,15 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 
 			InitializeComponent();
 
-			m_grp.Text = Resources.EditFeatureCurves;
-			m_btnOK.Text = Resources.OK;
-			m_btnCancel.Text = Resources.Cancel;
-			toolTip1.SetToolTip(m_btnSplit, Resources.SplitTheSelectedWire);
-			toolTip1.SetToolTip(m_btnReverse, Resources.ReverseTheSelectedWire);
-			toolTip1.SetToolTip(m_btnDel, Resources.Delete);
-			toolTip1.SetToolTip(m_btnDown, Resources.MoveDown);
-			toolTip1.SetToolTip(m_btnUp, Resources.MoveUp);
-			toolTip1.SetToolTip(positionControl1, Resources.ThePointIsBasedOnGeometryWobj);
+			m_grp.Text = AppResources.EditFeatureCurves;
+			m_btnOK.Text = AppResources.OK;
+			m_btnCancel.Text = AppResources.Cancel;
+			toolTip1.SetToolTip(m_btnSplit, AppResources.SplitTheSelectedWire);
+			toolTip1.SetToolTip(m_btnReverse, AppResources.ReverseTheSelectedWire);
+			toolTip1.SetToolTip(m_btnDel, AppResources.Delete);
+			toolTip1.SetToolTip(m_btnDown, AppResources.MoveDown);
+			toolTip1.SetToolTip(m_btnUp, AppResources.MoveUp);
+			toolTip1.SetToolTip(positionControl1, AppResources.ThePointIsBasedOnGeometryWobj);
 
 			positionControl1.ReferenceMatrix = Matrix4.Identity;
 			m_btnSplit.Image = ResManager.GetImage("_10_Split_28_28");

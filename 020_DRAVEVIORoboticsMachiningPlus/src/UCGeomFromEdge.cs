@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
@@ -50,11 +51,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             Selection.SelectedObjects.ObjectAdded += _objectSelected;
             InitializeComponent();
 
-            m_grpEdges.Text = Resources.SelectedEdges;
-            m_grpSelection.Text = Resources.SelectionMode;
-            m_lblSelection.Text = Resources.SelectionMode;
-            m_btnOK.Text = Resources.OK;
-            m_btnCancel.Text = Resources.Cancel;
+            m_grpEdges.Text = AppResources.SelectedEdges;
+            m_grpSelection.Text = AppResources.SelectionMode;
+            m_lblSelection.Text = AppResources.SelectionMode;
+            m_btnOK.Text = AppResources.OK;
+            m_btnCancel.Text = AppResources.Cancel;
             m_btnSelectAll.Image = ResManager.GetImage("_13_Select_all_items_in_list_28_28");
             m_btnDelete.Image = ResManager.GetImage("_09_Context_Menu_Delete_28_28");
 

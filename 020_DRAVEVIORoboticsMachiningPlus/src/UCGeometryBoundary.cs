@@ -12,6 +12,7 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.Process.Controls;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
@@ -68,15 +69,15 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 			m_btnOriTo.Image = ResManager.GetImage("zoom_to_plane");
 
 			//Native resource
-			m_grpSpline.Text = Resources.SpecifyPoints;
-			positionControl1.LabelText = Resources.Origin;
-			m_lvPointSet.Columns[0].Text = Resources.Name;
-			m_grpSide.Text = Resources.MaterialSide;			
-			label1.Text = Resources.MaterialSide;
-			m_comMaterialSide.Items.Add(Resources.MaterialInside);
-			m_comMaterialSide.Items.Add(Resources.MaterialOutside);
-			m_btnOK.Text = Resources.OK;
-			m_btnCancel.Text = Resources.Cancel;
+			m_grpSpline.Text = AppResources.SpecifyPoints;
+			positionControl1.LabelText = AppResources.Origin;
+			m_lvPointSet.Columns[0].Text = AppResources.Name;
+			m_grpSide.Text = AppResources.MaterialSide;			
+			label1.Text = AppResources.MaterialSide;
+			m_comMaterialSide.Items.Add(AppResources.MaterialInside);
+			m_comMaterialSide.Items.Add(AppResources.MaterialOutside);
+			m_btnOK.Text = AppResources.OK;
+			m_btnCancel.Text = AppResources.Cancel;
 
 			_localBoundary.CopyParam(bnd);
 	        _targetBoundary = bnd;
@@ -424,7 +425,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 			// changed.
 			if (!_localBoundary.IsValidBoundary())
 			{
-				MessageBox.Show(Resources.ERROR_BOUNDARY_TXT);
+				MessageBox.Show(AppResources.ERROR_BOUNDARY_TXT);
 				return;
 			}  
             _targetBoundary.CopyParam(_localBoundary);

@@ -4,6 +4,7 @@ using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.MachiningApplication;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.Process.App;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
@@ -61,18 +62,18 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         public UCNonprocessLibrary()
         {
             InitializeComponent();
-            m_grp.Text = Resources.NonProcessMoveLibrary;
-            m_comboType.Items[0] = Resources.Approach;
-            m_comboType.Items[1] = Resources.Departing;
+            m_grp.Text = AppResources.NonProcessMoveLibrary;
+            m_comboType.Items[0] = AppResources.Approach;
+            m_comboType.Items[1] = AppResources.Departing;
             // Columns[1] is the number column even though its DisplayIndex shows it first;
             // Columns[0] is the name.
-            m_lvTemplates.Columns[1].Text = Resources.No_;
-            m_lvTemplates.Columns[0].Text = Resources.Name;
-            m_lvTargets.Columns[0].Text = Resources.No_;
-            m_lvTargets.Columns[1].Text = Resources.Positionmm;
-            m_lvTargets.Columns[2].Text = Resources.Orientationdeg;
-            m_lblPosition.Text = Resources.Positionmm;
-            m_lblOrientation.Text = Resources.Orientationdeg;
+            m_lvTemplates.Columns[1].Text = AppResources.No_;
+            m_lvTemplates.Columns[0].Text = AppResources.Name;
+            m_lvTargets.Columns[0].Text = AppResources.No_;
+            m_lvTargets.Columns[1].Text = AppResources.Positionmm;
+            m_lvTargets.Columns[2].Text = AppResources.Orientationdeg;
+            m_lblPosition.Text = AppResources.Positionmm;
+            m_lblOrientation.Text = AppResources.Orientationdeg;
             this.m_btnAddTem.Image = ResManager.GetImage("_12_Context_Menu_Insert_28_28");
             this.m_btnDelTem.Image = ResManager.GetImage("_09_Context_Menu_Delete_28_28");
             this.m_btnExport.Image = ResManager.GetImage("_20_Template_Export_button_28_28");

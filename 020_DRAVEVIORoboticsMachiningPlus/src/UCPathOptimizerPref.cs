@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.MachiningApplication;
 using DRAVEVIO.Robotics.Process.App;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 #endregion
 
@@ -25,8 +26,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             InitializeComponent();
             Init(prefs);
 
-            labelDefaultPathOptmizer.Text = Resources.DefaultPathOptmizer;
-            labelDefaultAxisRange.Text = Resources.DefaultAxisRange;
+            labelDefaultPathOptmizer.Text = AppResources.DefaultPathOptmizer;
+            labelDefaultAxisRange.Text = AppResources.DefaultAxisRange;
         }
 
         #endregion
@@ -43,8 +44,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             {
                 boxDefaultOptimizer.Items.Clear();
 
-                boxDefaultOptimizer.Items.Add(Resources.ManualOptimizer);
-                boxDefaultOptimizer.Items.Add(Resources.AutomaticOptimizer);
+                boxDefaultOptimizer.Items.Add(AppResources.ManualOptimizer);
+                boxDefaultOptimizer.Items.Add(AppResources.AutomaticOptimizer);
 
                 int selectedIndex;
                 // An empty stored preference selects the first entry, the manual optimizer.
@@ -71,8 +72,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             {
                 boxDefaultAxisRange.Items.Clear();
 
-                boxDefaultAxisRange.Items.Add(Resources.AxisRange180);
-                boxDefaultAxisRange.Items.Add(Resources.AxisRange360);
+                boxDefaultAxisRange.Items.Add(AppResources.AxisRange180);
+                boxDefaultAxisRange.Items.Add(AppResources.AxisRange360);
 
                 int selectedIndex;
                 if (string.IsNullOrEmpty(prefs.PathOptimizerDefaultAxisRange))

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.MachiningApplication;
 using DRAVEVIO.Robotics.Process.App;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
@@ -18,10 +19,10 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         public UCSafePlanePrefs(MachiningPreferences prefs)
         {
             InitializeComponent();
-            m_grpSafePlane.Text = Resources.SafePlane;
-            m_lblDefaultSafePlaneHeight.Text = Resources.SafePlaneDefaultHeight;
-            m_lblDefaultLengthOfWithdraw.Text = Resources.SafePlaneDefaultLengthOfWithdraw;
-            m_lblInterpolationDistance.Text = Resources.SafePathMaxDistanceInInterpolation;
+            m_grpSafePlane.Text = AppResources.SafePlane;
+            m_lblDefaultSafePlaneHeight.Text = AppResources.SafePlaneDefaultHeight;
+            m_lblDefaultLengthOfWithdraw.Text = AppResources.SafePlaneDefaultLengthOfWithdraw;
+            m_lblInterpolationDistance.Text = AppResources.SafePathMaxDistanceInInterpolation;
             // Must follow InitializeComponent, since Init writes into the numeric controls it
             // creates.
             Init(prefs);

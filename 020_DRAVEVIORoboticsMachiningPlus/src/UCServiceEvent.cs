@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.MachiningApplication;
 using DRAVEVIO.Robotics.Process.App;
 using System.IO;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
@@ -25,12 +26,12 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         public UCServiceEvent()
         {
             InitializeComponent();
-            m_grpEvents.Text = Resources.ServiceEventLibrary;
-            m_labName.Text = Resources.Name;
-            m_labDes.Text = Resources.Description;
-            m_eventList.Columns[0].Text = Resources.No_;
-            m_eventList.Columns[1].Text = Resources.Name;
-            m_btnApply.Text = Resources.Apply;
+            m_grpEvents.Text = AppResources.ServiceEventLibrary;
+            m_labName.Text = AppResources.Name;
+            m_labDes.Text = AppResources.Description;
+            m_eventList.Columns[0].Text = AppResources.No_;
+            m_eventList.Columns[1].Text = AppResources.Name;
+            m_btnApply.Text = AppResources.Apply;
             m_textName.Text = "";
             m_textDes.Text = "";
             m_textIns.Text = "";

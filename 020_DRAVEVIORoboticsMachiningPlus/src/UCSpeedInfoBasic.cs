@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
   public partial class UCSpeedInfoBasic : UserControl, IUCContentOption
@@ -14,15 +15,15 @@ namespace DRAVEVIO.Robotics.MachiningPlus
     public UCSpeedInfoBasic(MachiningPreferences prefs)
     {
       InitializeComponent();
-      _speedDataGrid.Columns[0].HeaderText = Resources.Name;
-      _speedDataGrid.Columns[1].HeaderText = Resources.SpeedTCP;
-      _speedDataGrid.Columns[2].HeaderText = Resources.SpeedOri;
-      _speedDataGrid.Columns[3].HeaderText = Resources.SpeedLeax;
-      _speedDataGrid.Columns[4].HeaderText = Resources.SpeedReax;
-      this.m_grpSpeedSetting.Text = Resources.GlobalSpeedSettings;
-      this.m_lblProcessSpeed.Text = Resources.ProcessMoveSpeed;
-      this.m_lblNonProcessSpeed.Text = Resources.NonProcessMoveSpeed;
-      this._resetButton.Text = Resources.OverwriteAllTargets;
+      _speedDataGrid.Columns[0].HeaderText = AppResources.Name;
+      _speedDataGrid.Columns[1].HeaderText = AppResources.SpeedTCP;
+      _speedDataGrid.Columns[2].HeaderText = AppResources.SpeedOri;
+      _speedDataGrid.Columns[3].HeaderText = AppResources.SpeedLeax;
+      _speedDataGrid.Columns[4].HeaderText = AppResources.SpeedReax;
+      this.m_grpSpeedSetting.Text = AppResources.GlobalSpeedSettings;
+      this.m_lblProcessSpeed.Text = AppResources.ProcessMoveSpeed;
+      this.m_lblNonProcessSpeed.Text = AppResources.NonProcessMoveSpeed;
+      this._resetButton.Text = AppResources.OverwriteAllTargets;
       Init(prefs);
     }
     private void Init(MachiningPreferences prefs)
@@ -114,27 +115,27 @@ namespace DRAVEVIO.Robotics.MachiningPlus
       string errorInfo = null;
       if (row.Cells[0].Value == null || RASyntaxChecker.Check(InputType.String, row.Cells[0].Value.ToString()) != String.Empty)
       {
-        errorInfo = Resources.EXPORT_SPEED_NAME_ERROR;
+        errorInfo = AppResources.EXPORT_SPEED_NAME_ERROR;
       }
       else if (HasDuplicatedNameInSpeedList(e.RowIndex, row.Cells[0].Value.ToString()))
       {
-        errorInfo = Resources.EXPORT_SPEED_NAME_SAME;
+        errorInfo = AppResources.EXPORT_SPEED_NAME_SAME;
       }
       else if (!IsCellValueGTZero(row.Cells[1]))
       {
-        errorInfo = Resources.EXPORT_SPEED_TCP_ERROR;
+        errorInfo = AppResources.EXPORT_SPEED_TCP_ERROR;
       }
       else if (!IsCellValueGTZero(row.Cells[2]))
       {
-        errorInfo = Resources.EXPORT_SPEED_ORI_ERROR;
+        errorInfo = AppResources.EXPORT_SPEED_ORI_ERROR;
       }
       else if (!IsCellValueGTZero(row.Cells[3]))
       {
-        errorInfo = Resources.EXPORT_SPEED_LEAX_ERROR;
+        errorInfo = AppResources.EXPORT_SPEED_LEAX_ERROR;
       }
       else if (!IsCellValueGTZero(row.Cells[4]))
       {
-        errorInfo = Resources.EXPORT_SPEED_REAX_ERROR;
+        errorInfo = AppResources.EXPORT_SPEED_REAX_ERROR;
       }
 
       if (errorInfo != null)

@@ -7,7 +7,7 @@ using DRAVEVIO.Robotics.Process.App;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
-    using Resources = DRAVEVIO.Robotics.Process.App.Resources;
+    using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
     public partial class UCTargetName : System.Windows.Forms.UserControl, IUCContentOption
     {
@@ -26,9 +26,9 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             InitializeComponent();
 
             Init(prefs);
-            _lblAvailable.Text = Resources.AvailableNameComponents;
-            _lblSelected.Text = Resources.SelectedNameComponents;
-            _tbNotice.Text = Resources.NameComponent_Notice;
+            _lblAvailable.Text = AppResources.AvailableNameComponents;
+            _lblSelected.Text = AppResources.SelectedNameComponents;
+            _tbNotice.Text = AppResources.NameComponent_Notice;
 
             _btnSelect.Image = Resources.move_right;
             _btnUnselect.Image = Resources.move_left;
@@ -70,12 +70,12 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             _lbAvailable.Items.Clear();
             foreach (string comp in availableNameComponents)
             {
-                _lbAvailable.Items.Add(Resources.ResourceManager.GetString(kStringPrefix + comp));
+                _lbAvailable.Items.Add(AppResources.ResourceManager.GetString(kStringPrefix + comp));
             }
             _lbSelected.Items.Clear();
             foreach (string comp in selectedNameComponents)
             {
-                _lbSelected.Items.Add(Resources.ResourceManager.GetString(kStringPrefix + comp));
+                _lbSelected.Items.Add(AppResources.ResourceManager.GetString(kStringPrefix + comp));
             }
         }
         #endregion Init
@@ -94,27 +94,27 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             foreach (string nameComponent in _lbSelected.Items)
             {
                 component = NameComponent.None;
-                if (nameComponent == Resources.NameComponent_ProgramId)
+                if (nameComponent == AppResources.NameComponent_ProgramId)
                 {
                     component = NameComponent.ProgramId;
                 }
-                else if (nameComponent == Resources.NameComponent_ProgramName)
+                else if (nameComponent == AppResources.NameComponent_ProgramName)
                 {
                     component = NameComponent.ProgramName;
                 }
-                else if (nameComponent == Resources.NameComponent_OperationId)
+                else if (nameComponent == AppResources.NameComponent_OperationId)
                 {
                     component = NameComponent.OperationId;
                 }
-                else if (nameComponent == Resources.NameComponent_OperationName)
+                else if (nameComponent == AppResources.NameComponent_OperationName)
                 {
                     component = NameComponent.OperationName;
                 }
-                else if (nameComponent == Resources.NameComponent_ProcessType)
+                else if (nameComponent == AppResources.NameComponent_ProcessType)
                 {
                     component = NameComponent.ProcessType;
                 }
-                else if (nameComponent == Resources.NameComponent_InstructionIndex)
+                else if (nameComponent == AppResources.NameComponent_InstructionIndex)
                 {
                     component = NameComponent.InstructionIndex;
                 }
@@ -133,9 +133,9 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             if (_lbSelected.SelectedItem != null)
             {
                 // the instruction index can't be unselected
-                if (_lbSelected.SelectedItem == Resources.NameComponent_InstructionIndex)
+                if (_lbSelected.SelectedItem == AppResources.NameComponent_InstructionIndex)
                 {
-                    RALogger.Warning(Resources.InstructionIndexCanNotBeRemoved);
+                    RALogger.Warning(AppResources.InstructionIndexCanNotBeRemoved);
                     return;
                 }
 

@@ -11,6 +11,7 @@ using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.App;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
     public partial class UCToolAxis : UserControl, IToolWindowCtrl
@@ -29,17 +30,17 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             _toolParent = opr.ToolParent as CAMTool; 
             this.InitializeComponent();
 
-            this.m_grpContact.Text = Resources.ContactPosition;
-            this.m_lblReverseContact.Text = Resources.ReverseContactPoint;
-            this.m_grpToolAxis.Text = Resources.ToolAxis;
-            this.m_lblType.Text = Resources.Type;
-            this.m_dirControl.LabelText = Resources.DirectionVectormm;
-            this.m_grpAngle.Text = Resources.AngleSetting;
-            this.m_lblTiltAngle.Text = Resources.TiltAngledeg;
-            this.m_lblLeadAngle.Text = Resources.LeadAngledeg;
-            this.m_btnPreview.Text = Resources.Preview;
-            this.m_btnOK.Text = Resources.OK;
-            this.m_btnCancel.Text = Resources.Cancel;
+            this.m_grpContact.Text = AppResources.ContactPosition;
+            this.m_lblReverseContact.Text = AppResources.ReverseContactPoint;
+            this.m_grpToolAxis.Text = AppResources.ToolAxis;
+            this.m_lblType.Text = AppResources.Type;
+            this.m_dirControl.LabelText = AppResources.DirectionVectormm;
+            this.m_grpAngle.Text = AppResources.AngleSetting;
+            this.m_lblTiltAngle.Text = AppResources.TiltAngledeg;
+            this.m_lblLeadAngle.Text = AppResources.LeadAngledeg;
+            this.m_btnPreview.Text = AppResources.Preview;
+            this.m_btnOK.Text = AppResources.OK;
+            this.m_btnCancel.Text = AppResources.Cancel;
             this.m_pbToolAxis.Image = ResManager.GetImage("_53_Contact_Angle_schema_With_Lead_title_angle_221_101");      
             // The combo index is cast straight to ToolAxisType in several places. That only works
             // while the enum values are 0, 1, 2, … in declaration order, which is the order

@@ -11,6 +11,7 @@ using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Tools;
 using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Process.UIControls;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 
 namespace DRAVEVIO.Robotics.MachiningPlus
@@ -66,11 +67,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             _geom = geom;
             InitializeComponent();
 
-            m_grp.Text = Resources.SpecifyVector;
-            m_dirControl.LabelText = Resources.Directionmm;
-            m_btnReset.Text = Resources.Recommend;
-            m_btnOK.Text = Resources.OK;
-            m_btnCancel.Text = Resources.Cancel;
+            m_grp.Text = AppResources.SpecifyVector;
+            m_dirControl.LabelText = AppResources.Directionmm;
+            m_btnReset.Text = AppResources.Recommend;
+            m_btnOK.Text = AppResources.OK;
+            m_btnCancel.Text = AppResources.Cancel;
             m_btnReverse.Image = ResManager.GetImage("_11_Reverse_28_28");
 
             // Set the frame before Init assigns any value, so the direction control shows values

@@ -91,7 +91,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
       this.AddChildNodes(nodeTrack, gg);
       // The undo change is recorded only after the node and its child nodes exist, so it refers to
       // the complete node.
-      CreateGroupChange createGroupChange = new CreateGroupChange(Resources.CreateGeometry + ": " + ((CAMObject)gg).Name, nodeTrack);
+      CreateGroupChange createGroupChange = new CreateGroupChange(DRAVEVIO.Robotics.Process.App.Resources.CreateGeometry + ": " + ((CAMObject)gg).Name, nodeTrack);
       MainClass.UndoContext.AddChange((RAUndoChange)createGroupChange);
     }
 

@@ -16,6 +16,7 @@ using DRAVEVIO.Robotics.Process.Simulation;
 using DRAVEVIO.Robotics.MachiningApplication;
 using DRAVEVIO.Robotics.MachiningPlus;
 using DRAVEVIO.Robotics.AutoTest;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace DRAVEVIO.Robotics.AppFx
 {
@@ -89,7 +90,7 @@ namespace DRAVEVIO.Robotics.AppFx
         {
             if (!StationEntity.CheckStation())
             {
-                MessageBox.Show(Resources.TXT_WARNING_PLEASE_OPEN_STATION_FIRST);
+                MessageBox.Show(AppResources.TXT_WARNING_PLEASE_OPEN_STATION_FIRST);
                 return;
             }
 
@@ -107,7 +108,7 @@ namespace DRAVEVIO.Robotics.AppFx
         {
             if (!StationEntity.CheckStation())
             {
-                MessageBox.Show(Resources.TXT_WARNING_PLEASE_OPEN_STATION_FIRST);
+                MessageBox.Show(AppResources.TXT_WARNING_PLEASE_OPEN_STATION_FIRST);
                 return;
             }
             FrmExportSettings frmSetting = new FrmExportSettings(generator);
@@ -146,13 +147,13 @@ namespace DRAVEVIO.Robotics.AppFx
             string result = string.Empty;
             if (!StationEntity.CheckStation())
             {
-                result = Resources.TXT_WARNING_PLEASE_OPEN_STATION_FIRST;
+                result = AppResources.TXT_WARNING_PLEASE_OPEN_STATION_FIRST;
                 MessageBox.Show(result);
                 return result;
             }
             if (string.IsNullOrWhiteSpace(generator.TemplateFileName))
             {
-                result = Resources.TXT_WARNING_EXPORT_TEMPLATE_ERROR;
+                result = AppResources.TXT_WARNING_EXPORT_TEMPLATE_ERROR;
                 MessageBox.Show(result);
                 return result;
             }
@@ -165,7 +166,7 @@ namespace DRAVEVIO.Robotics.AppFx
             }
                 
             bool flag = true;
-            string str6 = Resources.TXT_WARNING_EXPORT_SOME_OPERATION_NOT_READY + '\n';
+            string str6 = AppResources.TXT_WARNING_EXPORT_SOME_OPERATION_NOT_READY + '\n';
             DialogResult result1;
 
             if (flag == false)

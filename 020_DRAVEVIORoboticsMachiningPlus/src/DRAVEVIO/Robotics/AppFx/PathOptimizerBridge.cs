@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.MachiningPlus;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 
 namespace DRAVEVIO.Robotics.AppFx
@@ -24,13 +25,13 @@ namespace DRAVEVIO.Robotics.AppFx
         {
             get 
             {
-                if (CAMSetup.Instance.Preferences.PathOptmizerDefaultPathOptimzer == Resources.AutomaticOptimizer)
+                if (CAMSetup.Instance.Preferences.PathOptmizerDefaultPathOptimzer == AppResources.AutomaticOptimizer)
                 {
                     return UCTargetOptimize.Active;
                 }
                 else 
                 {
-                    if (CAMSetup.Instance.Preferences.PathOptmizerDefaultPathOptimzer == null || CAMSetup.Instance.Preferences.PathOptmizerDefaultPathOptimzer == Resources.ManualOptimizer)
+                    if (CAMSetup.Instance.Preferences.PathOptmizerDefaultPathOptimzer == null || CAMSetup.Instance.Preferences.PathOptmizerDefaultPathOptimzer == AppResources.ManualOptimizer)
                     {
                         return UCPathOptimizer.Active;
                     }
@@ -101,7 +102,7 @@ namespace DRAVEVIO.Robotics.AppFx
             }
             else
             {
-                MessageBox.Show(Resources.PleaseSelectGeometry);
+                MessageBox.Show(AppResources.PleaseSelectGeometry);
                 return false;
             }
             return true;

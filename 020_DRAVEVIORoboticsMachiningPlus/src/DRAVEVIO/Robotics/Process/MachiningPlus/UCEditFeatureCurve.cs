@@ -10,6 +10,7 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Math;
+using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace DRAVEVIO.Robotics.Process.MachiningPlus
 {
@@ -44,11 +45,11 @@ namespace DRAVEVIO.Robotics.Process.MachiningPlus
             _updateListView();
             
             m_btnSplit.Image = ResManager.GetImage("_18_Edit Geometry Curve_28×28");
-            groupBox1.Text  = Resources.BTN_MODIFY_START_POINT;
-            m_lbSplitNote.Text = Resources.TXT_MODIFY_START_POINT_NOTE;
-            m_btnCancel.Text = Resources.Cancel;
-            m_btnOK.Text = Resources.OK;
-            this.toolTip1.SetToolTip(this.m_btnSplit, Resources.BTN_MODIFY_START_POINT);
+            groupBox1.Text  = AppResources.BTN_MODIFY_START_POINT;
+            m_lbSplitNote.Text = AppResources.TXT_MODIFY_START_POINT_NOTE;
+            m_btnCancel.Text = AppResources.Cancel;
+            m_btnOK.Text = AppResources.OK;
+            this.toolTip1.SetToolTip(this.m_btnSplit, AppResources.BTN_MODIFY_START_POINT);
             _updatePercentLabelLocation();
             _previewAdjustedStartPoint(0.0, _currentStartPointPreview, System.Drawing.Color.Green);
         }
