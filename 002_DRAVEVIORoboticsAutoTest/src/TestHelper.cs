@@ -9,6 +9,7 @@ using System.Diagnostics;
 
 namespace DRAVEVIO.Robotics.AutoTest
 {
+    using Math = System.Math;
 	/// <summary>
 	/// Static helpers that normalise generated program text, compare expected and produced files,
 	/// and clear output folders between runs.

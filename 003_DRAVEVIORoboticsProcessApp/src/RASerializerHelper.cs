@@ -10,7 +10,10 @@ namespace DRAVEVIO.Robotics.Process.App
 	public enum SerializedFormat
 	{
 		Binary,
-		Document
+		Document,
+		
+		/// <summary>The name 002's test explorer uses for Document.</summary>
+		Xml = Document
 	}
 
 	/// <summary>

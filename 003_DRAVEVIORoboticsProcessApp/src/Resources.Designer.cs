@@ -286,6 +286,7 @@ namespace DRAVEVIO.Robotics.Process.App
         public static string EditTool => Get("EditTool");
         public static string EditWorkObject => Get("EditWorkObject");
         public static string EnableTCPTrace => Get("EnableTCPTrace");
+        public static string End => Get("End");
         public static string EndEvent => Get("EndEvent");
         public static string EndServiceMove => Get("EndServiceMove");
         public static string Error => Get("Error");

@@ -9,6 +9,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
 {
     public class MathHelper
     {
+        /// <summary>Two lengths closer than this count as equal.</summary>
+        public const double M_MATH_EPSLON = 1e-6;
+
         /// <summary>
         /// Builds a frame whose Z axis is zVec. If zVec is parallel to the suggested X, the
         /// reference frame's Y axis and then its Z axis are tried so the cross product is not zero.

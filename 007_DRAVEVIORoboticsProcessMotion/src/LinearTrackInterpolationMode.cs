@@ -22,6 +22,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
 		/// </summary>
 		FIXED = FixedMode,
 		Fix = FixedMode,
+		Fixed = FixedMode,
 		DISTANCE = DistanceMode,
 		DeltaTrack = ProjectionMode
 	}

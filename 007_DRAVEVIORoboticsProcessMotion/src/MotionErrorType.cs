@@ -101,6 +101,18 @@ namespace DRAVEVIO.Robotics.Process.Motion
 		NearCollLevel85,
 		NearCollLevel91,
 		NearCollLevel105,
-		Red
+		Red,
+		
+		/// <summary>
+		/// Names that 020's path optimizer grid reads: a pose without solution, at a singularity or
+		/// a joint limit, a large joint change, and the configuration changes between poses.
+		/// </summary>
+		NoError = None,
+		CalculationError = OutsideReach,
+		SingularityViolation = Singularity,
+		JointLimitViolation = OutOfRange,
+		JointVelocityViolation = LargeJointChange,
+		GrossAxisRuleViolation = WristFlip,
+		FineAxisRuleViolation = CircleUncertain
 	}
 }

@@ -4,6 +4,7 @@ using System.Drawing;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
+    using Math = System.Math;
     /// <summary>
     /// One cubic Bezier segment, with points held in the same units as the chart.
     /// </summary>

@@ -6,6 +6,7 @@ using System.Drawing.Drawing2D;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
+    using Math = System.Math;
     /// <summary>
     /// A chain of cubic Bezier segments laid end to end along X, where each segment's start point
     /// is the previous segment's end point. Lookups by X assume the segments are ordered by

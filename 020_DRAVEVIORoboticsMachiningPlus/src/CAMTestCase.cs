@@ -1,10 +1,8 @@
 using System.Xml.Serialization;
 using DRAVEVIO.Robotics.AutoTest;
 using DRAVEVIO.Robotics.MachiningApplication;
-using DRAVEVIO.Robotics.MachiningApplication.Simulation;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.MachiningApplication.CommonUIActions;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 
 namespace DRAVEVIO.Robotics.MachiningPlus

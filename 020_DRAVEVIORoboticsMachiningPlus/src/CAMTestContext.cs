@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.AutoTest;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.MachiningApplication;
-using DRAVEVIO.Robotics.MachiningApplication.Simulation;
 using DRAVEVIO.Robotics.Process;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio;
@@ -14,10 +13,7 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using System.Collections.ObjectModel;
 using IO = System.IO;
 using System.Drawing;
-using DRAVEVIO.Robotics.MachiningApplication.CommonUIActions;
-using DRAVEVIO.Robotics.MachiningApplication.Controllers.VDCServices;
 using Aga.Controls.Tree;
-using DRAVEVIO.Robotics.MachiningApplication.UI;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {

@@ -84,16 +84,16 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 			// every image after it.
 			ImageList imageList = ImageList;
 			imageList.Images.Add(mppImages.treenode_robotgroup_16);
-			Bitmap show = ResManager.GetImage("_xx_Geometry_node_right_16_16");
+			Bitmap show = (Bitmap)ResManager.GetImage("_xx_Geometry_node_right_16_16");
 			imageList.Images.Add(show);
-			Bitmap bad = ResManager.GetImage("_07_Geometry_node_error_16_16");
+			Bitmap bad = (Bitmap)ResManager.GetImage("_07_Geometry_node_error_16_16");
 			imageList.Images.Add(bad);
-			Bitmap needUpdate = ResManager.GetImage("_06_Geometry_node_out_of_date_16_16");
+			Bitmap needUpdate = (Bitmap)ResManager.GetImage("_06_Geometry_node_out_of_date_16_16");
 			imageList.Images.Add(needUpdate);
 			imageList.Images.Add(mppImages.treenode_tooling_right_16_1);
 			imageList.Images.Add(mppImages.treenode_operation_16);
 
-			Bitmap bitmap = ResManager.GetImage("_17_Uncategorized_Node_16_16");
+			Bitmap bitmap = (Bitmap)ResManager.GetImage("_17_Uncategorized_Node_16_16");
 
 			imageList.Images.Add(bitmap);
 			imageList.Images.Add(mppImages.treenode_robotpath_right_16);

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using RSPP = DRAVEVIO.Robotics.Process.App;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
+    using RSPP = DRAVEVIO.Robotics.Process.App;
     /// <summary>
     /// 错误消息
     /// </summary>

@@ -9,8 +9,6 @@ namespace DRAVEVIO.Robotics.MachiningPlus
     using DRAVEVIO.Robotics.RobotStudio.Stations;
     using System.Diagnostics;
 
-    //define delegate
-    public delegate void ConfirmEdges(Edge[] edges);
     /// <summary>
     /// Lets the user prune picked edges. Selected edges show red and the rest show yellow; OK
     /// raises confirm with the edges that remain.

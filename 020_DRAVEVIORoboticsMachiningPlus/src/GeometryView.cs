@@ -1,8 +1,5 @@
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
-    using DRAVEVIO.Robotics.MachiningApplication.Interfaces;
-    using DRAVEVIO.Robotics.MachiningApplication.Tool;
-    using DRAVEVIO.Robotics.MachiningApplication.Workpiece;
 
     /// <summary>
     /// A tree tab that lists the setup under the geometry root group and builds each node according

@@ -702,7 +702,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         {
             if (_toolPart != null)
             {
-                RSHelper.AttachGraphicComponent(_toolPart);
+                MachiningApplication.RSHelper.AttachGraphicComponent(_toolPart);
                 _toolPart = null;
             }
 

@@ -9,7 +9,6 @@ using DRAVEVIO.Robotics.Math;
 using System.Drawing;
 using RS_Position = DRAVEVIO.Robotics.Math.Vector3;
 using System.Collections.Generic;
-using Color = DRAVEVIO.Robotics.RobotStudio.Stations.Color;
 using DRAVEVIO.Robotics.MachiningApplication;
 
 namespace DRAVEVIO.Robotics.MachiningPlus

@@ -5,15 +5,11 @@ using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Process.Machining;
 
 using DRAVEVIO.Robotics.MachiningApplication;
-using DRAVEVIO.Robotics.MachiningApplication.Overrides.Services;
-using DRAVEVIO.Robotics.MachiningApplication.Utilities;
 
-using DRAVEVIO.Robotics.MachiningApplication.UI;
 
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RobotStudio.Collections;
 
 using System;
 using System.Collections.Generic;

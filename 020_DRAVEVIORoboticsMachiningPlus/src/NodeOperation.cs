@@ -133,7 +133,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                         v1 -= diff / 2;
                         v += diff / 2;
                     }                    
-                    RAHelper.FocusGraphicViewToBox(new BoundingBox(v1, v), v3);
+                    RAHelper.FocusGraphicViewToBox(new BoundingBox(v1, v), v3, 1.0f);
                 }
             }
         }

@@ -1,7 +1,6 @@
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RobotStudio.UI;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.Process.App;

@@ -8,11 +8,6 @@ namespace DRAVEVIO.Robotics.MachiningPlus
     using System.Windows.Forms;
     using DRAVEVIO.Robotics.Controllers.MotionDomain;
     using DRAVEVIO.Robotics.Math;
-    using DRAVEVIO.Robotics.MachiningApplication.Interfaces;
-    using DRAVEVIO.Robotics.MachiningApplication.Tool;
-    using DRAVEVIO.Robotics.MachiningApplication.Workpiece;
-    using DRAVEVIO.Robotics.MachiningApplication.Operation;
-    using DRAVEVIO.Robotics.MachiningApplication.CalibrationData;
     using Aga.Controls.Tree;
     using DRAVEVIO.Robotics.MachiningApplication;
 

@@ -10,6 +10,7 @@ using System;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.MachiningApplication;
 namespace DRAVEVIO.Robotics.MachiningPlus {
+    using Math = System.Math;
     class OptimizerModel {
         public Action<int> ReportProgress;
         private List<RobotTarget> _tempTargets;

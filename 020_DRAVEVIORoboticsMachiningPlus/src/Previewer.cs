@@ -12,6 +12,7 @@ using DRAVEVIO.Robotics.Process.App;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
+    using Math = System.Math;
     /// <summary>
     /// The class PreviewerBase
     /// response for managing temporary generated geometries, and clear them when not needed.
@@ -374,7 +375,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         /// Preview Wires by adding an arrow on the start vertex.
         /// </summary>
         /// <param name="wires"></param>
-        public void DrawArrowOnStart( Wire[] wires )
+        public void DrawArrowOnStart( Wire[] wires, Color col = default( Color ) )
         {
             if( wires == null || wires.Length <= 0 )
                 return;
@@ -400,7 +401,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                     tan = -tan;
 
                 // The tangent is scaled down by 30 so the arrow stays short next to the geometry.
-                this.DrawArrow( pos, pos + tan / 30 , 1.0, 0.008, Color.Red );
+                this.DrawArrow( pos, pos + tan / 30 , 1.0, 0.008, col.IsEmpty ? Color.Red : col );
             }
             _bShown = true;
         }
@@ -741,6 +742,43 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// A sphere where each curve would start if its start point moved along it by per (0 to 1)
+        /// of its length.
+        /// </summary>
+        public void DrawSphereOnStart( FeatureCurve[] curves, double per, Color col )
+        {
+            ParameterRange range = new ParameterRange();
+            foreach( FeatureCurve fc in curves )
+            {
+                List<Coedge> coedges = new List<Coedge>();
+                foreach( WireFace wf in fc.WireFaces )
+                {
+                    coedges.AddRange( wf.Wire.Coedges );
+                }
+                double rest = 0;
+                foreach( Coedge c in coedges )
+                {
+                    rest += c.Edge.Length;
+                }
+                rest *= per;
+                foreach( Coedge c in coedges )
+                {
+                    if( rest <= c.Edge.Length || c == coedges[coedges.Count - 1] )
+                    {
+                        c.Edge.GetParameterRange( ref range );
+                        double t = c.Edge.Length > 0 ? System.Math.Min( 1, rest / c.Edge.Length ) : 0;
+                        Vector3 point = c.Edge.GetPointAtParameter( c.Reversed ? range.End - t * ( range.End - range.Start ) : range.Start + t * ( range.End - range.Start ) );
+                        point = point.TransformPoint( c.Edge.Body.Transform.GlobalMatrix, Matrix4.Identity );
+                        this._tgList.Add( _station.TemporaryGraphics.DrawSphere( point, FRAME_SIZE, col ) );
+                        break;
+                    }
+                    rest -= c.Edge.Length;
+                }
+            }
+            _bShown = true;
         }
 
         public TemporaryGraphic DrawPointList( GeometryGroup geo)

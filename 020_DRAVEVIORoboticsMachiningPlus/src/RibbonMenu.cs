@@ -877,12 +877,12 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                     CAMSetup.Instance.Preferences.SimTolerance = newTol;
                     ConvertCalculator.SimTolerance = newTol;
 
-                    List<CAMOperation> camOpList = CAMSetup.Instance.GeomRoot.GetAllOperations();
+                    CAMOperation[] camOpList = CAMSetup.Instance.GeomRoot.GetAllOperations();
                     foreach (CAMOperation cOp in camOpList)
                     {
                         // Operations without a generated path are skipped.
                         if (cOp.CAMPath != null)
-                            ConvertCalculator.RecalculateSimJoints(cOp.CAMPath.ToList(), cOp.GetPathConvertSetting());
+                            ConvertCalculator.RecalculateSimJoints(cOp.CAMPath.Cast<RobotInstructionNode>().ToList(), cOp.GetPathConvertSetting());
                     }
                 }
             }
@@ -893,7 +893,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             string helpFile = Path.Combine(CAMSetup.AppDir, Resources.TXT_HELP_CHM_FILE);
             if (File.Exists(helpFile))
             {
-                Process.Start(helpFile);
+                System.Diagnostics.Process.Start(helpFile);
                 return;
             }
 
@@ -919,7 +919,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             // info stays null when the version check did not succeed. The dialog is then given no
             // message text.
             String info = null;
-            if (MainClass.App.VersionChecker.Result == VersionCheckResult.Success)
+            if (MainClass.App.VersionChecker.Result == VersionCheckResult.Succeed)
             {
                 if (MainClass.App.VersionChecker.HasNewVersion)
                 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RobotStudio.UI;
 using DRAVEVIO.Robotics.MachiningApplication;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.UIControls;

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.MachiningApplication;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.App;
+using App = DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
+    using Math = System.Math;
     public class UCErrorPanel : UserControl
     {
         private BezierSpine _curBSpine = null;

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.MachiningApplication;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
@@ -386,60 +387,60 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 return;
             switch (m_selectType.SelectedIndex)
             {
-                case (int)VectorSelectionType.Wire:
+                case (int)VectorSelectionType.CurveTangency:
                     _picker.SelectionMode = DRAVEVIO.Robotics.RobotStudio.Stations.Forms.SelectionModes.Wires;
                     _picker.SnapMode = SnapMode.Nothing;
                     break;
                 
-                case (int)VectorSelectionType.Tangent:
+                case (int)VectorSelectionType.EdgeTangency:
                     _picker.SelectionMode = SelectionModes.Surfaces;
                     _picker.SnapMode = SnapMode.Curves;
                     break;
 
-                case (int)VectorSelectionType.X:
+                case (int)VectorSelectionType.Global_X:
                     // These three use the global origin and the global axes.
                     _setDirectionAsOrientation(Vector3.ZeroVector, Vector3.XVector);
                     break;
-                case (int)VectorSelectionType.Y:
+                case (int)VectorSelectionType.Global_Y:
                     _setDirectionAsOrientation(Vector3.ZeroVector, Vector3.YVector);
                     break;
-                case (int)VectorSelectionType.Z:
+                case (int)VectorSelectionType.Global_Z:
                     _setDirectionAsOrientation(Vector3.ZeroVector, Vector3.ZVector);
                     break;
-                case (int)VectorSelectionType.WobjX:
+                case (int)VectorSelectionType.User_Frame_X:
                     // The Wobj cases use the work object's UserFrame. The Frame cases below use
                     // its ObjectFrame.
                     _setDirectionAsOrientation(_wobj.UserFrame.GlobalMatrix.Translation, _wobj.UserFrame.GlobalMatrix.GetAxisVector(Axis.X));
                     break;
-                case (int)VectorSelectionType.WobjY:
+                case (int)VectorSelectionType.User_Frame_Y:
                     _setDirectionAsOrientation(_wobj.UserFrame.GlobalMatrix.Translation, _wobj.UserFrame.GlobalMatrix.GetAxisVector(Axis.Y));
                     break;
-                case (int)VectorSelectionType.WobjZ:
+                case (int)VectorSelectionType.User_Frame_Z:
                     _setDirectionAsOrientation(_wobj.UserFrame.GlobalMatrix.Translation, _wobj.UserFrame.GlobalMatrix.GetAxisVector(Axis.Z));
                     break;
-                case (int)VectorSelectionType.FrameX:
+                case (int)VectorSelectionType.Object_Frame_X:
                     _setDirectionAsOrientation(_wobj.ObjectFrame.GlobalMatrix.Translation, _wobj.ObjectFrame.GlobalMatrix.GetAxisVector(Axis.X));
                     break;
-                case (int)VectorSelectionType.FrameY:
+                case (int)VectorSelectionType.Object_Frame_Y:
                     _setDirectionAsOrientation(_wobj.ObjectFrame.GlobalMatrix.Translation, _wobj.ObjectFrame.GlobalMatrix.GetAxisVector(Axis.Y));
                     break;
-                case (int)VectorSelectionType.FrameZ:
+                case (int)VectorSelectionType.Object_Frame_Z:
                     _setDirectionAsOrientation(_wobj.ObjectFrame.GlobalMatrix.Translation, _wobj.ObjectFrame.GlobalMatrix.GetAxisVector(Axis.Z));
                     break;
-                case (int)VectorSelectionType.CuttedFaceX:
+                case (int)VectorSelectionType.Body_X:
                     // With an empty face list these cases leave the frame unchanged.
                     if(_faces.Count >0)
                     _setDirectionAsOrientation(_faces[0].Body.Transform.GlobalMatrix.Translation, _faces[0].Body.Transform.GlobalMatrix.GetAxisVector(Axis.X));
                     break;
-                case (int)VectorSelectionType.CuttedFaceY:
+                case (int)VectorSelectionType.Body_Y:
                     if (_faces.Count > 0)
                         _setDirectionAsOrientation(_faces[0].Body.Transform.GlobalMatrix.Translation, _faces[0].Body.Transform.GlobalMatrix.GetAxisVector(Axis.Y));
                     break;
-                case (int)VectorSelectionType.CuttedFaceZ:
+                case (int)VectorSelectionType.Body_Z:
                     if (_faces.Count > 0)
                         _setDirectionAsOrientation(_faces[0].Body.Transform.GlobalMatrix.Translation, _faces[0].Body.Transform.GlobalMatrix.GetAxisVector(Axis.Z));
                     break;
-                case (int)VectorSelectionType.Surface:
+                case (int)VectorSelectionType.SurfaceNormal:
                 default:
                     _picker.SelectionMode = SelectionModes.Surfaces;
                     _picker.SnapMode = SnapMode.Nothing;

@@ -1,9 +1,6 @@
 using DRAVEVIO.Robotics.MachiningApplication;
-using DRAVEVIO.Robotics.MachiningApplication.Base;
-using DRAVEVIO.Robotics.MachiningPlus.PropertyClasses;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.App;
-using DRAVEVIO.Robotics.Process.MCTasks.Parts;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;

@@ -11,7 +11,6 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
-using DRAVEVIO.Robotics.Process.Controls;
 using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace DRAVEVIO.Robotics.MachiningPlus

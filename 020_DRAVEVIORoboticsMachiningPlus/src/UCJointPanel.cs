@@ -11,6 +11,7 @@ using System.Windows.Forms;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
+    using Math = System.Math;
     /// <summary>
     ///     Joint Panel showing Joints info
     /// </summary>

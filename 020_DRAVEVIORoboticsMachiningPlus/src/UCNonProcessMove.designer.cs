@@ -1,3 +1,4 @@
+using DRAVEVIO.Robotics.Process.UIControls;
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
     partial class UCNonProcessMove

@@ -489,5 +489,4 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 		}
 	}
 
-	public delegate void UpdatePlaneParameters(PlaneCreationType type, Math.Matrix4 mtx, double interval, double angle, int repeat);
 }

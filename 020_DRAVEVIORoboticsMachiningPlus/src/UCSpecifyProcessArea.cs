@@ -13,6 +13,7 @@ using DRAVEVIO.Robotics.RobotStudio;
 
 namespace DRAVEVIO.Robotics.MachiningPlus
 {
+    using Math = System.Math;
     public partial class UCSpecifyProcessArea : UserControl, IToolWindowCtrl
     {
         /// <summary>
@@ -139,9 +140,9 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                         f.GetCenterPoint(ref ptOnFace);
                         ptOnFace = ptOnFace.TransformPoint(f.Body.Transform.GlobalMatrix);
                         ptPlaneSum += ptOnFace;
-                        Vector3 normal1;
-                        Vector3 normal2;
-                        f.GetNormalToSurface(ptOnFace, out normal1, out normal2);  //use normalplane instead of normalsurface !!!
+                        Vector3 normal1 = Vector3.ZeroVector;
+                        Vector3 normal2 = Vector3.ZeroVector;
+                        f.GetNormalToSurface(ptOnFace, ref normal1, ref normal2);  //use normalplane instead of normalsurface !!!
                         normalPlaneSum += normal2;
                     }
                     ptPlaneSum = ptPlaneSum / faces.Count;

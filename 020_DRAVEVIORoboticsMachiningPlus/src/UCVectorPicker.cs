@@ -8,7 +8,6 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
-using DRAVEVIO.Robotics.RobotStudio.Stations.Tools;
 using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Process.UIControls;
 using AppResources = DRAVEVIO.Robotics.Process.App.Resources;

@@ -28,7 +28,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 		private DRAVEVIO.Robotics.MachiningApplication.CAMWorkobject _localWobj = null;
 		private DRAVEVIO.Robotics.MachiningApplication.CAMWorkobject _targetWobj = null;
 
-		public DRAVEVIO.Robotics.RobotStudio.Stations.Forms.TemporaryGraphic _safePlaneGraphic = null;
+		public DRAVEVIO.Robotics.RobotStudio.Stations.TemporaryGraphic _safePlaneGraphic = null;
 
 		public UICAMWorkobject( DRAVEVIO.Robotics.MachiningApplication.CAMWorkobject wobj )
 		{

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using DRAVEVIO.Robotics.AppFx.CommonUI;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.MachiningApplication;

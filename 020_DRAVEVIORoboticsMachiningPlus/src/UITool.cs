@@ -9,6 +9,7 @@ using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.UIControls;
+using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
@@ -914,11 +915,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             this.m_comType = new System.Windows.Forms.ComboBox();
             this.m_lblType = new System.Windows.Forms.Label();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
-            this.m_grpTemplate = new DRAVEVIO.Robotics.MachiningPlus.CollapsibleGroupBox();
+            this.m_grpTemplate = new DRAVEVIO.Robotics.Process.UIControls.CollapsibleGroupBox();
             this.m_lblExportImportTool = new System.Windows.Forms.Label();
             this._exportButton = new System.Windows.Forms.Button();
             this._retrieveButton = new System.Windows.Forms.Button();
-            this.m_grpProcessSetting = new DRAVEVIO.Robotics.MachiningPlus.CollapsibleGroupBox();
+            this.m_grpProcessSetting = new DRAVEVIO.Robotics.Process.UIControls.CollapsibleGroupBox();
             this.m_lblMachiningMethod = new System.Windows.Forms.Label();
             this.m_lblRotationDirection = new System.Windows.Forms.Label();
             this.panel2 = new System.Windows.Forms.Panel();
@@ -927,13 +928,13 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             this.panel1 = new System.Windows.Forms.Panel();
             this.m_rbCCW = new System.Windows.Forms.RadioButton();
             this.m_rbCW = new System.Windows.Forms.RadioButton();
-            this.m_grpMount = new DRAVEVIO.Robotics.MachiningPlus.CollapsibleGroupBox();
+            this.m_grpMount = new DRAVEVIO.Robotics.Process.UIControls.CollapsibleGroupBox();
             this.m_comTask = new System.Windows.Forms.ComboBox();
             this.m_lblTask = new System.Windows.Forms.Label();
             this.m_btnEditToolData = new System.Windows.Forms.Button();
             this.m_btnNewToolData = new System.Windows.Forms.Button();
             this.m_comToolData = new System.Windows.Forms.ComboBox();
-            this.m_grpBasic = new DRAVEVIO.Robotics.MachiningPlus.CollapsibleGroupBox();
+            this.m_grpBasic = new DRAVEVIO.Robotics.Process.UIControls.CollapsibleGroupBox();
             this.m_lblName = new System.Windows.Forms.Label();
             this.m_name = new System.Windows.Forms.TextBox();
             this.m_panOK.SuspendLayout();
@@ -1231,7 +1232,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             this.m_grpTemplate.TabIndex = 25;
             this.m_grpTemplate.TabStop = false;
             this.m_grpTemplate.Text = "Tool Library";
-            this.m_grpTemplate.CollapseChanged += new DRAVEVIO.Robotics.MachiningPlus.CollapsibleGroupBox.OnCollapseChanged(this.m_grpTemplate_CollapseChanged);
+            this.m_grpTemplate.CollapseChanged += new DRAVEVIO.Robotics.Process.UIControls.CollapsibleGroupBox.OnCollapseChanged(this.m_grpTemplate_CollapseChanged);
             // 
             // m_lblExportImportTool
             // 
@@ -1280,7 +1281,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             this.m_grpProcessSetting.TabIndex = 19;
             this.m_grpProcessSetting.TabStop = false;
             this.m_grpProcessSetting.Text = "Process Setting";
-            this.m_grpProcessSetting.CollapseChanged += new DRAVEVIO.Robotics.MachiningPlus.CollapsibleGroupBox.OnCollapseChanged(this.m_grpDirection_CollapseChanged);
+            this.m_grpProcessSetting.CollapseChanged += new DRAVEVIO.Robotics.Process.UIControls.CollapsibleGroupBox.OnCollapseChanged(this.m_grpDirection_CollapseChanged);
             // 
             // m_lblMachiningMethod
             // 
@@ -1385,7 +1386,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             this.m_grpMount.TabIndex = 16;
             this.m_grpMount.TabStop = false;
             this.m_grpMount.Text = "Tooldata";
-            this.m_grpMount.CollapseChanged += new DRAVEVIO.Robotics.MachiningPlus.CollapsibleGroupBox.OnCollapseChanged(this.m_grpMount_CollapseChanged);
+            this.m_grpMount.CollapseChanged += new DRAVEVIO.Robotics.Process.UIControls.CollapsibleGroupBox.OnCollapseChanged(this.m_grpMount_CollapseChanged);
             // 
             // m_comTask
             // 
@@ -1452,7 +1453,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             this.m_grpBasic.TabIndex = 16;
             this.m_grpBasic.TabStop = false;
             this.m_grpBasic.Text = "Basic";
-            this.m_grpBasic.CollapseChanged += new DRAVEVIO.Robotics.MachiningPlus.CollapsibleGroupBox.OnCollapseChanged(this.m_grpType_CollapseChanged);
+            this.m_grpBasic.CollapseChanged += new DRAVEVIO.Robotics.Process.UIControls.CollapsibleGroupBox.OnCollapseChanged(this.m_grpType_CollapseChanged);
             // 
             // m_lblName
             // 

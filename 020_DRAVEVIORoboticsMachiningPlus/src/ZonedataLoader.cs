@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.MachiningApplication;
-using DRAVEVIO.Robotics.MachiningApplication.Instructions;
-using DRAVEVIO.Robotics.MachiningPlus.Ribbon;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.Reload;
 using DRAVEVIO.Robotics.Process.Reload.Instructions.Common;

@@ -241,6 +241,11 @@ namespace DRAVEVIO.Robotics.MachiningApplication
 
         public TransferType Transfer { get; set; }
 
+        /// <summary>Service moves: the event modules called before and after the operation's path; empty for none.</summary>
+        public string StartEventName { get; set; }
+
+        public string EndEventName { get; set; }
+
         /// <summary>Height of the transfer above the work object (SafeZ) or lift above the path (LiftAndSafeHeight), mm.</summary>
         public double SafeZ { get; set; }
 
@@ -423,6 +428,8 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         public OperationData GetOperationData()
         {
             _operationData.OperationName = Name;
+            _operationData.StartEventName = StartEventName ?? string.Empty;
+            _operationData.EndEventName = EndEventName ?? string.Empty;
             _operationData.ExportName = ExportName;
             CAMTool tool = _toolParent as CAMTool;
             _operationData.ToolData = tool == null ? null : tool.ToolData;
@@ -627,6 +634,8 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             BufferDistance = op.BufferDistance;
             Transfer = op.Transfer;
             SafeZ = op.SafeZ;
+            StartEventName = op.StartEventName;
+            EndEventName = op.EndEventName;
             UseMoveJForNonProcess = op.UseMoveJForNonProcess;
             AddNonProcessAtBreakpoint = op.AddNonProcessAtBreakpoint;
             StartSafePathType = op.StartSafePathType;

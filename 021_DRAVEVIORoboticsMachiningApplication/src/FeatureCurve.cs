@@ -290,9 +290,9 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             Point2 = point2;
         }
 
-        public Vector3 Point1 { get; set; }
+        public Vector3 Point1;
 
-        public Vector3 Point2 { get; set; }
+        public Vector3 Point2;
 
         /// <summary>The point sets, given in frame from, expressed in frame to.</summary>
         public static PointSet[] TransformPointSet(PointSet[] pointSets, Matrix4 from, Matrix4 to)

@@ -466,6 +466,38 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             return ProjectAlongVector.CreateNewProjectCurve(PointSet.TransformPointSet(PointSets.ToArray(), wobj * PlaneMatrix, Matrix4.Identity), false, true).Wires[0];
         }
 
+        /// <summary>
+        /// The solid that the outline sweeps along the plane's normal through the whole of the faces,
+        /// for the work object's frame; null for an outline of fewer than three points.
+        /// </summary>
+        public Body GetBoundaryExtrudeBody(Matrix4 wobj, Face[] faces)
+        {
+            if (!IsValidBoundary())
+            {
+                return null;
+            }
+            Matrix4 plane = wobj * PlaneMatrix;
+            Vector3 normal = plane.GetAxisVector(Axis.Z);
+            double low = 0, high = 0;
+            foreach (Face face in faces)
+            {
+                foreach (Edge edge in face.GetEdges())
+                {
+                    foreach (Vertex v in new[] { edge.StartVertex, edge.EndVertex })
+                    {
+                        double h = (face.Body.Transform.GlobalMatrix.MultiplyPoint(v.Position) - plane.Translation).Dot(normal);
+                        low = System.Math.Min(low, h);
+                        high = System.Math.Max(high, h);
+                    }
+                }
+            }
+            // A millimetre beyond the faces either way, so that faces in the outline's plane lie inside.
+            low -= 0.001;
+            high += 0.001;
+            Body outline = Body.CreateSurfacePolygon(PointSets.Select(p => plane.MultiplyPoint(new Vector3(p.Point1.x, p.Point1.y, low))));
+            return Body.Extrude(outline, normal * (high - low));
+        }
+
         /// <summary>Whether the face stays in the cut area: its centre, seen along the plane's normal, inside the outline as DesiredSide asks.</summary>
         internal bool Keeps(Face face, Matrix4 wobj)
         {

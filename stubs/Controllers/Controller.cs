@@ -67,6 +67,11 @@ namespace DRAVEVIO.Robotics.Controllers
         {
             return new Controller(info);
         }
+
+        public string SystemName { get { return Info.SystemName; } }
+
+        /// <summary>The virtual controllers of the stand-in run RobotWare 6.</summary>
+        public System.Version RobotWareVersion { get { return new System.Version(6, 15); } }
     }
 }
 

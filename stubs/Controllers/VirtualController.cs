@@ -243,6 +243,21 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
 
         internal Module(string name) { Name = name; }
 
+        /// <summary>The file the module was loaded from.</summary>
+        internal string File { get; private set; }
+
+        /// <summary>A system module (SYSMODULE in its head).</summary>
+        public bool IsSystem { get; private set; }
+
+        /// <summary>A module whose text cannot be read (NOVIEW in its head).</summary>
+        public bool IsEncoded { get; private set; }
+
+        /// <summary>Writes the module's text into the folder, as name.mod or name.sys.</summary>
+        public void SaveToFile(string folder)
+        {
+            System.IO.File.Copy(File, Path.Combine(folder, Name + (IsSystem ? ".sys" : ".mod")), true);
+        }
+
         public Routine[] GetRoutines()
         {
             return Routines.Select(r => new Routine(r)).ToArray();
@@ -252,13 +267,16 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         internal static Module Read(string file)
         {
             Module module = null;
-            foreach (string line in File.ReadAllLines(file))
+            foreach (string line in System.IO.File.ReadAllLines(file))
             {
                 Match head = Regex.Match(line, @"^\s*MODULE\s+(\w+)", RegexOptions.IgnoreCase);
                 Match routine = Regex.Match(line, @"^\s*(LOCAL\s+)?(PROC|TRAP|FUNC\s+\w+)\s+(\w+)", RegexOptions.IgnoreCase);
                 if (module == null && head.Success)
                 {
                     module = new Module(head.Groups[1].Value);
+                    module.File = file;
+                    module.IsSystem = Regex.IsMatch(line, @"\bSYSMODULE\b", RegexOptions.IgnoreCase);
+                    module.IsEncoded = Regex.IsMatch(line, @"\bNOVIEW\b", RegexOptions.IgnoreCase);
                 }
                 else if (module != null && routine.Success)
                 {

@@ -11,6 +11,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public string CommandId { get; private set; }
 
         public ExecuteCommandEventArgs(string commandId) { CommandId = commandId; }
+
+        public string Id { get { return CommandId; } }
     }
 
     public delegate void ExecuteCommandEventHandler(object sender, ExecuteCommandEventArgs e);
@@ -19,7 +21,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     {
         Enabled,
         Disabled,
-        AvailableAutoEnabledChildrenAutoDisabled
+        AvailableAutoEnabledChildrenAutoDisabled,
+
+        /// <summary>The drop-down opens even when the popup's button is disabled.</summary>
+        AlwaysDropDownEnabled,
+        Always = AlwaysDropDownEnabled,
+
+        /// <summary>The drop-down follows the popup's button.</summary>
+        DefaultEnabled,
+
+        /// <summary>Each child keeps its own state.</summary>
+        Multiple
     }
 
     public enum GalleryTextPosition
@@ -63,6 +75,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
             ExecuteCommand?.Invoke(this, new ExecuteCommandEventArgs(Id));
         }
 
+        /// <summary>Whether a toggle button shows pressed.</summary>
+        public bool DefaultChecked { get; set; }
+
+        /// <summary>Whether the user can click the button now.</summary>
+        public bool IsEnabled { get { return DefaultEnabled; } }
+
         private static readonly Dictionary<string, CommandBarButton> _buttons = new Dictionary<string, CommandBarButton>();
 
         /// <summary>The host's own commands.</summary>
@@ -94,6 +112,20 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     public class RibbonGroup
     {
         private readonly List<CommandBarControl> _controls = new List<CommandBarControl>();
+        private readonly Dictionary<CommandBarControl, RibbonControlLayout> _layouts = new Dictionary<CommandBarControl, RibbonControlLayout>();
+
+        /// <summary>How the control shows when the ribbon is wide, narrower and narrowest.</summary>
+        public void SetControlLayout(CommandBarControl control, RibbonControlLayout large, RibbonControlLayout medium, RibbonControlLayout small)
+        {
+            _layouts[control] = large;
+        }
+
+        /// <summary>The layout on a wide ribbon; Large for a control never set.</summary>
+        public RibbonControlLayout GetControlLayout(CommandBarControl control)
+        {
+            RibbonControlLayout layout;
+            return _layouts.TryGetValue(control, out layout) ? layout : RibbonControlLayout.Large;
+        }
 
         public string Id { get; private set; }
         public string Caption { get; set; }
@@ -108,11 +140,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
 
     public class RibbonTab
     {
-        private readonly List<RibbonGroup> _groups = new List<RibbonGroup>();
+        private readonly RibbonGroupCollection _groups = new RibbonGroupCollection();
 
         public string Id { get; private set; }
         public string Caption { get; set; }
-        public IList<RibbonGroup> Groups { get { return _groups; } }
+        public RibbonGroupCollection Groups { get { return _groups; } }
 
         public RibbonTab(string id, string caption)
         {

@@ -19,6 +19,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         {
             target.RobTarget.Frame.GlobalMatrix = globalMatrix;
             target.OnChanged(ProjectObjectChangeType.Freehand);
+            DRAVEVIO.Robotics.RobotStudio.Stations.Forms.GraphicPicker.OnAfterFreehand(target);
         }
     }
 }

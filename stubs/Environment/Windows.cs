@@ -132,16 +132,31 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
-    public static class UIEnvironment
+    public static partial class UIEnvironment
     {
         private static readonly WindowCollection _windows = new WindowCollection();
-        private static readonly List<RibbonTab> _ribbonTabs = new List<RibbonTab>();
+        private static readonly RibbonTabCollection _ribbonTabs = new RibbonTabCollection();
 
         public static WindowCollection Windows { get { return _windows; } }
 
-        public static IList<RibbonTab> RibbonTabs { get { return _ribbonTabs; } }
+        public static RibbonTabCollection RibbonTabs { get { return _ribbonTabs; } }
 
-        /// <summary>The ribbon tab the user has open.</summary>
-        public static RibbonTab ActiveRibbonTab { get; set; }
+        private static RibbonTab _activeRibbonTab;
+
+        /// <summary>The ribbon tab the user has open; choosing another raises ActiveRibbonTabChanged.</summary>
+        public static RibbonTab ActiveRibbonTab
+        {
+            get { return _activeRibbonTab; }
+            set
+            {
+                if (_activeRibbonTab != value)
+                {
+                    _activeRibbonTab = value;
+                    ActiveRibbonTabChanged?.Invoke(null, EventArgs.Empty);
+                }
+            }
+        }
+
+        public static event EventHandler ActiveRibbonTabChanged;
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the host's position entry control (DRAVEVIO.Robotics.RobotStudio.Stations.Forms.PositionControl):
 // a label and three text boxes that show a position (SI metres) in millimetres. A value typed into a
 // box, or a point picked in the 3D view (the host's GraphicPick event) while this control was the last
-// one entered, sets Value and raises ValueChanged.
+// one entered, sets Value (in its reference frame) and raises ValueChanged and Pick.
 using System;
 using System.Globalization;
 using System.Windows.Forms;
@@ -51,7 +51,28 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 
         private void OnPick(object sender, GraphicPickEventArgs e)
         {
-            if (_pickTarget == this) Value = e.PickedPosition;
+            if (_pickTarget == this)
+            {
+                Value = ReferenceMatrix.Inverse().MultiplyPoint(e.PickedPosition);
+                Pick?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>Raised when a point picked in the 3D view has filled the control.</summary>
+        public event EventHandler Pick;
+
+        /// <summary>The frame a picked point is given in; the world unless set.</summary>
+        public Matrix4 ReferenceMatrix { get; set; } = Matrix4.Identity;
+
+        public string ExpressionErrorString { get; set; }
+        public string MaxValueErrorString { get; set; }
+        public string MinValueErrorString { get; set; }
+
+        /// <summary>Makes this control the one that the next pick in the 3D view fills.</summary>
+        public void SetFocus()
+        {
+            _pickTarget = this;
+            Focus();
         }
 
         protected override void Dispose(bool disposing)

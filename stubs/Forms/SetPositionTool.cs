@@ -37,6 +37,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
     public class ParentRefCoordSys : RefCoordSysItem
     {
         public ParentRefCoordSys() : base("Parent") { }
+
+        public ParentRefCoordSys(string text) : base(text) { }
+
+        /// <summary>The parent's frame.</summary>
+        public Transform Transform { get; set; }
     }
 
     /// <summary>The reference frames of a reference list, and the one chosen.</summary>
@@ -46,7 +51,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 
         internal RefCoordSys(ComboBox comboBox) { _comboBox = comboBox; }
 
-        public RefCoordSysItem Current { get { return _comboBox.SelectedItem as RefCoordSysItem; } }
+        public RefCoordSysItem Current { get { return _comboBox != null ? _comboBox.SelectedItem as RefCoordSysItem : _items.FirstOrDefault(); } }
+
+        private readonly System.Collections.Generic.List<RefCoordSysItem> _items = new System.Collections.Generic.List<RefCoordSysItem>();
+
+        /// <summary>A list of its own, not shown in a combo box; the first item is the one chosen.</summary>
+        public RefCoordSys() { }
+
+        public System.Collections.Generic.IList<RefCoordSysItem> Items { get { return _items; } }
     }
 
     public class ReferenceComboBox : ComboBox
@@ -79,6 +91,32 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
         public Vector3 Value
         {
             get { return new Vector3((double)_values[0].Value, (double)_values[1].Value, (double)_values[2].Value) * (System.Math.PI / 180); }
+            set
+            {
+                for (int i = 0; i < 3; i++)
+                {
+                    _values[i].Value = (decimal)System.Math.Round(value[i] * 180 / System.Math.PI, 2);
+                }
+                ValueChanged?.Invoke(this, System.EventArgs.Empty);
+            }
+        }
+
+        public event System.EventHandler ValueChanged;
+
+        public ErrorProvider ErrorProviderControl { get; set; }
+        public string ExpressionErrorString { get; set; }
+        public string MaxValueErrorString { get; set; }
+        public string MinValueErrorString { get; set; }
+        public BuiltinQuantity LabelQuantity { get; set; }
+        public string LabelText { get; set; }
+        public bool ShowLabel { get; set; }
+        public int NumTextBoxes { get; set; }
+        public bool VerticalLayout { get; set; }
+
+        public bool ReadOnly
+        {
+            get { return _values[0].ReadOnly; }
+            set { foreach (NumericUpDown box in _values) box.ReadOnly = value; }
         }
     }
 

@@ -235,6 +235,12 @@ namespace DRAVEVIO.Robotics.Math
 
         public override string ToString() { return string.Format("{0} {1}", t, Quaternion); }
 
+        /// <summary>The frame b seen from the frame a: a⁻¹·b.</summary>
+        public static Matrix4 RelativeMatrix(Matrix4 a, Matrix4 b) { return a.Inverse() * b; }
+
+        /// <summary>Moves the frame by the offset given in the world.</summary>
+        public void Translate(double dx, double dy, double dz) { Translate(new Vector3(dx, dy, dz)); }
+
         /// <summary>Rotations about X, Y and Z (radians) that, applied as Rx * Ry * Rz, give the rotation part.</summary>
         public Vector3 EulerXYZ
         {
@@ -264,5 +270,8 @@ namespace DRAVEVIO.Robotics.Math
             this.min = min;
             this.max = max;
         }
+
+        /// <summary>The length of the box's diagonal.</summary>
+        public double Diameter() { return (max - min).Length(); }
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace DRAVEVIO.Robotics.Math
 {
-    public enum Axis { X, Y, Z, Undefined }
+    public enum Axis { X, Y, Z, Undefined, AxisX = X, AxisY = Y, AxisZ = Z }
 
     public struct Vector3
     {
@@ -73,6 +73,24 @@ namespace DRAVEVIO.Robotics.Math
         public Vector3 Multiply(double s) { return new Vector3(x * s, y * s, z * s); }
 
         public double Distance(Vector3 v) { return (this - v).Length(); }
+
+        public double SquareLength() { return x * x + y * y + z * z; }
+
+        /// <summary>The vector of length one in this direction.</summary>
+        public Vector3 Normal()
+        {
+            Vector3 n = this;
+            n.Normalize();
+            return n;
+        }
+
+        public Vector3 Subtract(Vector3 v) { return this - v; }
+
+        /// <summary>The point, given in the frame m, in the world.</summary>
+        public Vector3 TransformPoint(Matrix4 m) { return m.MultiplyPoint(this); }
+
+        /// <summary>The direction, given in the frame m, in the world.</summary>
+        public Vector3 TransformVector(Matrix4 m) { return m.MultiplyVector(this); }
 
         /// <summary>Angle between the two vectors in radians, 0..PI.</summary>
         public double Angle(Vector3 v)

@@ -56,7 +56,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
-    public class Project : ProjectObject
+    public partial class Project : ProjectObject
     {
         private static readonly UndoContext _undoContext = new UndoContext();
 

@@ -8,7 +8,13 @@ namespace DRAVEVIO.Robotics.RobotStudio
     public enum ProjectObjectChangeType
     {
         SetPosition,
-        Freehand
+        Freehand,
+        Modified,
+        Modification = Modified,
+        PropertyValue,
+        Created,
+        Creation = Created,
+        Removed
     }
 
     public class ProjectObjectChangedEventArgs : EventArgs

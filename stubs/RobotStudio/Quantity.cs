@@ -71,6 +71,10 @@ namespace DRAVEVIO.Robotics.RobotStudio
     /// <summary>The host's built-in quantities that its entry controls show values in.</summary>
     public enum BuiltinQuantity
     {
-        Length
+        Length,
+        None,
+        Angle,
+        RevoluteAngle,
+        DimensionlessRatioAngle
     }
 }

@@ -1,10 +1,36 @@
 // Stand-in for the host's undo history (DRAVEVIO.Robotics.RobotStudio.UndoContext), continued: whether a
-// step is open, and appending changes to the latest step instead of starting a new one.
+// step is open and its name, appending changes to the latest step instead of starting a new one, and
+// cancelling the open step.
 namespace DRAVEVIO.Robotics.RobotStudio
 {
     public partial class UndoContext
     {
         public bool IsInUndoStep { get { return _depth > 0; } }
+
+        /// <summary>The name of the open step, or null.</summary>
+        public string CurrentUndoStepName { get { return _open == null ? null : _open.Name; } }
+
+        /// <summary>The steps that Undo can take back.</summary>
+        public int NumUndoSteps { get { return _undo.Count; } }
+
+        /// <summary>Closes the open step: Undo takes back its changes, Keep keeps them as a step.</summary>
+        public void CancelUndoStep(CancelUndoStepType type)
+        {
+            if (_depth == 0)
+            {
+                return;
+            }
+            _depth = 1;
+            if (type == CancelUndoStepType.Undo)
+            {
+                for (int i = _open.Changes.Count - 1; i >= 0; i--)
+                {
+                    _open.Changes[i].Undo();
+                }
+                _open.Changes.Clear();
+            }
+            EndUndoStep();
+        }
 
         /// <summary>
         /// Opens a step whose changes join the open step, else the latest step in the history; with no
@@ -21,5 +47,11 @@ namespace DRAVEVIO.Robotics.RobotStudio
             }
             BeginUndoStep(name);
         }
+    }
+
+    public enum CancelUndoStepType
+    {
+        Undo,
+        Keep
     }
 }

@@ -380,7 +380,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
     }
 
-    public class Body : ProjectObject
+    public partial class Body : ProjectObject
     {
         private readonly FaceCollection _faces;
         private readonly WireCollection _wires;

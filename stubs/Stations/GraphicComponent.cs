@@ -91,6 +91,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 Owner.Remove(this);
             }
         }
+
+        /// <summary>1 for opaque, 0 for invisible.</summary>
+        public double Opacity { get; set; } = 1.0;
+
+        /// <summary>Whether the component shows in the station's browser.</summary>
+        public bool UIVisible { get; set; } = true;
     }
 
     /// <summary>A part: bodies of geometry, placed as one.</summary>
@@ -116,6 +122,23 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 {
                     points.Add(m.MultiplyPoint(p));
                 }
+            }
+        }
+
+        /// <summary>
+        /// Attaches the child to this part (an attachment of the active station); with mount, the child
+        /// is first placed at this part's frame times the offset.
+        /// </summary>
+        public void Attach(GraphicComponent child, bool mount, Matrix4 offset)
+        {
+            if (mount)
+            {
+                child.Transform.GlobalMatrix = Transform.GlobalMatrix * offset;
+            }
+            Station station = Project.ActiveProject as Station;
+            if (station != null)
+            {
+                station.Attachments.Add(new Attachment(this, child));
             }
         }
 

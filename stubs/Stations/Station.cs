@@ -9,13 +9,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     public partial class Station : Project
     {
-        private readonly List<RsIrc5Controller> _controllers = new List<RsIrc5Controller>();
+        private readonly RsIrc5ControllerCollection _controllers = new RsIrc5ControllerCollection();
 
         public static Station ActiveStation { get { return ActiveProject as Station; } }
 
         public RsTask ActiveTask { get; set; }
 
-        public IList<RsIrc5Controller> Irc5Controllers { get { return _controllers; } }
+        public RsIrc5ControllerCollection Irc5Controllers { get { return _controllers; } }
 
         public Station() { }
 
@@ -26,6 +26,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             controller.Parent = this;
             _controllers.Add(controller);
         }
+    }
+
+    public class RsIrc5ControllerCollection : List<RsIrc5Controller>
+    {
     }
 
     public partial class RsIrc5Controller : ProjectObject

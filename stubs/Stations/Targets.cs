@@ -1,6 +1,6 @@
 // Stand-in for the host's targets in a task (DRAVEVIO.Robotics.RobotStudio.Stations): RAPID robtarget
 // data with its frame and external axes, the station targets that show them, the task's list of data
-// declarations and targets, the user coordinate system, and the objects selected in the 3D view.
+// declarations and targets and the user coordinate system.
 using System;
 using System.Collections.Generic;
 
@@ -99,13 +99,5 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         /// <summary>The user coordinate system.</summary>
         public Transform UCS { get { return _ucs; } }
-    }
-
-    /// <summary>The objects selected in the station, in the order they were selected.</summary>
-    public static class Selection
-    {
-        private static readonly List<ProjectObject> _selected = new List<ProjectObject>();
-
-        public static List<ProjectObject> SelectedObjects { get { return _selected; } }
     }
 }

@@ -9,13 +9,16 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     public class TemporaryGraphic
     {
-        /// <summary>"Cylinder", "Cone" or "Line".</summary>
+        /// <summary>"Cylinder", "Cone", "Line", "Arrow", "Arc", "Circle", "Frame", "Sphere", "Marker", "Part", "PointCloud" or "Trace".</summary>
         public string Shape { get; private set; }
 
         /// <summary>Where the shape stands: in the world, or in the frame of what it is attached to.</summary>
         public Matrix4 Matrix { get; set; }
 
-        /// <summary>Radius and height of a cylinder or cone; the end point, in its frame, of a line.</summary>
+        /// <summary>
+        /// Radius and height of a cylinder or cone; the end point, in its frame, of a line or arrow; the
+        /// radius and start and end angles of an arc; the size of the other shapes (the opacity of a part).
+        /// </summary>
         public Vector3 Size { get; private set; }
 
         public Color Color { get; private set; }
@@ -42,6 +45,25 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         {
             Deleted = true;
         }
+
+        private readonly List<Vector3> _points = new List<Vector3>();
+
+        /// <summary>The points of a trace or point cloud, in the shape's frame.</summary>
+        public IList<Vector3> Points { get { return _points; } }
+
+        /// <summary>The part a "Part" shape shows.</summary>
+        public Part Part { get; internal set; }
+
+        public bool Visible { get; set; } = true;
+
+        /// <summary>Whether a click in the view can pick the shape.</summary>
+        public bool Pickable { get; set; }
+
+        /// <summary>Continues a trace to the point.</summary>
+        public void ContinueTrace(Vector3 point, Color color, bool newSegment)
+        {
+            _points.Add(point);
+        }
     }
 
     public class TemporaryGraphicCollection : List<TemporaryGraphic>
@@ -56,9 +78,73 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return Draw(new TemporaryGraphic("Cone", matrix, new Vector3(radius, 0, height), color));
         }
 
-        public TemporaryGraphic DrawLine(Vector3 start, Vector3 end, int width, Color color)
+        public TemporaryGraphic DrawLine(Vector3 start, Vector3 end, double width, Color color)
         {
             return Draw(new TemporaryGraphic("Line", new Matrix4(start), end - start, color));
+        }
+
+        /// <summary>An arrow from start to end with a tip of that length.</summary>
+        public TemporaryGraphic DrawArrow(Vector3 end, Vector3 start, double tipLength, double width, Color color)
+        {
+            return Draw(new TemporaryGraphic("Arrow", new Matrix4(start), end - start, color));
+        }
+
+        /// <summary>An arc about the Z axis of the frame, from startAngle to endAngle (radians).</summary>
+        public TemporaryGraphic DrawArc(Matrix4 frame, double radius, double startAngle, double endAngle, double width, Color color)
+        {
+            return Draw(new TemporaryGraphic("Arc", frame, new Vector3(radius, startAngle, endAngle), color));
+        }
+
+        public TemporaryGraphic DrawCircle(Matrix4 frame, double radius, double width, Color color)
+        {
+            return Draw(new TemporaryGraphic("Circle", frame, new Vector3(radius, 0, 0), color));
+        }
+
+        /// <summary>The axes of the frame, each of that length.</summary>
+        public TemporaryGraphic DrawFrame(Matrix4 frame, double size, double width)
+        {
+            return Draw(new TemporaryGraphic("Frame", frame, new Vector3(size, size, size), Color.Empty));
+        }
+
+        public TemporaryGraphic DrawSphere(Vector3 center, double radius, Color color)
+        {
+            return Draw(new TemporaryGraphic("Sphere", new Matrix4(center), new Vector3(radius, radius, radius), color));
+        }
+
+        public TemporaryGraphic DrawMarker(Vector3 position, double size, double width, bool fixedSize, Color color)
+        {
+            return Draw(new TemporaryGraphic("Marker", new Matrix4(position), new Vector3(size, size, size), color));
+        }
+
+        /// <summary>A copy of the part, placed at the frame, shown with that opacity.</summary>
+        public TemporaryGraphic DrawPart(Matrix4 frame, Part part, double opacity)
+        {
+            TemporaryGraphic graphic = Draw(new TemporaryGraphic("Part", frame, new Vector3(opacity, 0, 0), part.Color));
+            graphic.Part = part.Copy();
+            return graphic;
+        }
+
+        public TemporaryGraphic DrawPart(Matrix4 frame, Part part)
+        {
+            return DrawPart(frame, part, 1.0);
+        }
+
+        public TemporaryGraphic DrawPointCloud(Matrix4 frame, Vector3[] points, Color color, double size)
+        {
+            TemporaryGraphic graphic = Draw(new TemporaryGraphic("PointCloud", frame, new Vector3(size, size, size), color));
+            foreach (Vector3 p in points)
+            {
+                graphic.Points.Add(p);
+            }
+            return graphic;
+        }
+
+        /// <summary>A trace that starts at the point; ContinueTrace adds to it.</summary>
+        public TemporaryGraphic DrawTrace(Vector3 start, double width, double maxLength)
+        {
+            TemporaryGraphic graphic = Draw(new TemporaryGraphic("Trace", Matrix4.Identity, new Vector3(width, 0, 0), Color.Empty));
+            graphic.Points.Add(start);
+            return graphic;
         }
 
         private TemporaryGraphic Draw(TemporaryGraphic graphic)

@@ -30,7 +30,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus.UCForGeometry
         {
             this.listBox1 = new System.Windows.Forms.ListBox();
             this.comboBox1 = new System.Windows.Forms.ComboBox();
-            this.myButton1 = new MyButton();
+            this.myButton1 = new DRAVEVIO.Robotics.Process.UIControls.MyButton();
             this.checkBox1 = new System.Windows.Forms.CheckBox();
             this.SuspendLayout();
             // 
@@ -88,7 +88,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus.UCForGeometry
 
         private System.Windows.Forms.ListBox listBox1;
         private System.Windows.Forms.ComboBox comboBox1;
-        private MyButton myButton1;
+        private DRAVEVIO.Robotics.Process.UIControls.MyButton myButton1;
         private System.Windows.Forms.CheckBox checkBox1;
     }
 }

@@ -158,7 +158,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus.UnitTests
             this.m_time = new System.Windows.Forms.Label();
             this.m_pass = new System.Windows.Forms.Label();
             this.m_fail = new System.Windows.Forms.Label();
-            this.m_btnOpen = new DRAVEVIO.Robotics.MachiningPlus.MyButton();
+            this.m_btnOpen = new DRAVEVIO.Robotics.Process.UIControls.MyButton();
             this.SuspendLayout();
             // 
             // m_lvResult
@@ -266,7 +266,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus.UnitTests
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.ListView m_lvResult;
         private System.Windows.Forms.OpenFileDialog openFileDialog1;
-        private MyButton m_btnOpen;
+        private DRAVEVIO.Robotics.Process.UIControls.MyButton m_btnOpen;
         private System.Windows.Forms.ColumnHeader name;
         private System.Windows.Forms.ColumnHeader status;
         private System.Windows.Forms.ColumnHeader Information;

@@ -352,7 +352,7 @@ namespace DRAVEVIO.Robotics.AppFx
             Generator._ExportSettings.exportUserDefinedAtts.FileFord = "HOME/" + group.Name + "/" + Generator._ExportSettings.exportUserDefinedAtts.ModuleName;
             // In verification runs the output folder is emptied first, so the recorded result only
             // reflects files from this export.
-            if (TestContext.Instance.Status == TestStatus.Verification)
+            if (TestContext.Instance.Status == TestStatus.Playing)
             {
                 TestHelper.Empty(Generator._ExportSettings.exportBaseAtts._fileFord);
             }

@@ -6,10 +6,9 @@ namespace DRAVEVIO.Robotics.AppFx
     using DRAVEVIO.Robotics.Process.App;
     using DRAVEVIO.Robotics.Process.PathEdit;
     using DRAVEVIO.Robotics.Math;
-    using DRAVEVIO.Robotics.RobotStudio.Project;
-    using DRAVEVIO.Robotics.RobotStudio.Services.Path;
+    using static DRAVEVIO.Robotics.RobotStudio.Project;
     using DRAVEVIO.Robotics.RobotStudio.Stations;
-    using ExportBridge;
+    using static ExportBridge;
     using System;
     using System.Collections.Generic;
     using System.IO;
@@ -1048,7 +1047,7 @@ namespace DRAVEVIO.Robotics.AppFx
         }
 
         // PathEditor returns the move to the PathEditBriedge for move the toolpart.
-        public void MoveToolPart(Part toolPart, Matrix4 matInWobj0)
+        public void MoveToolPart(Part toolPart, Matrix4 matInWobj0, int oprIndex)
         {
             // While simulation runs, the tool part is driven by the simulation, so editor moves
             // are ignored.
@@ -1074,6 +1073,83 @@ namespace DRAVEVIO.Robotics.AppFx
                 operation.CAMPath.Remove(node);
             }
             UpdateAfterEdit(operation);
+        }
+
+        /// <summary>
+        /// The contact points follow their targets: matrices hold the targets' new places (Target1,
+        /// then Target2, of each node), and each contact frame keeps its place relative to its target.
+        /// </summary>
+        public void CCSUpdated(int operationId, List<RobotInstructionNode> nodes, List<Matrix4> matrices)
+        {
+            int index = 0;
+            foreach (CAMInstructionNode node in nodes)
+            {
+                if (node.Target1 != null)
+                {
+                    node.PositionInfo.CCSMat = matrices[index++].Multiply(node.Target1.MatInActiveWobj.Inverse().Multiply(node.PositionInfo.CCSMat));
+                }
+                if (node.Target2 != null)
+                {
+                    node.PositionInfo2.CCSMat = matrices[index++].Multiply(node.Target2.MatInActiveWobj.Inverse().Multiply(node.PositionInfo2.CCSMat));
+                }
+            }
+        }
+
+        /// <summary>
+        /// No tool of the machining model is a belt sander, so the belt-sander angles are not offered
+        /// (false). isFixed tells whether the operation keeps its tool axis along a fixed vector.
+        /// </summary>
+        public bool GetBeltSanderNodesPara(int operationId, List<RobotInstructionNode> nodes, out double[] limits, out List<double[]> ccsAngles, out List<double> tcsAngles, out bool isFixed)
+        {
+            limits = new double[0];
+            ccsAngles = new List<double[]>();
+            tcsAngles = new List<double>();
+            isFixed = GetOperation(operationId).ToolAxis == ToolAxisType.WO;
+            return false;
+        }
+
+        /// <summary>Turns the targets by the angle changes and records the edit.</summary>
+        public void UpdateBeltSanderAngle(int operationId, List<RobotInstructionNode> nodes, List<double[]> ccsAngles, List<double> tcsAngles)
+        {
+            CAMOperation operation = GetOperation(operationId);
+            PathConvertSettings pathConvertSettings = operation.GetPathConvertSetting();
+            for (int i = 0; i < nodes.Count; ++i)
+            {
+                foreach (RobotTarget t in nodes[i].Targets)
+                {
+                    t.UpdateFrMatInActWobj(RotateByAngles(t, ccsAngles[i], tcsAngles[i]), pathConvertSettings);
+                }
+            }
+            UpdateAfterEdit(operation);
+        }
+
+        /// <summary>The targets' places after turning them by the angle changes; the targets stay as they are.</summary>
+        public void TargetsConvertAngle(int operationId, List<RobotInstructionNode> nodes, List<double[]> ccsDelta, List<double> tcsDelta, out List<Matrix4> matrices)
+        {
+            matrices = new List<Matrix4>();
+            for (int i = 0; i < nodes.Count; ++i)
+            {
+                foreach (RobotTarget t in nodes[i].Targets)
+                {
+                    matrices.Add(RotateByAngles(t, ccsDelta[i], tcsDelta[i]));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The target turned about the X, Y and Z axes of its contact frame (work, travel and turn
+        /// angle changes, in radians), then about its own Z axis.
+        /// </summary>
+        private static Matrix4 RotateByAngles(RobotTarget t, double[] ccsDelta, double tcsDelta)
+        {
+            CAMInstructionNode node = t.Instruction as CAMInstructionNode;
+            Matrix4 ccs = (t == node.Target2 ? node.PositionInfo2 : node.PositionInfo).CCSMat;
+            Matrix4 mat = t.MatInActiveWobj;
+            mat.Rotate(ccs.Translation, ccs.GetAxisVector(Axis.X), ccsDelta[0]);
+            mat.Rotate(ccs.Translation, ccs.GetAxisVector(Axis.Y), ccsDelta[1]);
+            mat.Rotate(ccs.Translation, ccs.GetAxisVector(Axis.Z), ccsDelta[2]);
+            mat.Rotate(mat.Translation, mat.GetAxisVector(Axis.Z), tcsDelta);
+            return mat;
         }
 
         #endregion

@@ -83,7 +83,7 @@ namespace DRAVEVIO.Robotics.AppFx
                     EditPoint point = pn.Points[dataIndex];
                     // Only the KIN_ERR bit marks a target; any other error bits leave Collision
                     // false.
-                    if ((point.mError & Errortype.KIN_ERR) == Errortype.KIN_ERR)
+                    if (((Errortype)point.mError & Errortype.KIN_ERR) == Errortype.KIN_ERR)
                     {
                         robotTargets[dataIndex].Collision = true;
                     }
@@ -514,7 +514,7 @@ namespace DRAVEVIO.Robotics.AppFx
                 return;
             }
 
-            ConvertCalculator.RecalculateRobotPath(data.RobotPath, pSetting, ref result);
+            ConvertCalculator.RecalculateRobotPath(data.RobotPath, pSetting, new double[6], ref result);
             // Synchronized only when every target got a configuration. The flag is cleared either
             // way, so a partial result is not retried until something flags it again.
             if (result.HasConfig == result.Count)
