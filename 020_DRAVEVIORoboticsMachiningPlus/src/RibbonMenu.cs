@@ -181,12 +181,15 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         }
 
         /// <summary>
-        /// Only the static reference is cleared. The tab already inserted into
-        /// UIEnvironment.RibbonTabs is not removed here, and the next Instance call builds and
-        /// inserts a new tab.
+        /// Takes the add-in's tab out of UIEnvironment.RibbonTabs and clears the static reference;
+        /// the next Instance call builds and inserts a new tab.
         /// </summary>
         public static void DestroyMachiningRibbon()
         {
+            if (_ribbonMenu != null)
+            {
+                UIEnvironment.RibbonTabs.Remove(_ribbonMenu._ribbonTab);
+            }
             _ribbonMenu = null;
         }
 
