@@ -50,6 +50,8 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             ProgramRoot = new ProgramRoot { Name = "Program" };
             Preferences = new MachiningPreferences();
             RapidGenerator = new RapidGenerator();
+            // The module and routine names an export uses until the export settings change them.
+            RapidGenerator.SetCNCFileName("Machining");
             CalibrationCollection = new CCCalibrationCollection();
         }
 
