@@ -75,9 +75,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
             ExecuteCommand?.Invoke(this, new ExecuteCommandEventArgs(Id));
         }
 
-        /// <summary>Whether a toggle button shows pressed.</summary>
-        public bool DefaultChecked { get; set; }
-
         /// <summary>Whether the user can click the button now.</summary>
         public bool IsEnabled { get { return DefaultEnabled; } }
 
@@ -95,6 +92,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
             CommandBarButton button;
             return _buttons.TryGetValue(id, out button) ? button : null;
         }
+        /// <summary>The state of a toggle button.</summary>
+        public bool DefaultChecked { get; set; }
+
+        public bool IsChecked { get { return DefaultChecked; } }
+
+        public bool Enabled { get; set; } = true;
     }
 
     public class CommandBarGalleryPopup : CommandBarControl

@@ -1,8 +1,8 @@
 // Stand-in for more of the host's geometry kernel (DRAVEVIO.Robotics.RobotStudio.Stations.Body and
 // Shell), on the same plain geometry as Geometry.cs: curves are kept as straight segments (a spline is
 // sampled), faces are planar with one loop (a hole given for a face is not cut), a sphere is an
-// octahedron, and the boolean operations keep or drop whole faces by where their centre lies. Nothing is
-// drawn.
+// octahedron, and the boolean operations on a body of open faces (Intersect, and Cut2 of Emulation.cs)
+// keep or drop whole faces by where their centre lies. Nothing is drawn.
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -208,19 +208,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return FromPolygons(faces);
         }
 
-        /// <summary>The faces of this body whose centre lies outside the closed body tool, as one body.</summary>
-        public Body[] Cut2(Body tool)
-        {
-            return KeepFaces(tool, false);
-        }
-
         /// <summary>The faces of this body whose centre lies inside the closed body tool, as one body.</summary>
         public Body[] Intersect(Body tool)
         {
             return KeepFaces(tool, true);
         }
 
-        private Body[] KeepFaces(Body tool, bool inside)
+        /// <summary>The faces of this body whose centre lies inside (or outside) the closed body tool, as one body.</summary>
+        internal Body[] KeepFaces(Body tool, bool inside)
         {
             List<List<Vector3>> kept = new List<List<Vector3>>();
             foreach (Face face in _faces)

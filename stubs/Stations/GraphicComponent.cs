@@ -21,7 +21,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
     }
 
-    public class GraphicComponent : ProjectObject
+    public partial class GraphicComponent : ProjectObject
     {
         internal GraphicComponentCollection Owner;
 
@@ -91,12 +91,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 Owner.Remove(this);
             }
         }
-
-        /// <summary>1 for opaque, 0 for invisible.</summary>
-        public double Opacity { get; set; } = 1.0;
-
-        /// <summary>Whether the component shows in the station's browser.</summary>
-        public bool UIVisible { get; set; } = true;
     }
 
     /// <summary>A part: bodies of geometry, placed as one.</summary>
@@ -191,7 +185,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
     }
 
-    public class GraphicComponentCollection : ProjectObjectCollection<GraphicComponent>
+    public partial class GraphicComponentCollection : ProjectObjectCollection<GraphicComponent>
     {
         internal GraphicComponentCollection(ProjectObject owner) : base(owner) { }
 
