@@ -62,9 +62,16 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return new[] { FromBoxes(WorldBoxes().Concat(other.WorldBoxes())) };
         }
 
-        /// <summary>The body less the tool, one body a piece left; none when the tool takes it all.</summary>
+        /// <summary>
+        /// The body less the tool, one body a piece left; none when the tool takes it all. A body of
+        /// open faces keeps the faces whose centre lies outside the tool (GeometryMore.cs).
+        /// </summary>
         public Body[] Cut2(Body tool)
         {
+            if (BodyType == BodyType.Surface)
+            {
+                return KeepFaces(tool, false);
+            }
             BoundingBox cutter = GraphicComponent.BoundsOf(tool.BoundingPoints(), tool.Transform.GlobalMatrix);
             return WorldBoxes().SelectMany(box => Subtract(box, cutter)).Select(box => FromBoxes(new[] { box })).ToArray();
         }

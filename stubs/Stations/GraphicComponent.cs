@@ -119,6 +119,23 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             }
         }
 
+        /// <summary>
+        /// Attaches the child to this part (an attachment of the active station); with mount, the child
+        /// is first placed at this part's frame times the offset.
+        /// </summary>
+        public void Attach(GraphicComponent child, bool mount, Matrix4 offset)
+        {
+            if (mount)
+            {
+                child.Transform.GlobalMatrix = Transform.GlobalMatrix * offset;
+            }
+            Station station = Project.ActiveProject as Station;
+            if (station != null)
+            {
+                station.Attachments.Add(new Attachment(this, child));
+            }
+        }
+
         /// <summary>A copy with copies of the bodies, not in the station.</summary>
         public Part Copy()
         {
