@@ -116,9 +116,9 @@ namespace DRAVEVIO.Robotics.Tests
             MainClass reopened = AddIn.Activate();
             try
             {
-                Assert.Equal(new[] { "Program_1" }, CAMSetup.Instance.ProgramRoot.Children.Select(c => c.Name).ToArray());
-                Assert.Equal(new[] { "Program_1" }, ONT.Instance.ProgramView.Model.Nodes.Select(n => n.Text).ToArray());
-                Assert.NotSame(program, CAMSetup.Instance.ProgramRoot.Children[0]);
+                Assert.Equal(new[] { "Program_1" }, CAMSetup.Instance.ProgramRoot.Children.OfType<CAMProgramGroup>().Select(c => c.Name).ToArray());
+                Assert.Equal(new[] { Process.App.Resources.UncategorizedItems, "Program_1" }, ONT.Instance.ProgramView.Model.Nodes.Select(n => n.Text).ToArray());
+                Assert.NotSame(program, CAMSetup.Instance.ProgramRoot.Children[1]);
             }
             finally
             {

@@ -239,7 +239,7 @@ namespace DRAVEVIO.Robotics.Tests
             SwallowCutter tool = Assert.IsType<SwallowCutter>(Assert.Single(loaded.ToolRoot.Children));
             Assert.Equal(10, tool.TipDiameter);
             Assert.Equal("tMill", tool.ToolData.Name);
-            CAMProgramGroup program = Assert.IsType<CAMProgramGroup>(Assert.Single(loaded.ProgramRoot.Children));
+            CAMProgramGroup program = Assert.Single(loaded.ProgramRoot.Children.OfType<CAMProgramGroup>());
             CAMOperation back = Assert.IsType<FixedContactPointOperation>(Assert.Single(program.Children));
             Assert.Same(back, Assert.Single(geom.Children));
             Assert.Same(back, Assert.Single(tool.Children));

@@ -48,6 +48,9 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             GeomRoot = new GeometryRoot { Name = "Geometry" };
             ToolRoot = new CAMGroup { Name = "Tool" };
             ProgramRoot = new ProgramRoot { Name = "Program" };
+            // The program view's first child holds the operations of no program; 018's exchange
+            // counts the programs from the second child on.
+            new CAMUncategorized { Name = Process.App.Resources.UncategorizedItems, TreeViewType = 2 }.Parent = ProgramRoot;
             Preferences = new MachiningPreferences();
             RapidGenerator = new RapidGenerator();
             // The module and routine names an export uses until the export settings change them.
