@@ -30,8 +30,10 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             {
                 // The user-level value is checked before the machine-level one; either being
                 // exactly "1" enables testing, and any other value, including "true", does not.
+                // Mono keeps no user or machine values; there the process's own value is read.
                 return (System.Environment.GetEnvironmentVariable("ROBOTSTUDIO_MPP_Test", EnvironmentVariableTarget.User) == "1" ||
-                    System.Environment.GetEnvironmentVariable("ROBOTSTUDIO_MPP_Test", EnvironmentVariableTarget.Machine) == "1");
+                    System.Environment.GetEnvironmentVariable("ROBOTSTUDIO_MPP_Test", EnvironmentVariableTarget.Machine) == "1" ||
+                    System.Environment.GetEnvironmentVariable("ROBOTSTUDIO_MPP_Test") == "1");
             }
         }
 
