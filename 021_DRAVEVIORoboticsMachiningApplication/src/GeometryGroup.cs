@@ -149,6 +149,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
                 {
                     if (wf.Wire.Body != null && wf.Wire.Body.Parent == null)
                     {
+                        wf.Wire.Body.Name = curves[i].Name;
                         _container.Bodies.Add(wf.Wire.Body);
                     }
                 }

@@ -20,7 +20,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
         public bool Remove(object item)
         {
-            return Remove(item as ProjectObject);
+            return base.Remove(item as ProjectObject);
         }
 
         protected override void InsertItem(int index, ProjectObject item)
