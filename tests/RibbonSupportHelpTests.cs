@@ -21,7 +21,7 @@ using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace DRAVEVIO.Robotics.Tests
 {
-    /// <summary>The ribbon's Support (calibration) and Help jobs, each raised through its button after the activation behind the licence check.</summary>
+    /// <summary>The ribbon's Support (calibration), Help and Path preview jobs, each raised through its button after the activation behind the licence check.</summary>
     public class RibbonSupportHelpTests : IDisposable
     {
         private const string TabId = "ADDIN_MACHINING_PLUS_ID";
@@ -377,6 +377,53 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.True(window.Visible);
             Assert.Same(UCTestExplorer.Instance, window.Control);
             Assert.Equal(TabId, UCTestExplorer.Instance.RibbonTabId);
+        }
+
+        #endregion
+
+        #region Path preview
+
+        /// <summary>The live graphics of the operation node's preview, by shape.</summary>
+        private static ILookup<string, TemporaryGraphic> Preview(NodeOperation node)
+        {
+            return Field<ToolPathPreview>(node, "_preview")._tgList.Where(g => !g.Deleted).ToLookup(g => g.Shape);
+        }
+
+        [Fact]
+        public void PathPreview_TypeAndTogglesRedrawTheShownOperationsPreview()
+        {
+            using (RibbonModel m = RibbonModel.Build())
+            {
+                CAMTreeView view = ONT.Instance.CurrentView;
+                NodeOperation top = (NodeOperation)view.FindNodeByObject(m.TopOperation);
+                NodeOperation front = (NodeOperation)view.FindNodeByObject(m.FrontOperation);
+                view.SelectedNode = top;
+                Assert.True(top.PathPreviewShown);
+                Assert.False(front.PathPreviewShown);
+                List<TemporaryGraphic> contactPath = Preview(top)["Line"].ToList();
+                Assert.NotEmpty(contactPath);
+                Assert.Empty(Preview(top)["Frame"]);
+
+                Button("PathPreviewShowFrame").Execute();
+                Assert.True(CAMSetup.Instance.Preferences.PathPreviewShowFrame);
+                Assert.True(contactPath.All(g => g.Deleted));
+                Assert.Equal(m.TopOperation.CAMPath.Count, Preview(top)["Frame"].Count());
+
+                Button("PathPreviewShowPath").Execute();
+                Assert.False(CAMSetup.Instance.Preferences.PathPreviewShowPath);
+                Assert.Empty(Preview(top)["Line"]);
+                Assert.NotEmpty(Preview(top)["Frame"]);
+
+                // The robot's path: the frames stand at the tool centre points, not at the contact points.
+                List<Vector3> contactFrames = Preview(top)["Frame"].Select(g => g.Matrix.Translation).ToList();
+                CommandBarComboBox type = UIEnvironment.RibbonTabs[TabId].Groups["RibGroupPathPreview"].Controls.OfType<CommandBarComboBox>().Single();
+                type.SelectedIndex = 1;
+                Assert.Equal(PathPreviewType.DrawTCP, CAMSetup.Instance.Preferences.PathPreviewType);
+                List<Vector3> robotFrames = Preview(top)["Frame"].Select(g => g.Matrix.Translation).ToList();
+                Assert.Equal(contactFrames.Count, robotFrames.Count);
+                Assert.False(contactFrames.Zip(robotFrames, (a, b) => a.AlmostEquals(b)).All(same => same));
+                Assert.False(front.PathPreviewShown);
+            }
         }
 
         #endregion
