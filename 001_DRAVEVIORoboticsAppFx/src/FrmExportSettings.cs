@@ -396,6 +396,10 @@ namespace DRAVEVIO.Robotics.AppFx
             if (frmNewZone.ShowDialog() == DialogResult.OK)
             {
                 var newZone = frmNewZone.GetZone();
+                // The zone may have a new name: the list shows it in place of the old one, chosen.
+                int index = this.m_cmbZone.SelectedIndex;
+                this.m_cmbZone.Items[index] = newZone.Name;
+                this.m_cmbZone.SelectedIndex = index;
             }
         }
 

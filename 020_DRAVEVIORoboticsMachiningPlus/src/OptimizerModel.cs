@@ -441,7 +441,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus {
 
                 foreach (int i in indexs) {
                     bool ok2;
-                    int angle = findMidConnecedInCells(i, out ok2);
+                    int angle = findMidConnecedInCells(i - 1, out ok2);
                     if (!ok2) { angle = 0; }
                     points.Add(new Point(i, angle));
                 }
@@ -478,6 +478,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus {
             int end1 = getFirst(cells, start1, -1, false) + 1;
             int start2 = getFirst(cells, center, 1, true);
             int end2 = getFirst(cells, start2, 1, false) - 1;
+            // A run above that reaches the row end ends at the last cell; no run above gives -1.
+            if (end2 < -1) { end2 = start2 > -1 ? cells.Count - 1 : -1; }
 
             var mid3 = (end2 + start2) / 2;
             var mid4 = (start1 + end1) / 2;

@@ -81,7 +81,9 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 
         /// <summary>
         /// Each target's turn, in steps, read off the recommended points (1-based target positions
-        /// with turns in steps) by straight lines between them, within the scanned range.
+        /// with turns in steps) by straight lines between them, within the scanned range; then the
+        /// nearest turn whose cell leads on without errors (IsConnected) within a step of the target
+        /// before, so that the path can be followed.
         /// </summary>
         private List<int> Offsets(List<Point> points, int count)
         {
@@ -104,7 +106,10 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                         break;
                     }
                 }
-                offsets.Add(System.Math.Max(_min / _step, System.Math.Min(_max / _step, (int)System.Math.Round(offset))));
+                int wanted = System.Math.Max(_min / _step, System.Math.Min(_max / _step, (int)System.Math.Round(offset)));
+                List<int> connected = _model.CurErrors[i].Where(cell => cell.IsConnected).Select(cell => cell.YInMatrix + _min / _step)
+                    .Where(turn => i == 0 || System.Math.Abs(turn - offsets[i - 1]) <= 1).ToList();
+                offsets.Add(connected.Count == 0 ? wanted : connected.OrderBy(turn => System.Math.Abs(turn - wanted)).First());
             }
             return offsets;
         }

@@ -95,8 +95,8 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         /// <summary>Approach and depart moves may be circular.</summary>
         public bool MoveCSupport { get { return true; } }
 
-        /// <summary>The path optimizer opens as a tab.</summary>
-        public bool NewOptimizer { get { return true; } }
+        /// <summary>The path optimizer opens as a tab (UCOptimizerTab), else as the older UCTargetOptimize alone.</summary>
+        public bool NewOptimizer { get; set; } = true;
 
         /// <summary>The ID the next new operation gets: one more than the highest in the model.</summary>
         public int OperationNum

@@ -130,7 +130,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         /// <summary>Length of the MoveL off a new work object's safe plane, mm.</summary>
         public double SafePlaneDefaultLengthOfMoveL { get; set; }
 
-        /// <summary>Simulation tolerance, m.</summary>
+        /// <summary>Simulation tolerance, mm (005's TargetConfiguration divides it by 1000).</summary>
         public double SimTolerance { get; set; }
 
         /// <summary>Half the smallest view the zoom onto a path gives, m.</summary>

@@ -5,8 +5,8 @@ using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 namespace DRAVEVIO.Robotics.MachiningApplication
 {
     /// <summary>
-    /// Edits the simulation's collision check tolerance (metres, shown in millimetres). OK keeps the
-    /// value typed in; a value below zero is refused by the box.
+    /// Edits the simulation's collision check tolerance, in millimetres as 005's TargetConfiguration
+    /// takes it. OK keeps the value typed in; a value below zero is refused by the box.
     /// </summary>
     public class FrmEditCS : Form
     {
@@ -24,7 +24,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             m_btnCancel.Text = AppResources.Cancel;
         }
 
-        /// <summary>The tolerance in metres.</summary>
+        /// <summary>The tolerance in millimetres.</summary>
         public double Tolerance
         {
             get { return m_numTolerance.Value; }
@@ -60,7 +60,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             this.m_numTolerance.MinValue = 0D;
             this.m_numTolerance.Name = "m_numTolerance";
             this.m_numTolerance.NumDecimals = 3;
-            this.m_numTolerance.Quantity = DRAVEVIO.Robotics.RobotStudio.BuiltinQuantity.Length;
+            this.m_numTolerance.Quantity = DRAVEVIO.Robotics.RobotStudio.BuiltinQuantity.None;
             this.m_numTolerance.Size = new System.Drawing.Size(100, 20);
             this.m_numTolerance.TabIndex = 0;
             // 
