@@ -4,12 +4,13 @@ using System.Linq;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using Xunit;
 
 namespace DRAVEVIO.Robotics.Tests
 {
     /// <summary>013 Process.UIControls: tool windows in the host's UI environment.</summary>
-    public class UIControlsTests
+    public class UIControlsTests : IDisposable
     {
         private class Panel : UserControl, IToolWindowCtrl
         {
@@ -24,6 +25,13 @@ namespace DRAVEVIO.Robotics.Tests
         {
             ToolWindowManager.RemoveAll();
             UIEnvironment.RibbonTabs.Clear();
+        }
+
+        /// <summary>Gives the host back its own Home tab (with the Freehand group), which the add-in's activation in other tests uses.</summary>
+        public void Dispose()
+        {
+            Reset();
+            HostEnvironment.Start(GraphicControl.ActiveGraphicControl ?? new GraphicControl());
         }
 
         [Fact]
