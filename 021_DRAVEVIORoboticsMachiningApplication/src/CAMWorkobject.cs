@@ -17,6 +17,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         private RsWorkObject _workObj;
         private string _taskName;
         private string _workObjName;
+        private TemporaryGraphic _frame;
 
         public CAMWorkobject()
         {
@@ -93,12 +94,21 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             set { TargetConfig = Persistence.FromBytes<TargetConfigSetting>(value) ?? new TargetConfigSetting(); }
         }
 
-        /// <summary>Shows or hides the geometry of the groups below.</summary>
+        /// <summary>Shows or hides the work object's frame and the geometry of the groups below.</summary>
         [XmlIgnore]
         public bool Visible
         {
             set
             {
+                if (_frame != null)
+                {
+                    _frame.Delete();
+                    _frame = null;
+                }
+                if (value && WorkObj != null && Station.ActiveStation != null)
+                {
+                    _frame = Station.ActiveStation.TemporaryGraphics.DrawFrame(WorkObj.ObjectFrame.GlobalMatrix, 0.1, 2);
+                }
                 foreach (GeometryGroup geom in Children.OfType<GeometryGroup>())
                 {
                     Part container = geom.GetGeomContainer();
@@ -113,6 +123,21 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         public override bool CanAccept(CAMObject obj)
         {
             return obj is GeometryGroup;
+        }
+
+        /// <summary>
+        /// Deletes the operations and curves of the geometry groups below and takes the work object
+        /// out of the model; the groups stay under it, as the tree's undo puts the work object back
+        /// with them.
+        /// </summary>
+        public override void Delete()
+        {
+            foreach (GeometryGroup geom in Children.OfType<GeometryGroup>().ToArray())
+            {
+                geom.Delete();
+                geom.Parent = this;
+            }
+            Parent = null;
         }
 
         public override CAMObject Clone()

@@ -101,9 +101,16 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             return face == null || face.Body == null ? null : face.Body.Parent as Part;
         }
 
-        /// <summary>The part that holds the group's curve bodies, once generated.</summary>
+        /// <summary>
+        /// The part that holds the group's curve bodies, once generated; back in the station when
+        /// undo has put the deleted group back into the model (under a work object that is in it).
+        /// </summary>
         public Part GetGeomContainer()
         {
+            if (_container != null && _container.Parent == null && Parent != null && Parent.Parent != null)
+            {
+                RSHelper.AttachGraphicComponent(_container);
+            }
             return _container;
         }
 
@@ -225,10 +232,13 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             return copy;
         }
 
-        /// <summary>Deletes the group, its curves' container and its operations.</summary>
+        /// <summary>Deletes the group and its operations, and takes its curves' container out of the station (kept for undo).</summary>
         public override void Delete()
         {
-            RemoveContainer();
+            if (_container != null)
+            {
+                _container.Delete();
+            }
             foreach (CAMOperation op in Children.OfType<CAMOperation>().ToArray())
             {
                 op.Delete();
