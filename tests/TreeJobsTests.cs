@@ -205,9 +205,11 @@ namespace DRAVEVIO.Robotics.Tests
             Project.UndoContext.Undo();
             AssertWholeModel(true);
             Assert.Contains(_m.TopEdges.GetGeomContainer(), _m.S.Station.GraphicComponents);
+            Assert.DoesNotContain(MainClass.UndoContext.Changes, c => c is DeleteNodeChange);
 
             Project.UndoContext.Redo();
             AssertWholeModel(false);
+            Assert.Single(MainClass.UndoContext.Changes, c => c is DeleteNodeChange);
         }
 
         [Fact]

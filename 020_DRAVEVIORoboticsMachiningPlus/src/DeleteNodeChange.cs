@@ -70,7 +70,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         /// </summary>
         public override void Undo()
         {
-            // Undo does not call base.Undo, unlike Redo and the other changes.
+            base.Undo();
             if (_isOperation)
             {
                 NodeOperationUndoInfo.AddToAllParent(_oprUndoInfos);
