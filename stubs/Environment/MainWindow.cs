@@ -2,7 +2,8 @@
 // tabs with their groups' buttons, popups and combo boxes), the 3D view in the middle (a
 // GraphicControl, the active view; nothing is drawn), the visible tool windows on the left and right,
 // and the output log at the bottom. HostEnvironment makes the host's own Home tab (with the Freehand
-// group that add-ins may show on their tab) and commands, which the window also has.
+// group that add-ins may show on their tab) and commands (Save; Import Geometry, raised and nothing
+// more), which the window also has.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -51,6 +52,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
                 {
                     if (Project.ActiveProject != null) Project.ActiveProject.Save();
                 };
+            }
+            if (CommandBarButton.FromID("FileImportGeometry") == null)
+            {
+                // The host's Import Geometry opens its file dialog and CAD readers, which are not rebuilt.
+                new CommandBarButton("FileImportGeometry", "Import Geometry");
             }
             if (UIEnvironment.ActiveRibbonTab == null)
             {
