@@ -315,33 +315,23 @@ namespace DRAVEVIO.Robotics.Tests
         [Fact]
         public void CheckForUpdates_EndsWithTheTimeOutResultWhenTheVersionPageCannotBeRead()
         {
-            // The system's proxy is a closed port on this machine: every page request fails at once, and none leaves it.
-            string proxy = System.Environment.GetEnvironmentVariable("http_proxy");
-            System.Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:1");
-            try
-            {
-                Activate();
-                // The check that the activation started.
-                WaitFor(() => !MainClass.App.VersionChecker.IsBusy(), 30);
-                Assert.False(MainClass.App.VersionChecker.IsBusy());
-                string info = null;
+            Activate();
+            // The check that the activation started.
+            WaitFor(() => !MainClass.App.VersionChecker.IsBusy(), 30);
+            Assert.False(MainClass.App.VersionChecker.IsBusy());
+            string info = null;
 
-                Form dialog = Press("BtnCheckUpdate", form =>
-                {
-                    Label label = Field<Label>(form, "m_lblInfo");
-                    WaitFor(() => label.Text != AppResources.CheckingVersion, 30);
-                    info = label.Text;
-                    ((FmCheckForUpdates)form).Checked = true;
-                });
-
-                Assert.IsType<FmCheckForUpdates>(dialog);
-                Assert.Equal(AppResources.VersionCheckingIsTimeout, info);
-                Assert.False(PreLoadData.Load().PromptWhenNewVersionFound);
-            }
-            finally
+            Form dialog = Press("BtnCheckUpdate", form =>
             {
-                System.Environment.SetEnvironmentVariable("http_proxy", proxy);
-            }
+                Label label = Field<Label>(form, "m_lblInfo");
+                WaitFor(() => label.Text != AppResources.CheckingVersion, 30);
+                info = label.Text;
+                ((FmCheckForUpdates)form).Checked = true;
+            });
+
+            Assert.IsType<FmCheckForUpdates>(dialog);
+            Assert.Equal(AppResources.VersionCheckingIsTimeout, info);
+            Assert.False(PreLoadData.Load().PromptWhenNewVersionFound);
         }
 
         [Fact]

@@ -19,6 +19,13 @@ namespace DRAVEVIO.Robotics.Tests
         public RsToolData Tool;
         public RsWorkObject WorkObject;
 
+        static TestStation()
+        {
+            // The version check reads its pages through the system's proxy: a closed port on this
+            // machine, so every request fails at once and none leaves it.
+            System.Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:1");
+        }
+
         public static double Deg(double deg) { return deg * System.Math.PI / 180; }
 
         public static Mechanism CreateRobot()
