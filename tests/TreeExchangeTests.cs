@@ -1,12 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using Aga.Controls.Tree;
 using DRAVEVIO.Robotics.MachiningApplication;
 using DRAVEVIO.Robotics.MachiningPlus;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.App;
+using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
 using Xunit;
 
 namespace DRAVEVIO.Robotics.Tests
@@ -33,6 +38,185 @@ namespace DRAVEVIO.Robotics.Tests
             };
             timer.Start();
             return timer;
+        }
+
+        /// <summary>Answers the next modal window the code shows, as its user would.</summary>
+        private static void Answer(DialogResult result)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (box != null)
+                {
+                    timer.Dispose();
+                    box.DialogResult = result;
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>The node's popup menu, built as a right-click on it builds it.</summary>
+        private static CommandBarPopup Popup(NodeCAM node)
+        {
+            CommandBarPopup popup = new CommandBarPopup("ONT", "ONT");
+            node.OnPopup(popup, System.Drawing.Point.Empty);
+            return popup;
+        }
+
+        /// <summary>Clicks the button of the node's popup menu.</summary>
+        private static void Press(NodeCAM node, string id)
+        {
+            Popup(node).Controls.OfType<CommandBarButton>().Single(b => b.Id == id).Execute();
+        }
+
+        [Fact]
+        public void Popups_OfferNoFbwExportWithoutItsLibraryAndNoReload()
+        {
+            Assert.False(File.Exists(FBWDelegate.ExportDllPath));
+            using (RibbonModel m = RibbonModel.Build())
+            {
+                NodeCAM program = ONT.Instance.ProgramView.FindNodeByObject(m.Program);
+                Assert.Contains(Popup(program).Controls, c => c.Id == "BtnExport");
+                foreach (CAMTreeView view in new CAMTreeView[] { ONT.Instance.GeometryView, ONT.Instance.ToolView, ONT.Instance.ProgramView })
+                {
+                    foreach (NodeCAM node in view.Nodes.Select(n => n.Tag).OfType<NodeCAM>())
+                    {
+                        string[] ids = Popup(node).Controls.Select(c => c.Id).ToArray();
+                        Assert.DoesNotContain("BtnExportFBWRobotPath", ids);
+                        Assert.DoesNotContain("BtnExportFBWSearchPath", ids);
+                        Assert.DoesNotContain("BtnReloadRobotPath", ids);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void ExportGeometry_PutsTheGroupsCurvesIntoANewPartOfTheStation()
+        {
+            using (RibbonModel m = RibbonModel.Build())
+            {
+                int bodies = m.TopEdges.Entity.Bodies.Length;
+                Assert.True(bodies > 0);
+                Answer(DialogResult.OK);
+                Press(ONT.Instance.GeometryView.FindNodeByObject(m.TopEdges), "BtnExportGeometry");
+                Part part = m.S.Station.GraphicComponents.OfType<Part>().Single(p => p.Name == "Geom_Top");
+                Assert.Equal(bodies, part.Bodies.Count);
+                Assert.DoesNotContain(part.Bodies.Cast<Body>(), b => m.TopEdges.Entity.Bodies.Contains(b));
+
+                // A second export takes a name no part has.
+                Answer(DialogResult.OK);
+                Press(ONT.Instance.GeometryView.FindNodeByObject(m.TopEdges), "BtnExportGeometry");
+                Assert.Equal(2, m.S.Station.GraphicComponents.OfType<Part>().Count(p => p.Name.StartsWith("Geom_Top") && !p.Name.EndsWith("_Geometry")));
+            }
+        }
+
+        [Fact]
+        public void ExportRapid_FromTheProgramNodeWritesItsModuleIntoTheControllersHome()
+        {
+            using (RibbonModel m = RibbonModel.Build())
+            {
+                string dir = Path.Combine(m.S.Station.Irc5Controllers[0].SystemPath, "HOME", m.Program.Name);
+                Answer(DialogResult.OK);
+                Press(ONT.Instance.ProgramView.FindNodeByObject(m.Program), "BtnExport");
+                string module = Path.Combine(dir, "Main_Machining");
+                // One group module an operation, in the program's order, each with a move an instruction.
+                int[] moves = new[] { "Group_001_001_000.mod", "Group_001_002_000.mod" }
+                    .Select(f => File.ReadAllLines(Path.Combine(module, f)).Count(l => l.Trim().StartsWith("Move"))).ToArray();
+                bool main = File.Exists(Path.Combine(module, "Main_Machining.mod"));
+                Directory.Delete(dir, true);
+                Assert.True(main);
+                Assert.Equal(new[] { m.TopOperation.CAMPath.Count, m.FrontOperation.CAMPath.Count }, moves);
+            }
+        }
+
+        /// <summary>
+        /// Drags the operation's row in the view over the target's row (onto it, or to just before
+        /// or after it) and drops it there when the view allows it, as the mouse does; the effect the
+        /// view allowed.
+        /// </summary>
+        private static DragDropEffects Drag(CAMTreeView view, CAMOperation op, CAMObject target, NodePosition position)
+        {
+            TreeViewAdv tree = RibbonModel.Field<TreeViewAdv>(view, "m_treeView");
+            TreeNodeAdv row = view.FindTreeNodeByCAMObject(target);
+            // The user opens the rows above the target to see it.
+            for (TreeNodeAdv parent = row.Parent; parent != null; parent = parent.Parent)
+            {
+                parent.IsExpanded = true;
+            }
+            int height = tree.Font.Height + 4, top = 0;
+            while (top < 1000 && tree.GetNodeAt(new System.Drawing.Point(1, top)) != row)
+            {
+                top++;
+            }
+            int y = position == NodePosition.Before ? top + 1 : position == NodePosition.After ? top + height - 2 : top + height / 2;
+            System.Drawing.Point screen = tree.PointToScreen(new System.Drawing.Point(1, y));
+            DragEventArgs e = new DragEventArgs(new DataObject(new[] { view.FindTreeNodeByCAMObject(op) }), 0, screen.X, screen.Y, DragDropEffects.Move, DragDropEffects.None);
+            Raise(tree, "OnDragOver", e);
+            if (e.Effect != DragDropEffects.None)
+            {
+                Raise(tree, "OnDragDrop", e);
+            }
+            return e.Effect;
+        }
+
+        private static void Raise(Control control, string method, DragEventArgs e)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+        }
+
+        private static string[] Names(CAMGroup group)
+        {
+            return group.Children.Select(c => c.Name).ToArray();
+        }
+
+        private static string[] NodeNames(CAMTreeView view, CAMGroup group)
+        {
+            return view.FindNodeByObject(group).Nodes.Select(n => n.Text).ToArray();
+        }
+
+        [Fact]
+        public void DragAndDrop_MovesAnOperationToAnotherProgramAndPlaceAndIsUndone()
+        {
+            using (RibbonModel m = RibbonModel.Build())
+            {
+                CAMProgramGroup other = m.CreateProgram("Prog_2");
+                RibbonModel.Field<TabControl>(ONT.Instance, "m_tab").SelectedIndex = 2;
+                ProgramView view = ONT.Instance.ProgramView;
+
+                Assert.Equal(DragDropEffects.Move, Drag(view, m.TopOperation, other, NodePosition.Inside));
+                Assert.Same(other, m.TopOperation.ProgramParent);
+                Assert.Equal(new[] { "Opr_Top" }, Names(other));
+                Assert.Equal(new[] { "Opr_Front" }, Names(m.Program));
+                Assert.Equal(new[] { "Opr_Top" }, NodeNames(view, other));
+                Assert.Same(m.TopEdges, m.TopOperation.GeomParent);
+                Project.UndoContext.Undo();
+                Assert.Same(m.Program, m.TopOperation.ProgramParent);
+                Assert.Empty(Names(other));
+                Assert.Equal(new[] { "Opr_Top", "Opr_Front" }, Names(m.Program));
+                Assert.Equal(new[] { "Opr_Top", "Opr_Front" }, NodeNames(view, m.Program));
+
+                Assert.Equal(DragDropEffects.Move, Drag(view, m.FrontOperation, m.TopOperation, NodePosition.Before));
+                Assert.Equal(new[] { "Opr_Front", "Opr_Top" }, Names(m.Program));
+                Assert.Equal(new[] { "Opr_Front", "Opr_Top" }, NodeNames(view, m.Program));
+                Project.UndoContext.Undo();
+                Assert.Equal(new[] { "Opr_Top", "Opr_Front" }, Names(m.Program));
+                Assert.Equal(new[] { "Opr_Top", "Opr_Front" }, NodeNames(view, m.Program));
+            }
+        }
+
+        [Fact]
+        public void DragAndDrop_OntoANodeThatTakesNoOperationIsRefused()
+        {
+            using (RibbonModel m = RibbonModel.Build())
+            {
+                GeometryView view = ONT.Instance.GeometryView;
+                Assert.Equal(DragDropEffects.None, Drag(view, m.TopOperation, m.Wobj, NodePosition.Inside));
+                Assert.Equal(DragDropEffects.None, Drag(view, m.TopOperation, m.TopEdges, NodePosition.After));
+                Assert.Same(m.TopEdges, m.TopOperation.GeomParent);
+                Assert.Equal(new[] { "Geom_Top", "Geom_Front" }, Names(m.Wobj));
+                Assert.Equal(new[] { "Geom_Top", "Geom_Front" }, NodeNames(view, m.Wobj));
+            }
         }
 
         private static CAMPoint Point(string name, double x, double y, double z)

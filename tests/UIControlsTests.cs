@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using Xunit;
 
 namespace DRAVEVIO.Robotics.Tests
@@ -20,10 +21,12 @@ namespace DRAVEVIO.Robotics.Tests
             public void AfterHideToolWindow(ToolWindow tw) { Calls.Add("hide " + tw.Id); }
         }
 
+        /// <summary>No tool windows, and of the tabs only the host's own Home tab, as the host starts (activations take its Freehand group).</summary>
         private static void Reset()
         {
             ToolWindowManager.RemoveAll();
             UIEnvironment.RibbonTabs.Clear();
+            HostEnvironment.Start(GraphicControl.ActiveGraphicControl ?? new GraphicControl());
         }
 
         [Fact]
@@ -31,7 +34,6 @@ namespace DRAVEVIO.Robotics.Tests
         {
             Reset();
             UIEnvironment.RibbonTabs.Add(new RibbonTab("Machining", "Machining"));
-            UIEnvironment.RibbonTabs.Add(new RibbonTab("Home", "Home"));
             Panel panel = new Panel { Size = new System.Drawing.Size(300, 200) };
 
             ToolWindow tw = ToolWindowManager.Add("editor", "Editor", panel, DockStyle.Left, "Machining");

@@ -60,6 +60,9 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 // is reinserted.
                 node.Parent = null;
                 node.ClearPreview();
+                // The operation leaves the group it was dropped in, so that it goes back to its
+                // old place among the children of its old group, also within the same group.
+                (_dropNode.Tag as CAMGroup).Children.Remove(node.GetTag());
                 // Only the tree the drag happened in is restored; the other two trees are not
                 // touched.
                 if (_treeView == ONT.Instance.GeometryView)
