@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Aga.Controls.Tree;
+using DRAVEVIO.Robotics.AutoTest;
 using DRAVEVIO.Robotics.MachiningApplication;
 using DRAVEVIO.Robotics.MachiningPlus;
 using DRAVEVIO.Robotics.Math;
@@ -13,6 +14,7 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using Xunit;
+using Assert = Xunit.Assert;
 
 namespace DRAVEVIO.Robotics.Tests
 {
@@ -23,27 +25,13 @@ namespace DRAVEVIO.Robotics.Tests
     /// </summary>
     public class TreeExchangeTests
     {
-        /// <summary>Closes the modal window the code shows if it is still open after the time given, so that no test waits on it for ever.</summary>
-        private static Timer CloseAfter(int milliseconds)
+        /// <summary>
+        /// Answers the first modal window the code shows, checking every given milliseconds, as
+        /// its user would; disposing the timer stops it, so that no test waits on a window for ever.
+        /// </summary>
+        private static Timer Answer(DialogResult result, int every = 50)
         {
-            Timer timer = new Timer { Interval = milliseconds };
-            timer.Tick += (sender, e) =>
-            {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                if (box != null)
-                {
-                    timer.Dispose();
-                    box.DialogResult = DialogResult.Cancel;
-                }
-            };
-            timer.Start();
-            return timer;
-        }
-
-        /// <summary>Answers the next modal window the code shows, as its user would.</summary>
-        private static void Answer(DialogResult result)
-        {
-            Timer timer = new Timer { Interval = 50 };
+            Timer timer = new Timer { Interval = every };
             timer.Tick += (sender, e) =>
             {
                 Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
@@ -54,6 +42,7 @@ namespace DRAVEVIO.Robotics.Tests
                 }
             };
             timer.Start();
+            return timer;
         }
 
         /// <summary>The node's popup menu, built as a right-click on it builds it.</summary>
@@ -219,6 +208,69 @@ namespace DRAVEVIO.Robotics.Tests
             }
         }
 
+        [Fact]
+        public void AutoTest_RecordsAModelAndAnExportAndReplaysThemOnAFreshModel()
+        {
+            const string name = "TreeExchangeTest";
+            if (Directory.Exists(Path.Combine(TestContext.TestCasesDir, name)))
+            {
+                Directory.Delete(Path.Combine(TestContext.TestCasesDir, name), true);
+            }
+            TestCase saved;
+            string home;
+            using (RibbonModel m = RibbonModel.Open())
+            {
+                home = Path.Combine(m.S.Station.Irc5Controllers[0].SystemPath, "HOME");
+                CAMTestContext.OpenTestExplorer();
+                UCTestExplorer.Instance.GetType().GetMethod("linkRecord_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(UCTestExplorer.Instance, new object[] { null, new LinkLabelLinkClickedEventArgs(null) });
+                Assert.Equal(TestStatus.Recording, TestContext.Instance.Status);
+                m.Wobj = m.CreateWorkObject("Wobj_Box");
+                m.TopEdges = m.CreateEdgeGeometry("Geom_Top", m.Face(p => p.z > 0.09));
+                m.Tool = m.CreateTool("Tool_Mill");
+                m.Program = m.CreateProgram("Prog_Box");
+                m.TopOperation = m.CreateOperation("Opr_Top", m.TopEdges);
+                Answer(DialogResult.OK);
+                Press(ONT.Instance.ProgramView.FindNodeByObject(m.Program), "BtnExport");
+                RibbonModel.Field<TextBox>(UCTestCase.Instance, "txtName").Text = name;
+                RibbonModel.Field<TextBox>(UCTestCase.Instance, "txtFolder").Text = name;
+                RibbonModel.Click(UCTestCase.Instance, "btnSave_Click");
+                Assert.Equal(TestStatus.Idle, TestContext.Instance.Status);
+                saved = TestContext.Instance.TestCases.Single(t => t.Name == name);
+                Assert.Equal(CAMTestContext.ConvertAllTreesToString(), ((CAMTestAction)saved.Actions.Last()).PostTreeString);
+            }
+            Assert.Equal(new[] { "CreateWorkObject", "CreateGeometry", "CreateTool", "CreateProgram", "CreateOperation", "ExportRapid" }, saved.Actions.Select(a => a.Id).ToArray());
+            Assert.True(File.Exists(Path.Combine(saved.Path, "TestContext.xml")));
+            Assert.NotEmpty(Directory.GetFiles(saved.RapidPath));
+            Directory.Delete(home, true);
+
+            using (RibbonModel m = RibbonModel.Open())
+            {
+                CAMTestContext.OpenTestExplorer();
+                NodeTestCase node = RibbonModel.Field<TreeModel>(UCTestExplorer.Instance, "_model").Nodes.SelectMany(c => c.Nodes).OfType<NodeTestCase>().Single(n => n.TestCase.Name == name);
+                CommandBarPopup popup = new CommandBarPopup("Test", "Test");
+                node.OnPopup(popup);
+                try
+                {
+                    popup.Controls.OfType<CommandBarButton>().Single(b => b.Id == NodeTest.kAutoTestBtnRunAll).Execute();
+                    TestCase played = node.TestCase;
+                    Assert.True(TestCaseStatus.Passed == played.Status, played.Message.ToString());
+                    Assert.Equal(((CAMTestAction)played.Actions.Last()).PostTreeString, CAMTestContext.ConvertAllTreesToString());
+                    Assert.Equal(Directory.GetFiles(saved.RapidPath).Length, played.FileDiffs.Count);
+                    Assert.DoesNotContain(played.FileDiffs, d => d.IsDiff);
+                    Assert.Contains("Test Run Passed", File.ReadAllText(TestContext.Instance.Report.ReportFile));
+                }
+                finally
+                {
+                    TestContext.Instance.RemoveTestCase(node.TestCase);
+                    foreach (string dir in new[] { TestContext.TestCasesDirInRunning, home }.Where(Directory.Exists))
+                    {
+                        Directory.Delete(dir, true);
+                    }
+                }
+            }
+        }
+
         private static CAMPoint Point(string name, double x, double y, double z)
         {
             // The tool's z axis points down onto the box's top face.
@@ -246,7 +298,8 @@ namespace DRAVEVIO.Robotics.Tests
                     Name = "SeamTool", Type = CAMToolTypes.SwallowCutter, TD = 10, TL = 20, HD = 20, HL = 50, SideMachining = false, RsToolDataName = "tMill"
                 };
 
-                using (CloseAfter(60000))
+                // The progress window closes itself when the operations are made.
+                using (Answer(DialogResult.Cancel, 60000))
                 {
                     ((CommandBarButton)UIEnvironment.CommandBarControls["MachiningExchange"]).Execute();
                 }

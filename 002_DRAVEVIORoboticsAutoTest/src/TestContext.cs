@@ -210,15 +210,15 @@ namespace DRAVEVIO.Robotics.AutoTest
             }
         }
         /// <summary>
-        /// Deep copy by XML round trip through a fixed temp file; only serialized members carry
-        /// over.
+        /// Deep copy by XML round trip through a temp file; only serialized members carry over.
         /// </summary>
         public TestContext Clone()
         {
             TestContext tmp = Instance;
-            XMLSerializer<TestContext>.Save(tmp, @"C:\temp.xml");
-            TestContext tps = XMLSerializer<TestContext>.Load(@"C:\temp.xml");
-            File.Delete(@"C:\temp.xml");
+            string file = System.IO.Path.GetTempFileName();
+            XMLSerializer<TestContext>.Save(tmp, file);
+            TestContext tps = XMLSerializer<TestContext>.Load(file);
+            File.Delete(file);
             return tps;
         }
 

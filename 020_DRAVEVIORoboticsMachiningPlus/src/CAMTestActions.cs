@@ -20,7 +20,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         public CreateWorkObjectAction(NodeWorkobject node)
             : base("CreateWorkObject")
         {
-            WorkObject = node.GetTag();
+            WorkObject = CAMTestActionCopy.Of(node.GetTag());
         }
 
         public CAMWorkobject WorkObject { get; set; }
@@ -48,8 +48,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         public CreateGeometryAction(NodeGeometryGroup node)
             : base("CreateGeometry")
         {
-            Geometry = node.GetTag();
-            ParentName = Geometry.Parent.Name;
+            Geometry = CAMTestActionCopy.Of(node.GetTag());
+            ParentName = node.GetTag().Parent.Name;
         }
 
         public GeometryGroup Geometry { get; set; }
@@ -80,7 +80,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         public CreateToolAction(NodeTool node)
             : base("CreateTool")
         {
-            Tool = node.GetTag();
+            Tool = CAMTestActionCopy.Of(node.GetTag());
         }
 
         public CAMTool Tool { get; set; }
@@ -108,7 +108,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         public CreateProgramAction(NodeProgramGroup node)
             : base("CreateProgram")
         {
-            Program = node.GetTag();
+            Program = CAMTestActionCopy.Of(node.GetTag());
         }
 
         public CAMProgramGroup Program { get; set; }
@@ -138,7 +138,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             : base("CreateOperation")
         {
             operation.RecordParentNames();
-            Operation = operation;
+            Operation = CAMTestActionCopy.Of(operation);
         }
 
         public CAMOperation Operation { get; set; }
@@ -150,10 +150,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             CAMTestCase.ToolName = Operation.ToolParentName;
             CAMTestCase.ProgramName = Operation.ProgramParentName;
             CAMOperation op = CAMTestActionCopy.Of(Operation);
+            // Counted before it joins its groups, as the operation window counts a new one.
+            op.AcceptAdd();
             op.GeomParent = CAMTestCase.Geometry;
             op.ToolParent = CAMTestCase.Tool;
             op.ProgramParent = CAMTestCase.Program;
-            op.AcceptAdd();
             op.GenerateOperation();
             ONT.Instance.GeometryView.FindNodeByObject(op.GeomParent).Nodes.Add(new NodeOperation(op, NodeSuffixType.ShowSolvability));
             ONT.Instance.ToolView.FindNodeByObject(op.ToolParent).Nodes.Add(new NodeOperation(op, NodeSuffixType.ShowSolvability));
@@ -173,11 +174,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         public ExportRapidAction()
         { }
 
-        /// <summary>The generator's module path reads "HOME/program/module".</summary>
+        /// <summary>The generator's module path reads "HOME/program/module"; the files are in the module's folder.</summary>
         public ExportRapidAction(RapidGenerator generator)
             : base("ExportRapid")
         {
-            ExportFolder = generator._ExportSettings.exportBaseAtts._fileFord;
+            ExportFolder = ModuleFolder(generator);
             ProgramName = generator._ExportSettings.exportUserDefinedAtts.FileFord.Split('/')[1];
         }
 
@@ -196,7 +197,12 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             base.Execute();
             CAMTestCase.ProgramName = ProgramName;
             ExportBridge.Export(CAMTestCase.Program, false);
-            CopyFiles(ExportBridge.Generator._ExportSettings.exportBaseAtts._fileFord, TestCase.RapidPathInRunning);
+            CopyFiles(ModuleFolder(ExportBridge.Generator), TestCase.RapidPathInRunning);
+        }
+
+        private static string ModuleFolder(RapidGenerator generator)
+        {
+            return Path.Combine(generator._ExportSettings.exportBaseAtts._fileFord, generator._ExportSettings.exportUserDefinedAtts.ModuleName);
         }
 
         private static void CopyFiles(string from, string to)
@@ -209,7 +215,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         }
     }
 
-    /// <summary>A recorded object is copied, as its XML, each time it is played.</summary>
+    /// <summary>A recorded object is copied, as its XML, when it is recorded and each time it is played.</summary>
     internal static class CAMTestActionCopy
     {
         public static T Of<T>(T obj) where T : CAMObject
