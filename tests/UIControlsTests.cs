@@ -21,10 +21,12 @@ namespace DRAVEVIO.Robotics.Tests
             public void AfterHideToolWindow(ToolWindow tw) { Calls.Add("hide " + tw.Id); }
         }
 
+        /// <summary>No tool windows, and of the tabs only the host's own Home tab, as the host starts (activations take its Freehand group).</summary>
         private static void Reset()
         {
             ToolWindowManager.RemoveAll();
             UIEnvironment.RibbonTabs.Clear();
+            HostEnvironment.Start(GraphicControl.ActiveGraphicControl ?? new GraphicControl());
         }
 
         /// <summary>Gives the host back its own Home tab (with the Freehand group), which the add-in's activation in other tests uses.</summary>
@@ -39,7 +41,6 @@ namespace DRAVEVIO.Robotics.Tests
         {
             Reset();
             UIEnvironment.RibbonTabs.Add(new RibbonTab("Machining", "Machining"));
-            UIEnvironment.RibbonTabs.Add(new RibbonTab("Home", "Home"));
             Panel panel = new Panel { Size = new System.Drawing.Size(300, 200) };
 
             ToolWindow tw = ToolWindowManager.Add("editor", "Editor", panel, DockStyle.Left, "Machining");
