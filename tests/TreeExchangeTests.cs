@@ -165,7 +165,7 @@ namespace DRAVEVIO.Robotics.Tests
         }
 
         [Fact]
-        public void DragAndDrop_MovesAnOperationToAnotherProgramAndPlaceAndIsUndone()
+        public void DragAndDrop_MovesAnOperationToAnotherProgramAndPlaceAndIsUndoneAndRedone()
         {
             using (RibbonModel m = RibbonModel.Build())
             {
@@ -191,6 +191,9 @@ namespace DRAVEVIO.Robotics.Tests
                 Project.UndoContext.Undo();
                 Assert.Equal(new[] { "Opr_Top", "Opr_Front" }, Names(m.Program));
                 Assert.Equal(new[] { "Opr_Top", "Opr_Front" }, NodeNames(view, m.Program));
+                Project.UndoContext.Redo();
+                Assert.Equal(new[] { "Opr_Front", "Opr_Top" }, Names(m.Program));
+                Assert.Equal(new[] { "Opr_Front", "Opr_Top" }, NodeNames(view, m.Program));
             }
         }
 

@@ -33,7 +33,6 @@ namespace DRAVEVIO.Robotics.Tests
         public void Dispose()
         {
             Reset();
-            HostEnvironment.Start(GraphicControl.ActiveGraphicControl ?? new GraphicControl());
         }
 
         [Fact]

@@ -109,6 +109,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                     // Inserting several nodes at the same index places each new one before the
                     // last, so a multi-node drop ends up in reverse order.
                     _dropNode.Nodes.Insert(_dropIndex, node);
+                    camGroup.Children.Remove(op);
                     camGroup.Children.Insert(_dropIndex, op);
                 }
                 if (_treeView == ONT.Instance.GeometryView)
