@@ -684,23 +684,17 @@ namespace DRAVEVIO.Robotics.MachiningApplication
     public class FlexibleContactPointOperation : CAMOperation
     {
         public FlexibleContactPointOperation() { }
-
-        public FlexibleContactPointOperation(CAMGroup geometry, CAMGroup tool, CAMGroup program) : base(geometry, tool, program) { }
     }
 
     /// <summary>A force-controlled operation: its tool axis follows the surface.</summary>
     public class FCOperation : CAMOperation
     {
         public FCOperation() { }
-
-        public FCOperation(CAMGroup geometry, CAMGroup tool, CAMGroup program) : base(geometry, tool, program) { }
     }
 
     /// <summary>An operation for a compliant (soft) tool.</summary>
     public class SoftOperation : CAMOperation
     {
         public SoftOperation() { }
-
-        public SoftOperation(CAMGroup geometry, CAMGroup tool, CAMGroup program) : base(geometry, tool, program) { }
     }
 }

@@ -38,7 +38,6 @@ namespace DRAVEVIO.Robotics.MachiningApplication
     [Flags]
     public enum Errortype
     {
-        None = 0,
         KIN_ERR = 1
     }
 

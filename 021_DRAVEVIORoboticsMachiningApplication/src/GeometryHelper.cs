@@ -87,12 +87,6 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             return Nearest(wire.GetEdges(), point);
         }
 
-        /// <summary>The edge of the faces nearest point (in their body frame), or null.</summary>
-        public static Edge FindEdgeByPoint(IEnumerable<Face> faces, Vector3 point)
-        {
-            return Nearest(faces.SelectMany(f => f.GetEdges()).Distinct(), point);
-        }
-
         private static Edge Nearest(IEnumerable<Edge> edges, Vector3 point)
         {
             Edge best = null;
