@@ -138,7 +138,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
     }
 
     /// <summary>
-    /// Parallel: planes stepped along the frame's Z; Cylinder: planes turned about the frame's Z;
+    /// Parallel: planes stepped along the frame's X; Cylinder: planes turned about the frame's Z;
     /// UserDefined: parallel planes from a recommended or picked frame.
     /// </summary>
     public enum PlaneCreationType
