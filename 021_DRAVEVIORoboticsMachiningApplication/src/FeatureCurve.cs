@@ -33,11 +33,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             List<Vector3> points = new List<Vector3>();
             foreach (Coedge c in Wire.Coedges)
             {
-                Vector3[] facets = null;
-                double[] parameters = null;
-                ParameterRange range = new ParameterRange();
-                c.Edge.GetParameterRange(ref range);
-                c.Edge.Facet(range.Start, range.End, 1e-4, 0, 0, ref facets, ref parameters);
+                Vector3[] facets = EdgeChain.Facets(c.Edge);
                 if (c.Reversed)
                 {
                     System.Array.Reverse(facets);
@@ -274,6 +270,17 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         internal static Matrix4 World(Edge e)
         {
             return e.Body == null ? Matrix4.Identity : e.Body.Transform.GlobalMatrix;
+        }
+
+        /// <summary>Points along the edge from its start to its end, in its body's frame.</summary>
+        internal static Vector3[] Facets(Edge e)
+        {
+            Vector3[] facets = null;
+            double[] parameters = null;
+            ParameterRange range = new ParameterRange();
+            e.GetParameterRange(ref range);
+            e.Facet(range.Start, range.End, 1e-4, 0, 0, ref facets, ref parameters);
+            return facets;
         }
     }
 

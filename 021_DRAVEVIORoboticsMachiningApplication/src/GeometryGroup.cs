@@ -431,12 +431,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
                 {
                     Edge edge = link.Key;
                     Matrix4 world = EdgeChain.World(edge);
-                    Vector3[] facets = null;
-                    double[] parameters = null;
-                    ParameterRange range = new ParameterRange();
-                    edge.GetParameterRange(ref range);
-                    edge.Facet(range.Start, range.End, 1e-4, 0, 0, ref facets, ref parameters);
-                    List<Vector3> points = facets.Select(p => world.MultiplyPoint(p)).ToList();
+                    List<Vector3> points = EdgeChain.Facets(edge).Select(p => world.MultiplyPoint(p)).ToList();
                     if (link.Value)
                     {
                         points.Reverse();

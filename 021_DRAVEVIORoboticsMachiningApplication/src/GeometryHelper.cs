@@ -48,11 +48,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             List<Vector3> loop = new List<Vector3>();
             for (int i = 0; i < edges.Length; i++)
             {
-                Vector3[] facets = null;
-                double[] parameters = null;
-                ParameterRange range = new ParameterRange();
-                edges[i].GetParameterRange(ref range);
-                edges[i].Facet(range.Start, range.End, 1e-4, 0, 0, ref facets, ref parameters);
+                Vector3[] facets = EdgeChain.Facets(edges[i]);
                 // Each edge runs on from where the one before ended; the first runs towards the second.
                 bool backwards = i == 0
                     ? edges.Length > 1 && !Touches(edges[1], facets[facets.Length - 1])
