@@ -36,7 +36,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             }
             else
             {
-                _localProg = new CAMProgramGroup((CAMGroup)CAMSetup.Instance.ProgramRoot, SyntaxChecker.GetUniqueCAMName("Program"));
+                _localProg = OperationHelper.CreateProgram("Program");
             }
             // As in UICAMWorkobject, the working copy stays out of its parent's children until OK.
             _localProg.Parent.Children.Remove(_localProg);
