@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 
@@ -20,18 +19,10 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             return folder;
         }
 
-        /// <summary>The 3D view of the first window that shows one, else the active view, or null.</summary>
+        /// <summary>The 3D view of the main document window (as 008's RSHelper finds it), else the active view, or null.</summary>
         public static GraphicControl GetMainGraphicControl()
         {
-            foreach (Window window in UIEnvironment.Windows)
-            {
-                ToolWindow toolWindow = window as ToolWindow;
-                if (toolWindow != null && toolWindow.Control is GraphicControl)
-                {
-                    return (GraphicControl)toolWindow.Control;
-                }
-            }
-            return GraphicControl.ActiveGraphicControl;
+            return Process.PathEdit.RSHelper.GetMainGraphicControl() ?? GraphicControl.ActiveGraphicControl;
         }
 
         /// <summary>Puts a part (back) into the open station.</summary>
