@@ -194,46 +194,33 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             return copy;
         }
 
-        /// <summary>The operations under the group and under every group below it, each once.</summary>
-        public CAMOperation[] GetAllOperations()
-        {
-            List<CAMOperation> operations = new List<CAMOperation>();
-            CollectOperations(operations);
-            return operations.ToArray();
-        }
-
-        private void CollectOperations(List<CAMOperation> operations)
+        /// <summary>The objects under the group at any depth, each child followed by those under it.</summary>
+        internal IEnumerable<CAMObject> Descendants()
         {
             foreach (CAMObject child in _children)
             {
-                CAMOperation op = child as CAMOperation;
-                if (op != null)
+                yield return child;
+                CAMGroup group = child as CAMGroup;
+                if (group != null)
                 {
-                    if (!operations.Contains(op))
+                    foreach (CAMObject below in group.Descendants())
                     {
-                        operations.Add(op);
+                        yield return below;
                     }
                 }
-                else if (child is CAMGroup)
-                {
-                    ((CAMGroup)child).CollectOperations(operations);
-                }
             }
+        }
+
+        /// <summary>The operations under the group and under every group below it, each once.</summary>
+        public CAMOperation[] GetAllOperations()
+        {
+            return Descendants().OfType<CAMOperation>().Distinct().ToArray();
         }
 
         /// <summary>The geometry groups under the group, at any depth.</summary>
         public GeometryGroup[] GetAllGeometry()
         {
-            List<GeometryGroup> groups = new List<GeometryGroup>();
-            foreach (CAMGroup child in _children.OfType<CAMGroup>())
-            {
-                if (child is GeometryGroup)
-                {
-                    groups.Add((GeometryGroup)child);
-                }
-                groups.AddRange(child.GetAllGeometry());
-            }
-            return groups.ToArray();
+            return Descendants().OfType<GeometryGroup>().ToArray();
         }
 
         /// <summary>Deletes the children, then the group.</summary>

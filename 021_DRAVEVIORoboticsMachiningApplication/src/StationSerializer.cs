@@ -106,7 +106,10 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             Dictionary<string, CAMGroup> groups = new Dictionary<string, CAMGroup>();
             foreach (CAMGroup root in new[] { setup.GeomRoot, setup.ToolRoot, setup.ProgramRoot })
             {
-                CollectGroups(root, groups);
+                foreach (CAMGroup group in root.Descendants().OfType<CAMGroup>())
+                {
+                    groups[group.Name] = group;
+                }
             }
             Dictionary<string, CAMOperation> operations = new Dictionary<string, CAMOperation>();
             foreach (CAMOperation op in (record.Operations ?? new List<CAMObject>()).OfType<CAMOperation>())
@@ -139,15 +142,6 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             {
                 ProtoBuf.Serializer.Serialize(stream, calibrations);
                 return stream.ToArray();
-            }
-        }
-
-        private static void CollectGroups(CAMGroup group, Dictionary<string, CAMGroup> groups)
-        {
-            foreach (CAMGroup child in group.Children.OfType<CAMGroup>())
-            {
-                groups[child.Name] = child;
-                CollectGroups(child, groups);
             }
         }
 

@@ -68,24 +68,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         private static IEnumerable<string> AllNames()
         {
             CAMSetup setup = CAMSetup.Instance;
-            List<string> names = new List<string>();
-            foreach (CAMGroup root in new CAMGroup[] { setup.GeomRoot, setup.ToolRoot, setup.ProgramRoot })
-            {
-                CollectNames(root, names);
-            }
-            return names;
-        }
-
-        private static void CollectNames(CAMGroup group, List<string> names)
-        {
-            foreach (CAMObject child in group.Children)
-            {
-                names.Add(child.Name);
-                if (child is CAMGroup)
-                {
-                    CollectNames((CAMGroup)child, names);
-                }
-            }
+            return new CAMGroup[] { setup.GeomRoot, setup.ToolRoot, setup.ProgramRoot }.SelectMany(root => root.Descendants()).Select(o => o.Name);
         }
     }
 }
