@@ -91,7 +91,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             NPTLibrary lib = new NPTLibrary();
             foreach (string path in new[] { GetSysDatabasePath(), GetUserDatabasePath() })
             {
-                NPTLibrary part = Read(path);
+                NPTLibrary part = Persistence.LoadXml<NPTLibrary>(path);
                 if (part != null)
                 {
                     lib.ApproachCol.AddRange(part.ApproachCol.Where(t => lib.ApproachCol.FindTemplate(t.Name) == null));
@@ -99,23 +99,6 @@ namespace DRAVEVIO.Robotics.MachiningApplication
                 }
             }
             return lib;
-        }
-
-        private static NPTLibrary Read(string path)
-        {
-            if (!File.Exists(path))
-            {
-                return null;
-            }
-            try
-            {
-                return XMLSerializer<NPTLibrary>.Load(path);
-            }
-            catch (System.Exception ex)
-            {
-                RALogger.Error("Load non-process library {0} failed: {1}", path, ex.Message);
-                return null;
-            }
         }
     }
 }

@@ -142,20 +142,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
 
         private static CAMOperation LoadTemplate(ProcessRule rule)
         {
-            string path = Path.Combine(ProcessRuleMap.GetFBWOperationTemplateDir(), rule.OperationTemplatePath ?? string.Empty);
-            if (!File.Exists(path))
-            {
-                return null;
-            }
-            try
-            {
-                return XMLSerializer<CAMObject>.Load(path) as CAMOperation;
-            }
-            catch (System.Exception ex)
-            {
-                RALogger.Error("Load operation template failed: {0}", ex.Message);
-                return null;
-            }
+            return Persistence.LoadXml<CAMObject>(Path.Combine(ProcessRuleMap.GetFBWOperationTemplateDir(), rule.OperationTemplatePath ?? string.Empty)) as CAMOperation;
         }
     }
 
@@ -188,20 +175,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         /// <summary>The rules of ProcessRuleMap.xml in the rule folder, or null when there is no readable file.</summary>
         public static ProcessRuleMap Load()
         {
-            string path = Path.Combine(GetFBWOperationTemplateDir(), "ProcessRuleMap.xml");
-            if (!File.Exists(path))
-            {
-                return null;
-            }
-            try
-            {
-                return XMLSerializer<ProcessRuleMap>.Load(path);
-            }
-            catch (System.Exception ex)
-            {
-                RALogger.Error("Load process rules failed: {0}", ex.Message);
-                return null;
-            }
+            return Persistence.LoadXml<ProcessRuleMap>(Path.Combine(GetFBWOperationTemplateDir(), "ProcessRuleMap.xml"));
         }
     }
 

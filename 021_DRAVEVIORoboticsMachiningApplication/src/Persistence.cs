@@ -1,11 +1,13 @@
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
+using DRAVEVIO.Robotics.Process.App;
 
 namespace DRAVEVIO.Robotics.MachiningApplication
 {
     /// <summary>
     /// The settings objects of 005 (target configuration, station settings, RAPID generator) are
-    /// binary serializable only; the model keeps them as bytes in its XML.
+    /// binary serializable only; the model keeps them as bytes in its XML. The libraries and
+    /// templates are read from XML files.
     /// </summary>
     internal static class Persistence
     {
@@ -31,6 +33,24 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             using (MemoryStream stream = new MemoryStream(data))
             {
                 return new BinaryFormatter().Deserialize(stream) as T;
+            }
+        }
+
+        /// <summary>The T of an XML file, or null when there is no such file or it cannot be read (logged).</summary>
+        internal static T LoadXml<T>(string path) where T : class
+        {
+            if (!File.Exists(path))
+            {
+                return null;
+            }
+            try
+            {
+                return XMLSerializer<T>.Load(path);
+            }
+            catch (System.Exception ex)
+            {
+                RALogger.Error("Load {0} failed: {1}", path, ex.Message);
+                return null;
             }
         }
     }

@@ -126,19 +126,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         /// <summary>The library as saved; an empty one when there is no file or it cannot be read.</summary>
         internal static ToolTemplateLibrary Load()
         {
-            string path = GetDatabasePath();
-            if (File.Exists(path))
-            {
-                try
-                {
-                    return XMLSerializer<ToolTemplateLibrary>.Load(path);
-                }
-                catch (System.Exception ex)
-                {
-                    RALogger.Error("Load tool library failed: {0}", ex.Message);
-                }
-            }
-            return new ToolTemplateLibrary();
+            return Persistence.LoadXml<ToolTemplateLibrary>(GetDatabasePath()) ?? new ToolTemplateLibrary();
         }
 
         public void Save()
