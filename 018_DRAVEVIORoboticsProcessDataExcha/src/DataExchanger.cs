@@ -51,7 +51,7 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
 
         /// <summary>
         /// Only the extension is checked; the first entry whose name contains ".json" is read as
-        /// the whole process.
+        /// the process, with the parts it names put back in their places.
         /// </summary>
         public void LoadProcessFile(string filePath)
         {
