@@ -23,7 +23,6 @@ namespace DRAVEVIO.Robotics.Process.Calibration
             this.Controls.Add(_position);
             this.Size = new System.Drawing.Size(300, 60);
             UpdateCtrl(node);
-            _position.ValueChanged += _position_ValueChanged;
         }
 
         /// <summary>
