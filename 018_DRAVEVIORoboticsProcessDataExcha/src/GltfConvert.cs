@@ -29,7 +29,7 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
         /// <summary>
         /// 导出对象的生成名
         /// </summary>
-        private static string GlbFileNameDefine(string folderPath, ProjectObject resData)
+        internal static string GlbFileNameDefine(string folderPath, ProjectObject resData)
         {
             // The name comes from the display name with invalid characters replaced and spaces
             // removed, so two objects whose names differ only in these characters write to the

@@ -23,7 +23,7 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
                 model.DisplayName = item.DisplayName;
                 model.ProperName = item.Name;
                 model.IsVisible = item.Visible;
-                model.GlbFileName = DataExchanger.FileHelper.ReplaceInvalidChars(item.DisplayName).Replace(" ", "") + ".glb";
+                model.GlbFileName = DataExchanger.GltfConvert.GlbFileNameDefine(string.Empty, item);
                 model.RSGraphicData = item;
                 model.ObjectLocalFrame.RS_Edtion = item.Transform.Matrix;
                 model.ObjectLocalFrame.Translation *= 1000;
