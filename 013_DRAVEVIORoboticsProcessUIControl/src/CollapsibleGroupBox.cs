@@ -86,7 +86,8 @@ namespace DRAVEVIO.Robotics.Process.UIControls
         }
 
         /// <summary>
-        /// Draws a fold mark before the caption: "-" when unfolded, "+" when folded.
+        /// Draws a fold mark at the right end of the caption strip: "-" when unfolded, "+" when
+        /// folded.
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
