@@ -73,6 +73,11 @@ namespace DRAVEVIO.Robotics.Process.App
             {
                 Result = VersionCheckResult.Cancelled;
             }
+            else if (_html == null)
+            {
+                // The page could not be read (the request failed or timed out on this side).
+                Result = VersionCheckResult.Timeout;
+            }
             else
             {
                 Result = VersionCheckResult.Succeed;

@@ -919,10 +919,10 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 
         private void CheckForUpdates()
         {
-            // info stays null when the version check did not succeed or read no version (the page
-            // could not be read). The dialog is then given no message text.
+            // info stays null when the version check did not succeed. The dialog is then given no
+            // message text.
             String info = null;
-            if (MainClass.App.VersionChecker.Result == VersionCheckResult.Succeed && !String.IsNullOrEmpty(MainClass.App.VersionChecker.Version))
+            if (MainClass.App.VersionChecker.Result == VersionCheckResult.Succeed)
             {
                 if (MainClass.App.VersionChecker.HasNewVersion)
                 {

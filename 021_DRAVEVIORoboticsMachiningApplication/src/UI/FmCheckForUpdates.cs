@@ -45,17 +45,14 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             set { m_chkDontShow.Checked = value; }
         }
 
-        /// <summary>
-        /// The text for a finished check. A check whose page could not be read (no answer, or no
-        /// answer in time) ends as Succeed without a version; it reads as a time-out.
-        /// </summary>
+        /// <summary>The text for a finished check.</summary>
         private static string ResultText(MachiningVersionChecker checker)
         {
             if (checker.Result == VersionCheckResult.Succeed && checker.HasNewVersion)
             {
                 return string.Format(AppResources.NewVersionIsReadyDoYouWantToUpdate, checker.Version);
             }
-            if (checker.Result == VersionCheckResult.Succeed && !string.IsNullOrEmpty(checker.Version))
+            if (checker.Result == VersionCheckResult.Succeed)
             {
                 return AppResources.TheCurrentVersionIsTheLatest;
             }
