@@ -7,12 +7,5 @@ namespace DRAVEVIO.Robotics.Math
         public Vector3 x;
         public Vector3 y;
         public Vector3 z;
-
-        public Matrix3(Vector3 x, Vector3 y, Vector3 z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
     }
 }

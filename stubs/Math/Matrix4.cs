@@ -109,9 +109,9 @@ namespace DRAVEVIO.Robotics.Math
             Translation = Translation + MultiplyVector(new Vector3(dx, dy, dz));
         }
 
-        /// <summary>Element of the rotation part, row r and column c.</summary>
         private Vector4 Column(int c) { return c == 0 ? x : c == 1 ? y : c == 2 ? z : t; }
 
+        /// <summary>Element of the rotation part, row r and column c.</summary>
         private double R(int r, int c) { return Column(c)[r]; }
 
         private void SetRotation(Vector3 ax, Vector3 ay, Vector3 az)
@@ -232,8 +232,6 @@ namespace DRAVEVIO.Robotics.Math
             r.Quaternion = new Quaternion(System.Math.Cos(h), axis.x * s, axis.y * s, axis.z * s);
             return r;
         }
-
-        public override string ToString() { return string.Format("{0} {1}", t, Quaternion); }
 
         /// <summary>The frame b seen from the frame a: a⁻¹·b.</summary>
         public static Matrix4 RelativeMatrix(Matrix4 a, Matrix4 b) { return a.Inverse() * b; }

@@ -6,11 +6,5 @@ namespace DRAVEVIO.Robotics.Math
     {
         public double u;
         public double v;
-
-        public Vector2(double u, double v)
-        {
-            this.u = u;
-            this.v = v;
-        }
     }
 }

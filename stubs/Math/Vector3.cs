@@ -4,7 +4,7 @@ using System;
 
 namespace DRAVEVIO.Robotics.Math
 {
-    public enum Axis { X, Y, Z, Undefined, AxisX = X, AxisY = Y, AxisZ = Z }
+    public enum Axis { X, Y, Z, Undefined, AxisZ = Z }
 
     public struct Vector3
     {

@@ -45,7 +45,5 @@ namespace DRAVEVIO.Robotics.Math
 
         /// <summary>The first three components.</summary>
         public Vector3 Vector3 { get { return new Vector3(x, y, z); } }
-
-        public override string ToString() { return string.Format("[{0}, {1}, {2}, {3}]", x, y, z, w); }
     }
 }
