@@ -65,8 +65,6 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
         public static UndoContext UndoContext { get { return _undoContext; } }
 
-        public Project() { }
-
         public Project(string name) : base(name) { }
     }
 

@@ -7,9 +7,6 @@ namespace DRAVEVIO.Robotics.RobotStudio
 {
     public class SavingProjectEventArgs : EventArgs
     {
-        public string FileName { get; private set; }
-
-        public SavingProjectEventArgs(string fileName) { FileName = fileName; }
     }
 
     public delegate void SavingProjectEventHandler(object sender, SavingProjectEventArgs e);
@@ -25,7 +22,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         /// <summary>What the host does when the user saves the project.</summary>
         public void Save()
         {
-            Saving?.Invoke(this, new SavingProjectEventArgs(Name));
+            Saving?.Invoke(this, new SavingProjectEventArgs());
             IsDirty = false;
             Saved?.Invoke(this, EventArgs.Empty);
         }

@@ -7,16 +7,13 @@ namespace DRAVEVIO.Robotics.RobotStudio
 {
     public class MeasuringUnit
     {
-        public string Name { get; private set; }
-
         /// <summary>Display units in one SI unit (1000 for millimetres when SI is metres).</summary>
         public double Scale { get; private set; }
 
         public int Decimals { get; private set; }
 
-        public MeasuringUnit(string name, double scale, int decimals)
+        public MeasuringUnit(double scale, int decimals)
         {
-            Name = name;
             Scale = scale;
             Decimals = decimals;
         }
@@ -42,13 +39,10 @@ namespace DRAVEVIO.Robotics.RobotStudio
         private MeasuringUnit _active;
 
         /// <summary>A plain number, shown as it is.</summary>
-        public static readonly Quantity None = new Quantity("None", new MeasuringUnit("", 1, 2));
+        public static readonly Quantity None = new Quantity(new MeasuringUnit(1, 2));
 
-        public string Name { get; private set; }
-
-        public Quantity(string name, MeasuringUnit unit)
+        public Quantity(MeasuringUnit unit)
         {
-            Name = name;
             _active = unit;
         }
 

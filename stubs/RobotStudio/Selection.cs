@@ -7,9 +7,6 @@ namespace DRAVEVIO.Robotics.RobotStudio
 {
     public class SelectionEventArgs : EventArgs
     {
-        public ProjectObject SelectedObject { get; private set; }
-
-        public SelectionEventArgs(ProjectObject selectedObject) { SelectedObject = selectedObject; }
     }
 
     public delegate void SelectionEventHandler(object sender, SelectionEventArgs e);
@@ -26,7 +23,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         protected override void InsertItem(int index, ProjectObject item)
         {
             base.InsertItem(index, item);
-            ObjectAdded?.Invoke(this, new SelectionEventArgs(item));
+            ObjectAdded?.Invoke(this, new SelectionEventArgs());
         }
     }
 

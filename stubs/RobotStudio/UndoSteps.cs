@@ -13,7 +13,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         /// <summary>The steps that Undo can take back.</summary>
         public int NumUndoSteps { get { return _undo.Count; } }
 
-        /// <summary>Closes the open step: Undo takes back its changes, Keep keeps them as a step.</summary>
+        /// <summary>Closes the open step and takes back its changes (Undo, the one type the add-in asks for).</summary>
         public void CancelUndoStep(CancelUndoStepType type)
         {
             if (_depth == 0)
@@ -21,14 +21,11 @@ namespace DRAVEVIO.Robotics.RobotStudio
                 return;
             }
             _depth = 1;
-            if (type == CancelUndoStepType.Undo)
+            for (int i = _open.Changes.Count - 1; i >= 0; i--)
             {
-                for (int i = _open.Changes.Count - 1; i >= 0; i--)
-                {
-                    _open.Changes[i].Undo();
-                }
-                _open.Changes.Clear();
+                _open.Changes[i].Undo();
             }
+            _open.Changes.Clear();
             EndUndoStep();
         }
 
@@ -51,7 +48,6 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
     public enum CancelUndoStepType
     {
-        Undo,
-        Keep
+        Undo
     }
 }

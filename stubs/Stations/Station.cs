@@ -17,8 +17,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         public RsIrc5ControllerCollection Irc5Controllers { get { return _controllers; } }
 
-        public Station() { }
-
         public Station(string name) : base(name) { }
 
         public void AddController(RsIrc5Controller controller)
