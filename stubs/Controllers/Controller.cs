@@ -38,10 +38,6 @@ namespace DRAVEVIO.Robotics.Controllers
     {
         private readonly List<ControllerInfo> _items = new List<ControllerInfo>();
 
-        public int Count { get { return _items.Count; } }
-
-        public ControllerInfo this[int index] { get { return _items[index]; } }
-
         internal void Add(ControllerInfo info) { _items.Add(info); }
 
         public IEnumerator<ControllerInfo> GetEnumerator() { return _items.GetEnumerator(); }
@@ -52,8 +48,6 @@ namespace DRAVEVIO.Robotics.Controllers
     public partial class Controller
     {
         public ControllerInfo Info { get; private set; }
-        public string Name { get { return Info.Name; } }
-        public bool IsVirtual { get { return true; } }
         public string SystemPath { get { return Info.SystemPath; } }
         public Rapid Rapid { get; private set; }
 

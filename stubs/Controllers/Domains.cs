@@ -1,21 +1,5 @@
-// Stand-in for namespaces of the host's controller SDK that the add-in imports; their types come
-// with the callers that need them.
-namespace DRAVEVIO.Robotics.Controllers.FileSystemDomain
-{
-    /// <summary>The file system of a controller.</summary>
-    public partial class FileSystem
-    {
-    }
-}
-
-namespace DRAVEVIO.Robotics.Controllers.IOSystemDomain
-{
-    /// <summary>An IO signal of a controller.</summary>
-    public partial class Signal
-    {
-    }
-}
-
+// Stand-in for namespaces of the host's controller SDK that the add-in imports and takes nothing from:
+// each holds one empty type, as a namespace with no type cannot be imported from another assembly.
 namespace DRAVEVIO.Robotics.Controllers.ConfigurationDomain
 {
     /// <summary>The configuration database of a controller.</summary>

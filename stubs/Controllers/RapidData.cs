@@ -1,7 +1,7 @@
 // Stand-in for the controller SDK's RAPID data types (DRAVEVIO.Robotics.Controllers.RapidDomain):
 // robtarget, tooldata, wobjdata, speeddata, zonedata, loaddata and the records they are made of.
-// Each holds its components as RAPID num (single precision) and ToString writes the RAPID literal,
-// e.g. [[600,0,800],[1,0,0,0],[0,0,0,0],[9E+09,9E+09,9E+09,9E+09,9E+09,9E+09]].
+// Each holds its components as RAPID num (single precision); a robtarget's ToString writes the RAPID
+// literal, e.g. [[600,0,800],[1,0,0,0],[0,0,0,0],[9E+09,9E+09,9E+09,9E+09,9E+09,9E+09]].
 using System.Globalization;
 
 namespace DRAVEVIO.Robotics.Controllers.RapidDomain
@@ -9,8 +9,6 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
     internal static class RapidText
     {
         public static string Num(float value) { return value.ToString(CultureInfo.InvariantCulture); }
-
-        public static string Bool(bool value) { return value ? "TRUE" : "FALSE"; }
     }
 
     /// <summary>RAPID pos: a position in mm.</summary>
@@ -70,8 +68,6 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
     {
         public Pos Trans;
         public Orient Rot;
-
-        public override string ToString() { return "[" + Trans + "," + Rot + "]"; }
     }
 
     public struct RobTarget
@@ -93,11 +89,6 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         public float Ix;
         public float Iy;
         public float Iz;
-
-        public override string ToString()
-        {
-            return "[" + RapidText.Num(Mass) + "," + Cog + "," + Aom + "," + RapidText.Num(Ix) + "," + RapidText.Num(Iy) + "," + RapidText.Num(Iz) + "]";
-        }
     }
 
     public struct ToolData
@@ -105,8 +96,6 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         public bool Robhold;
         public Pose Tframe;
         public LoadData Tload;
-
-        public override string ToString() { return "[" + RapidText.Bool(Robhold) + "," + Tframe + "," + Tload + "]"; }
     }
 
     public struct WobjData
@@ -116,11 +105,6 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         public string Ufmec;
         public Pose Uframe;
         public Pose Oframe;
-
-        public override string ToString()
-        {
-            return "[" + RapidText.Bool(Robhold) + "," + RapidText.Bool(Ufprog) + ",\"" + Ufmec + "\"," + Uframe + "," + Oframe + "]";
-        }
     }
 
     /// <summary>RAPID speeddata: TCP (mm/s), reorientation (deg/s), linear and rotating external axes.</summary>
@@ -130,11 +114,6 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         public float V_ori;
         public float V_leax;
         public float V_reax;
-
-        public override string ToString()
-        {
-            return "[" + RapidText.Num(V_tcp) + "," + RapidText.Num(V_ori) + "," + RapidText.Num(V_leax) + "," + RapidText.Num(V_reax) + "]";
-        }
     }
 
     /// <summary>RAPID zonedata: fine point or the zone sizes (mm, deg).</summary>
@@ -147,11 +126,5 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         public float Zone_ori;
         public float Zone_leax;
         public float Zone_reax;
-
-        public override string ToString()
-        {
-            return "[" + RapidText.Bool(Finep) + "," + RapidText.Num(Pzone_tcp) + "," + RapidText.Num(Pzone_ori) + "," + RapidText.Num(Pzone_eax) + ","
-                + RapidText.Num(Zone_ori) + "," + RapidText.Num(Zone_leax) + "," + RapidText.Num(Zone_reax) + "]";
-        }
     }
 }

@@ -74,11 +74,9 @@ namespace DRAVEVIO.Robotics.Controllers.IOSystemDomain
         internal SignalChangedEventArgs(float value) { NewSignalState = new SignalState(value); }
     }
 
-    public partial class Signal
+    public class Signal
     {
         private float _value;
-
-        public string Name { get; internal set; }
 
         public float Value
         {
@@ -121,7 +119,7 @@ namespace DRAVEVIO.Robotics.Controllers.IOSystemDomain
         {
             if (!_signals.ContainsKey(name))
             {
-                _signals[name] = new DigitalSignal { Name = name };
+                _signals[name] = new DigitalSignal();
             }
             return (DigitalSignal)_signals[name];
         }
@@ -130,7 +128,7 @@ namespace DRAVEVIO.Robotics.Controllers.IOSystemDomain
 
 namespace DRAVEVIO.Robotics.Controllers.FileSystemDomain
 {
-    public partial class FileSystem
+    public class FileSystem
     {
         private readonly RsIrc5Controller _controller;
 
@@ -139,13 +137,10 @@ namespace DRAVEVIO.Robotics.Controllers.FileSystemDomain
             _controller = controller;
         }
 
-        /// <summary>The folder that remote paths start from: HOME in the controller's system folder.</summary>
-        public string RemoteDirectory { get { return Path.Combine(_controller.SystemPath, "HOME"); } }
-
+        /// <summary>A remote path, taken from HOME in the controller's system folder.</summary>
         private string Remote(string path)
         {
-            string[] parts = path.Split(new[] { '\\', '/' }, StringSplitOptions.RemoveEmptyEntries);
-            return Path.Combine(new[] { RemoteDirectory }.Concat(parts).ToArray());
+            return _controller.VirtualController.ResolvePath("HOME/" + path);
         }
 
         public bool DirectoryExists(string path)

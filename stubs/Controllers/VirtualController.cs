@@ -226,7 +226,6 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
 
     public enum RapidLoadMode
     {
-        Add,
         Replace
     }
 
@@ -321,16 +320,12 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
             }
         }
 
-        /// <summary>Loads a module from a file given in the controller's system folder, e.g. "HOME/SIMRAPID/m.mod"; Replace takes the place of a module of that name.</summary>
+        /// <summary>Loads a module from a file given in the controller's system folder, e.g. "HOME/SIMRAPID/m.mod", in the place of a module of that name (Replace, the one mode the add-in asks for).</summary>
         public void LoadModuleFromFile(string path, RapidLoadMode mode)
         {
             System.CheckMaster();
             Module module = Module.Read(System.ResolvePath(path));
             int index = Program.Modules.FindIndex(m => string.Equals(m.Name, module.Name, StringComparison.OrdinalIgnoreCase));
-            if (index >= 0 && mode != RapidLoadMode.Replace)
-            {
-                throw new InvalidOperationException("Module " + module.Name + " is already loaded.");
-            }
             if (index >= 0)
             {
                 Program.Modules[index] = module;
