@@ -30,8 +30,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         internal CollisionSetCollection(Station station) { _station = station; }
 
-        public int Count { get { return _sets.Count; } }
-
         public void Add(CollisionSet set)
         {
             set.Parent = _station;
@@ -81,14 +79,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public class CollisionEventArgs : EventArgs
     {
         public CollisionEvent CollisionEvent { get; private set; }
-        public GraphicComponent First { get; private set; }
-        public GraphicComponent Second { get; private set; }
 
-        public CollisionEventArgs(CollisionEvent collisionEvent, GraphicComponent first, GraphicComponent second)
+        public CollisionEventArgs(CollisionEvent collisionEvent)
         {
             CollisionEvent = collisionEvent;
-            First = first;
-            Second = second;
         }
     }
 
@@ -123,12 +117,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             if (result == CollisionType.Collision && !was)
             {
                 _colliding.Add(pair);
-                Collision?.Invoke(null, new CollisionEventArgs(CollisionEvent.Begun, first, second));
+                Collision?.Invoke(null, new CollisionEventArgs(CollisionEvent.Begun));
             }
             else if (result != CollisionType.Collision && was)
             {
                 _colliding.Remove(pair);
-                Collision?.Invoke(null, new CollisionEventArgs(CollisionEvent.Ended, first, second));
+                Collision?.Invoke(null, new CollisionEventArgs(CollisionEvent.Ended));
             }
             return result;
         }

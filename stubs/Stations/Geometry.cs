@@ -520,14 +520,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return body;
         }
 
-        /// <summary>A curve body of one full circle about the frame's Z axis, starting on its X axis.</summary>
-        public static Body CreateCircle(Matrix4 frame, double radius)
-        {
-            Body body = new Body();
-            body.AddWire(new Wire(new List<Coedge> { Geometry.Circle(frame, radius) }));
-            return body;
-        }
-
         /// <summary>A planar rectangle with a corner at origin's position, width along its X axis and height along Y.</summary>
         public static Body CreateSurfaceRectangle(Matrix4 origin, double width, double height)
         {

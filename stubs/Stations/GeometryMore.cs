@@ -17,8 +17,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         internal Shell(Body body) { _body = body; }
 
-        public FaceCollection Faces { get { return _body.Faces; } }
-
         public WireCollection Wires { get { return _body.Wires; } }
     }
 

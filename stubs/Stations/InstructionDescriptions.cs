@@ -1,6 +1,6 @@
 // Stand-in for the host's RAPID instruction descriptions in a task (DRAVEVIO.Robotics.RobotStudio.Stations):
 // each instruction's parameters in groups (the members of a group exclude each other) and its templates
-// (argument defaults), the task's path procedures, and action instructions made from a template.
+// (argument defaults), and the task's path procedures.
 using System.Collections.Generic;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
@@ -8,11 +8,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     /// <summary>How a RAPID parameter is passed.</summary>
     public enum ParameterAccessMode
     {
-        In,
-        Var,
-        Pers,
-        InOut,
-        Ref
     }
 
     public class RsInstructionParameter

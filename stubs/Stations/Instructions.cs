@@ -1,5 +1,6 @@
 // Stand-in for the host's RAPID instructions in the station (DRAVEVIO.Robotics.RobotStudio.Stations):
-// path procedures holding action instructions with their arguments, as plain objects.
+// path procedures holding action instructions with their arguments, as plain objects; an action
+// instruction can be made from a template of the task's instruction description.
 using System.Collections.Generic;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations

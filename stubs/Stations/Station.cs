@@ -256,8 +256,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public enum MechanicalUnitActivationMode
     {
-        Active,
-        Inactive
+        Active
     }
 
     /// <summary>A frame given relative to a parent frame (or to the world when it has none).</summary>

@@ -1,5 +1,5 @@
-// Stand-in for the host's closing of a station (DRAVEVIO.Robotics.RobotStudio.Stations.Station.Closed):
-// closing raises Closed and leaves no active project.
+// Stand-in for the host's notice that a station was closed (DRAVEVIO.Robotics.RobotStudio.Stations.
+// Station.Closed), which the add-in listens to. Nothing closes a station in the stand-in host.
 using System;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
@@ -7,15 +7,5 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class Station
     {
         public event EventHandler Closed;
-
-        /// <summary>What the host does when the user closes the station.</summary>
-        public void Close()
-        {
-            if (ActiveProject == this)
-            {
-                ActiveProject = null;
-            }
-            Closed?.Invoke(this, EventArgs.Empty);
-        }
     }
 }

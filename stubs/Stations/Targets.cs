@@ -26,18 +26,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public Transform Frame { get; private set; }
 
-        public ExternalAxisValues ExternalAxes { get; private set; }
-
         public RsRobTarget() : base(null)
         {
             Frame = new Transform();
-            ExternalAxes = new ExternalAxisValues();
         }
 
-        /// <param name="unitsInDegreesAndMillimetres">kept for the host's signature; the values are stored as given</param>
+        /// <summary>Nothing reads a robtarget's external axis values back, so the stand-in keeps none.</summary>
         public void SetExternalAxes(ExternalAxisValues values, bool unitsInDegreesAndMillimetres)
         {
-            ExternalAxes = values;
         }
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for the host's temporary graphics (DRAVEVIO.Robotics.RobotStudio.Stations.TemporaryGraphic and
 // the station's collection of them): shapes shown in the 3D view but not saved with the station. They are
-// kept as plain records of their shape, frame and colour; nothing is drawn.
+// kept as plain records of their shape and frame; nothing is drawn.
 using System.Collections.Generic;
 using System.Drawing;
 using DRAVEVIO.Robotics.Math;
@@ -15,24 +15,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>Where the shape stands: in the world, or in the frame of what it is attached to.</summary>
         public Matrix4 Matrix { get; set; }
 
-        /// <summary>
-        /// Radius and height of a cylinder or cone; the end point, in its frame, of a line or arrow; the
-        /// radius and start and end angles of an arc; the size of the other shapes (the opacity of a part).
-        /// </summary>
-        public Vector3 Size { get; private set; }
-
-        public Color Color { get; private set; }
-
         public ProjectObject AttachedTo { get; private set; }
 
         public bool Deleted { get; private set; }
 
-        internal TemporaryGraphic(string shape, Matrix4 matrix, Vector3 size, Color color)
+        internal TemporaryGraphic(string shape, Matrix4 matrix)
         {
             Shape = shape;
             Matrix = matrix;
-            Size = size;
-            Color = color;
         }
 
         /// <summary>Makes the shape follow the object.</summary>
@@ -46,11 +36,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             Deleted = true;
         }
 
-        private readonly List<Vector3> _points = new List<Vector3>();
-
-        /// <summary>The points of a trace or point cloud, in the shape's frame.</summary>
-        public IList<Vector3> Points { get { return _points; } }
-
         /// <summary>The part a "Part" shape shows.</summary>
         public Part Part { get; internal set; }
 
@@ -59,10 +44,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>Whether a click in the view can pick the shape.</summary>
         public bool Pickable { get; set; }
 
-        /// <summary>Continues a trace to the point.</summary>
+        /// <summary>Continues a trace to the point; the stand-in keeps no trace's points, as nothing reads them.</summary>
         public void ContinueTrace(Vector3 point, Color color, bool newSegment)
         {
-            _points.Add(point);
         }
     }
 
@@ -70,56 +54,56 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public TemporaryGraphic DrawCylinder(Matrix4 matrix, double radius, double height, Color color)
         {
-            return Draw(new TemporaryGraphic("Cylinder", matrix, new Vector3(radius, 0, height), color));
+            return Draw(new TemporaryGraphic("Cylinder", matrix));
         }
 
         public TemporaryGraphic DrawCone(Matrix4 matrix, double radius, double height, Color color)
         {
-            return Draw(new TemporaryGraphic("Cone", matrix, new Vector3(radius, 0, height), color));
+            return Draw(new TemporaryGraphic("Cone", matrix));
         }
 
         public TemporaryGraphic DrawLine(Vector3 start, Vector3 end, double width, Color color)
         {
-            return Draw(new TemporaryGraphic("Line", new Matrix4(start), end - start, color));
+            return Draw(new TemporaryGraphic("Line", new Matrix4(start)));
         }
 
         /// <summary>An arrow from start to end with a tip of that length.</summary>
         public TemporaryGraphic DrawArrow(Vector3 end, Vector3 start, double tipLength, double width, Color color)
         {
-            return Draw(new TemporaryGraphic("Arrow", new Matrix4(start), end - start, color));
+            return Draw(new TemporaryGraphic("Arrow", new Matrix4(start)));
         }
 
         /// <summary>An arc about the Z axis of the frame, from startAngle to endAngle (radians).</summary>
         public TemporaryGraphic DrawArc(Matrix4 frame, double radius, double startAngle, double endAngle, double width, Color color)
         {
-            return Draw(new TemporaryGraphic("Arc", frame, new Vector3(radius, startAngle, endAngle), color));
+            return Draw(new TemporaryGraphic("Arc", frame));
         }
 
         public TemporaryGraphic DrawCircle(Matrix4 frame, double radius, double width, Color color)
         {
-            return Draw(new TemporaryGraphic("Circle", frame, new Vector3(radius, 0, 0), color));
+            return Draw(new TemporaryGraphic("Circle", frame));
         }
 
         /// <summary>The axes of the frame, each of that length.</summary>
         public TemporaryGraphic DrawFrame(Matrix4 frame, double size, double width)
         {
-            return Draw(new TemporaryGraphic("Frame", frame, new Vector3(size, size, size), Color.Empty));
+            return Draw(new TemporaryGraphic("Frame", frame));
         }
 
         public TemporaryGraphic DrawSphere(Vector3 center, double radius, Color color)
         {
-            return Draw(new TemporaryGraphic("Sphere", new Matrix4(center), new Vector3(radius, radius, radius), color));
+            return Draw(new TemporaryGraphic("Sphere", new Matrix4(center)));
         }
 
         public TemporaryGraphic DrawMarker(Vector3 position, double size, double width, bool fixedSize, Color color)
         {
-            return Draw(new TemporaryGraphic("Marker", new Matrix4(position), new Vector3(size, size, size), color));
+            return Draw(new TemporaryGraphic("Marker", new Matrix4(position)));
         }
 
         /// <summary>A copy of the part, placed at the frame, shown with that opacity.</summary>
         public TemporaryGraphic DrawPart(Matrix4 frame, Part part, double opacity)
         {
-            TemporaryGraphic graphic = Draw(new TemporaryGraphic("Part", frame, new Vector3(opacity, 0, 0), part.Color));
+            TemporaryGraphic graphic = Draw(new TemporaryGraphic("Part", frame));
             graphic.Part = part.Copy();
             return graphic;
         }
@@ -131,20 +115,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         public TemporaryGraphic DrawPointCloud(Matrix4 frame, Vector3[] points, Color color, double size)
         {
-            TemporaryGraphic graphic = Draw(new TemporaryGraphic("PointCloud", frame, new Vector3(size, size, size), color));
-            foreach (Vector3 p in points)
-            {
-                graphic.Points.Add(p);
-            }
-            return graphic;
+            return Draw(new TemporaryGraphic("PointCloud", frame));
         }
 
-        /// <summary>A trace that starts at the point; ContinueTrace adds to it.</summary>
+        /// <summary>A trace that starts at the point; ContinueTrace goes on with it.</summary>
         public TemporaryGraphic DrawTrace(Vector3 start, double width, double maxLength)
         {
-            TemporaryGraphic graphic = Draw(new TemporaryGraphic("Trace", Matrix4.Identity, new Vector3(width, 0, 0), Color.Empty));
-            graphic.Points.Add(start);
-            return graphic;
+            return Draw(new TemporaryGraphic("Trace", Matrix4.Identity));
         }
 
         private TemporaryGraphic Draw(TemporaryGraphic graphic)
