@@ -234,12 +234,9 @@ namespace Aga.Controls.Tree
 
     public class TreeNodeAdvMouseEventArgs : MouseEventArgs
     {
-        public TreeNodeAdv Node { get; private set; }
-
-        public TreeNodeAdvMouseEventArgs(TreeNodeAdv node, MouseEventArgs e)
+        public TreeNodeAdvMouseEventArgs(MouseEventArgs e)
             : base(e.Button, e.Clicks, e.X, e.Y, e.Delta)
         {
-            Node = node;
         }
     }
 
@@ -604,7 +601,7 @@ namespace Aga.Controls.Tree
         {
             TreeNodeAdv node = GetNodeAt(e.Location);
             if (node != null && NodeMouseDoubleClick != null)
-                NodeMouseDoubleClick(this, new TreeNodeAdvMouseEventArgs(node, e));
+                NodeMouseDoubleClick(this, new TreeNodeAdvMouseEventArgs(e));
             base.OnMouseDoubleClick(e);
         }
 

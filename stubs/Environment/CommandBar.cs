@@ -20,7 +20,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     public enum CommandBarPopupEnableMode
     {
         Enabled,
-        Disabled,
         AvailableAutoEnabledChildrenAutoDisabled,
 
         /// <summary>The drop-down opens even when the popup's button is disabled.</summary>
@@ -115,19 +114,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     public class RibbonGroup
     {
         private readonly List<CommandBarControl> _controls = new List<CommandBarControl>();
-        private readonly Dictionary<CommandBarControl, RibbonControlLayout> _layouts = new Dictionary<CommandBarControl, RibbonControlLayout>();
 
-        /// <summary>How the control shows when the ribbon is wide, narrower and narrowest.</summary>
+        /// <summary>How the control shows when the ribbon is wide, narrower and narrowest: drawing, which the stand-in does not keep.</summary>
         public void SetControlLayout(CommandBarControl control, RibbonControlLayout large, RibbonControlLayout medium, RibbonControlLayout small)
         {
-            _layouts[control] = large;
-        }
-
-        /// <summary>The layout on a wide ribbon; Large for a control never set.</summary>
-        public RibbonControlLayout GetControlLayout(CommandBarControl control)
-        {
-            RibbonControlLayout layout;
-            return _layouts.TryGetValue(control, out layout) ? layout : RibbonControlLayout.Large;
         }
 
         public string Id { get; private set; }

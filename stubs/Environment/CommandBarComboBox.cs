@@ -9,8 +9,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     public enum RibbonControlLayout
     {
         Large,
-        Small,
-        SmallWithoutText
+        Small
     }
 
     public class CommandBarComboBoxItem

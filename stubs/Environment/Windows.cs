@@ -15,7 +15,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public string Id { get; private set; }
         public string Caption { get; set; }
         public object Tag { get; set; }
-        public bool IsDisposed { get; private set; }
 
         public Window(string id) { Id = id; }
 
@@ -36,7 +35,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
 
         public virtual void Dispose()
         {
-            IsDisposed = true;
         }
 
         /// <summary>The help topic of the window; the host's own tools are found by it.</summary>

@@ -1,7 +1,7 @@
 // Stand-in for the host's 3D view (DRAVEVIO.Robotics.RobotStudio.Stations.Forms.GraphicControl,
 // GraphicPicker) and its internal view interface. The renderer is not rebuilt: the control is a
-// plain panel, and a pick, a pick preview or a freehand drag reaches the add-in as the event that the
-// host would raise.
+// plain panel, and a pick reaches the add-in as the event that the host would raise. Nothing raises
+// a pick preview or a freehand drag here; the add-in only listens for them.
 using System;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
@@ -102,31 +102,16 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
             GraphicPick?.Invoke(null, new GraphicPickEventArgs(pickedObject, position));
         }
 
-        /// <summary>What the host does while the pointer rests on an object in the 3D view.</summary>
-        public static void PickPreview(ProjectObject pickedObject, Vector3 position)
-        {
-            GraphicPickPreview?.Invoke(null, new GraphicPickEventArgs(pickedObject, position));
-        }
-
-        /// <summary>What the host does when a freehand drag has moved the object.</summary>
-        public static void OnAfterFreehand(ProjectObject movedObject)
-        {
-            AfterFreehand?.Invoke(null, new AfterFreehandEventArgs(movedObject));
-        }
     }
 
     public class AfterFreehandEventArgs : EventArgs
     {
         public ProjectObject Object { get; private set; }
-
-        public AfterFreehandEventArgs(ProjectObject movedObject) { Object = movedObject; }
     }
 
     [Flags]
     public enum SelectionModes
     {
-        None = 0,
-        Objects = 1,
         Objects3D = 2,
         Surfaces = 4,
         Faces = 4,
