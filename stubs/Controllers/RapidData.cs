@@ -1,7 +1,8 @@
 // Stand-in for the controller SDK's RAPID data types (DRAVEVIO.Robotics.Controllers.RapidDomain):
-// robtarget, tooldata, wobjdata, speeddata, zonedata, loaddata and the records they are made of.
-// Each holds its components as RAPID num (single precision); a robtarget's ToString writes the RAPID
-// literal, e.g. [[600,0,800],[1,0,0,0],[0,0,0,0],[9E+09,9E+09,9E+09,9E+09,9E+09,9E+09]].
+// robtarget and the records it is made of, each holding its components as RAPID num (single
+// precision); ToString writes the RAPID literal, e.g.
+// [[600,0,800],[1,0,0,0],[0,0,0,0],[9E+09,9E+09,9E+09,9E+09,9E+09,9E+09]]. Tooldata, wobjdata,
+// speeddata, zonedata and loaddata, which 015 only makes and nothing reads, are empty.
 using System.Globalization;
 
 namespace DRAVEVIO.Robotics.Controllers.RapidDomain
@@ -63,13 +64,6 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         }
     }
 
-    /// <summary>RAPID pose: a frame.</summary>
-    public struct Pose
-    {
-        public Pos Trans;
-        public Orient Rot;
-    }
-
     public struct RobTarget
     {
         public Pos Trans;
@@ -80,51 +74,28 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         public override string ToString() { return "[" + Trans + "," + Rot + "," + Robconf + "," + Extax + "]"; }
     }
 
-    /// <summary>RAPID loaddata: mass (kg), centre of gravity, axes of moment and the moments of inertia.</summary>
+    /// <summary>RAPID loaddata.</summary>
     public struct LoadData
     {
-        public float Mass;
-        public Pos Cog;
-        public Orient Aom;
-        public float Ix;
-        public float Iy;
-        public float Iz;
     }
 
+    /// <summary>RAPID tooldata.</summary>
     public struct ToolData
     {
-        public bool Robhold;
-        public Pose Tframe;
-        public LoadData Tload;
     }
 
+    /// <summary>RAPID wobjdata.</summary>
     public struct WobjData
     {
-        public bool Robhold;
-        public bool Ufprog;
-        public string Ufmec;
-        public Pose Uframe;
-        public Pose Oframe;
     }
 
-    /// <summary>RAPID speeddata: TCP (mm/s), reorientation (deg/s), linear and rotating external axes.</summary>
+    /// <summary>RAPID speeddata.</summary>
     public struct SpeedData
     {
-        public float V_tcp;
-        public float V_ori;
-        public float V_leax;
-        public float V_reax;
     }
 
-    /// <summary>RAPID zonedata: fine point or the zone sizes (mm, deg).</summary>
+    /// <summary>RAPID zonedata.</summary>
     public struct ZoneData
     {
-        public bool Finep;
-        public float Pzone_tcp;
-        public float Pzone_ori;
-        public float Pzone_eax;
-        public float Zone_ori;
-        public float Zone_leax;
-        public float Zone_reax;
     }
 }
