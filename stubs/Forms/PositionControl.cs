@@ -1,9 +1,9 @@
 // Stand-in for the host's position entry control (DRAVEVIO.Robotics.RobotStudio.Stations.Forms.PositionControl):
-// a label and three text boxes that show a position (SI metres) in millimetres. A value typed into a
-// box, or a point picked in the 3D view (the host's GraphicPick event) while this control was the last
-// one entered, sets Value (in its reference frame) and raises ValueChanged and Pick.
+// a label and three text boxes (those of the direction entry, VectorBoxes in DirectionControl.cs) that show
+// a position (SI metres) in millimetres. A value typed into a box, or a point picked in the 3D view (the
+// host's GraphicPick event) while this control was the last one entered, sets Value (in its reference
+// frame) and raises ValueChanged and Pick.
 using System;
-using System.Globalization;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 
@@ -12,9 +12,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
     public class PositionControl : UserControl
     {
         private static PositionControl _pickTarget;
-        private readonly Label _label = new Label();
-        private readonly TextBox[] _boxes = { new TextBox(), new TextBox(), new TextBox() };
-        private Vector3 _value;
+        private readonly VectorBoxes _boxes;
 
         public event EventHandler ValueChanged;
 
@@ -23,30 +21,20 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
         public int NumTextBoxes { get; set; }
         public object RefCoordSys { get; set; }
         public bool VerticalLayout { get; set; }
-        public string LabelText { get { return _label.Text; } set { _label.Text = value; } }
-        public bool ShowLabel { get { return _label.Visible; } set { _label.Visible = value; } }
+        public string LabelText { get { return _boxes.Label.Text; } set { _boxes.Label.Text = value; } }
+        public bool ShowLabel { get { return _boxes.Label.Visible; } set { _boxes.Label.Visible = value; } }
 
         public bool ReadOnly
         {
-            get { return _boxes[0].ReadOnly; }
-            set { foreach (TextBox box in _boxes) box.ReadOnly = value; }
+            get { return _boxes.ReadOnly; }
+            set { _boxes.ReadOnly = value; }
         }
 
         public PositionControl()
         {
-            FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false };
-            _label.AutoSize = true;
-            panel.Controls.Add(_label);
-            foreach (TextBox box in _boxes)
-            {
-                box.Width = 60;
-                box.Validated += (s, e) => ReadBoxes();
-                panel.Controls.Add(box);
-            }
-            Controls.Add(panel);
+            _boxes = new VectorBoxes(this, 60, 1000, "0.##", value => Value = value);
             Enter += (s, e) => _pickTarget = this;
             GraphicPicker.GraphicPick += OnPick;
-            ShowValue();
         }
 
         private void OnPick(object sender, GraphicPickEventArgs e)
@@ -85,36 +73,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
         /// <summary>The position in metres.</summary>
         public Vector3 Value
         {
-            get { return _value; }
+            get { return _boxes.Value; }
             set
             {
-                _value = value;
-                ShowValue();
+                _boxes.Show(value);
                 ValueChanged?.Invoke(this, EventArgs.Empty);
             }
-        }
-
-        private void ShowValue()
-        {
-            for (int i = 0; i < 3; i++)
-            {
-                _boxes[i].Text = (_value[i] * 1000).ToString("0.##", CultureInfo.CurrentCulture);
-            }
-        }
-
-        private void ReadBoxes()
-        {
-            double[] mm = new double[3];
-            for (int i = 0; i < 3; i++)
-            {
-                if (!double.TryParse(_boxes[i].Text, NumberStyles.Float, CultureInfo.CurrentCulture, out mm[i]))
-                {
-                    ShowValue();
-                    return;
-                }
-            }
-            Vector3 value = new Vector3(mm[0], mm[1], mm[2]) / 1000;
-            if (!value.AlmostEquals(_value)) Value = value;
         }
     }
 }
