@@ -37,13 +37,11 @@ namespace DRAVEVIO.Robotics.RobotStudio
                     writer.WriteLine("part " + part.Name);
                     foreach (Body body in part.Bodies)
                     {
-                        Matrix4 frame = body.Transform.GlobalMatrix;
                         foreach (Face face in body.Faces)
                         {
                             writer.WriteLine("face");
-                            foreach (Vector3 p in Geometry.LoopPoints(face.Loop, true))
+                            foreach (Vector3 w in Body.GlobalPoints(face))
                             {
-                                Vector3 w = frame.MultiplyPoint(p);
                                 writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", w.x, w.y, w.z));
                             }
                         }

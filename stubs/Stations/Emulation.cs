@@ -177,7 +177,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>The component of that name, if there is one.</summary>
         public bool TryGetGraphicComponent(string name, out GraphicComponent component)
         {
-            component = Items.FirstOrDefault(c => c.Name == name);
+            component = this[name];
             return component != null;
         }
     }

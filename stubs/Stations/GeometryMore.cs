@@ -93,7 +93,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return wire.Points().Select(p => m.MultiplyPoint(p)).ToList();
         }
 
-        private static List<Vector3> GlobalPoints(Face face)
+        /// <summary>The world points of the face's outline.</summary>
+        internal static List<Vector3> GlobalPoints(Face face)
         {
             Matrix4 m = face.Body == null ? Matrix4.Identity : face.Body.Transform.GlobalMatrix;
             return Geometry.LoopPoints(face.Loop, true).Select(p => m.MultiplyPoint(p)).ToList();
