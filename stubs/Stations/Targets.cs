@@ -1,6 +1,7 @@
 // Stand-in for the host's targets in a task (DRAVEVIO.Robotics.RobotStudio.Stations): RAPID robtarget
-// data with its frame and external axes, the station targets that show them, the task's list of data
-// declarations and targets and the user coordinate system.
+// data with its frame (its external axis values are not kept, as nothing reads them), the station
+// targets that show them, the task's list of data declarations and targets and the user coordinate
+// system.
 using System;
 using System.Collections.Generic;
 
