@@ -17,8 +17,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         public RsIrc5ControllerCollection Irc5Controllers { get { return _controllers; } }
 
-        public Station() { }
-
         public Station(string name) : base(name) { }
 
         public void AddController(RsIrc5Controller controller)
@@ -258,8 +256,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public enum MechanicalUnitActivationMode
     {
-        Active,
-        Inactive
+        Active
     }
 
     /// <summary>A frame given relative to a parent frame (or to the world when it has none).</summary>

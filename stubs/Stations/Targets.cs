@@ -1,6 +1,7 @@
 // Stand-in for the host's targets in a task (DRAVEVIO.Robotics.RobotStudio.Stations): RAPID robtarget
-// data with its frame and external axes, the station targets that show them, the task's list of data
-// declarations and targets and the user coordinate system.
+// data with its frame (its external axis values are not kept, as nothing reads them), the station
+// targets that show them, the task's list of data declarations and targets and the user coordinate
+// system.
 using System;
 using System.Collections.Generic;
 
@@ -26,18 +27,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public Transform Frame { get; private set; }
 
-        public ExternalAxisValues ExternalAxes { get; private set; }
-
         public RsRobTarget() : base(null)
         {
             Frame = new Transform();
-            ExternalAxes = new ExternalAxisValues();
         }
 
-        /// <param name="unitsInDegreesAndMillimetres">kept for the host's signature; the values are stored as given</param>
+        /// <summary>Nothing reads a robtarget's external axis values back, so the stand-in keeps none.</summary>
         public void SetExternalAxes(ExternalAxisValues values, bool unitsInDegreesAndMillimetres)
         {
-            ExternalAxes = values;
         }
     }
 
