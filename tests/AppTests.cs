@@ -175,7 +175,7 @@ namespace DRAVEVIO.Robotics.Tests
             checker.OnResult = c => done.Set();
             checker.Start(false);
             Assert.True(done.Wait(TimeSpan.FromSeconds(60)));
-            Assert.NotEqual(VersionCheckResult.None, checker.Result);
+            Assert.Equal(VersionCheckResult.Timeout, checker.Result);
             Assert.False(checker.HasNewVersion);
             Assert.True(string.IsNullOrEmpty(checker.Version));
             checker.Stop();
