@@ -97,8 +97,9 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         }
 
         /// <summary>
-        /// Starts a closed curve at the point a share percent (0 to 100) of its length from its
-        /// start: the wire there is split in two and the pieces before it go to the end. The
+        /// Starts a closed curve at the point a share percent (0 to 1, as the editor's track bar
+        /// gives it) of its length from its start: the wire there is split in two and the pieces
+        /// before it go to the end. The
         /// replaced wire faces are added to deleted and the new ones to added; false for an open
         /// curve or a point at the start already.
         /// </summary>
@@ -114,7 +115,7 @@ namespace DRAVEVIO.Robotics.MachiningApplication
             {
                 length += points[i].Key.Distance(points[i - 1].Key);
             }
-            double at = length * percent / 100;
+            double at = length * percent;
             if (at <= 1e-9 || at >= length - 1e-9)
             {
                 return false;
