@@ -99,9 +99,8 @@ namespace DRAVEVIO.Robotics.MachiningApplication
         /// <summary>
         /// Starts a closed curve at the point a share percent (0 to 1, as the editor's track bar
         /// gives it) of its length from its start: the wire there is split in two and the pieces
-        /// before it go to the end. The
-        /// replaced wire faces are added to deleted and the new ones to added; false for an open
-        /// curve or a point at the start already.
+        /// before it go to the end. The replaced wire faces are added to deleted and the new ones
+        /// to added; false for an open curve or a point at the start already.
         /// </summary>
         public bool ModifyStartPoint(double percent, ref List<WireFace> deleted, ref List<WireFace> added)
         {
