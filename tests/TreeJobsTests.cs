@@ -317,7 +317,7 @@ namespace DRAVEVIO.Robotics.Tests
         }
 
         [Fact]
-        public void EditFeatureCurves_ReverseAndDeleteAWire_ChangeTheGroupsCurvesAndMarkItsOperations()
+        public void EditFeatureCurves_ReverseDeleteAndSplitWires_ChangeTheGroupsCurvesAndMarkItsOperations()
         {
             Select(_ont.GeometryView, _m.TopEdges);
             Press(_ont.GeometryView, _m.TopEdges, "BtnFratureCurveEditor");
@@ -333,16 +333,26 @@ namespace DRAVEVIO.Robotics.Tests
             wires.SelectedIndices.Clear();
             wires.SelectedIndices.Add(1);
             RibbonModel.Click(editor, "m_btnDel_Click");
+            // The last wire is split at its middle, a point given in the world as the user picks it.
+            WireFace last = (WireFace)wires.Items[2];
+            DRAVEVIO.Robotics.Math.Vector3 middle = last.Wire.Body.Transform.GlobalMatrix.MultiplyPoint((last.Wire.StartVertex.Position + last.Wire.EndVertex.Position).Multiply(0.5));
+            RibbonModel.Field<DRAVEVIO.Robotics.RobotStudio.Stations.Forms.PositionControl>(editor, "positionControl1").Value = middle;
+            wires.SelectedIndices.Clear();
+            wires.SelectedIndices.Add(2);
+            RibbonModel.Click(editor, "m_btnSplit_Click");
             RibbonModel.Click(editor, "m_btnOK_Click");
 
             FeatureCurve curve = Assert.Single(_m.TopEdges.Entity.GeomCurves);
-            Assert.Equal(3, curve.WireFaces.Count);
+            Assert.Equal(4, curve.WireFaces.Count);
+            Assert.True(curve.WireFaces[2].Wire.EndVertex.Position.Distance(curve.WireFaces[3].Wire.StartVertex.Position) < 1e-9);
+            Assert.DoesNotContain(last, curve.WireFaces);
             Assert.DoesNotContain(second, curve.WireFaces);
             Assert.DoesNotContain(second.Wire.Body, _m.TopEdges.GetGeomContainer().Bodies);
             Assert.True(first.Wire.EndVertex.Position.Distance(start) < 1e-9);
             Assert.Equal(CAMStatus.Invalid, _m.TopOperation.Status);
             Assert.Equal(CAMStatus.Right, _m.FrontOperation.Status);
             Assert.Null(RibbonModel.Window<UCFeatureCurveEditor>("BtnFratureCurveEditor"));
+            Select(_ont.GeometryView, _m.TopEdges);
         }
 
         [Fact]

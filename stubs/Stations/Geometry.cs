@@ -395,6 +395,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         internal Body()
         {
+            // A body the kernel makes has a name, empty until it is given one.
+            Name = string.Empty;
             Transform = new Transform();
             _faces = new FaceCollection(this);
             _wires = new WireCollection(this);

@@ -165,10 +165,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return FromPolygons(faces);
         }
 
-        /// <summary>The wire cut in two at its point nearest to point; a cut at an end gives the whole wire.</summary>
+        /// <summary>
+        /// The wire cut in two at its point nearest to point, both in the wire's body frame; a cut
+        /// at an end gives the whole wire.
+        /// </summary>
         public static Body[] SplitCurve(Wire wire, Vector3 point)
         {
-            List<Vector3> points = GlobalPoints(wire);
+            List<Vector3> points = wire.Points();
             int best = 0;
             Vector3 cut = points[0];
             for (int i = 0; i + 1 < points.Count; i++)
