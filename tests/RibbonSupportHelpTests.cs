@@ -12,6 +12,7 @@ using DRAVEVIO.Robotics.MachiningPlus;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Process.Calibration;
+using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
@@ -283,6 +284,30 @@ namespace DRAVEVIO.Robotics.Tests
         }
 
         [Fact]
+        public void Preferences_GeneralPagesLargeJointChangeTakesEffectOnOK()
+        {
+            Activate();
+            try
+            {
+                Press("BtnPreferences", dialog =>
+                {
+                    ListView modules = Field<ListView>(dialog, "m_lvModules");
+                    modules.SelectedItems.Clear();
+                    modules.Items[0].Selected = true;
+                    ((CheckBox)dialog.Controls.Find("m_chkLargeJointChange", true).Single()).Checked = true;
+                    Field<Button>(dialog, "m_btnOK").PerformClick();
+                });
+
+                // The conversion reads it at once, not at the next activation.
+                Assert.True(RobotTarget.ConsiderLargeJointChangeAsUnreachability);
+            }
+            finally
+            {
+                RobotTarget.ConsiderLargeJointChangeAsUnreachability = false;
+            }
+        }
+
+        [Fact]
         public void HelpContentsAndTutorials_SayTheirFilesAreNotFound()
         {
             Activate();
@@ -299,6 +324,8 @@ namespace DRAVEVIO.Robotics.Tests
         public void ProductInformation_HandsTheAddressToTheSystemsOpenerWhichFindsNothingToOpenIt()
         {
             Activate();
+            // What the button hands on is a web address, not words.
+            Assert.Equal(Uri.UriSchemeHttp, new Uri(AppResources.ProductInformationURL).Scheme);
             // No opener can be found on the search path, so nothing is launched on any machine.
             string path = System.Environment.GetEnvironmentVariable("PATH");
             System.Environment.SetEnvironmentVariable("PATH", _dir);

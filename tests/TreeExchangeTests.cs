@@ -101,6 +101,28 @@ namespace DRAVEVIO.Robotics.Tests
         }
 
         [Fact]
+        public void ExportGeometry_FromTheWorkObjectExportsEachGroupAndSaysSoForEach()
+        {
+            using (RibbonModel m = RibbonModel.Build())
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                List<string> said = new List<string>();
+                timer.Tick += (sender, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                    if (box != null)
+                    {
+                        said.Add(RibbonModel.Field<string>(box, "msgbox_text"));
+                        box.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                Press(ONT.Instance.GeometryView.FindNodeByObject(m.Wobj), "BtnExportGeometry");
+                Assert.Equal(new[] { "Geom_Top Has been exported to modeling", "Geom_Front Has been exported to modeling" }, said);
+            }
+        }
+
+        [Fact]
         public void ExportRapid_FromTheProgramNodeWritesItsModuleIntoTheControllersHome()
         {
             using (RibbonModel m = RibbonModel.Build())

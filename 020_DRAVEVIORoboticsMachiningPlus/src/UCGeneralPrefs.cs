@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.MachiningApplication;
+using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using AppResources = DRAVEVIO.Robotics.Process.App.Resources;
 
@@ -47,6 +48,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             prefs.AutoZoomToPath = m_chkAutoZoom.Checked;
             prefs.ZoomRadius = m_numZoomRadius.Value;
             prefs.ConsiderLargeJointChangeAsUnreachability = m_chkLargeJointChange.Checked;
+            RobotTarget.ConsiderLargeJointChangeAsUnreachability = prefs.ConsiderLargeJointChangeAsUnreachability;
             m_pathOptimizerPref.Save(prefs);
         }
 
