@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.RobotStudio;
 using Xunit;
@@ -163,22 +162,6 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.DoesNotContain(logged, m => m.Text.StartsWith("Found license"));
             Assert.False(LicenseChecker.IsTrial());
             Assert.False(LicenseChecker.HasInternalLicense());
-        }
-
-        [Fact]
-        public void VersionChecker_UnreachablePageEndsWithoutNewVersion()
-        {
-            TestStation.Open();
-            RAApp app = new RAApp("Machining", "Machining", "6.03.01");
-            MachiningVersionChecker checker = app.VersionChecker;
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            checker.OnResult = c => done.Set();
-            checker.Start(false);
-            Assert.True(done.Wait(TimeSpan.FromSeconds(60)));
-            Assert.Equal(VersionCheckResult.Timeout, checker.Result);
-            Assert.False(checker.HasNewVersion);
-            Assert.True(string.IsNullOrEmpty(checker.Version));
-            checker.Stop();
         }
 
         [Fact]

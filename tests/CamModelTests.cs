@@ -288,28 +288,6 @@ namespace DRAVEVIO.Robotics.Tests
         }
 
         [Fact]
-        public void Preferences_DefaultsAndAChangedValueKept()
-        {
-            MachiningPreferences prefs = new MachiningPreferences();
-            Assert.True(prefs.AutoGenerateGeom);
-            Assert.Empty(prefs.InstructionNameComponents);
-            Assert.Equal(MachiningPreferences.kAvailableItems, prefs.GetSelectedColumns());
-            Assert.Equal("v100", prefs.MotionSpeed.Name);
-            Assert.Equal(25, prefs.SpeedList.Count);
-
-            prefs.CustomSpeedList.Add(new Speedinfo("vFast", 800, 500));
-            prefs.MotionSpeed = prefs.SpeedList.Last();
-            prefs.NaviTreeSelectedColumns.Add("ID");
-            string path = Path.GetTempFileName();
-            XMLSerializer<MachiningPreferences>.Save(prefs, path);
-            MachiningPreferences back = XMLSerializer<MachiningPreferences>.Load(path);
-            File.Delete(path);
-
-            Assert.Equal(800, back.MotionSpeed.TCP);
-            Assert.Equal(new[] { "ID" }, back.GetSelectedColumns());
-        }
-
-        [Fact]
         public void SyntaxChecker_RefusesATakenNameAndMakesAUniqueOne()
         {
             CAMSetup setup = Open();

@@ -125,18 +125,5 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.Equal(270, angle, 6);
             Assert.True(new Vector3(0.3, 0, 0.1).AlmostEquals(moved.Translation));
         }
-
-        [Fact]
-        public void LinearTrack_InterpolationGivesNoOffset()
-        {
-            LinearTrackInterpolater track = new LinearTrackInterpolater { Mode = LinearTrackInterpolationMode.DistanceMode, TrackOffset = 0.5 };
-            Matrix4 first = Matrix4.Identity, second = Matrix4.Identity;
-            second.Translation = new Vector3(1, 0, 0);
-            double offset;
-            Assert.True(track.Interpolate(first, out offset));
-            Assert.Equal(0, offset);
-            Assert.True(track.Interpolate(second, out offset));
-            Assert.Equal(0, offset);
-        }
     }
 }

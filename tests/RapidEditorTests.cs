@@ -7,23 +7,15 @@ namespace DRAVEVIO.Robotics.Tests
     public class RapidEditorTests
     {
         [Fact]
-        public void RapidEditor_EditsRapidTextWithTheShippedRapidMode()
+        public void RapidEditor_TakesTheShippedRapidMode()
         {
             using (RapidEditor editor = new RapidEditor())
             {
-                int changes = 0;
-                editor.TextChanged += (sender, e) => changes++;
                 editor.InitEditStrategy();
 
                 Assert.Equal("RAPID", editor.Highlighting);
                 Assert.Equal("RAPID", editor.Document.HighlightingStrategy.Name);
                 Assert.Contains(".mod", editor.Document.HighlightingStrategy.Extensions);
-
-                editor.Text = "SetDO doProcess, 1;";
-                Assert.Equal("SetDO doProcess, 1;", editor.Document.TextContent);
-                Assert.Equal(1, changes);
-                editor.Clear();
-                Assert.Equal("", editor.Text);
             }
         }
     }

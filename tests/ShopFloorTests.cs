@@ -1,18 +1,21 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Aga.Controls.Tree;
+using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.MachiningApplication;
 using DRAVEVIO.Robotics.MacShopfloorSync;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.DataExchanger;
 using DRAVEVIO.Robotics.Process.Machining.CommonData;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
 using Xunit;
 
 namespace DRAVEVIO.Robotics.Tests
 {
-    /// <summary>017 shop floor: the filter and controller dialogs and the package saved from the filtered process.</summary>
+    /// <summary>017 shop floor: the package saved from the filtered process, and the sync to a chosen controller.</summary>
     public class ShopFloorTests
     {
         private static T Field<T>(object form, string name)
@@ -70,17 +73,47 @@ namespace DRAVEVIO.Robotics.Tests
         }
 
         [Fact]
-        public void SelectController_ListsTheStationsControllersAndGivesTheChosenSystemId()
+        public void Sync_TheFilteredProcessGoesToTheControllerChosenInTheDialog()
         {
-            TestStation s = TestStation.Open();
-            using (UCSelectController select = new UCSelectController())
+            CamStation c = CamStation.Open();
+            c.AddOperation(new Vector3(0.15, 0, 0.1));
+            RsIrc5Controller station = c.S.Station.Irc5Controllers[0];
+            Controller screen = Controller.Connect(station.SystemId, ConnectionType.Standalone);
+            foreach (string name in new[] { "HMISYNC", "HMISYNCACCEPT", "HMISYNCDECLINE", "HMISYNCCOMPLETE", "HMISYNCCANCEL" })
             {
-                select.Show();
-                select.InitialControllerList();
-                Assert.Equal("Controller1", Field<ListView>(select, "listView1").Items.Cast<ListViewItem>().Single().Text);
-                Click(select, "ok_Click");
-                Assert.Equal(DialogResult.OK, select.DialogResult);
-                Assert.Equal(s.Station.Irc5Controllers[0].SystemId.ToString(), select.SelectedSystemId);
+                screen.IOSystem.AddDigitalSignal(name);
+            }
+            List<string> controllers = new List<string>();
+            // The user presses OK in the filter, then in the controller list on the one it offers.
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (dialog is UCSelectController)
+                {
+                    controllers.AddRange(Field<ListView>(dialog, "listView1").Items.Cast<ListViewItem>().Select(i => i.Text));
+                }
+                if (dialog != null)
+                {
+                    Click(dialog, "ok_Click");
+                }
+            };
+            timer.Start();
+            try
+            {
+                ShopFloorTool.Click_SyncProcessFile(ExchangerType.MPP);
+
+                Assert.Equal(new[] { "Controller1" }, controllers);
+                Assert.Equal(1, screen.IOSystem.GetSignal("HMISYNC").Value);
+                Assert.True(File.Exists(Path.Combine(station.SystemPath, "HOME", "sync", "config.json")));
+                Assert.False(ShopFloorTool.CanSync);
+                ShopFloorTool.Click_CancelSyncProcessFile();
+                Assert.True(ShopFloorTool.CanSync);
+            }
+            finally
+            {
+                timer.Dispose();
+                Directory.Delete(station.SystemPath, true);
             }
         }
     }

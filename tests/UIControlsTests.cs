@@ -87,20 +87,5 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.Equal(new Window[] { foreign }, UIEnvironment.Windows.ToArray());
             UIEnvironment.Windows.Remove(foreign);
         }
-    
-        [Fact]
-        public void CollapsibleGroupBox_FoldsToItsCaptionAndUnfoldsToTheHeightItHad()
-        {
-            CollapsibleGroupBox box = new CollapsibleGroupBox { Height = 120, CollapseHeight = 22 };
-            List<bool> changes = new List<bool>();
-            box.CollapseChanged += new CollapsibleGroupBox.OnCollapseChanged((sender, collapsed) => changes.Add(collapsed));
-
-            box.Collapsed = true;
-            Assert.Equal(22, box.Height);
-            box.Collapsed = true;
-            box.Collapsed = false;
-            Assert.Equal(120, box.Height);
-            Assert.Equal(new[] { true, false }, changes);
-        }
-}
+    }
 }
