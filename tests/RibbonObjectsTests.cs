@@ -325,6 +325,8 @@ namespace DRAVEVIO.Robotics.Tests
                     ONT.Instance.GeometryView.SelectedNode = ONT.Instance.GeometryView.FindNodeByObject(m.TopEdges);
                     Press("BtnCreatePolishingOpr");
                     UIOperation ui = Window<UIOperation>("BtnCreateOpr");
+                    // The window shows the parents OK builds the operation with: the selected group, the last tool and program.
+                    Assert.Equal(new object[] { m.TopEdges, spare, m.Program }, new[] { "m_comboGeom", "m_comboTool", "m_comboProg" }.Select(c => Field<ComboBox>(ui, c).SelectedItem).ToArray());
                     Field<TextBox>(ui, "m_name").Text = "Opr_Panels";
 
                     Click(ui, "m_btnProcessMove_Click");
