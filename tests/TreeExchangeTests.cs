@@ -321,6 +321,8 @@ namespace DRAVEVIO.Robotics.Tests
                 Assert.True(search.PointList[2].Virtual);
                 CAMOperation searchOp = Assert.Single(((CAMGroup)setup.ProgramRoot.Children[2]).Children.OfType<CAMOperation>());
                 Assert.Equal("BG7_S1_SeaOpr", searchOp.Name);
+                // Each operation has its own ID, by which Export RAPID groups its moves.
+                Assert.Equal(new[] { 1, 2 }, new[] { robot.OperationID, searchOp.OperationID });
                 Assert.Same(search, searchOp.GeomParent);
                 Assert.Same(robot.ToolParent, searchOp.ToolParent);
                 Assert.Equal("SeamTool", searchOp.ToolParent.Name);

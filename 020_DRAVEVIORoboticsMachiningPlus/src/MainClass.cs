@@ -434,6 +434,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                                 opr.GeomParent = pointGeom;
                                 opr.ToolParent = tool;
                                 opr.ProgramParent = prog;
+                                opr.AcceptAdd();
                                 opr.Approach = ApproachType.LineApproach;
                                 opr.Departing = DepartingType.ReturnToStart;
 
