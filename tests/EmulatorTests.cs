@@ -65,6 +65,11 @@ namespace DRAVEVIO.Robotics.Tests
                     CAMEmulator emulator = panel.EmulatorEntity;
                     string module = Path.Combine(controller.SystemPath, "HOME", "EMURAPID", "Main_test", "mPpTempEmu.mod");
                     Assert.Contains("PROC mppEmu()", File.ReadAllText(module));
+                    // The program was never exported: its targets and moves still carry the names the export gives.
+                    string rapid = string.Concat(Directory.GetFiles(Path.GetDirectoryName(module), "*.mod", SearchOption.AllDirectories).Select(File.ReadAllText));
+                    Assert.Contains("CONST robtarget ", rapid);
+                    Assert.DoesNotContain("CONST robtarget :=", rapid);
+                    Assert.DoesNotMatch(@"Move\w+ ,", rapid);
                     Field<CheckBox>(panel, "UseDefaultToolModelcheckBox").Checked = false;
                     Field<ComboBox>(panel, "WorkpiececomboBox").SelectedItem = c.Box;
                     Field<ComboBox>(panel, "ToolModelcomboBox").SelectedItem = cutter;

@@ -156,6 +156,11 @@ namespace DRAVEVIO.Robotics.Tests
             string module = Path.Combine(Controller.SystemPath, "HOME", "SIMRAPID", SimulationGlobal.VCModulename + ".mod");
             Assert.True(File.Exists(module));
             Assert.Contains("PROC " + SimulationGlobal.VCEntryPoint, File.ReadAllText(module));
+            // The operation was never exported: its targets and moves still carry the names the export gives.
+            string rapid = string.Concat(Directory.GetFiles(Path.GetDirectoryName(module), "*.mod").Select(File.ReadAllText));
+            Assert.Contains("CONST robtarget ", rapid);
+            Assert.DoesNotContain("CONST robtarget :=", rapid);
+            Assert.DoesNotMatch(@"Move\w+ ,", rapid);
             UCProcessBar bar = RibbonModel.Window<UCProcessBar>(Simulation.kSimulationWindowStringId);
             Assert.NotNull(bar);
             Assert.True(MainClass.SimulationBridge.Active);
