@@ -86,10 +86,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
                 _log.Items.Add(message.ToString());
             }
             Logger.MessageAdded += OnMessage;
-            _ribbon.SelectedIndexChanged += (sender, e) =>
-            {
-                if (_ribbon.SelectedTab != null) UIEnvironment.ActiveRibbonTab = (RibbonTab)_ribbon.SelectedTab.Tag;
-            };
+            _ribbon.SelectedIndexChanged += OnRibbonTabSelected;
             _refresh.Tick += (sender, e) => ShowState();
             _refresh.Start();
             ShowState();
@@ -104,6 +101,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
             }
             _log.Items.Add(message.ToString());
             _log.TopIndex = _log.Items.Count - 1;
+        }
+
+        private void OnRibbonTabSelected(object sender, EventArgs e)
+        {
+            if (_ribbon.SelectedTab != null) UIEnvironment.ActiveRibbonTab = (RibbonTab)_ribbon.SelectedTab.Tag;
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
@@ -125,12 +127,15 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
                 return;
             }
             _shown = state;
+            // Filling the tab strip again selects its first page, which is not the user's choice.
+            _ribbon.SelectedIndexChanged -= OnRibbonTabSelected;
             _ribbon.TabPages.Clear();
             foreach (RibbonTab tab in UIEnvironment.RibbonTabs)
             {
                 _ribbon.TabPages.Add(RibbonPage(tab));
             }
             _ribbon.SelectedIndex = UIEnvironment.RibbonTabs.IndexOf(UIEnvironment.ActiveRibbonTab);
+            _ribbon.SelectedIndexChanged += OnRibbonTabSelected;
             _left.TabPages.Clear();
             _right.TabPages.Clear();
             string active = UIEnvironment.ActiveRibbonTab == null ? null : UIEnvironment.ActiveRibbonTab.Id;
@@ -155,12 +160,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
             FlowLayoutPanel groups = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false };
             foreach (RibbonGroup group in tab.Groups)
             {
-                GroupBox box = new GroupBox { Text = group.Caption, AutoSize = true, Height = 80 };
-                FlowLayoutPanel controls = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, WrapContents = false };
+                GroupBox box = new GroupBox { Text = group.Caption, Height = 80 };
+                FlowLayoutPanel controls = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false };
                 foreach (CommandBarControl control in group.Controls)
                 {
                     controls.Controls.Add(RibbonControl(control));
                 }
+                // The box is as wide as its controls, so that each of them shows.
+                box.Width = controls.PreferredSize.Width + box.Padding.Horizontal;
                 box.Controls.Add(controls);
                 groups.Controls.Add(box);
             }
@@ -180,7 +187,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
                 box.SelectedIndexChanged += (sender, e) => combo.SelectedIndex = box.SelectedIndex;
                 return box;
             }
-            Button button = new Button { Text = control.Caption, AutoSize = true, Image = control.Image, TextImageRelation = TextImageRelation.ImageAboveText };
+            Button button = new Button { Text = control.Caption, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Image = control.Image, TextImageRelation = TextImageRelation.ImageAboveText };
             CommandBarButton command = control as CommandBarButton;
             CommandBarGalleryPopup popup = control as CommandBarGalleryPopup;
             if (command != null)
