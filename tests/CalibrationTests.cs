@@ -103,11 +103,25 @@ namespace DRAVEVIO.Robotics.Tests
             CreateCalibEditor editor = new CreateCalibEditor(new CCCalibrationCollection(), true);
             Assert.Equal(new object[] { "wHeld" }, Find<CheckedListBox>(editor, "_wobjListBox").Items.Cast<object>());
 
-            Vector3 world = new Vector3(1, 0.2, 0.5);
-            PositionControl pt1 = Find<PositionControl>(editor, "_pt1");
-            pt1.Value = world;
+            using (Form form = new Form())
+            {
+                form.Controls.Add(editor);
+                form.Show();
+                // A point typed into the boxes, moving on from the last, stays as typed.
+                PositionControl pt1 = Find<PositionControl>(editor, "_pt1");
+                TextBox[] boxes = pt1.Controls[0].Controls.OfType<TextBox>().ToArray();
+                boxes[2].Focus();
+                boxes[0].Text = "5";
+                boxes[1].Text = "6";
+                boxes[2].Text = "7";
+                Find<TextBox>(editor, "_tbName").Focus();
+                Assert.True(pt1.Value.AlmostEquals(new Vector3(0.005, 0.006, 0.007)));
 
-            Assert.True(_s.Robot.GetFlanges()[0].GlobalMatrix.MultiplyPoint(pt1.Value).AlmostEquals(world));
+                // A point picked in the 3D view for it is taken into the flange frame.
+                Vector3 world = new Vector3(1, 0.2, 0.5);
+                GraphicPicker.Pick(null, world);
+                Assert.True(_s.Robot.GetFlanges()[0].GlobalMatrix.MultiplyPoint(pt1.Value).AlmostEquals(world));
+            }
         }
 
         [Fact]

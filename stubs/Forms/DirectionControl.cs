@@ -44,7 +44,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 
     /// <summary>
     /// A label and three boxes in a control that show a vector's components times scale; a value typed
-    /// into a box is handed to typed, and a text that is no number shows the value again.
+    /// into a box is handed to typed when the box is left or Enter is pressed, and a text that is no
+    /// number shows the value again.
     /// </summary>
     internal class VectorBoxes
     {
@@ -66,7 +67,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
             foreach (TextBox box in _boxes)
             {
                 box.Width = boxWidth;
-                box.Validated += (s, e) => Read(typed);
+                box.Leave += (s, e) => Read(typed);
+                box.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Read(typed); };
                 panel.Controls.Add(box);
             }
             owner.Controls.Add(panel);

@@ -1,8 +1,9 @@
 // Stand-in for the host's position entry control (DRAVEVIO.Robotics.RobotStudio.Stations.Forms.PositionControl):
 // a label and three text boxes (those of the direction entry, VectorBoxes in DirectionControl.cs) that show
-// a position (SI metres) in millimetres. A value typed into a box, or a point picked in the 3D view (the
-// host's GraphicPick event) while this control was the last one entered, sets Value (in its reference
-// frame) and raises ValueChanged and Pick.
+// a position (SI metres) in millimetres. A value typed into a box (read when the box is left or Enter is
+// pressed, while this control still has focus), or a point picked in the 3D view (the host's GraphicPick
+// event) while this control was the last one entered, sets Value (in its reference frame) and raises
+// ValueChanged and Pick.
 using System;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
