@@ -163,7 +163,7 @@ namespace DRAVEVIO.Robotics.Tests
             string[] lines = File.ReadAllLines(files[0]).Select(l => l.Trim()).ToArray();
             Assert.Equal("MODULE Calib_1", lines[0]);
             Assert.Equal("PERS pos CalibPoint_3 := [100,200,300];", lines[3]);
-            Assert.Equal("PERS wobjdata wTable := [FALSE,FALSE,\"\",[[500,0,100],[1,0,0,0]],[[0,0,0],[1,0,0,0]]];", lines[6]);
+            Assert.Equal("PERS wobjdata wTable := [FALSE,TRUE,\"\",[[500,0,100],[1,0,0,0]],[[0,0,0],[1,0,0,0]]];", lines[6]);
             Assert.Equal("ENDMODULE", lines.Last());
             using (CalibrationExportResult result = new CalibrationExportResult("Export files:\n\t" + files[0], folder))
             {

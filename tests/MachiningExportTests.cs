@@ -114,7 +114,7 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.Equal(new[] { "Main_part_1", "TargetDef" }, modules);
             string[] main = Lines("Main_part_1", "Main_part_1.mod");
             Assert.Equal("MODULE Main_part_1", main[0]);
-            Assert.Contains("PERS wobjdata wTable := [FALSE,FALSE,\"\",[[500,0,100],[1,0,0,0]],[[0,0,0],[1,0,0,0]]];", main);
+            Assert.Contains("PERS wobjdata wTable := [FALSE,TRUE,\"\",[[500,0,100],[1,0,0,0]],[[0,0,0],[1,0,0,0]]];", main);
             Assert.Contains(main, l => l.StartsWith("PERS tooldata tMill := [TRUE,[[0,0,200],[1,0,0,0]]"));
             Assert.Contains("VAR speeddata vNC1 := [200,500,5000,50];", main);
             Assert.Contains("VAR speeddata vNC2 := [50,500,5000,50];", main);

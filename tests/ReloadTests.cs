@@ -80,7 +80,7 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.NotNull(last.ZoneData.Value);
             Assert.Equal("tMill", last.ToolData.Name);
             Assert.StartsWith("[TRUE,[[0,0,200],[1,0,0,0]]", last.ToolData.Value);
-            Assert.Equal("[FALSE,FALSE,\"\",[[500,0,100],[1,0,0,0]],[[0,0,0],[1,0,0,0]]]", last.WorkObject.Value);
+            Assert.Equal("[FALSE,TRUE,\"\",[[500,0,100],[1,0,0,0]],[[0,0,0],[1,0,0,0]]]", last.WorkObject.Value);
             Assert.Equal(new[] { "tMill" }, folder.ToolDatas.Select(t => t.Name));
             Assert.Equal(new[] { "wTable" }, folder.WorkObjects.Select(w => w.Name));
         }

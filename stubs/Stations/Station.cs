@@ -204,8 +204,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public bool RobotHold { get; set; }
 
-        /// <summary>The user frame is moved by a mechanical unit that the program commands.</summary>
-        public bool UserFrameProgrammed { get; set; }
+        /// <summary>The user frame is fixed, as its data gives it (ufprog): true unless set; false when a mechanical unit moves it.</summary>
+        public bool UserFrameProgrammed { get; set; } = true;
 
         /// <summary>The name of the mechanical unit that moves the user frame; empty for a fixed one.</summary>
         public string UserFrameMechanicalUnit { get; set; }
