@@ -64,7 +64,7 @@ namespace DRAVEVIO.Robotics.Controllers
 
         public string SystemName { get { return Info.SystemName; } }
 
-        /// <summary>The virtual controllers of the stand-in run RobotWare 6.</summary>
+        /// <summary>The virtual controllers of the stand-in run controller software 6.</summary>
         public System.Version RobotWareVersion { get { return new System.Version(6, 15); } }
     }
 }
