@@ -1,8 +1,8 @@
 // Stand-in for the host's station simulator (DRAVEVIO.Robotics.RobotStudio.Stations.Simulator and its
 // configuration): which objects and controller tasks take part, and the simulation's state with its
-// change event. Starting runs the task programs of the simulated virtual controllers from their entry
-// routines; the programs are not interpreted and move nothing. A program that cannot run (motors off,
-// task disabled, entry routine not loaded) makes the simulation fail.
+// change event. Starting sets the simulated virtual controllers to executing (pausing and stopping set
+// them back); no program is interpreted and nothing moves. A program that cannot run (motors off, task
+// disabled, entry routine not loaded) makes the simulation fail.
 using System;
 using System.Collections.Generic;
 
