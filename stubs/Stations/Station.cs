@@ -204,7 +204,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public bool RobotHold { get; set; }
 
-        /// <summary>The user frame is fixed, as its data gives it (ufprog): true unless set; false when a mechanical unit moves it.</summary>
+        /// <summary>The user frame is fixed (ufprog), as in wobj0, unless set false for one that a mechanical unit moves.</summary>
         public bool UserFrameProgrammed { get; set; } = true;
 
         /// <summary>The name of the mechanical unit that moves the user frame; empty for a fixed one.</summary>
