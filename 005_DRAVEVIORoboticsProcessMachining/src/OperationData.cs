@@ -189,5 +189,22 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 return (double)targets.Count(t => t.IsSolved) / targets.Count;
             }
         }
+
+        /// <summary>
+        /// Names each instruction of the robot path and its targets as the RAPID export writes
+        /// them. Home nodes are skipped, so the names set on home targets when they were created
+        /// are kept.
+        /// </summary>
+        public void UpdateNodeNames()
+        {
+            foreach (RobotInstructionNode node in RobotPath)
+            {
+                if (node.ProcessType != ProcessType.HomePosition && node.ProcessType != ProcessType.ChangeToolHomePosition)
+                {
+                    node.UpdataInsiteName();
+                    node.UpdataTargetName();
+                }
+            }
+        }
     }
 }

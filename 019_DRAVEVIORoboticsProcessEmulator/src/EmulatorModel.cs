@@ -131,16 +131,8 @@ namespace DRAVEVIO.Robotics.Process.Emulator
             {
                 var data = camOpr.GetOperationData();
                 data.OperationName = "Opeartion " + camOpr.OperationID;
-                // The nodes are named as the export names them; home nodes keep the names set on
-                // their targets when they were created.
-                foreach (RobotInstructionNode node in data.RobotPath)
-                {
-                    if (node.ProcessType != ProcessType.HomePosition && node.ProcessType != ProcessType.ChangeToolHomePosition)
-                    {
-                        node.UpdataInsiteName();
-                        node.UpdataTargetName();
-                    }
-                }
+                // The nodes are named as the export names them.
+                data.UpdateNodeNames();
                 pgData.Add(data);
                 count++;
             }

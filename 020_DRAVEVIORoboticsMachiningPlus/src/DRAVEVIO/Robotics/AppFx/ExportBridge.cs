@@ -235,20 +235,7 @@ namespace DRAVEVIO.Robotics.AppFx
                     camoperation.InsiteName = camoperation.Name;
                     pathCollection.ExportName = camoperation.ExportName;
 
-                    for (int j = 0; j < pathCollection.RobotPath.Count; j++)
-                    {
-                        RobotInstructionNode node = pathCollection.RobotPath[j];
-
-                        // Home nodes are skipped here, so the names set on home targets when they
-                        // were created are kept.
-                        if (node.ProcessType == ProcessType.HomePosition || node.ProcessType == ProcessType.ChangeToolHomePosition)
-                        {
-                            continue;
-                        }
-
-                        node.UpdataInsiteName();
-                        node.UpdataTargetName();
-                    }
+                    pathCollection.UpdateNodeNames();
 
                     // An operation that does not sit under a CAMProgramGroup is exported as
                     // "Program 0".

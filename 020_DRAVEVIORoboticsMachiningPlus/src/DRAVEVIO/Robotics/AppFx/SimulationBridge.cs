@@ -297,16 +297,8 @@ namespace DRAVEVIO.Robotics.AppFx
             {
                 OperationData oprData = operation.GetOperationData();
                 oprData.OperationName = "Opeartion " + operation.OperationID;
-                // The nodes are named as the export names them; home nodes keep the names set on
-                // their targets when they were created.
-                foreach (RobotInstructionNode node in oprData.RobotPath)
-                {
-                    if (node.ProcessType != ProcessType.HomePosition && node.ProcessType != ProcessType.ChangeToolHomePosition)
-                    {
-                        node.UpdataInsiteName();
-                        node.UpdataTargetName();
-                    }
-                }
+                // The nodes are named as the export names them.
+                oprData.UpdateNodeNames();
                 pgd.Add(oprData);
                 i++;
             }
