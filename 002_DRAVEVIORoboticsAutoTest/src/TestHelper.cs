@@ -20,7 +20,7 @@ namespace DRAVEVIO.Robotics.AutoTest
         private static readonly Regex kRegexSmallNumberToZero = new Regex(@"\d\.\d+E-\d{2,}", RegexOptions.Compiled);
 
         // for -0000.0000
-        private static readonly Regex kRegexNegativeZeroToZero = new Regex(@"(-0)([^\d]|$)", RegexOptions.Compiled);
+        private static readonly Regex kRegexNegativeZeroToZero = new Regex(@"(-0)(\.0+)?([^\d.]|$)", RegexOptions.Compiled);
 
         /// <summary>
         /// Returns null for null input. Numbers like "1.2E-05" become "0", and a standalone "-0"
