@@ -209,7 +209,7 @@ namespace DRAVEVIO.Robotics.AutoTest
                                     {
                                         // Line numbers start at 0 and are padded to four digits,
                                         // for example "0007".
-                                        sb.AppendFormat("{0:0000} {1}\n", i, fileDiff.RightLines[i]);
+                                        sb.AppendFormat("{0:0000} {1}\n", i, System.Net.WebUtility.HtmlEncode(fileDiff.RightLines[i]));
                                     }
                                     sb.AppendLine("</div>");
 
@@ -218,7 +218,7 @@ namespace DRAVEVIO.Robotics.AutoTest
                                     sb.AppendLine("<pre class=\"original brush:rapid;toolbar:false;\">");
                                     for (int i = 0; i < fileDiff.LeftLines.Count; i++)
                                     {
-                                        sb.AppendFormat("{0:0000} {1}\n", i, fileDiff.LeftLines[i]);
+                                        sb.AppendFormat("{0:0000} {1}\n", i, System.Net.WebUtility.HtmlEncode(fileDiff.LeftLines[i]));
                                     }
                                     sb.AppendLine("</pre>");
                                     sb.AppendLine("</div>");
