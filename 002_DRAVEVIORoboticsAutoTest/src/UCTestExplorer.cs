@@ -529,6 +529,7 @@ namespace DRAVEVIO.Robotics.AutoTest
                 // Walks the tree nodes tracked by the selection handler rather than the TestCase
                 // list from GetSelectedTestCases, so a selected category node is handled through
                 // its own Text.
+                bool saved = false;
                 for (int j = 0; j < _selectedNodes.Count; j++)
                 {
                     NodeTest node = _selectedNodes[j].Tag as NodeTest;
@@ -564,6 +565,7 @@ namespace DRAVEVIO.Robotics.AutoTest
                                     DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Save(TCopy, path + "\\" + s + "\\TestContext.xml");
                                 }
                             }
+                            saved = true;
                             // Only the first underscore is used; stopping here keeps one copy per
                             // node.
                             break;
@@ -574,7 +576,7 @@ namespace DRAVEVIO.Robotics.AutoTest
                         }
                     }
                 }
-                MessageBox.Show("Save TestCases successfully!");
+                MessageBox.Show(saved ? "Save TestCases successfully!" : "No testcase was saved!");
             }
 
         }
@@ -634,9 +636,9 @@ namespace DRAVEVIO.Robotics.AutoTest
                                             {
                                                 testcase1.Folder = s01;
                                                 testcase1.Name = s01;
-                                                DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Save(t3, TestContext.TestCasesDir + "\\" + s01 + "\\TestContext.xml");
                                             }
                                         }                                                                             
+                                        DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Save(t3, TestContext.TestCasesDir + "\\" + s01 + "\\TestContext.xml");
                                         // The renamed XML in the destination folder is loaded, not
                                         // the source one, so the cases added to the context carry
                                         // the suffixed name.
@@ -690,9 +692,9 @@ namespace DRAVEVIO.Robotics.AutoTest
                                         {
                                             testcase1.Folder = s01;
                                             testcase1.Name = s01;
-                                            DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Save(t3, TestContext.TestCasesDir + "\\" + s01 + "\\TestContext.xml");
                                         }
                                     }
+                                    DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Save(t3, TestContext.TestCasesDir + "\\" + s01 + "\\TestContext.xml");
                                     Instance.BeforeUpdateTree(TestContext.TestCasesDir + "\\" + s01 + "\\TestContext.xml");
                                     break;
                                 }
