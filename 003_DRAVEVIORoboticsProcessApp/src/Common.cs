@@ -32,8 +32,8 @@ namespace DRAVEVIO.Robotics.Process.App
             DRAVEVIO.Robotics.RobotStudio.Stations.RsTask task = null;
             foreach (DRAVEVIO.Robotics.RobotStudio.Stations.RsTask item in taskList)
             {
-                // A task without a mechanism would throw here. Mechanism is not null-checked.
-                if (item.Mechanism.Name.Equals(mechanismName))
+                // A task without a mechanism is skipped.
+                if (item.Mechanism != null && item.Mechanism.Name.Equals(mechanismName))
                 {
                     task = item;
                     break;

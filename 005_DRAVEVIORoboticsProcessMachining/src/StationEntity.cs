@@ -26,7 +26,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             foreach (RsTask tmp in taskList)
             {
                 // Returns the first task whose mechanism name matches exactly, or null.
-                if (tmp.Mechanism.Name.Equals(mechanismName))
+                if (tmp.Mechanism != null && tmp.Mechanism.Name.Equals(mechanismName))
                 {
                     task = tmp;
                     break;
