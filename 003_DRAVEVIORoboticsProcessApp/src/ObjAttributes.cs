@@ -135,7 +135,10 @@ namespace DRAVEVIO.Robotics.Process.App
 					// stored value is not an int, ReadInt logs and returns 0, so writing 0 is then
 					// skipped.
 					if(value != ReadInt(Obj, Key))
+                    {
+                        Obj.Attributes.Remove(Key);
                         Obj.Attributes.Add(Key, value);
+                    }
 				}
                 else
 				    Obj.Attributes.Add(Key, value);
@@ -191,6 +194,7 @@ namespace DRAVEVIO.Robotics.Process.App
 					// again.
 					if (value != ReadDouble(Obj, Key))
 					{
+						Obj.Attributes.Remove(Key);
 						Obj.Attributes.Add(Key, value);
 					}
 				}
@@ -249,7 +253,10 @@ namespace DRAVEVIO.Robotics.Process.App
 					// As in WriteInt, a stored non-bool reads as false, so writing false is then
 					// skipped.
 					if(value != ReadBool(Obj, Key))
+                    {
+                        Obj.Attributes.Remove(Key);
                         Obj.Attributes.Add(Key, value);
+                    }
 				}
                 else
 				    Obj.Attributes.Add(Key, value);
