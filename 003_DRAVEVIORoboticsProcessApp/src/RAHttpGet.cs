@@ -52,19 +52,20 @@ namespace DRAVEVIO.Robotics.Process.App
         {
             string content = null;
             isTimeout = false;
+            System.Net.HttpWebRequest request = null;
             try
             {
                 RALogger.Debug("HTTP GET: {0}", new object[]
                 {
                     url
                 });
-                System.Net.HttpWebRequest request = System.Net.WebRequest.Create(url) as System.Net.HttpWebRequest;
+                request = System.Net.WebRequest.Create(url) as System.Net.HttpWebRequest;
                 request.Proxy = System.Net.WebRequest.GetSystemWebProxy();
                 request.Proxy.Credentials = System.Net.CredentialCache.DefaultCredentials;
                 request.Method = "GET";
                 request.UserAgent = kUserAgent;
-                // Requests are tracked so that CancelAll can abort them. This call never removes
-                // them from the list.
+                // Requests are tracked so that CancelAll can abort them. This call removes
+                // them from the list when it finishes.
                 _requests.Add(request);
                 if (timeout.HasValue)
                 {
@@ -80,16 +81,32 @@ namespace DRAVEVIO.Robotics.Process.App
                     content = reader.ReadToEnd();
                 }
             }
+            catch (System.Net.WebException ex)
+            {
+                System.Net.HttpWebResponse errorResponse = ex.Response as System.Net.HttpWebResponse;
+                if (errorResponse != null && (errorResponse.StatusCode == System.Net.HttpStatusCode.GatewayTimeout || errorResponse.StatusCode == System.Net.HttpStatusCode.RequestTimeout))
+                {
+                    isTimeout = true;
+                }
+                RALogger.Debug(ex.ToString(), new object[0]);
+            }
             catch (System.Exception ex)
             {
                 RALogger.Debug(ex.ToString(), new object[0]);
+            }
+            finally
+            {
+                if (request != null)
+                {
+                    _requests.Remove(request);
+                }
             }
             return content;
         }
 
         public static void CancelAll()
         {
-            foreach (System.Net.HttpWebRequest request in _requests)
+            foreach (System.Net.HttpWebRequest request in _requests.ToArray())
             {
                 request.Abort();
             }
