@@ -59,7 +59,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 }
                 catch (Exception)
                 {
-                    // ignored 
+                    throw;
                 }
             }
         }
