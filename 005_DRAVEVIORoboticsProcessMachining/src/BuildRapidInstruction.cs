@@ -18,14 +18,14 @@ namespace DRAVEVIO.Robotics.Process.Machining
             List<string> instructionTextList = new List<string>();
             if (inst.UDElist != null && inst.UDElist.Count > 0)
             {
-                // If no rule matches the motion type, this stays null and the Any call below
-                // throws.
+                // If no rule matches the motion type, this stays null and no command is
+                // treated as part of the move.
                 ExportRule exportRule = inst.SearchRuleByMotionType(_ruleLibrary);
                 foreach (var ude in inst.UDElist)
                 {
                     //command to be written
                     Regex commmandReg = new Regex(@"%\b" + ude._UDEbehavior + @"\b");
-                    if (exportRule._instructions.Any(item => { return commmandReg.IsMatch(item._Instruction); })) continue;
+                    if (exportRule != null && exportRule._instructions.Any(item => { return commmandReg.IsMatch(item._Instruction); })) continue;
 
                     //command format
                     ExportRule commandRule = _ruleLibrary.SearchUDERules(ude._UDEbehavior);
