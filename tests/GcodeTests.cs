@@ -129,6 +129,27 @@ namespace DRAVEVIO.Robotics.Tests
         }
 
         [Fact]
+        public void ParseSingleFile_FullCircleWithoutCentreIsSkippedAfterItsStartPoint()
+        {
+            GCodeParser parser = CreateParser();
+            string file = WriteProgram(
+                "N10 G90 G17",
+                "N20 G0 X0 Y0 Z50",
+                "N30 G1 Z0 F500",
+                "N40 X20 Y-10",
+                "N50 G2 X20 Y-10",
+                "N60 G1 X40");
+            PathRecorder path = new PathRecorder();
+
+            Assert.True(parser.ParseSingleFile(file, path));
+
+            Assert.Equal(new[] { e_MotionType.Joint, e_MotionType.Linear, e_MotionType.Linear, e_MotionType.Linear },
+                path.Targets.Select(t => t.Type).ToArray());
+            AssertPoint(20, -10, 0, path.Targets[2].Mat.Translation);
+            AssertPoint(40, -10, 0, path.Targets[3].Mat.Translation);
+        }
+
+        [Fact]
         public void Parse_ModalStateAppliesSubCoordinateIncrementalAndInchWords()
         {
             GCodeParser parser = CreateParser();

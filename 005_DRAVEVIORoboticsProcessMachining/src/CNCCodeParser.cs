@@ -143,6 +143,23 @@ namespace DRAVEVIO.Robotics.Process.Machining
             }
         }
 
+        /// <summary>
+        /// Emits the start point of a circular move that cannot be built, then applies the
+        /// circle's attributes; the caller skips the circle record itself.
+        /// </summary>
+        private void AddSkippedCircleStart(List<CLBaseInfo> listCutterInfo, int index, PathGroupInterface pathInfo,
+            ref Matrix4 matLast, Vector3 oriX)
+        {
+            CLBaseInfo cl = listCutterInfo[index];
+            Matrix4 mat = MathHelper.GetMatrix(cl.Direction, oriX, cl.Position, ref matLast);
+            TargetInfo clTarget = new TargetInfo(mat, true, CalcMotionType(cl.Type), cl.Feed);
+            clTarget.AddUDEs(cl.UDElist);
+            clTarget.AddUDEAtts(cl.UDEAttList);
+            pathInfo.AddTargetInfo(clTarget);
+            matLast = mat;
+            HandleCircleBaseInfoAttrs(pathInfo, listCutterInfo[index + 1]);
+        }
+
         private bool NeedChangeProgramGroup(CLBaseInfo baseInfo)
         {
             bool result = false;
@@ -248,6 +265,13 @@ namespace DRAVEVIO.Robotics.Process.Machining
                         {
                             // A full circle given without IJK has no centre to work from, so the
                             // move is skipped.
+                            AddSkippedCircleStart(listCutterInfo, i, pathInfo, ref matLast, oriX);
+                            i++;
+                            if (i == clCount - 1)
+                            {
+                                pathInfo.CheckTheLastProgramGroup();
+                                break;
+                            }
                             continue;
                         }
                     }
@@ -260,6 +284,13 @@ namespace DRAVEVIO.Robotics.Process.Machining
                         }
                         else if (!MathHelper.GetCenterPoint(pos_1, pos_2, cl_1.RefNormal, cl_1.Radius, cl_1.IsClockwise, out center))
                         {
+                            AddSkippedCircleStart(listCutterInfo, i, pathInfo, ref matLast, oriX);
+                            i++;
+                            if (i == clCount - 1)
+                            {
+                                pathInfo.CheckTheLastProgramGroup();
+                                break;
+                            }
                             continue;
                         }
                         double radiant;
