@@ -389,6 +389,7 @@ namespace DRAVEVIO.Robotics.Tests
             ConfigurationResult result = new ConfigurationResult();
             Assert.Equal(0, ConvertCalculator.ConvertTargetInfo2RobotPathNode(new List<TargetInfo> { Cl(0, 0, 0), Cl(50, 0, 0) }, settings, out path, ref result));
             List<RobotTarget> targets = path.ConvertAll(n => n.Target1);
+            targets[0].ExAxisValues[0] = 30;
             // The first is lifted by 30 mm and turned, the second moved out of reach.
             TargetInfo lifted = new TargetInfo(new Matrix4(new Vector3(0, 0, 30), new Vector3(Math.PI, 0.2, 0.5)), false, e_MotionType.Linear, 100);
 
@@ -399,6 +400,8 @@ namespace DRAVEVIO.Robotics.Tests
             Near(expected.Translation, tcp.Translation);
             Near(expected.GetAxisVector(Axis.X), tcp.GetAxisVector(Axis.X));
             Near(expected.GetAxisVector(Axis.Z), tcp.GetAxisVector(Axis.Z));
+            // The edit keeps the target's external axis value.
+            Assert.Equal(30, targets[0].ExAxisValues[0]);
             Assert.Equal(MotionErrorType.OutsideReach, targets[1].ErrorType);
         }
 

@@ -125,6 +125,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     // both Mat and MatInActiveWobj.
                     info.Mat = matrices[i];
                     info.MatInActiveWobj = info.Mat;
+                    targetList[i].ExAxisValues.CopyTo(info.ExAxisValues, 0);
                     lTargetInfo.Add(info);
                 }
 
