@@ -141,8 +141,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// <summary>
         /// Speed and ZONE are copied as references, so the clone shares those objects with the
         /// source. FileFord returns "HOME/" plus ModuleName when no folder is set, so the clone
-        /// always ends up with a folder stored explicitly. ForceControl is not copied and falls
-        /// back to true.
+        /// always ends up with a folder stored explicitly. ForceControl is copied as well.
         /// </summary>
         public static ExportUserDefinedAtts Clone(this ExportUserDefinedAtts settings)
         {
@@ -181,6 +180,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 TargetModuleName = settings.TargetModuleName,
 
                 ExportTarget = settings.ExportTarget,
+
+                ForceControl = settings.ForceControl,
             };
         }
 
