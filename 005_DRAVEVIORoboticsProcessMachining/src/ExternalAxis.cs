@@ -99,7 +99,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     // "{MechanismName}:J1". MechanismName can be read here because _unit is
                     // already set.
                     Joint joint = new Joint(iJoint, $"{MechanismName}:J{1 + iJoint}");
-                    joint.Axis = AxisOfJoint[logicalAxisCount, iJoint];
+                    joint.Axis = iJoint < AxisOfJoint.GetLength(1) ? AxisOfJoint[logicalAxisCount - 1, iJoint] : Axis.Undefined;
                     Joints[iJoint] = joint;
                 }
 
