@@ -23,15 +23,16 @@ namespace DRAVEVIO.Robotics.Process.Machining
             List<int> indexKeywords = new List<int>();
             int index = -1;
             // A _keynumber of -1 means the rule matches its letter with any number.
+            char key = rule._keyWord.Length > 0 ? rule._keyWord[0] : ' ';
             if (rule._keynumber != -1)
             {
-                // Only the first character of _keyWord is used; an empty _keyWord would throw
-                // here.
-                index = searchKeyword(keyworkList, rule._keyWord[0], rule._keynumber);
+                // Only the first character of _keyWord is used; an empty _keyWord uses a space,
+                // as in checkKey.
+                index = searchKeyword(keyworkList, key, rule._keynumber);
             }
             else
             {
-                index = searchKeyword(keyworkList, rule._keyWord[0]);
+                index = searchKeyword(keyworkList, key);
             }
             if (index != -1)
             {
