@@ -85,8 +85,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
                 if (_splitTargetIndex == -1)
                 {
-                    // ToSmaller falls back to the start index instead.
-                    _splitTargetIndex = StartPoint.TargetIndex;
+                    // If no point lies below x, ToSmaller also falls back to the end index.
+                    _splitTargetIndex = EndPoint.TargetIndex;
                 }
             }
         }
