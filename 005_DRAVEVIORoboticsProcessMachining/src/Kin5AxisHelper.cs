@@ -1,6 +1,7 @@
 using DRAVEVIO.Robotics.Math;
 using Kin5AxisCNCM;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 
@@ -291,20 +292,20 @@ namespace DRAVEVIO.Robotics.Process.Machining
                                 break;
 
                             case KEY_mom_kin_pivot_gauge_offset:
-                                // double.Parse uses the current culture. A value it cannot parse
+                                // double.Parse uses the invariant culture. A value it cannot parse
                                 // throws, and the whole read returns false.
-                                data.pivot_distance = double.Parse(value);
+                                data.pivot_distance = double.Parse(value, CultureInfo.InvariantCulture);
                                 break;
 
                             // First Rotary Axis
                             case KEY_mom_kin_4th_axis_center_offset_x:
-                                axis4.axis_center_offset.x = double.Parse(value);
+                                axis4.axis_center_offset.x = double.Parse(value, CultureInfo.InvariantCulture);
                                 break;
                             case KEY_mom_kin_4th_axis_center_offset_y:
-                                axis4.axis_center_offset.y = double.Parse(value);
+                                axis4.axis_center_offset.y = double.Parse(value, CultureInfo.InvariantCulture);
                                 break;
                             case KEY_mom_kin_4th_axis_center_offset_z:
-                                axis4.axis_center_offset.z = double.Parse(value);
+                                axis4.axis_center_offset.z = double.Parse(value, CultureInfo.InvariantCulture);
                                 break;
                             case KEY_mom_kin_4th_axis_leader:
                                 // The leader letter maps by its offset from 'A' in enum order, so
@@ -332,24 +333,24 @@ namespace DRAVEVIO.Robotics.Process.Machining
                                 }
                                 break;
                             case KEY_mom_kin_4th_axis_vector_x:
-                                axis4.axis_vector.x = double.Parse(value);
+                                axis4.axis_vector.x = double.Parse(value, CultureInfo.InvariantCulture);
                                 break;
                             case KEY_mom_kin_4th_axis_vector_y:
-                                axis4.axis_vector.y = double.Parse(value);
+                                axis4.axis_vector.y = double.Parse(value, CultureInfo.InvariantCulture);
                                 break;
                             case KEY_mom_kin_4th_axis_vector_z:
-                                axis4.axis_vector.z = double.Parse(value);
+                                axis4.axis_vector.z = double.Parse(value, CultureInfo.InvariantCulture);
                                 break;
 
                             // Second rotary axis
                             case KEY_mom_kin_5th_axis_center_offset_x:
-                                axis5.axis_center_offset.x = double.Parse(value);
+                                axis5.axis_center_offset.x = double.Parse(value, CultureInfo.InvariantCulture);
                                 break;
                             case KEY_mom_kin_5th_axis_center_offset_y:
-                                axis5.axis_center_offset.y = double.Parse(value);
+                                axis5.axis_center_offset.y = double.Parse(value, CultureInfo.InvariantCulture);
                                 break;
                             case KEY_mom_kin_5th_axis_center_offset_z:
-                                axis5.axis_center_offset.z = double.Parse(value);
+                                axis5.axis_center_offset.z = double.Parse(value, CultureInfo.InvariantCulture);
                                 break;
                             case KEY_mom_kin_5th_axis_leader:
                                 axis5.axis_name = ((Kin5AxisCNCM.RotoaryAxisName)(Kin5AxisCNCM.RotoaryAxisName.A + (value[0] - 'A')));
@@ -372,13 +373,13 @@ namespace DRAVEVIO.Robotics.Process.Machining
                                 }
                                 break;
                             case KEY_mom_kin_5th_axis_vector_x:
-                                axis5.axis_vector.x = double.Parse(value);
+                                axis5.axis_vector.x = double.Parse(value, CultureInfo.InvariantCulture);
                                 break;
                             case KEY_mom_kin_5th_axis_vector_y:
-                                axis5.axis_vector.y = double.Parse(value);
+                                axis5.axis_vector.y = double.Parse(value, CultureInfo.InvariantCulture);
                                 break;
                             case KEY_mom_kin_5th_axis_vector_z:
-                                axis5.axis_vector.z = double.Parse(value);
+                                axis5.axis_vector.z = double.Parse(value, CultureInfo.InvariantCulture);
                                 break;
                         }
                     }
