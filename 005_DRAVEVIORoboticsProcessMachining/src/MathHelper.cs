@@ -137,7 +137,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             // midpoint; for example, a span of π/2 rotates by π/4.
             double d_halfAng = isCW ? (-d_ang / 2.0) : (d_ang / 2.0);
             mat.Rotate(cenPt, nrm, d_halfAng);
-            Vector3 r3 = mat.GetAxisVector(Axis.Z);
+            Vector3 r3 = mat.GetAxisVector(Axis.Y);
             mat.TranslateLocal(radiLen, 0, 0);
             Vector3 midpt = mat.Translation;
 
@@ -157,7 +157,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
             Matrix4 stMatrix = GetMatrix(stDir, xAxis, stPt, ref refMat);//StartPose
             // Each pose takes the previous one as its reference frame, so a degenerate case falls
             // back to a frame consistent with the neighbouring pose.
-            Matrix4 midMatrix = GetMatrix((stDir + endDir) / 2.0, r3, midpt, ref stMatrix);//MidPose
+            Vector3 midDir = (stDir + endDir) / 2.0;
+            midDir.Normalize();
+            Matrix4 midMatrix = GetMatrix(midDir, r3, midpt, ref stMatrix);//MidPose
             Matrix4 endMatrix = GetMatrix(endDir, xAxis_mid, endPt, ref midMatrix);//EndPose
             matrixList.Add(stMatrix);
             matrixList.Add(midMatrix);
