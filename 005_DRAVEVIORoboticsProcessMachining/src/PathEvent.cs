@@ -24,7 +24,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         [ProtoMember(4)]
         public List<EventInstruction> EventInstructions
         {
-            get { return this.eventInstructions; }
+            get { return this.eventInstructions ?? (this.eventInstructions = new List<EventInstruction>()); }
             set { this.eventInstructions = value; }
         }
         [ProtoMember(5)]
