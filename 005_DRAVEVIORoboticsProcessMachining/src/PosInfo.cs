@@ -172,6 +172,15 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// </summary>
         [ProtoMember(1)]
         private ArrayList DataArray = new ArrayList();
+
+        [ProtoAfterDeserialization]
+        private void EnsureDataArray()
+        {
+            if (DataArray == null)
+            {
+                DataArray = new ArrayList();
+            }
+        }
         /// <summary>
         /// Indexer
         /// </summary>
