@@ -244,6 +244,23 @@ namespace DRAVEVIO.Robotics.Tests
         }
 
         [Fact]
+        public void GenerateRapid_ReadsTheChosenTemplate()
+        {
+            StationSetting settings = OpenStation();
+            ExportRuleLibrary library = ExportRuleLibraryBuilder.BuildInitLibrary(ExportRuleLibraryBuilder.SystemExportLibraryDir, "Default_Export_Rules_Library.xml");
+            library._rules.Find(r => r._behavior == "FILEHEAD")._instructions[0]._Instruction = "MODULE %ModuleName(SYSMODULE)";
+            XMLSerializer<ExportRuleLibrary>.Save(library, Path.Combine(_dir, "Mill_Export_Rules_Library.xml"));
+            RapidGenerator generator = Generator();
+            generator.TemplateDir = _dir;
+            generator.TemplateFileName = "Mill_Export_Rules_Library.xml";
+            generator._ExportSettings.exportUserDefinedAtts.Split = false;
+
+            generator.GenerateRapid(settings, Group(), new List<Speedinfo>());
+
+            Assert.Equal("MODULE Main_part_1(SYSMODULE)", Lines("Main_part_1", "Main_part_1.mod")[0]);
+        }
+
+        [Fact]
         public void ExportRuleLibraryBuilder_TellsRuleFilesFromOtherFiles()
         {
             string xml = Path.Combine(_dir, "ProcessParameters.xml");

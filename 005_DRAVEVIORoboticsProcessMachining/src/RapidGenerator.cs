@@ -250,7 +250,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 exportUserLocalAtts = new ExportUserLocalAtts();
             }
 
-            string fileName = "Default_Export_Rules_Library.xml";
+            string fileName = TemplateFileName;
             _ruleLibrary = ExportRuleLibraryBuilder.BuildInitLibrary(TemplateDir, fileName);
             if (_ruleLibrary != null)
             {
@@ -340,7 +340,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     int pns = 0;
                     // Program and operation names must read "<word> <number>". Anything else
                     // aborts the whole export with null, leaving files already written on disk.
-                    if (!Int32.TryParse(pNames[1],out pns)) { return null; }
+                    if (pNames.Length < 2 || !Int32.TryParse(pNames[1],out pns)) { return null; }
 
                     for (int j = 0; j < pData.OperationDataList.Count; j++)
                     {
@@ -350,7 +350,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                         OperationData oData= pData.OperationDataList[j];
                         string[] oNames = oData.OperationName.Split(new char[1] { ' ' });
                         int ons = 0;
-                        if (!Int32.TryParse(oNames[1], out ons)) { return null; }
+                        if (oNames.Length < 2 || !Int32.TryParse(oNames[1], out ons)) { return null; }
                         // For example program 1, operation 2 gives "Group_001_002_".
                         string strHeadName = "Group_" + pns.ToString("000") + "_" + ons.ToString("000") + "_";
                         Dictionary<int, List<string>> insTotarget;
@@ -368,10 +368,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
                             {
                                 homeInstructionList.Add(str);
                                 sublists[0] = string.Empty;
-                                // insTotarget[0] is only filled when ExportTarget is on. Otherwise
-                                // the dictionary is empty and this lookup throws.
-                                homeTargetDefList.Add(insTotarget[0][0]);
-                                insTotarget[0][0]=string.Empty;
+                                // insTotarget[0] only holds target lines when ExportTarget is on.
+                                if (insTotarget.ContainsKey(0) && insTotarget[0] != null)
+                                {
+                                    homeTargetDefList.Add(insTotarget[0][0]);
+                                    insTotarget[0][0]=string.Empty;
+                                }
                             }
 
                             string strend = sublists[sublists.Count - 1];
@@ -381,8 +383,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
                                 sublists[sublists.Count - 1] = string.Empty;
                                 // insTotarget.Count-1 matches the last line only when every line
                                 // got a key, which only holds with ExportTarget on.
-                                homeTargetDefList.Add(insTotarget[insTotarget.Count - 1][0]);
-                                insTotarget[insTotarget.Count - 1][0]=string.Empty;
+                                if (insTotarget.ContainsKey(insTotarget.Count - 1) && insTotarget[insTotarget.Count - 1] != null)
+                                {
+                                    homeTargetDefList.Add(insTotarget[insTotarget.Count - 1][0]);
+                                    insTotarget[insTotarget.Count - 1][0]=string.Empty;
+                                }
                             }
                         }
 
@@ -488,8 +493,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     {
                         homeInstructionList.Add(str);
                         sublists[0] = string.Empty;
-                        homeTargetDefList.Add(insTotarget[0][0]);
-                        insTotarget[0][0] = string.Empty;
+                        if (insTotarget.ContainsKey(0) && insTotarget[0] != null)
+                        {
+                            homeTargetDefList.Add(insTotarget[0][0]);
+                            insTotarget[0][0] = string.Empty;
+                        }
                     }
 
                     string strend = sublists[sublists.Count - 1];
@@ -497,8 +505,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     {
                         homeInstructionList.Add(strend);
                         sublists[sublists.Count - 1] = string.Empty;
-                        homeTargetDefList.Add(insTotarget[insTotarget.Count-1][0]);
-                        insTotarget[insTotarget.Count - 1][0] = string.Empty;
+                        if (insTotarget.ContainsKey(insTotarget.Count - 1) && insTotarget[insTotarget.Count - 1] != null)
+                        {
+                            homeTargetDefList.Add(insTotarget[insTotarget.Count-1][0]);
+                            insTotarget[insTotarget.Count - 1][0] = string.Empty;
+                        }
                     }
                 }
 
