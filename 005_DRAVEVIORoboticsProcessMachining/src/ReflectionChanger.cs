@@ -50,7 +50,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             }
             if (exist)
             {
-                BindingFlags bindingFlags = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.GetField | BindingFlags.ExactBinding;
+                BindingFlags bindingFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.GetField | BindingFlags.ExactBinding;
                 instance.GetType().GetField(fieldName, bindingFlags).SetValue(instance, value);
             }
         }
