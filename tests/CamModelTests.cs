@@ -247,6 +247,8 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.Equal(CAMStatus.Right, back.Status);
             Assert.Equal(targets, back.RobotTargets.Select(t => t.MatInActiveWobj.Translation));
             Assert.Equal(op.CAMPath.Select(n => n.ProcessType), back.CAMPath.Select(n => n.ProcessType));
+            back.CAMPath[1].AddUDEAtt(new UDEAtt("feed", "fFinish"));
+            Assert.Equal("fFinish", back.CAMPath[1].UDEAttList.Single()._value);
         }
 
         [Fact]

@@ -500,6 +500,23 @@ namespace DRAVEVIO.Robotics.Process.Machining
         public PosInfo PositionInfo2 = new PosInfo();
 
         /// <summary>
+        /// Protobuf skips the constructor and initializers and stores no empty list, so the UDE
+        /// lists are made again here.
+        /// </summary>
+        [ProtoAfterDeserialization]
+        public void ProtoAfterDeserialization()
+        {
+            if (this.UDEAttList == null)
+            {
+                this.UDEAttList = new List<UDEAtt>();
+            }
+            if (this.UDElist == null)
+            {
+                this.UDElist = new List<UDE>();
+            }
+        }
+
+        /// <summary>
         /// Copies values into the new PosInfo created by the field initializer rather than keeping
         /// a reference to pi; pi must not be null.
         /// </summary>
