@@ -183,8 +183,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             get
             {
-                // The wrapper list is built once, from the first non-null _exAxisList it sees.
-                // Later assignments to ExAxisList do not rebuild it.
+                // The wrapper list is built lazily from _exAxisList and is rebuilt after each
+                // assignment to ExAxisList.
                 if (_externalAxis == null)
                 {
                     _externalAxis = new List<ExternalAxis>();
@@ -291,9 +291,6 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 _baseTooling = StationEntity.GetToolData(task, _baseToolingName);
                 // 默认工件数据
                 _workObject = StationEntity.GetWorkObject(task, _workObjectName);
-                // InitWobj0 reads the current task, so wobj0 comes from the task that was active
-                // before this method changes it at station.ActiveTask below.
-                InitWobj0();
                 // 获取所有附加轴信息
                 RsMechanicalUnit[] mechanicalUnits = new RsMechanicalUnit[StationSetting.kExAxisCount];
                 // The name array is indexed up to kExAxisCount, so a saved array must hold at
@@ -315,6 +312,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 ExAxisList = mechanicalUnits;     
                 // The task is activated before its tool and work object are set active.
                 station.ActiveTask = task;
+                // InitWobj0 reads the current task, so it runs after the restored task is active.
+                InitWobj0();
                 // 激活工具数据
                 if (_baseTooling != null)
                 {
@@ -423,6 +422,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             set
             {
                 _exAxisList = value;
+                _externalAxis = null;
                 if (_exAxisList != null)
                 {
                     // The name and index arrays are rebuilt to the same length as the unit array,
@@ -555,7 +555,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             RsMechanicalUnit axisUnitFound = null;
             foreach (var unit in RsIrc5Controller.FindMechanicalUnitsByTask(task))
             {
-                if(unit.Mechanism.MechanismType == MechanismType.ExternalAxis && unit.Name == WorkObject.UserFrameMechanicalUnit)
+                if(unit.Mechanism != null && unit.Mechanism.MechanismType == MechanismType.ExternalAxis && unit.Name == WorkObject.UserFrameMechanicalUnit)
                 {
                     axisUnitFound = unit;
                     break;
