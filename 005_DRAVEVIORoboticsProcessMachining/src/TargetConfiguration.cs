@@ -528,6 +528,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
                         // the 90% band.
                         if (exceedJointMax(robotTarget, 1, maxLimits, out Tmp) || exceedJointMin(robotTarget, 1, minLimits, out Tmp))
                         {
+                            foreach (int done in exceedMaxBan.TakeWhile(p => p != prob))
+                                foreach (RobotTarget shifted in candidates)
+                                    shifted.Joints[done] += (float)(2 * System.Math.PI);
+                            foreach (RobotTarget shifted in candidates.TakeWhile(t => !ReferenceEquals(t, robotTarget)))
+                                shifted.Joints[prob] += (float)(2 * System.Math.PI);
                             robotTarget.Joints[prob] += (float)(2 * System.Math.PI);
                             return false;
                         }
@@ -543,11 +548,20 @@ namespace DRAVEVIO.Robotics.Process.Machining
                         robotTarget.Joints[prop] += (float)(2 * System.Math.PI);
                         if (exceedJointMax(robotTarget, 1, maxLimits, out Tmp) || exceedJointMin(robotTarget, 1, minLimits, out Tmp))
                         {
+                            foreach (int done in exceedMaxBan.TakeWhile(p => p != prop))
+                                foreach (RobotTarget shifted in candidates)
+                                    shifted.Joints[done] -= (float)(2 * System.Math.PI);
+                            foreach (RobotTarget shifted in candidates.TakeWhile(t => !ReferenceEquals(t, robotTarget)))
+                                shifted.Joints[prop] -= (float)(2 * System.Math.PI);
                             robotTarget.Joints[prop] -= (float)(2 * System.Math.PI);
                             return false;
                         }
                     }
                 }
+            }
+            else
+            {
+                return false;
             }
             // The path is re-solved starting from the first candidate's shifted joints, so later
             // solutions follow the new turn.
