@@ -80,10 +80,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
         public static Matrix4 Transform2Wobj04Positioner(Matrix4 matOrigen, Matrix4 matExAxis, Matrix4 activeWobj, double tableAngle)
         {
-            // activeWobj is a by-value copy; the rotation changes only the local copy, and the
-            // result depends on matExAxis alone.
+            // activeWobj is a by-value copy; the rotation changes only the local copy, which is
+            // then used as the source frame.
             activeWobj.Rotate(matExAxis.Translation, new Vector3(matExAxis.z), tableAngle);
-            return TransformMatrix(matOrigen, matExAxis, Matrix4.Identity);
+            return TransformMatrix(matOrigen, activeWobj, Matrix4.Identity);
         }
 
         // transform Matrix2ActiveWobj
