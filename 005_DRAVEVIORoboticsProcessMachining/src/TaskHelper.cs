@@ -23,7 +23,13 @@ namespace DRAVEVIO.Robotics.Process.Machining
             // kind exists.
             string tasks = "[\"backgroundTask\"],[\"motionTask\"]";
 
-            foreach (Task task in GetCtrl().Rapid.GetTasks())
+            Controller ctrl = GetCtrl();
+            if (ctrl == null)
+            {
+                return tasks;
+            }
+
+            foreach (Task task in ctrl.Rapid.GetTasks())
             {
                 if (task.Motion)
                 {
