@@ -279,7 +279,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                             }
                             deltaL += l.LengthInX();
                         }
-                        line.SplitAtX(originXOfThisLine, vectors);
+                        line.SplitAtX(originXOfLastLine, vectors);
                         for (int j = line.StartPoint.TargetIndex; j < line.SplitTargetIndex; j++)
                         {
                             _offsetList.Add(lastMainLineOffset - deltaO * 
