@@ -43,8 +43,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
         /// <summary>
         /// Shared toggle across calls so the two targets of a circular move pick the first and then
-        /// the second position info; it must be reset between exports or a leftover true shifts the
-        /// pairing.
+        /// the second position info; it is set from the target before each use, so placeholders of
+        /// one target and earlier exports do not shift the pairing.
         /// </summary>
         static bool _shouldGetPositionInfo2ForMoveC = false;
         /// <summary>
@@ -242,6 +242,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     if(node1.MotionType == MoveType.Circular)
                     {
                         // MoveC两个方向相同，选择第二个
+                        _shouldGetPositionInfo2ForMoveC = node == node1.Target2;
                         if(_shouldGetPositionInfo2ForMoveC)
                         {
                             // Vector text separated by spaces becomes comma separated to match the
@@ -268,11 +269,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     if(node0.MotionType == MoveType.Circular)
                     {
                         // MoveC两个方向相同，选择第二个
+                        _shouldGetPositionInfo2ForMoveC = node == node0.Target2;
                         if(_shouldGetPositionInfo2ForMoveC)
                         {
-                            // Each call flips the shared toggle, so expanding both
+                            // The toggle is set from the target itself, so expanding both
                             // MaterialDirection and RCS in one template for one circular target
-                            // makes them read different position infos.
+                            // makes them read the same position info.
                             strPara = node0.PositionInfo2.RCSMat.Translation.ToString().Replace(" ",",") + "," +
                             node0.PositionInfo2.RCSMat.Quaternion.ToString().Replace(" ",",");
                             _shouldGetPositionInfo2ForMoveC = false;
