@@ -1,6 +1,7 @@
 using DRAVEVIO.Robotics.Math;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace DRAVEVIO.Robotics.Process.Machining.CommonData
 {
@@ -176,14 +177,14 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
             {
                 var firstSplit = item.Split(',');//[0,1]==[name,tcp],
                 var name = firstSplit[0].Split(':')[1];
-                // Decimal values such as "0.03" depend on the current culture using '.' as the
+                // Decimal values such as "0.03" are read with the invariant culture, using '.' as the
                 // decimal separator.
-                double ptp = Convert.ToDouble(firstSplit[1].Split(':')[1]);
-                double po = Convert.ToDouble(firstSplit[2].Split(':')[1]);
-                double pe = Convert.ToDouble(firstSplit[3].Split(':')[1]);
-                double o = Convert.ToDouble(firstSplit[4].Split(':')[1]);
-                double l = Convert.ToDouble(firstSplit[5].Split(':')[1]);
-                double r = Convert.ToDouble(firstSplit[6].Split(':')[1]);
+                double ptp = Convert.ToDouble(firstSplit[1].Split(':')[1], CultureInfo.InvariantCulture);
+                double po = Convert.ToDouble(firstSplit[2].Split(':')[1], CultureInfo.InvariantCulture);
+                double pe = Convert.ToDouble(firstSplit[3].Split(':')[1], CultureInfo.InvariantCulture);
+                double o = Convert.ToDouble(firstSplit[4].Split(':')[1], CultureInfo.InvariantCulture);
+                double l = Convert.ToDouble(firstSplit[5].Split(':')[1], CultureInfo.InvariantCulture);
+                double r = Convert.ToDouble(firstSplit[6].Split(':')[1], CultureInfo.InvariantCulture);
 
                 this.zoneInfos.Add(new ZoneInfo(name, ptp,po,pe,o,l,r));
             }
