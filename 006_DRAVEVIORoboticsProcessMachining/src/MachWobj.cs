@@ -35,8 +35,9 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
         /// </summary>
         public static bool operator ==(MachWobj LeftWobj, MachWobj RightWobj)
         {
-            // Either operand being null throws on member access, so a null check written as wobj
-            // == null cannot be used with this operator.
+            // A null operand is equal only to another null operand.
+            if (ReferenceEquals(LeftWobj, null) || ReferenceEquals(RightWobj, null))
+                return ReferenceEquals(LeftWobj, RightWobj);
             bool IsEquel = false;
 
             string strDisplayName_L = LeftWobj.DisplayName;
@@ -70,6 +71,8 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
         }
         public static bool operator !=(MachWobj LeftWobj, MachWobj RightWobj)
         {
+            if (ReferenceEquals(LeftWobj, null) || ReferenceEquals(RightWobj, null))
+                return !ReferenceEquals(LeftWobj, RightWobj);
             bool IsEquel = false;
 
             string strDisplayName_L = LeftWobj.DisplayName;
