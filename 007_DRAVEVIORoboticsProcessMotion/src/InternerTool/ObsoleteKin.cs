@@ -768,16 +768,16 @@ namespace DRAVEVIO.Robotics.Process.Motion.InternerTool
                     string min = "";
                     for (int i = 0; i < 8; i++)
                     {
-                        // ToString() uses the current culture's number format.
-                        param0+= param.Param[i].ToString() + ",";
+                        // ToString() uses the invariant culture's number format.
+                        param0+= param.Param[i].ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
                     }
                     for (int i = 0; i < 6; i++)
                     {
-                        max+= param.DHMaxLimitRad[i].ToString() + ",";
+                        max+= param.DHMaxLimitRad[i].ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
                     }
                     for (int i = 0; i < 6; i++)
                     {
-                        min+= param.DHMinLimitRad[i].ToString() + ",";
+                        min+= param.DHMinLimitRad[i].ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
                     }
                     // This drops the trailing separator left by the loops, so each list is written
                     // comma-separated without a trailing comma.
