@@ -101,8 +101,7 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.True(interpolater.Interpolate(0, target, out atZero, out angle));
             Assert.Equal(0, angle);
             Assert.True(new Vector3(1.2, 0, 0.1).AlmostEquals(atZero.Translation));
-            // The type passed in is ignored: the interpolater keeps the strategy it was made with.
-            Assert.True(interpolater.Interpolate(EnumStrategyType.ORIENTATION, 90, target, out atNinety, out angle));
+            Assert.True(interpolater.Interpolate(90, target, out atNinety, out angle));
             Assert.Equal(90, angle);
             Assert.True(new Vector3(1, 0.2, 0.1).AlmostEquals(atNinety.Translation));
             Assert.True(new Vector3(0, 1, 0).AlmostEquals(atNinety.GetAxisVector(Axis.X)));
@@ -111,6 +110,11 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.True(interpolater.ReverseInterpolate(atNinety, out back, 90));
             Assert.True(target.Translation.AlmostEquals(back.Translation));
             Assert.True(new Vector3(1, 0, 0).AlmostEquals(back.GetAxisVector(Axis.X)));
+
+            // The type passed in is used: the orientation strategy takes the angle from the target's Z axis.
+            target.Rotate(new Vector3(1, 0, 0), Math.PI / 2);
+            Assert.True(interpolater.Interpolate(EnumStrategyType.ORIENTATION, 0, target, out back, out angle));
+            Assert.Equal(90, angle, 6);
         }
 
         [Fact]

@@ -59,11 +59,11 @@ namespace DRAVEVIO.Robotics.Process.Motion
             bool result = true;
             newTarget = Matrix4.Identity;
             tableAngle = 0;
-            // A type that differs from the configured one is ignored: the stored type wins, and
-            // the strategy is rebuilt from it. The caller's value has no effect.
+            // A type that differs from the configured one replaces it: the strategy is rebuilt
+            // from the requested type and kept for later calls.
             if ( type != m_StrategyType ) {
-                type = m_StrategyType;
-                m_Strategy = StrategyFactory.Create( m_StrategyType );
+                m_StrategyType = type;
+                m_Strategy = StrategyFactory.Create( type );
             }
             // The table angle is solved first, and the robot target is then moved by that angle.
             // If the first step fails, newTarget stays the identity.
@@ -84,7 +84,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
         /// <returns></returns>
         public bool Interpolate(double inputAngle, Matrix4 target, out Matrix4 newTarget, out double tableAngle)
         {
-            // Same as the overload above, using the strategy chosen at construction.
+            // Same as the overload above, using the configured strategy.
             bool result = true;
             newTarget = Matrix4.Identity;
             tableAngle = 0;
