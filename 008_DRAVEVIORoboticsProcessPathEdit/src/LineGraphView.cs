@@ -571,7 +571,8 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                     if (line != null)
                     {
                         // Graphics.DrawLines needs at least two points.
-                        g.DrawLines(line.Pen, line.Points);
+                        if (line.Points.Length >= 2)
+                            g.DrawLines(line.Pen, line.Points);
                         for (int i = 0; i < line.Points.Length; ++i)
                         {
                             if (line.KeyNodeFlags[i])
@@ -590,6 +591,8 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 int paddingLeft = 8, margin = 2, descWidth = 0;
                 foreach (GraphicLine lineWithDesc in _lines)
                 {
+                    if (lineWithDesc == null)
+                        continue;
                     SizeF geo = g.MeasureString(lineWithDesc.Desc, font);
                     if (geo.Width > descWidth)
                         descWidth = (int)geo.Width;
@@ -606,6 +609,8 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 int y = Height - 18;
                 foreach (GraphicLine lineWithDesc in _lines)
                 {
+                    if (lineWithDesc == null)
+                        continue;
                     g.FillRectangle(new SolidBrush(lineWithDesc.Pen.Color),
                                     xStart, y + 5, paddingLeft, 4);
                     g.DrawString(lineWithDesc.Desc, font, Brushes.Black,
