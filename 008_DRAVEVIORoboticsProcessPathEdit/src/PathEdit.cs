@@ -246,18 +246,18 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             Matrix4 invRefCoordSys = refCoordSys.Inverse();
             Matrix4 invRefCoordSysMulMat0 = invRefCoordSys * mat0;
             Matrix4 invRefCoordSysMulMat1 = invRefCoordSys * mat1;
-            // Relative motion of the handle as seen in refCoordSys: inv(R*M0) equals
-            // inv(M0)*inv(R), so the product is inv(M0)*inv(R)*R*M1, which is inv(M0)*M1. Each
-            // matrix is then moved by that delta and mapped back through refCoordSys.
-            Matrix4 newTransMatrix = invRefCoordSysMulMat0.Inverse() * invRefCoordSysMulMat1;
+            // Relative motion of the handle as seen in refCoordSys: (inv(R)*M1)*inv(inv(R)*M0).
+            // Each matrix is mapped into refCoordSys, moved by that delta on the left and mapped
+            // back through refCoordSys.
+            Matrix4 newTransMatrix = invRefCoordSysMulMat1 * invRefCoordSysMulMat0.Inverse();
 
             List<Matrix4> result = new List<Matrix4>();
             foreach (Matrix4 mat in matList0)
             {
-                // For every target this is refCoordSys * inv(refCoordSys) * mat * delta, which
-                // cancels to mat * delta. If the handle did not move, mat0 equals mat1, the delta
-                // is identity and each target keeps its matrix.
-                result.Add(refCoordSys * (invRefCoordSys * mat * newTransMatrix));
+                // For every target this is refCoordSys * delta * inv(refCoordSys) * mat. If the
+                // handle did not move, mat0 equals mat1, the delta is identity and each target
+                // keeps its matrix.
+                result.Add(refCoordSys * (newTransMatrix * invRefCoordSys * mat));
             }
             return result;
         }
