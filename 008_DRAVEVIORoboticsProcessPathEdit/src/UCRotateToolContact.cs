@@ -30,16 +30,16 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             get { return _nodes; }
             set 
             { 
-                // Nodes whose Target1 is null are skipped, so PreviewMatrices can be shorter than
-                // Nodes. An empty or null list clears the preview.
+                // One matrix is added per target, as CalcBasedOnRotation adds them. An empty or null
+                // list clears the preview.
                 _nodes = value;
                 if(_nodes!=null&&_nodes.Count>0)
                 {
                     List<DRAVEVIO.Robotics.Math.Matrix4> matrix4s = new List<DRAVEVIO.Robotics.Math.Matrix4>();
                     foreach (var node in _nodes)
                     {
-                        if(node.Target1!=null)
-                            matrix4s.Add(node.Target1.MatInActiveWobj);
+                        foreach (var t in node.Targets)
+                            matrix4s.Add(t.MatInActiveWobj);
                     }
                     PathEdit.PreviewMatrices = matrix4s;
                 }
@@ -146,6 +146,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         {
             // Stays 0 when editing is disabled, so nothing is drawn for an invalid selection.
             _lineCount = 0;
+            _graphicView.CanChangeIndex = true;
             Nodes = TargetListView.GetSelectedInstructionsContinuous();
             int count = Nodes.Count;
             _values = new double[count];
@@ -336,7 +337,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 // Runs even when the change came from the selection, so moving the selection still
                 // refreshes the preview at that index.
                 PathEdit.CalcBasedOnRotation(Nodes, ConvertToRad(_values));
-                PathEdit.Preview(PathEdit.PreviewMatrices, index);
+                PathEdit.Preview(PathEdit.PreviewMatrices, PreviewMatrixIndex(index));
             }
         }
 
@@ -502,13 +503,21 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                     }
                 }
                 _modifiedByGraphicView = false;
-                if (PathEdit.PreviewMatrices != null)
+                if (PathEdit.PreviewMatrices != null && Nodes[index].Target1 != null)
                 {
-                    // The index must be valid in PreviewMatrices, which only holds nodes that have
-                    // a Target1.
-                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[index]);
+                    // PreviewMatrices holds one matrix per target, so the node index is mapped to
+                    // the first matrix of its node.
+                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[PreviewMatrixIndex(index)]);
                 }
             }
+        }
+
+        private int PreviewMatrixIndex(int nodeIndex)
+        {
+            int previewIndex = 0;
+            for (int i = 0; i < nodeIndex; i++)
+                previewIndex += Nodes[i].Targets.Count;
+            return previewIndex;
         }
 
         private void _dynamicPreviewButton_Click(object sender, EventArgs e)
