@@ -212,6 +212,17 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             }
         }
 
+        private int MatrixIndexOf(int nodeIndex)
+        {
+            int matrixIndex = 0;
+            for (int i = 0; i < nodeIndex && i < _nodes.Count; i++)
+            {
+                if (_nodes[i].Target1 != null) matrixIndex++;
+                if (_nodes[i].Target2 != null) matrixIndex++;
+            }
+            return matrixIndex;
+        }
+
         void SetSliderRange(double min, double max)
         {
             _slider.InnerMinLimit = min;
@@ -426,7 +437,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 ChangeRecord.GetDelta(out dTaixes, out dTangles);
 
                 PathEdit.CalcBeltSanderRotation(Nodes, dTaixes, dTangles);
-                PathEdit.Preview(PathEdit.PreviewMatrices, index);
+                PathEdit.Preview(PathEdit.PreviewMatrices, MatrixIndexOf(index));
             }
             
         }
@@ -575,11 +586,10 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 }
                 _modifiedByGraphicView = false;
 
-                // PreviewMatrices holds one matrix per non-null Target1 and Target2, so its
-                // indexes line up with the node indexes only when each node adds exactly one
-                // matrix.
+                // PreviewMatrices holds one matrix per non-null Target1 and Target2, so the node
+                // index is mapped to the node's first matrix.
                 if(PathEdit.PreviewMatrices != null)
-                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[index]);
+                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[MatrixIndexOf(index)]);
             }
         }
         #endregion
