@@ -274,6 +274,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             {
                 for (int i = 0; i < Nodes.Count; i++)
                     _yValues[i] = 0.0;
+                _keyNodeFlags = new bool[Nodes.Count];
             }
 
             switch(Element)
@@ -330,7 +331,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
                 // Move/Adjust preview matrices
                 PathEdit.PreviewMatrices = CalcPreviewMatrix();
-                PathEdit.Preview(PathEdit.PreviewMatrices, index);
+                PathEdit.Preview(PathEdit.PreviewMatrices, MatrixIndexOf(index));
             }
         }
 
@@ -503,9 +504,26 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 _modifiedByGraphicView = false;
                 if (PathEdit.PreviewMatrices != null)
                 {
-                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[index]);
+                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[MatrixIndexOf(index)]);
                 }
             }
+        }
+
+        /// <summary>
+        /// PreviewMatrices holds Target1 then Target2 of each node, so a node's first matrix comes
+        /// after those of the nodes before it.
+        /// </summary>
+        private int MatrixIndexOf(int nodeIndex)
+        {
+            int matIndex = 0;
+            for (int i = 0; i < nodeIndex; i++)
+            {
+                if (Nodes[i].Target1 != null)
+                    matIndex++;
+                if (Nodes[i].Target2 != null)
+                    matIndex++;
+            }
+            return matIndex;
         }
     }
 }
