@@ -82,6 +82,9 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         /// </summary>
         private void _applyButton_Click(object sender, EventArgs e)
         {
+            if (_comboBox.SelectedIndex < 0)
+                return;
+
             foreach (var node in Nodes)
             {
                 node.SpeedInfo = _speedList[_comboBox.SelectedIndex];
