@@ -181,6 +181,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                     EnableEdit();
                     _lineCount = 1;
                     _graphicView.ReloadData();
+                    _graphicView.CanChangeIndex = true;
                     // Index 1 is selected by default. A lone node outside smooth mode is locked to
                     // index 0.
                     _graphicView.SelectedIndex = 1;
@@ -205,6 +206,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                     }
                     else
                     {
+                        _graphicView.CanChangeIndex = true;
                         _graphicView.SelectedIndex = 1;
                     }
                 }
@@ -329,7 +331,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 }                
                 // The last argument is true when "Tool Axis" (index 0) is selected.
                 PathEdit.CalcBasedOnHValues(Nodes, _values,_fixedAxisCombo.SelectedIndex == 0);
-                PathEdit.Preview(PathEdit.PreviewMatrices, index);
+                PathEdit.Preview(PathEdit.PreviewMatrices, PreviewMatrixIndex(index));
             }
         }
         public void AxisUnits(LineGraphView graphView, out string xUnit, out string yUnit)
@@ -477,10 +479,24 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                     }
                 }
                 _modifiedByGraphicView = false;
-                // PreviewMatrices is indexed by the graph's selected point.
+                // PreviewMatrices holds one entry per target, so the selected point maps to the
+                // first target of its node.
                 if (PathEdit.PreviewMatrices != null)
-                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[index]);
+                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[PreviewMatrixIndex(index)]);
             }
+        }
+
+        private int PreviewMatrixIndex(int nodeIndex)
+        {
+            int offset = 0;
+            for (int i = 0; i < nodeIndex; ++i)
+            {
+                foreach (var t in Nodes[i].Targets)
+                {
+                    ++offset;
+                }
+            }
+            return offset;
         }
 
         private void _dynamicPreviewButton_Click(object sender, EventArgs e)
