@@ -25,6 +25,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             set
             {
                 _nodes = value;
+                _previewPerTarget = false;
                 // The preview starts with the unchanged Target1 matrices. Nodes without a Target1
                 // add no matrix.
                 if (_nodes != null && _nodes.Count > 0)
@@ -185,7 +186,10 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             {
                 // Start from every node's own orientation so that key nodes, which the segment
                 // pass never writes, keep their values.
-                _orientations[i] = Nodes[i].Target1.MatInActiveWobj.EulerZYX;
+                if (Nodes[i].Target1 != null)
+                {
+                    _orientations[i] = Nodes[i].Target1.MatInActiveWobj.EulerZYX;
+                }
             }
             //分段光顺
             for (int i = 1; i < Nodes.Count; i++)
@@ -217,6 +221,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             }
 
             PathEdit.PreviewMatrices = mats;
+            _previewPerTarget = true;
         }
 
         #endregion
@@ -248,6 +253,23 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
         private bool _listViewCreating;
 
+        // True when PreviewMatrices holds one matrix per target, false when it holds one per Target1.
+        private bool _previewPerTarget;
+
+        private int MatrixCount(RobotInstructionNode node)
+        {
+            if (!_previewPerTarget)
+            {
+                return node.Target1 != null ? 1 : 0;
+            }
+            int count = 0;
+            foreach (var target in node.Targets)
+            {
+                count++;
+            }
+            return count;
+        }
+
         private void _listView_ItemChecked(object sender, System.Windows.Forms.ItemCheckedEventArgs e)
         {
             if (!_listViewCreating)
@@ -263,9 +285,14 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             if (_listView.SelectedIndices.Count == 1)
             {
                 var index = _listView.SelectedIndices[0];
-                if (PathEdit.PreviewMatrices != null)
+                if (PathEdit.PreviewMatrices != null && Nodes != null && index < Nodes.Count && MatrixCount(Nodes[index]) > 0)
                 {
-                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[index]);
+                    int offset = 0;
+                    for (int j = 0; j < index; j++)
+                    {
+                        offset += MatrixCount(Nodes[j]);
+                    }
+                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[offset]);
                 }
             }
         }
