@@ -526,7 +526,11 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             toolTip.AppendFormat("ToolData={0}, WorkObject={1}\n", ToolData != null ? ToolData.Name : "", WorkObject != null ? WorkObject.Name : "");
 
             Speedinfo speedInfo = node.SpeedInfo;
-            if (speedInfo.isSystem)
+            if (speedInfo == null)
+            {
+                toolTip.AppendFormat("Speed={0}\n", DisplaySpeedInfo(node));
+            }
+            else if (speedInfo.isSystem)
             {
                 toolTip.AppendFormat("Speed={0}\n", node.SpeedName);
             }
@@ -1152,11 +1156,14 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 if (selectedRows.Count > 0)
                 {
                     List<Int32> indexes = new List<Int32>();
+                    List<Int32> pathIndexes = new List<Int32>();
                     foreach (DataGridViewRow row in selectedRows)
                     {
                         indexes.Add(row.Index);
+                        pathIndexes.Add(_sortBy == SortBy.Sequence ? row.Index : (Int32)row.Tag);
                     }
                     indexes.Sort();
+                    pathIndexes.Sort();
                     // Selection moves to the row above the first deleted one, or to row 0. For
                     // example, deleting rows 3 and 4 selects row 2.
                     Int32 newSelectedIndex = indexes[0] - 1;
@@ -1178,9 +1185,8 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                         for (Int32 i = indexes.Count - 1; i >= 0; i--)
                         {
                             Int32 index = indexes[i];
-                            // The grid index is used directly as the RobotPath index, which
-                            // matches only in sequence order.
-                            RobotPath.RemoveAt(index);
+                            // The RobotPath index comes from the row's Tag when sorted by speed.
+                            RobotPath.RemoveAt(pathIndexes[i]);
                             rows[index].ErrorText = "Delete";
                         }
 
@@ -1199,7 +1205,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                         for (Int32 i = indexes.Count - 1; i >= 0; i--)
                         {
                             Int32 index = indexes[i];
-                            RobotPath.RemoveAt(index);
+                            RobotPath.RemoveAt(pathIndexes[i]);
                             _dataGrid.Rows.RemoveAt(index);
                         }
                     }
@@ -1215,7 +1221,18 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                         _dataGrid.CurrentCell = _dataGrid.Rows[newSelectedIndex].Cells[0];
                     }
                     PathEdit.DeletePoints(nodes);
-                    UpdateInstructionSequence();
+                    if (_sortBy == SortBy.Sequence)
+                    {
+                        UpdateInstructionSequence();
+                    }
+                    else
+                    {
+                        foreach (DataGridViewRow row in _dataGrid.Rows)
+                        {
+                            Int32 tag = (Int32)row.Tag;
+                            row.Tag = tag - pathIndexes.Count(p => p < tag);
+                        }
+                    }
                 }
             }
         }
@@ -1631,7 +1648,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             if (e.ColumnIndex == 1)
             {
                 DataGridViewCell cell = _dataGrid.Rows[e.RowIndex].Cells[e.ColumnIndex];
-                RobotInstructionNode node = RobotPath[e.RowIndex];
+                RobotInstructionNode node = RobotPath[_sortBy == SortBy.Sequence ? e.RowIndex : (Int32)_dataGrid.Rows[e.RowIndex].Tag];
 
                 if (e == null || cell.Value == null)
                 {
