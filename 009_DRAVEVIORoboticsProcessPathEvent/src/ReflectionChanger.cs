@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 
 namespace DRAVEVIO.Robotics.Process.PathEvent
@@ -30,7 +31,7 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
         }
 
         /// <summary>
-        /// The name is checked against type, but the value is set through instance.GetType() with
+        /// The name is checked against type, and the value is set through the same type with
         /// ExactBinding. The value must match the field type exactly, with no conversion.
         /// </summary>
         internal static void ChangeInstanceField(Type type, object instance, string fieldName, Object value)
@@ -46,8 +47,8 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
                 }
             }
             if (flag)
-                instance.GetType()
-                .GetField(fieldName, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.GetField | BindingFlags.ExactBinding)
+                type
+                .GetField(fieldName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.GetField | BindingFlags.ExactBinding)
                 .SetValue(instance, value);
         }
 
@@ -93,17 +94,31 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
         /// </summary>
         public static T DeepCopyByReflection<T>(T obj)
         {
+            return DeepCopyByReflection(obj, new Dictionary<object, object>(new ReferenceComparer()));
+        }
+
+        private static T DeepCopyByReflection<T>(T obj, Dictionary<object, object> copies)
+        {
             //如果是字符串或值类型则直接返回
             if (obj is string || obj.GetType().IsValueType) return obj;
 
+            object existing;
+            if (copies.TryGetValue(obj, out existing)) return (T)existing;
             object retval = Activator.CreateInstance(obj.GetType());
+            copies[obj] = retval;
             FieldInfo[] fields = obj.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
             foreach (FieldInfo field in fields)
             {
-                try { field.SetValue(retval, DeepCopyByReflection(field.GetValue(obj))); }
+                try { field.SetValue(retval, DeepCopyByReflection(field.GetValue(obj), copies)); }
                 catch {  }
             }
             return (T)retval;
+        }
+
+        private sealed class ReferenceComparer : IEqualityComparer<object>
+        {
+            bool IEqualityComparer<object>.Equals(object x, object y) { return object.ReferenceEquals(x, y); }
+            int IEqualityComparer<object>.GetHashCode(object obj) { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(obj); }
         }
     }
 }
