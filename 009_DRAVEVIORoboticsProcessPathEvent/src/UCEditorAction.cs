@@ -127,11 +127,11 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
                     RsActionInstruction rsActionInstruction = ParseActionUC.createInstructionHelper.
                         CreateNewActionInstructionBasedOnTemplate(item, Station.ActiveStation.ActiveTask);
                     
-                    // This is a case-insensitive substring test against the first event
-                    // instruction only. When several templates match, the last one in the list
-                    // stays selected. Setting SelectedItem raises SelectedIndexChanged, which
-                    // fills the property grid that the code below reads.
-                    if (pathEvent.EventInstructions[0].InstructionName.ToUpper().Contains(rsActionInstruction.Name.ToUpper()))
+                    // This is a case-insensitive name test against the first event instruction
+                    // only. When several templates match, the last one in the list stays
+                    // selected. Setting SelectedItem raises SelectedIndexChanged, which fills the
+                    // property grid that the code below reads.
+                    if (pathEvent.EventInstructions[0].InstructionName.ToUpper() == rsActionInstruction.Name.ToUpper())
                     {
                         comboBox.SelectedItem = item;
                     }

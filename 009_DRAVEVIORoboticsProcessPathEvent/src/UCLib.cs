@@ -630,8 +630,8 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
         }
 
         /// <summary>
-        /// Selects the template whose instruction name appears within the stored event's first
-        /// instruction name, ignoring case, and then copies the stored arguments into the grid. If
+        /// Selects the template whose instruction name is the stored event's first instruction
+        /// name, ignoring case, and then copies the stored arguments into the grid. If
         /// several templates match, the last one wins. The combo box is locked because the template
         /// of an applied event cannot change.
         /// </summary>
@@ -648,7 +648,7 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
                         ParseActionUC.createInstructionHelper.CreateNewActionInstructionBasedOnTemplate(selectedItem,
                             DRAVEVIO.Robotics.RobotStudio.Stations.Station.ActiveStation.ActiveTask);
                     if (actionEvent.EventInstructions[0].InstructionName.ToUpper()
-                        .Contains(rsActionInstruction2.Name.ToUpper()))
+                        == rsActionInstruction2.Name.ToUpper())
                     {
                         // Setting SelectedItem raises
                         // comboBoxProcessTemplate_SelectedIndexChanged, which fills the grid with
