@@ -60,6 +60,7 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
 
             //Template
             this.writeSelectedItemInPropertyGrid(pathEvent, comboBox_Template_Template, propertyGrid_Template_Arguments);
+            this.eventIsModified = false;
         }
 
 

@@ -39,6 +39,7 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
         private void initData()
         {
             writeSelectedItemInTextBox(pathEvent);
+            eventIsModified = false;
         }
 
         private void writeSelectedItemInTextBox(PathEvent pathEvent)
