@@ -86,6 +86,25 @@ namespace DRAVEVIO.Robotics.Tests
         }
 
         [Fact]
+        public void Parse_ReadsToolAndWorkObjectNamesWrittenWithoutASpaceBeforeTheColon()
+        {
+            File.WriteAllLines(Path.Combine(_dir, "Group_001_001_000.mod"), new[]
+            {
+                "MODULE Group_001_001_000",
+                "PERS tooldata tMill:=[TRUE,[[0,0,200],[1,0,0,0]],[1,[0,0,1],[1,0,0,0],0,0,0]];",
+                "PERS tooldata tDrill:=[TRUE,[[0,0,150],[1,0,0,0]],[1,[0,0,1],[1,0,0,0],0,0,0]];",
+                "PERS wobjdata wTable:=[FALSE,TRUE,\"\",[[500,0,100],[1,0,0,0]],[[0,0,0],[1,0,0,0]]];",
+                "ENDMODULE",
+            });
+
+            MppRapidFilesFolder folder = new MppRapidFilesFolder(_dir);
+            folder.Parse();
+
+            Assert.Equal(new[] { "tMill", "tDrill" }, folder.ToolDatas.Select(t => t.Name));
+            Assert.Equal(new[] { "wTable" }, folder.WorkObjects.Select(w => w.Name));
+        }
+
+        [Fact]
         public void Parse_SkipsCommentsAndInstructionsItDoesNotKnow()
         {
             File.WriteAllLines(Path.Combine(_dir, "Group_002_003_000.mod"), new[]

@@ -27,9 +27,8 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Common
                     var t = new MppToolData();
 
                     Match name = Regex.Match(matches[i].ToString(), @"(\[[^\]].*\])");
-                    // The name stops before " :", so it must be followed by a space before the
-                    // colon, and it is not trimmed.
-                    Match value = Regex.Match(matches[i].ToString(), "^.*?(?= :)");
+                    // The name stops before the colon and any spaces ahead of it.
+                    Match value = Regex.Match(matches[i].ToString(), @"^.*?(?=\s*:)");
 
                     if (name != null && value != null)
                     {
