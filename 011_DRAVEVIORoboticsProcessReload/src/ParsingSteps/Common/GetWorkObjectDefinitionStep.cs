@@ -26,9 +26,9 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Common
                     var w = new MppWorkObject();
 
                     Match name = Regex.Match(matches[i].ToString(), @"(\[[^\]].*\])");
-                    // The name stops before " :", so it needs a space before the colon, and it is
-                    // not trimmed.
-                    Match value = Regex.Match(matches[i].ToString(), "^.*?(?= :)");
+                    // The name stops before the colon and any spaces in front of it, and it is
+                    // not otherwise trimmed.
+                    Match value = Regex.Match(matches[i].ToString(), @"^.*?(?=\s*:)");
 
                     if (name != null && value != null)
                     {
