@@ -30,6 +30,8 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Common
                     // numbers. Exactly three are needed.
                     MatchCollection data = Regex.Matches(Regex.Match(pathData.ToString(), "^.*?(?=\\()").ToString(), "[0-9]+");
 
+                    routineNumeration.Clear();
+
                     if (data != null)
                     {
                         foreach (var item in data)
@@ -39,8 +41,8 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Common
 
                     }
 
-                    // Headers without three numbers are skipped, and their numbers are not cleared
-                    // from routineNumeration.
+                    // Headers without three numbers are skipped; routineNumeration is cleared for
+                    // each header.
                     if (data.Count == 3)
                     {
                         var lines = pathData.ToString().Split('\n').ToList();
