@@ -30,6 +30,8 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Common
                     // "(". For example, "Path_1_20_3(" gives 1, 20 and 3.
                     MatchCollection data = Regex.Matches(Regex.Match(pathData.ToString(), "^.*?(?=\\()").ToString(), "[0-9]+");
 
+                    routineNumeration.Clear();
+
                     if (data != null)
                     {
                         foreach (var item in data)
@@ -39,8 +41,8 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Common
 
                     }
 
-                    // Procedures without exactly three header numbers are skipped, but their
-                    // numbers are left in routineNumeration.
+                    // Procedures without exactly three header numbers are skipped, and their
+                    // numbers are cleared before the next procedure is read.
                     if (data.Count == 3)
                     {
                         var lines = pathData.ToString().Split('\n').ToList();
