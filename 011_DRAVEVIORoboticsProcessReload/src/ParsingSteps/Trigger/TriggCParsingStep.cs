@@ -32,6 +32,8 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Trigger
                     // program, operation and routine, are required.
                     MatchCollection data = Regex.Matches(Regex.Match(pathData.ToString(), "^.*?(?=\\()").ToString(), "[0-9]+");
 
+                    routineNumeration.Clear();
+
                     if (data != null)
                     {
                         foreach (var item in data)
@@ -41,8 +43,8 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Trigger
 
                     }
 
-                    // When the count is not 3, the collected numbers are not cleared and they
-                    // shift the indices used for the next procedure.
+                    // When the count is not 3, the procedure is skipped and the collected
+                    // numbers are cleared before the next procedure.
                     if (data.Count == 3)
                     {
                         var lines = pathData.ToString().Split('\n').ToList();
