@@ -33,6 +33,8 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Trigger
                     // numbers are skipped.
                     MatchCollection data = Regex.Matches(Regex.Match(pathData.ToString(), "^.*?(?=\\()").ToString(), "[0-9]+");
 
+                    routineNumeration.Clear();
+
                     if (data != null)
                     {
                         foreach (var item in data)
@@ -42,8 +44,8 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Trigger
 
                     }
 
-                    // If the count is not 3, routineNumeration is not cleared, so its stale
-                    // numbers stay at the front for the next procedure.
+                    // routineNumeration is cleared before each procedure, so only the numbers
+                    // of the current header are used.
                     if (data.Count == 3)
                     {
                         var lines = pathData.ToString().Split('\n').ToList();
