@@ -192,7 +192,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 			try
 			{
 				// Stops at the first colliding pair. With no collision every pair is tested, so 3
-				// parts against 4 means 12 calls. An exception from any call is reported as no
+				// parts against 4 means 12 calls. An exception from any call is reported as a
 				// collision.
 				foreach (GraphicComponent obj in this._cs.FirstGroup)
 				{
@@ -207,7 +207,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 			}
 			catch
 			{
-				return false;
+				return true;
 			}
 
 			return false;
