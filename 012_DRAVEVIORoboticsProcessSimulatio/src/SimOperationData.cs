@@ -220,6 +220,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                 // distinguish the original list and the button to target list by the circular point
                 var originalCirc = InPoints[index].EditPoint;
                 var buttonCirc = InPoints[index + 1].EditPoint;
+                var circTarget = InPoints[index];
                 // remove the original circular point
                 if (interpolates.Count >= 3)
                 {
@@ -239,7 +240,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                     var ipoint = interpolates[i];
                     var ev = originalCirc;
 
-                    var trg = InsertTarget(ipoint, InPoints[index], ev, index + i);
+                    var trg = InsertTarget(ipoint, circTarget, ev, index + i);
                     if (i == originalCircIndex)
                     {
                         ev.OpPoint = trg;
