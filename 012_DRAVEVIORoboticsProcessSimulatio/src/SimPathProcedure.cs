@@ -33,18 +33,24 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                 if (SimulationGlobal.HasCircPoint(ins))
                 {
                     var cirTar = SimulationGlobal.CircPoint(ins);
-                    cins.Target1 = new EditPoint();
                     // CircPoint may return null even when HasCircPoint is true, for example when
                     // no target has that name.
-                    cins.Target1.Name = cirTar.Name;
-                    cins.Target1.MatInWobj0 = cirTar.Transform.Matrix;
+                    if (cirTar != null)
+                    {
+                        cins.Target1 = new EditPoint();
+                        cins.Target1.Name = cirTar.Name;
+                        cins.Target1.MatInWobj0 = cirTar.Transform.Matrix;
+                    }
                 }
                 if (SimulationGlobal.HasToPoint(ins))
                 {
                     var toTar = SimulationGlobal.ToPoint(ins);
-                    cins.Target2 = new EditPoint();
-                    cins.Target2.Name = toTar.Name;
-                    cins.Target2.MatInWobj0 = toTar.Transform.Matrix;
+                    if (toTar != null)
+                    {
+                        cins.Target2 = new EditPoint();
+                        cins.Target2.Name = toTar.Name;
+                        cins.Target2.MatInWobj0 = toTar.Transform.Matrix;
+                    }
                 }
 
                 Instructions.Add(cins);
