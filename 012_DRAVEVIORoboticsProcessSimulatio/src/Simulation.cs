@@ -103,7 +103,11 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                     // The virtual controller simulator is created only when first chosen, then
                     // reused.
                     if (VCSimulator == null)
+                    {
                         VCSimulator = new VCSimulator(_mech, _exAxisList);
+                        VCSimulator.OnUpdate = _onUpdate;
+                        VCSimulator.OnStop = _onStop;
+                    }
                     _simulator = VCSimulator;
                 }
             }
@@ -132,7 +136,8 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             if (VCSimulator == null)
             {
                 VCSimulator = new VCSimulator(_mech, _exAxisList);
-                // A new VCSimulator is only given OnStop here, not OnUpdate.
+                // A new VCSimulator is given both stored callbacks here.
+                VCSimulator.OnUpdate = this.OnUpdate;
                 VCSimulator.OnStop = this.OnStop;
             }
             else
