@@ -86,6 +86,10 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 								}
 								break;
 							}
+							else if (temp != null)
+							{
+								temp.Dispose();
+							}
 						}
 					}
 				}
