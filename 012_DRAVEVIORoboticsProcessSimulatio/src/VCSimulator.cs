@@ -71,13 +71,14 @@ namespace DRAVEVIO.Robotics.Process.Simulation
         }
 
         /// <summary>
-        /// Only a missing file gives false. If execution is not stopped, loading is skipped and
-        /// true is still returned.
+        /// A missing file gives false. If execution is not stopped, loading is skipped and
+        /// false is returned.
         /// </summary>
         private bool LoadRapid(string filePath)
         {
             if (!System.IO.File.Exists(filePath))
                 return false;
+            bool loaded = false;
             // Writing to the task needs RAPID mastership. It is requested only when this client
             // does not already hold it, and it is released when the using block ends.
             if (_controller.Rapid.IsMaster)
@@ -90,6 +91,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                     ChangePathInmPpTempSim(filePath);
                     _task.LoadModuleFromFile("HOME\\\\SIMRAPID\\\\mPpTempSim.mod", RapidLoadMode.Replace);
                     Thread.Sleep(1000);
+                    loaded = true;
                 }
             }
             else
@@ -102,10 +104,11 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                         ChangePathInmPpTempSim(filePath);
                         _task.LoadModuleFromFile("HOME\\\\SIMRAPID\\\\mPpTempSim.mod", RapidLoadMode.Replace);
                         Thread.Sleep(1000);
+                        loaded = true;
                     }
                 }
             }
-            return true;
+            return loaded;
         }
 
         /// <summary>
@@ -380,7 +383,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             string path = GetAbsolutePathOfMainRapidModule();
             // The hash is recomputed on every start, so edits to the module file since the last
             // load force a reload.
-            CurrentProgramHashCode = ComputeHash(path);
+            CurrentProgramHashCode = File.Exists(path) ? ComputeHash(path) : String.Empty;
             if (NeedReloadRapid())
             {
                 if (!LoadToVC())
