@@ -198,6 +198,7 @@ namespace DRAVEVIO.Robotics.Process.UIControls
         protected override void OnResize(EventArgs e)
         {
             RecalcLayout();
+            Invalidate();
             base.OnResize(e);
         }
 
@@ -208,8 +209,8 @@ namespace DRAVEVIO.Robotics.Process.UIControls
 
             // One step of the last shown decimal: a precision of 1 gives 0.1.
             Double step = Math.Pow(10, -Precision); //0.1
-            Range rangeLeft = new Range(_rectCanvas.Left, _rangeBlockRect.Left);
-            Range rangeRight = new Range(_rangeBlockRect.Right, _rectCanvas.Right);
+            Range rangeLeft = new Range(_rectCanvas.Left, _rangeBlockRect.Left - 1);
+            Range rangeRight = new Range(_rangeBlockRect.Right + 1, _rectCanvas.Right);
             Point pt = e.Location;
             // Clicking left of the block widens it to the left by one step, and clicking right of
             // it widens it to the right; the limits are not enforced here.
