@@ -101,20 +101,19 @@ namespace DRAVEVIO.Robotics.Process.UIControls
         {
         }
         /// <summary>
-        /// The finalizer calls Dispose(), which reaches Control disposal on the finalizer thread,
-        /// not the UI thread.
+        /// The finalizer calls Dispose(false), so no managed controls are disposed on the finalizer thread.
         /// </summary>
         ~UC3DView()
         {
-            Dispose();
+            Dispose(false);
         }
         /// <summary>
-        /// The explicit IDisposable.Dispose runs only Clear, which is empty, so disposing through
-        /// the interface does not release the control or its children.
+        /// The explicit IDisposable.Dispose runs Clear and then disposes the control and its children.
         /// </summary>
         void IDisposable.Dispose()
         {
             Clear();
+            Dispose();
         }
 
         protected override void Dispose(bool disposing)
