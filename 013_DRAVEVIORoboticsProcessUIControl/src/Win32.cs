@@ -224,14 +224,14 @@ namespace DRAVEVIO.Robotics.Process.UIControls
 		}
 
 		/// <summary>
-		/// Pack=1 with a fixed lStructSize: the size value and the packing must agree with what the
-		/// dialog expects, so adding, removing or reordering fields changes the layout the dialog
-		/// reads.
+		/// Natural packing with lStructSize taken from the marshalled size: the size value and the
+		/// packing must agree with what the dialog expects, so adding, removing or reordering
+		/// fields changes the layout the dialog reads.
 		/// </summary>
-		[StructLayout(LayoutKind.Sequential, Pack=1, CharSet=CharSet.Auto)]
+		[StructLayout(LayoutKind.Sequential, CharSet=CharSet.Auto)]
 		public class OPENFILENAME 
 		{
-			public int lStructSize = 88;
+			public int lStructSize = Marshal.SizeOf(typeof(OPENFILENAME));
 			public IntPtr hwndOwner = IntPtr.Zero;
 			public IntPtr hInstance = IntPtr.Zero;
 			public string lpstrFilter = null; 

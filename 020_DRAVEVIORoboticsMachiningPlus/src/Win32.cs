@@ -8,18 +8,17 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 	public class Win32
 	{
 		/// <summary>
-		/// Pack = 1 and the field order must mirror the native OPENFILENAME layout. CharSet.Auto
-		/// marshals the string fields as Unicode on current Windows.
+		/// Natural packing and the field order must mirror the native OPENFILENAME layout.
+		/// CharSet.Auto marshals the string fields as Unicode on current Windows.
 		/// </summary>
-		[StructLayout(LayoutKind.Sequential, Pack = 1, CharSet= CharSet.Auto)]
+		[StructLayout(LayoutKind.Sequential, CharSet= CharSet.Auto)]
 		public class OPENFILENAME
 		{
 			/// <summary>
-			/// comdlg32 rejects the call when lStructSize differs from the size it expects. With
-			/// 4-byte pointers these fields add up to 88: fourteen 4-byte fields (56), two shorts
-			/// (4), then seven 4-byte fields (28).
+			/// comdlg32 rejects the call when lStructSize differs from the size it expects, so it
+			/// is taken from the marshalled size: 88 with 4-byte pointers, 152 with 8-byte ones.
 			/// </summary>
-			public int lStructSize = 88;
+			public int lStructSize = Marshal.SizeOf(typeof(OPENFILENAME));
 			public IntPtr hwndOwner = IntPtr.Zero;
 			public IntPtr hInstance = IntPtr.Zero;
 			public string lpstrFilter = null;
