@@ -350,9 +350,9 @@ namespace DRAVEVIO.Robotics.Process.WorkEnvelope
             {
                 double x = rangeInfos[i].ParaValues[0] * System.Math.Cos(startRad);
                 double y = rangeInfos[i].ParaValues[0] * System.Math.Sin(startRad);
-                // Points on the base axis (|x| at or below 1e-5) are dropped so the profile does
-                // not touch the rotation axis.
-                if (System.Math.Abs(x) > 0.00001)
+                // Points on the base axis (radial distance at or below 1e-5) are dropped so the
+                // profile does not touch the rotation axis.
+                if (System.Math.Abs(rangeInfos[i].ParaValues[0]) > 0.00001)
                     points.Add(new Vector3(x, y, rangeInfos[i].ParaValues[1]));
             }
 
