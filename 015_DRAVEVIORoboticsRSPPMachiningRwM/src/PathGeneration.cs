@@ -1,6 +1,7 @@
 using DRAVEVIO.Robotics;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;  // RobTarget
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -262,13 +263,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RwMFCInterface
                                                     GrindingParameter currentPara)
         {
             string strLine = "";
-            strLine = string.Format("LOCAL VAR num n{0}ForceX := {1};\r\n", pathindex + 1,
+            strLine = string.Format(CultureInfo.InvariantCulture, "LOCAL VAR num n{0}ForceX := {1};\r\n", pathindex + 1,
                                     currentPara.ForceX);
             sw.Write(strLine);
-            strLine = string.Format("LOCAL VAR num n{0}ForceY := {1};\r\n", pathindex + 1,
+            strLine = string.Format(CultureInfo.InvariantCulture, "LOCAL VAR num n{0}ForceY := {1};\r\n", pathindex + 1,
                                     currentPara.ForceY);
             sw.Write(strLine);
-            strLine = string.Format("LOCAL VAR num n{0}ForceZ := {1};\r\n", pathindex + 1,
+            strLine = string.Format(CultureInfo.InvariantCulture, "LOCAL VAR num n{0}ForceZ := {1};\r\n", pathindex + 1,
                                     currentPara.ForceZ);
             sw.Write(strLine);
         }
@@ -312,23 +313,23 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RwMFCInterface
             {
                 if (currentPara.MultiRecover)
                 {
-                    strLine = string.Format("\tFCSpdChgAct {0} \\RecoverFunName:=\"{1}\", \\MultipleRecover;\r\n",
+                    strLine = string.Format(CultureInfo.InvariantCulture, "\tFCSpdChgAct {0} \\RecoverFunName:=\"{1}\", \\MultipleRecover;\r\n",
                                             currentPara.RefForce, currentPara.RecoveryName);
                 }
                 else
                 {
-                    strLine = string.Format("\tFCSpdChgAct {0} \\RecoverFunName:=\"{1}\";\r\n",
+                    strLine = string.Format(CultureInfo.InvariantCulture, "\tFCSpdChgAct {0} \\RecoverFunName:=\"{1}\";\r\n",
                                             currentPara.RefForce, currentPara.RecoveryName);
                 }
             }
             else if (currentPara.NonStop)
             {
-                strLine = string.Format("\tFCSpdChgAct {0} \\NonStopAllTime;\r\n",
+                strLine = string.Format(CultureInfo.InvariantCulture, "\tFCSpdChgAct {0} \\NonStopAllTime;\r\n",
                                         currentPara.RefForce);
             }
             else
             {
-                strLine = string.Format("\tFCSpdChgAct {0};\r\n", currentPara.RefForce);
+                strLine = string.Format(CultureInfo.InvariantCulture, "\tFCSpdChgAct {0};\r\n", currentPara.RefForce);
             }
 
             sw.Write(strLine);
@@ -363,14 +364,14 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RwMFCInterface
 
 
             strLine = "";
-            strLine += string.Format("\tFCPress1LStart {0}, {1} \\Fx:= n{7}ForceX \\Fy:= n{7}ForceY \\Fz:= n{7}ForceZ,{2} \\ForceFrameRef:={3} \\ForceChange:={4} \\DampingTune:={5} \\TimeOut:={6}",
+            strLine += string.Format(CultureInfo.InvariantCulture, "\tFCPress1LStart {0}, {1} \\Fx:= n{7}ForceX \\Fy:= n{7}ForceY \\Fz:= n{7}ForceZ,{2} \\ForceFrameRef:={3} \\ForceChange:={4} \\DampingTune:={5} \\TimeOut:={6}",
                                 targetname, speed, currentPara.Threshold,
                                 refframe, currentPara.ApproachChangeRate, currentPara.DampingPara, currentPara.TimeoutValue, pathindex + 1);
             if (currentPara.UseFFW) strLine += string.Format(", \\UseSpdFFW");
 
             if (currentPara.Supervise)
             {
-                strLine += string.Format(", \\PosSupvDist:={0}",
+                strLine += string.Format(CultureInfo.InvariantCulture, ", \\PosSupvDist:={0}",
                                         currentPara.SupervisionDistance);
             }
             else
@@ -387,7 +388,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RwMFCInterface
         private void WritePressLMove(StreamWriter sw, string targetname, string speed, double force,
                                         string zone, string tool, string wobj)
         {
-            string text = string.Format("\tFCPressL {0}, {1}, {2}, {3}, {4}, \\wobj:={5};\r\n",
+            string text = string.Format(CultureInfo.InvariantCulture, "\tFCPressL {0}, {1}, {2}, {3}, {4}, \\wobj:={5};\r\n",
                                         targetname, speed, force, zone, tool, wobj);
             sw.Write(text);
         }
@@ -398,21 +399,21 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RwMFCInterface
             double rate = para.RetreatChangeRate;  //0~100 percentage
             double force = para.GetCompoundApproachForce() * para.ZeroContactForce / 100;  //0~100 percentage, and usually negative force
             force = System.Math.Abs(force); //unsigned number
-            string text = string.Format("\tFCPressLEnd {0},{1},\\ForceChange :={2},\\ZeroContactValue := {3};\r\n",
+            string text = string.Format(CultureInfo.InvariantCulture, "\tFCPressLEnd {0},{1},\\ForceChange :={2},\\ZeroContactValue := {3};\r\n",
                             targetname, speed, rate, force);
             sw.Write(text);
         }
 
         private void WriteSpdChgTuneSet(StreamWriter sw, DeburringParameter currentPara)
         {
-            string strLine = string.Format("\tFCSpdChgTunSet {0} ,3;\r\n", currentPara.SpeedRatioMin);
+            string strLine = string.Format(CultureInfo.InvariantCulture, "\tFCSpdChgTunSet {0} ,3;\r\n", currentPara.SpeedRatioMin);
             sw.Write(strLine);
             strLine = string.Format("\tFCSpdChgTunSet {0} ,9;\r\n", currentPara.SpeedLevels);
             sw.Write(strLine);
         }
         private void WriteSpdChgLPFilterTune(StreamWriter sw, DeburringParameter currentPara)
         {
-            string strLine = string.Format("\tFCSetLPFilterTune {0};\r\n", currentPara.CutOffFreq);
+            string strLine = string.Format(CultureInfo.InvariantCulture, "\tFCSetLPFilterTune {0};\r\n", currentPara.CutOffFreq);
             sw.Write(strLine);
         }
 
