@@ -78,10 +78,13 @@ namespace DRAVEVIO.Robotics.MacShopfloorSync
             // library and layout identity are taken over as they are.
             ProcessData Output = new ProcessData();
             Output.SysDataList = _data.SysDataList;
-            Output.Layout.DisplayName = _data.Layout.DisplayName;
-            ((MachObject)Output.Layout).ID = (System.Guid)_data?.Layout?.ID;
-            ((MachObject)Output.Layout).ClassLevel = (GuidPostioner)_data?.Layout?.ClassLevel;
-            Output.Layout.ProperName = _data?.Layout?.ProperName;
+            if (_data.Layout != null)
+            {
+                Output.Layout.DisplayName = _data.Layout.DisplayName;
+                ((MachObject)Output.Layout).ID = (System.Guid)_data?.Layout?.ID;
+                ((MachObject)Output.Layout).ClassLevel = (GuidPostioner)_data?.Layout?.ClassLevel;
+                Output.Layout.ProperName = _data?.Layout?.ProperName;
+            }
             Output.EventLibrary = _data.EventLibrary;
             // With no external axes in the source, the output stays null, because the ExAxis case
             // below only fills a non-null list.
@@ -109,11 +112,11 @@ namespace DRAVEVIO.Robotics.MacShopfloorSync
                         break;
 
                     case Layout:
-                        Output.Layout.ModelData = GetSelectedData(Nodes[i].Nodes, _data.Layout.ModelData);
+                        Output.Layout.ModelData = GetSelectedData(Nodes[i].Nodes, _data.Layout?.ModelData);
                         break;
 
                     case Robot:
-                        Output.Layout.RobotData = GetSelectedData(Nodes[i].Nodes, _data.Layout.RobotData);
+                        Output.Layout.RobotData = GetSelectedData(Nodes[i].Nodes, _data.Layout?.RobotData);
                         break;
 
                     case ExAxis:
@@ -345,7 +348,10 @@ namespace DRAVEVIO.Robotics.MacShopfloorSync
                             });
                         // Once added to the output list, a later operation using the same cutter
                         // finds it there and does not add it again.
-                        Output.CutterCollection.Add(targetCutter);
+                        if (targetCutter != null)
+                        {
+                            Output.CutterCollection.Add(targetCutter);
+                        }
                     }
                 }
             }
@@ -376,7 +382,10 @@ namespace DRAVEVIO.Robotics.MacShopfloorSync
                         });
                         // Same rule as for cutters: each wobj is added at most once, by the first
                         // operation that needs it.
-                        Output.WobjCollection.Add(targetWobj);
+                        if (targetWobj != null)
+                        {
+                            Output.WobjCollection.Add(targetWobj);
+                        }
                     }
                 }
             }
