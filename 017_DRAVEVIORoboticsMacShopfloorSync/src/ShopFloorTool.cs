@@ -50,6 +50,11 @@ namespace DRAVEVIO.Robotics.MacShopfloorSync
 
             // Get data from process file
             var context = syncDataExchanger.MapProcess2Context();
+            if (context is null)
+            {
+                return;
+            }
+
             UCFilter ft = new UCFilter(context.Data);
             // The filter dialog comes first, then the controller choice; cancelling either sends
             // nothing.
