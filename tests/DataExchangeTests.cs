@@ -96,6 +96,19 @@ namespace DRAVEVIO.Robotics.Tests
             data.RobotPath[3].Target1.MatInActiveWobj = Matrix4.Identity;
             exchanger.MapContext2Process(entity);
             Assert.True(data.RobotPath[3].Target1.MatInActiveWobj.AlmostEquals(saved));
+
+            // With the tool in the converter's cutter library: its diameter, and the station's tool frame left as it was.
+            Vector3 tcp = c.Tool.ToolData.Frame.Translation;
+            Process.ToolBuilder.CutterLib.Instance.CutterList.Add(new Process.ToolBuilder.Cutter(c.Tool.ToolData) { Radius = 5 });
+            try
+            {
+                Assert.Equal(10.0, CAMConvertDataExtracter.CuttersExtractFunc(setup).Single().Data.GeometryData.TipDiameter);
+                Assert.Equal(tcp, c.Tool.ToolData.Frame.Translation);
+            }
+            finally
+            {
+                Process.ToolBuilder.CutterLib.Instance.CutterList.Clear();
+            }
         }
 
         [Fact]

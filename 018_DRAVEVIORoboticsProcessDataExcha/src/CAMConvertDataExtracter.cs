@@ -96,13 +96,13 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
                     machCutter2.Data.GeometryData.ContactHValue = null;
                     machCutter2.Data.GeometryData.HolderDiameter = null;
                     machCutter2.Data.GeometryData.HolderLength = null;
-                    machCutter2.Data.GeometryData.TipDiameter = cutter.Radius;
+                    machCutter2.Data.GeometryData.TipDiameter = cutter.Radius * 2.0;
                     machCutter2.Data.GeometryData.Tiplength = cutter.Length;
                     machCutter2.Data.GeometryData.BallTip = cutter.BallTip;
                     machCutter2.Data.LoadData = CutterLoadDataExtractFunc(item2.ToolData);
                     machCutter2.Data.Rstool = item2.ToolData;
                     machCutter2.Data.TCPFrame.RS_Edtion = item2.ToolData.Frame;
-                    machCutter2.Data.TCPFrame.RS_Edtion.Translation *= 1000.0;
+                    machCutter2.Data.TCPFrame.Translation *= 1000.0;
                     machCutter2.Data.TCPFrameinWorld.RS_Edtion = item2.ToolData.Frame.GlobalMatrix;
                     machCutter2.Data.TCPFrameinWorld.Translation *= 1000.0;
                     machCutter2.Data.RobotHold = item2.ToolData.RobotHold;
