@@ -49,7 +49,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         {
             bool ret = false;
 
-            float d = Math.Abs(GetBezierPointByXCoordinate(pt.X).Y - pt.Y);
+            float t = getParamValueFromXCoordinate(0, 1, pt.X);
+            float d = t > -0.1 ? Math.Abs(getBezierPoint(t).Y - pt.Y) : float.MaxValue;
             if (d < 6.0)
             {
                 ret = true;
@@ -131,7 +132,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             float xLeft = getXCoordinateFromParam(tLeft);
             float xRight = getXCoordinateFromParam(tRight);
 
-            if (xCoord < xLeft || xCoord > xRight)
+            if (xCoord < Math.Min(xLeft, xRight) || xCoord > Math.Max(xLeft, xRight))
             {
                 return ret;
             }
