@@ -21,6 +21,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         public CAMDirectionControl()
         {
             InitializeComponent();
+            this.ValueChanged += CAMDirectionControl_ValueChanged;
             
             _refCoordSys = new RefCoordSys();
             _parentRefCoordSys = new ParentRefCoordSys("Parent");
