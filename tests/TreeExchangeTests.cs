@@ -216,6 +216,14 @@ namespace DRAVEVIO.Robotics.Tests
                 Project.UndoContext.Redo();
                 Assert.Equal(new[] { "Opr_Front", "Opr_Top" }, Names(m.Program));
                 Assert.Equal(new[] { "Opr_Front", "Opr_Top" }, NodeNames(view, m.Program));
+
+                // After the last operation of its own program.
+                Assert.Equal(DragDropEffects.Move, Drag(view, m.FrontOperation, m.TopOperation, NodePosition.After));
+                Assert.Equal(new[] { "Opr_Top", "Opr_Front" }, Names(m.Program));
+                Assert.Equal(new[] { "Opr_Top", "Opr_Front" }, NodeNames(view, m.Program));
+                Project.UndoContext.Undo();
+                Project.UndoContext.Redo();
+                Assert.Equal(new[] { "Opr_Top", "Opr_Front" }, Names(m.Program));
             }
         }
 

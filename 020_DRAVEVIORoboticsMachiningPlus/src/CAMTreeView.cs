@@ -501,6 +501,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 							opr.Status = CAMStatus.NeedUpdate;
 						
 						_setParent(opr, destGroup);
+						destGroup.Children.Remove(opr);
+						destGroup.Children.Add(opr);
 						
 						if (destGroup is CAMTool)
 						{
@@ -518,14 +520,16 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 			{
 				NodeCAM parentNode = destNode.Parent as NodeCAM;
 				// Decides where the moved nodes go. For Before, they go in front of destNode. For
-				// After, they go in front of its next sibling, which is null when destNode is
-				// last, and null leads to an append.
+				// After, they go in front of its next sibling that is not dragged, which is null
+				// when none follows, and null leads to an append.
 				Node nodeCopyBefore = destNode;
 				if(parentNode.CanAccept(movedNodes[0]))
 				{
 					if(m_treeView.DropPosition.Position == NodePosition.After)
 					{
 						nodeCopyBefore = destNode.NextNode;
+						while(nodeCopyBefore != null && movedNodes.Contains(nodeCopyBefore as NodeCAM))
+							nodeCopyBefore = nodeCopyBefore.NextNode;
 					}
 					List<Node> allNodesExceptMoved = new List<Node>();
 					allNodesExceptMoved.AddRange(parentNode.Nodes);
@@ -553,6 +557,10 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 					}
 					
 					CAMGroup parent = parentNode.Tag as CAMGroup;
+					foreach(NodeCAM node in movedNodes)
+					{
+						parent.Children.Remove(node.Tag as CAMOperation);
+					}
 					foreach(NodeCAM node in movedNodes)
 					{
 						CAMOperation opr = node.Tag as CAMOperation;
@@ -618,6 +626,10 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 					{
 						e.Effect = DragDropEffects.None;
 					}
+				}
+				else
+				{
+					e.Effect = DragDropEffects.None;
 				}
 			}
 		}

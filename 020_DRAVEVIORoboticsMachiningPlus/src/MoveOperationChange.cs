@@ -93,6 +93,10 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             CAMOperation op;
             foreach (NodeOperationUndoInfo info in _undoInfos)
             {
+                (_dropNode.Tag as CAMGroup).Children.Remove(info.Node.GetTag());
+            }
+            foreach (NodeOperationUndoInfo info in _undoInfos)
+            {
                 node = info.Node;
                 camGroup = _dropNode.Tag as CAMGroup;
                 op = node.GetTag();
