@@ -105,7 +105,10 @@ namespace DRAVEVIO.Robotics.AppFx
         private void OnEmuClose()
         {
             this._isActive = false;
-            (_operationList[0].ToolParent as CAMTool).GetPartModel(true).Visible = false;
+            if (_operationList.Count > 0)
+            {
+                (_operationList[0].ToolParent as CAMTool).GetPartModel(true).Visible = false;
+            }
             UIHelper.EnableRibbonAndTree(true);
             if (MainClass.PathEditBridge.Active)
             {
