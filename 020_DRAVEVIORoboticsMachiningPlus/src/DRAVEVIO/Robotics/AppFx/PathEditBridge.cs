@@ -11,6 +11,7 @@ namespace DRAVEVIO.Robotics.AppFx
     using static ExportBridge;
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.IO;
     using System.Text.RegularExpressions;
     using System.Windows.Forms;
@@ -288,7 +289,7 @@ namespace DRAVEVIO.Robotics.AppFx
                     matrices.Add(targetsInWobj);
                 }
                 // Lost instructions are removed before UpdateRobotPath, which starts from
-                // CAMPath[0]. The path must therefore keep at least one instruction.
+                // CAMPath[0]. It is skipped when no instruction is left.
                 foreach (CAMInstructionNode cin in setinfolist[i].loseinstrctions)
                 {
                     opr.CAMPath.Remove( cin);
@@ -299,7 +300,8 @@ namespace DRAVEVIO.Robotics.AppFx
                 // once, after every operation is applied.
                 rchange.AddChange(opr,morig,mmodifed,setinfolist[i].loseinstrctions);
 
-                ConvertCalculator.UpdateRobotPath((opr.CAMPath[0] as RobotInstructionNode).Target1, targetsInPathConvertSetPos, matrices, opr.GetPathConvertSetting());
+                if (opr.CAMPath.Count > 0)
+                    ConvertCalculator.UpdateRobotPath((opr.CAMPath[0] as RobotInstructionNode).Target1, targetsInPathConvertSetPos, matrices, opr.GetPathConvertSetting());
               
                 UpdateAfterEdit( opr);
             }
@@ -541,15 +543,15 @@ namespace DRAVEVIO.Robotics.AppFx
                 {
                     //positon values
                     Match matchPositon = match[0];
-                    // Values are parsed with double.TryParse and the current culture. A culture
-                    // that uses a comma as decimal separator would fail on these files.
+                    // Values are parsed with double.TryParse and the invariant culture, matching
+                    // the point decimal separator used in these files.
                     string positionstr = matchPositon.Value.Trim(new char[] { '[', ']' });
                     string[] positionArrFull = positionstr.Split(',');
                     if (positionArrFull.Count() != 3)
                         return 0;
-                    double dPX = 0.0; bool boolPX = double.TryParse(positionArrFull[0], out dPX);
-                    double dPY = 0.0; bool boolPY = double.TryParse(positionArrFull[1], out dPY);
-                    double dPZ = 0.0; bool boolPZ = double.TryParse(positionArrFull[2], out dPZ);
+                    double dPX = 0.0; bool boolPX = double.TryParse(positionArrFull[0], NumberStyles.Float, CultureInfo.InvariantCulture, out dPX);
+                    double dPY = 0.0; bool boolPY = double.TryParse(positionArrFull[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dPY);
+                    double dPZ = 0.0; bool boolPZ = double.TryParse(positionArrFull[2], NumberStyles.Float, CultureInfo.InvariantCulture, out dPZ);
 
                     if (!boolPX || !boolPY || !boolPZ)
                         return 0;
@@ -561,10 +563,10 @@ namespace DRAVEVIO.Robotics.AppFx
                     if (orientationArrFull.Count() != 4)
                         return 0;
 
-                    double dQW = 0.0; bool boolQW = double.TryParse(orientationArrFull[0], out dQW);
-                    double dQX = 0.0; bool boolQX = double.TryParse(orientationArrFull[1], out dQX);
-                    double dQY = 0.0; bool boolQY = double.TryParse(orientationArrFull[2], out dQY);
-                    double dQZ = 0.0; bool boolQZ = double.TryParse(orientationArrFull[3], out dQZ);
+                    double dQW = 0.0; bool boolQW = double.TryParse(orientationArrFull[0], NumberStyles.Float, CultureInfo.InvariantCulture, out dQW);
+                    double dQX = 0.0; bool boolQX = double.TryParse(orientationArrFull[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dQX);
+                    double dQY = 0.0; bool boolQY = double.TryParse(orientationArrFull[2], NumberStyles.Float, CultureInfo.InvariantCulture, out dQY);
+                    double dQZ = 0.0; bool boolQZ = double.TryParse(orientationArrFull[3], NumberStyles.Float, CultureInfo.InvariantCulture, out dQZ);
 
                     if (!boolQW || !boolQX || !boolQY || !boolQZ)
                         return 0;
@@ -591,12 +593,12 @@ namespace DRAVEVIO.Robotics.AppFx
                     if (exAxisArrFull.Count() != 6)
                         return 0;
 
-                    double dEA1 = 0.0; bool boolEA1 = double.TryParse(exAxisArrFull[0], out dEA1);
-                    double dEA2 = 0.0; bool boolEA2 = double.TryParse(exAxisArrFull[1], out dEA2);
-                    double dEA3 = 0.0; bool boolEA3 = double.TryParse(exAxisArrFull[2], out dEA3);
-                    double dEA4 = 0.0; bool boolEA4 = double.TryParse(exAxisArrFull[3], out dEA4);
-                    double dEA5 = 0.0; bool boolEA5 = double.TryParse(exAxisArrFull[4], out dEA5);
-                    double dEA6 = 0.0; bool boolEA6 = double.TryParse(exAxisArrFull[5], out dEA6);
+                    double dEA1 = 0.0; bool boolEA1 = double.TryParse(exAxisArrFull[0], NumberStyles.Float, CultureInfo.InvariantCulture, out dEA1);
+                    double dEA2 = 0.0; bool boolEA2 = double.TryParse(exAxisArrFull[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dEA2);
+                    double dEA3 = 0.0; bool boolEA3 = double.TryParse(exAxisArrFull[2], NumberStyles.Float, CultureInfo.InvariantCulture, out dEA3);
+                    double dEA4 = 0.0; bool boolEA4 = double.TryParse(exAxisArrFull[3], NumberStyles.Float, CultureInfo.InvariantCulture, out dEA4);
+                    double dEA5 = 0.0; bool boolEA5 = double.TryParse(exAxisArrFull[4], NumberStyles.Float, CultureInfo.InvariantCulture, out dEA5);
+                    double dEA6 = 0.0; bool boolEA6 = double.TryParse(exAxisArrFull[5], NumberStyles.Float, CultureInfo.InvariantCulture, out dEA6);
 
                     if (!boolEA1 || !boolEA2 || !boolEA3 || !boolEA4 || !boolEA5 || !boolEA6)
                         return 0;
@@ -923,7 +925,8 @@ namespace DRAVEVIO.Robotics.AppFx
                     if (TestContact(t, tool, t.Instruction.ToolContactHeight, t.Instruction.ToolContactAngle))
                     {
                         // This call passes !toolAxisFixed, while TargetsConvertHValue passes
-                        // toolAxisFixed as received.
+                        // toolAxisFixed as received: UCSetToolContact's Apply hands on true for
+                        // "Normal Axis" and its preview true for "Tool Axis".
                         ConvertHValues(t, pathConvertSettings, tool, operation, hValues[i], !toolAxisFixed);
                         t.Instruction.ToolContactHeight = hValues[i];
                     }

@@ -133,7 +133,8 @@ namespace DRAVEVIO.Robotics.AppFx
                     opr.CAMPath.Remove(node);
                 }
 
-                ConvertCalculator.UpdateRobotPath(((RobotInstructionNode)opr.CAMPath[0]).Target1, targets, mats, opr.GetPathConvertSetting());
+                if (opr.CAMPath.Count > 0)
+                    ConvertCalculator.UpdateRobotPath(((RobotInstructionNode)opr.CAMPath[0]).Target1, targets, mats, opr.GetPathConvertSetting());
 
                 OperationData data = opr.GetOperationData();
                 data.NeedRecalculate = true;
