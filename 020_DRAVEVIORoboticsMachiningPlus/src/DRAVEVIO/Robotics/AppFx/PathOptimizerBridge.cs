@@ -55,9 +55,10 @@ namespace DRAVEVIO.Robotics.AppFx
                     for (int i = 0; i < group.Children.Count; i++)
                     {
                         // The index i counts all children, so it stays the child position even if
-                        // the list holds other kinds; a non-operation child gives null and throws
-                        // on RobotTargets.
+                        // the list holds other kinds; a non-operation child gives null and is
+                        // skipped.
                         CAMOperation operation = group.Children[i] as CAMOperation;
+                        if (operation == null) continue;
                         foreach (RobotTarget target in operation.RobotTargets)
                         {
                             target.OperationIndex = i;
@@ -73,6 +74,7 @@ namespace DRAVEVIO.Robotics.AppFx
                     for (int i = 0; i < group.Children.Count; i++)
                     {
                         CAMOperation operation = group.Children[i] as CAMOperation;
+                        if (operation == null) continue;
                         foreach (RobotTarget target in operation.RobotTargets)
                         {
                             target.OperationIndex = i;
