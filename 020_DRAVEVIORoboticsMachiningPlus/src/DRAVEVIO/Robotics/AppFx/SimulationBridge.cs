@@ -164,6 +164,11 @@ namespace DRAVEVIO.Robotics.AppFx
                     System.Windows.Forms.MessageBox.Show(DRAVEVIO.Robotics.Process.App.Resources.TXT_WARNING_NO_ROBOTPATH);
                     return;
                 }
+                else if (_operationList.Count == 0)
+                {
+                    System.Windows.Forms.MessageBox.Show(DRAVEVIO.Robotics.Process.App.Resources.PleaseCreateOperationFirst);
+                    return;
+                }
             }
             else
             {
@@ -406,7 +411,7 @@ namespace DRAVEVIO.Robotics.AppFx
                     insIndex++;
                 }
                 path.MinValidNameIndex = minValidNameIndex;
-                path.Instructions.InsertRange(refPoint.instructionindex, SimMoveInstruction);
+                path.Instructions.InsertRange(refPoint.instructionindex + 1, SimMoveInstruction);
 
 
                 int addLenth = list.Count;
