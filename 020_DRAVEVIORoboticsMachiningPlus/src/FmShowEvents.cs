@@ -127,11 +127,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         {
             //Create a new event file name 
             string dir = EventsHelper.GetUserEventDir();
-            // Picks the first free name in the user folder. For example, with event1.mod and
+            // Picks the first name that is free in both folders. For example, with event1.mod and
             // event2.mod present it yields event3.
             string name = "event1";
             int i = 1;
-            while (File.Exists(dir + "\\" + name + ".mod"))
+            while (File.Exists(dir + "\\" + name + ".mod") || !string.IsNullOrEmpty(_getDirFromName(name)))
             {
                 i++;
                 name = "event" + i.ToString();
@@ -307,8 +307,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         }
 
         /// <summary>
-        /// Saves the editor contents. A new name is checked against the folder of the file being
-        /// edited.
+        /// Saves the editor contents. A new name is checked against both the user and system
+        /// folders.
         /// </summary>
         private void m_btnApply_Click(object sender, EventArgs e)
         {
@@ -328,7 +328,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             {
                 //Check if the event with the name exists
                 string newpath= string.Format("{0}\\{1}.mod", dir, name);
-                if (File.Exists(newpath))
+                if (File.Exists(newpath) || !string.IsNullOrEmpty(_getDirFromName(name)))
                 {
                     MessageBox.Show("Name already exists!" , "tip");
 

@@ -90,7 +90,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         }
 
         /// <summary>
-        /// Takes the first name in event1, event2, ... with no .mod file in the user folder. With
+        /// Takes the first name in event1, event2, ... with no .mod file in either folder. With
         /// event1 and event2 taken, the new event is event3.
         /// </summary>
         private void m_btnAdd_Click(object sender, EventArgs e)
@@ -98,7 +98,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             string dir = EventsHelper.GetUserEventDir();
             string name = "event1";
             int i = 1;
-            while (File.Exists(dir + "\\" + name + ".mod"))
+            while (File.Exists(dir + "\\" + name + ".mod") || File.Exists(EventsHelper.GetSysEventDir() + "\\" + name + ".mod"))
             {
                 i++;
                 name = "event" + i.ToString();
