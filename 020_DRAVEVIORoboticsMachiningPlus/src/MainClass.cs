@@ -164,6 +164,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             }
 
             _undoContext = new DRAVEVIO.Robotics.Process.App.RAUndoContext();
+            _stationClosed = false;
 
             // Resetting _app forces the App getter to build a fresh RAApp on this activation.
             // OnDeactivate clears it the same way.
@@ -425,9 +426,13 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                                         return;
                                     }
                                 }
+                                else
+                                {
+                                    DRAVEVIO.Robotics.Process.App.RALogger.Error("Operation template not found: {0}", templateFileName);
+                                    return;
+                                }
 
-                                // If the template file does not exist, operation stays null, and
-                                // opr is null on the next line.
+                                // A missing template file ends the import at this geometry.
                                 CAMOperation opr = operation as CAMOperation;
                                 opr.Name = SyntaxChecker.GetUniqueCAMName(String.Format("BG{0}_S{1}_SeaOpr", dGeom.BoxId, dGeom.SeamId));
                                 opr.CAMPath = new List<CAMInstructionNode>();
@@ -577,9 +582,19 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                     }
                 }
 
-                // Only the ProjectObjectChanged and AssemblyResolve handlers are detached here.
-                // The Saving, Saved and ribbon-tab handlers added in OnActivate stay attached.
+                // The handlers added in OnActivate are detached here.
                 _app = null;
+
+                if (Project.ActiveProject != null)
+                {
+                    Project.ActiveProject.Saving -= new SavingProjectEventHandler(OnProjectSaving);
+                    Project.ActiveProject.Saved -= new EventHandler(OnProjectSaved);
+                }
+                if (Station.ActiveStation != null)
+                {
+                    (Station.ActiveStation as Station).Closed -= stn_Closed;
+                }
+                UIEnvironment.ActiveRibbonTabChanged -= new EventHandler(UIEnvironment_ActiveRibbonTabChanged);
 
                 ProjectObject.ProjectObjectChanged -= new ProjectObjectChangedEventHandler(Project_ProjectObjectChanged);
 
