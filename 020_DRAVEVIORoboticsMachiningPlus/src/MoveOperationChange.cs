@@ -102,11 +102,12 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 op = node.GetTag();
                 node.Parent = null;
                 node.ClearPreview();
-                // An index of -1 appends to the tree only; the operation is not added to the
-                // group's Children in this case.
+                // An index of -1 appends the node to the tree and the operation to the group's
+                // Children.
                 if (_dropIndex == -1)
                 {
                     _dropNode.Nodes.Add(node);
+                    camGroup.Children.Add(op);
                 }
                 else
                 {
@@ -128,9 +129,9 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 {
                     op.ProgramParent = camGroup;
                 }
-                // Marks the operation Changed only when both its geometry and tool parents differ
-                // from the originals and the current view is not the program view.
-                if (op.GeomParent != info.GeoNode.Tag && op.ToolParent != info.ToolNode.Tag && ONT.Instance.CurrentView != ONT.Instance.ProgramView)
+                // Marks the operation Changed when either its geometry or tool parent differs
+                // from the original and the current view is not the program view.
+                if ((op.GeomParent != info.GeoNode.Tag || op.ToolParent != info.ToolNode.Tag) && ONT.Instance.CurrentView != ONT.Instance.ProgramView)
                 {
                     op.Status = CAMStatus.Changed;
                     node.Update();
