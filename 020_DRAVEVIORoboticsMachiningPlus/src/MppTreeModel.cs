@@ -46,7 +46,6 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 
         private void MppTreeModel_NodesChanged(object sender, TreeModelEventArgs args)
         {
-            if (_unReloadedNodes.Count == 0) return;
             // Only leaf changes are tracked. The code assumes the leaf sits three levels below a
             // root, so the route matches the one built in InputRapidService.
             if (!((Node)args.Children[0]).IsLeaf) return;
@@ -66,9 +65,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             }
             else if (((Node)args.Children[0]).CheckState.Equals(CheckState.Unchecked))
             {
-                // Unchecking again adds the route even if it is already listed. Duplicates only
-                // cause a second removal attempt, which finds nothing to remove.
-                _unReloadedNodes.Add(route);
+                // Unchecking again does not add the route a second time if it is already listed.
+                if (!_unReloadedNodes.Contains(route))
+                {
+                    _unReloadedNodes.Add(route);
+                }
             }
         }
 
