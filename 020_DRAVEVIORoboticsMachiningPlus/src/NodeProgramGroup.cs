@@ -245,7 +245,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         }
 
         /// <summary>
-        /// Every selected node is assumed to be a NodeProgramGroup; a failure in one group is
+        /// Selected nodes that are not a NodeProgramGroup are skipped; a failure in one group is
         /// logged and the other groups are still processed.
         /// </summary>
         public static void btnRegenerateAllMulti_ExecuteCommand(object sender, ExecuteCommandEventArgs e)
@@ -257,6 +257,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             {
 
                 tool = node as NodeProgramGroup;
+                if (tool == null)
+                    continue;
                 nErr = tool.GeneratePath();
                 if (nErr != 0)
                     DRAVEVIO.Robotics.Process.App.RALogger.Error(ErrorsManager.GetTextOfError(nErr));
