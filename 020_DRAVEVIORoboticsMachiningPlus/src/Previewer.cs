@@ -121,8 +121,6 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 
             foreach( TemporaryGraphic t in _tgList )
             {
-                // Hide skips null entries but Show does not, so a null added through
-                // DrawPart(Matrix4, Part) could make Show throw.
                 if( t != null )
                     t.Visible = false;
             }
@@ -244,9 +242,9 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 }
                 else
                 {
-                    // Here p2 lies between the two angles, so a single arc from the p1 angle to
-                    // the p3 angle covers it.
-                    this._tgList.Add( _station.TemporaryGraphics.DrawArc( ArcBase, dRadius, P1Angle, P3Angle, width, color ) );
+                    // Here p2 lies between the two angles, so a single arc from the smaller angle
+                    // to the larger angle covers it.
+                    this._tgList.Add( _station.TemporaryGraphics.DrawArc( ArcBase, dRadius, EndAngle, StartAngle, width, color ) );
                 }
             }
             _bShown = true;
@@ -293,7 +291,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         public TemporaryGraphic DrawPart( Matrix4 m, Part p )
         {
             TemporaryGraphic tg = _station.TemporaryGraphics.DrawPart( m, p );
-            this._tgList.Add(tg);
+            if (tg != null)
+                this._tgList.Add(tg);
             _bShown = true;
             return tg;
         }
@@ -311,7 +310,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         public TemporaryGraphic DrawPart( Matrix4 m, Part p, double opacity )
         {
             TemporaryGraphic tg = _station.TemporaryGraphics.DrawPart( m, p, opacity );
-            this._tgList.Add( tg );
+            if( tg != null )
+                this._tgList.Add( tg );
             _bShown = true;
             return tg;
         }
@@ -477,7 +477,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         {
             Part PlanesPart = IntersectSurfaceByPlane.CreateCuttingPlanes( previewBase, type, offset, angle, repeat, size );
             PlanesPart.Color = Color.Blue;
-            _tgList.Add( _station.TemporaryGraphics.DrawPart( Matrix4.Identity, PlanesPart, 0.5 ) );
+            DrawPart( Matrix4.Identity, PlanesPart, 0.5 );
             _bShown = true;
         }
 
@@ -520,9 +520,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 
                 Body tempb = geometry.Copy() as Body;
                 tempb.Color = Color.Yellow;
-                // The part gets the original geometry, not the yellow copy tempb, so the colour
-                // set on tempb does not show.
-                temp.Bodies.Add( geometry );
+                // The part gets the yellow copy tempb, so the original geometry stays with its owner.
+                temp.Bodies.Add( tempb );
                 temp.Color = col;
 
                 temp.Opacity = 0.5;
@@ -970,10 +969,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 
                 // Each graphic's world matrix is premultiplied by the part's inverse and then
                 // attached, so it keeps its place relative to the part and moves with it. This
-                // covers every graphic in _tgList, including any that were there before this call.
+                // covers only the graphics added to _tgList during this call.
                 Matrix4 InversePart = part.Transform.GlobalMatrix.Inverse();
-                foreach( TemporaryGraphic tg in this._tgList )
+                for( int n = Size0; n < this._tgList.Count; n++ )
                 {
+                    TemporaryGraphic tg = this._tgList[n];
                     tg.Matrix = InversePart.Multiply( tg.Matrix );
                     tg.Attach( part );
                 }
