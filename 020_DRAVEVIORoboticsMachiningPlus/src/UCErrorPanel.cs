@@ -1143,7 +1143,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             else
             {
                 this._vScrollBar.Visible = true;
-                this._vScrollBar.Maximum = this._ucMaxY - this._ucMinY - this.Ynum + 1 + this._vScrollBar.LargeChange - 1;
+                this._vScrollBar.Maximum = this._ucMaxY - this._ucMinY - (this.Ynum - 1) * this._stepY + this._vScrollBar.LargeChange - 1;
                 this._vScrollBar.Value = this._minY - this._ucMinY + 1;
             }
         }
@@ -1192,13 +1192,13 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             int newinitY = e.NewValue;
             int ynum = Ynum;
             int oldY = this._minY;
-            this._minY = _ucMinY + newinitY;
+            this._minY = _ucMinY + newinitY / _stepY * _stepY;
             // The window keeps its row count, and the splines shift to match as for the horizontal
-            // bar.
-            this._maxY = this._minY + ynum - 1;
+            // bar; bitmap Y grows downward, so a higher _minY moves them down.
+            this._maxY = this._minY + (ynum - 1) * _stepY;
 
-            this._curBSpine.Move(0, -(float)((_minY - oldY) * this.CellHeight));
-            this._dragBSpine.Move(0, -(float)((_minY - oldY) * this.CellHeight));
+            this._curBSpine.Move(0, (float)((_minY - oldY) / _stepY * this.CellHeight));
+            this._dragBSpine.Move(0, (float)((_minY - oldY) / _stepY * this.CellHeight));
 
             this.RepaintAll();
             this.Invalidate();
