@@ -175,7 +175,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 						// wireIndex counts only original wires. Example: originals A,B,C with C
 						// deleted leaves A,B; working order B,A then compares A with B and sets
 						// changed.
-						if (wires[wireIndex] != wf)
+						if (wireIndex >= wires.Count || wires[wireIndex] != wf)
 						{
 							changed = true;
 						}
@@ -396,7 +396,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 				if (wireFaceIndex < fc.WireFaces.Count)
 				{
 					WireFace wf = fc.WireFaces[wireFaceIndex];
-					if (wireFaceIndex + 1 >= fc.WireFaces.Count
+					while (wireFaceIndex + 1 >= fc.WireFaces.Count
 						&& i < _curves.Count - 1)
 					{
 						fc.WireFaces.AddRange(_curves[i + 1].WireFaces);
