@@ -181,7 +181,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 						Vector3 pos = ps.Point1;
 
 						Matrix4 startMtrxInGobal = new Matrix4(pos.TransformPoint(ucFramePicker.FrameInGlobal, Matrix4.Identity), ucFramePicker.FrameInGlobal.EulerZYX);
-						Matrix4 endMtrxInGlobal = _rsTarget.WorkObject.ObjectFrame.GlobalMatrix * _rsTarget.RobTarget.Frame.GlobalMatrix;
+						Matrix4 endMtrxInGlobal = _rsTarget.RobTarget.Frame.GlobalMatrix;
 						// The drag is measured on the first selected point and then applied as the
 						// same relative move to every selected point.
 						Matrix4 trans = Matrix4.RelativeMatrix(startMtrxInGobal,endMtrxInGlobal); 
