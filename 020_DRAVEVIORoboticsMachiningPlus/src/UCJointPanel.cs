@@ -257,8 +257,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             }
 
             target = _jointsPrecent[i];
-            // Percent values map linearly onto the table height: 1.0 is the top edge and 0.0 is
-            // the bottom edge.
+            // Percent values map onto the table height as drawJointCurve draws them: 1.0 is half
+            // a cell below the top edge and 0.0 is the bottom edge.
             float ms = getTableHeight();
             var list = new List<double>
             {
@@ -271,7 +271,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             var index = -1;
             for (var j = 0; j < list.Count; j++)
             {
-                var num2 = Math.Abs(p.Y - _topSpace - ms * (float)(1.0 - list[j]));
+                var num2 = Math.Abs(p.Y - _topSpace - ((ms - CellHeight / 2f) * (float)(1.0 - list[j]) + CellHeight / 2f));
                 if (num2 < num && num2 < 5.0 && _drawList[j])
                 {
                     index = j;
