@@ -75,8 +75,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             }
             else
             {
-                m_comApproach.DataSource = new String[] { "Linear", "Select_Template", "None" };
-                m_comDepart.DataSource = new String[] { "Linear", "Select_Template", "Same_as_Approach", "None" };
+                m_comApproach.DataSource = new String[] { "Linear", "Select_Template", "NONE" };
+                m_comDepart.DataSource = new String[] { "Linear", "Select_Template", "Same_as_Approach", "NONE" };
             }
             m_cbTransfer.DataSource = Enum.GetNames(typeof(TransferType));
             ApproachType = _localOpr.Approach;
