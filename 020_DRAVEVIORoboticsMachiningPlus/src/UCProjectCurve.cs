@@ -184,7 +184,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 Vector3 pt = selectedPt.Point1;
                 Matrix4 localMtx = new Matrix4(pt.TransformPoint(this.ucFramePicker.FrameInGlobal, Matrix4.Identity),
                     this.ucFramePicker.FrameInGlobal.EulerZYX);
-                Matrix4 targetLocalMtx = this._rsTarget.WorkObject.ObjectFrame.GlobalMatrix * this._rsTarget.RobTarget.Frame.GlobalMatrix;
+                Matrix4 targetLocalMtx = this._rsTarget.RobTarget.Frame.GlobalMatrix;
                 Matrix4 relativeMtx = Matrix4.RelativeMatrix(localMtx, targetLocalMtx);
                 foreach (object obj in m_lbPointSet.SelectedItems)
                 {
