@@ -240,10 +240,10 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             }
             if (!string.Equals(name, _curEditFfile))
             {
-                // A new name is checked only against the user folder. The old file is deleted
+                // A new name is checked against the user and system folders. The old file is deleted
                 // before the file under the new name is written.
                 string newPath = string.Format("{0}\\{1}.mod", dir, name);
-                if(File.Exists(newPath))
+                if(File.Exists(newPath) || File.Exists(string.Format("{0}\\{1}.mod", EventsHelper.GetSysEventDir(), name)))
                 {
                     MessageBox.Show("Name already exists!", "tip");
                     return;
