@@ -112,6 +112,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
     private void _speedDataGrid_RowValidating(object sender, DataGridViewCellCancelEventArgs e)
     {
       DataGridViewRow row = this._speedDataGrid.Rows[e.RowIndex];
+      // System presets keep blank speed cells and unedited existing rows have nothing to apply.
+      if (e.RowIndex < _prefs.CustomSpeedList.Count && (_prefs.CustomSpeedList[e.RowIndex].isSystem || !this._speedDataGrid.IsCurrentRowDirty))
+      {
+        return;
+      }
       string errorInfo = null;
       if (row.Cells[0].Value == null || RASyntaxChecker.Check(InputType.String, row.Cells[0].Value.ToString()) != String.Empty)
       {
