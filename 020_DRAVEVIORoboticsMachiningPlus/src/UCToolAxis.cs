@@ -348,7 +348,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                     // expressed in the work object's frame rather than the station frame.
                     fc.GetNormalToSurface(e.PickedPosition, ref v1, ref normal);
                     //根据work object动态调整，导致的vector改变
-                    m_dirControl.Value = (-normal).TransformVector(Matrix4.Identity, this._localOpr.CAMWorkobj.WorkObj.ObjectFrame.GlobalMatrix);
+                    m_dirControl.Value = (-normal).TransformVector(Matrix4.Identity, this.m_dirControl.Transform.GlobalMatrix);
                 }
                 else if (e.PickedObject is Wire)
                 {
@@ -384,7 +384,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                     {
                         // The tangent is local to the body. It is rotated to station coordinates
                         // and then into the work-object frame, like the face normal.
-                        m_dirControl.Value = globalMat.MultiplyVector(e2.GetTangent(dValue)).TransformVector(Matrix4.Identity, this._localOpr.CAMWorkobj.WorkObj.ObjectFrame.GlobalMatrix);
+                        m_dirControl.Value = globalMat.MultiplyVector(e2.GetTangent(dValue)).TransformVector(Matrix4.Identity, this.m_dirControl.Transform.GlobalMatrix);
                     }
                 }
                 else
