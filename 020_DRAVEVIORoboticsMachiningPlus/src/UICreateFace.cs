@@ -432,6 +432,9 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         /// </summary>
         public void AfterHideToolWindow(ToolWindow tw)
         {
+            this.ClearTempGfx();
+            if (m_PreviewPart != null && ((GraphicComponent)m_PreviewPart).Visible)
+                this.RemovePart();
             ToolWindowManager.Remove("BtnCreateFace");
             ToolWindowManager.Show("BtnSpecifyFace", true);
         }
