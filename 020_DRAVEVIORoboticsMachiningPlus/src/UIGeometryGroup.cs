@@ -91,7 +91,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             InitializeComponent();
 
             m_comboGeomType.Items.AddRange(new object[] { "Projection Geometry", 
-                "Intersection Geometry", "UV Curve", "Edge Curve", "Customized Curve"});
+                "Intersection Geometry", "UV Curve", "Edge Curve", "Customized Curve", "Point List"});
 
             m_grpTemplate.Text = DRAVEVIO.Robotics.Process.App.Resources.Template;
             m_lblExportImport.Text = DRAVEVIO.Robotics.Process.App.Resources.ExportImportTemplate;
