@@ -408,6 +408,29 @@ namespace DRAVEVIO.Robotics.Tests
         }
 
         [Fact]
+        public void CreateOperation_RefusesAnApproachAngleItCannotGenerate()
+        {
+            using (RibbonModel m = RibbonModel.Build())
+            {
+                ONT.Instance.GeometryView.SelectedNode = ONT.Instance.GeometryView.FindNodeByObject(m.TopEdges);
+                Press("BtnCreatePolishingOpr");
+                UIOperation ui = Window<UIOperation>("BtnCreateOpr");
+                Field<TextBox>(ui, "m_name").Text = "Opr_Steep";
+                Click(ui, "m_btnNonProcessMove_Click");
+                UCNonProcessMove nonProcess = Window<UCNonProcessMove>("BtnNonProcessMove");
+                Field<NumericTextBox>(nonProcess, "m_numAngle1").Value = 95;
+                Click(nonProcess, "m_btnOK_Click");
+                using (Modal errors = new Modal(DialogResult.OK))
+                {
+                    Click(ui, "m_btnOK_Click");
+                    Assert.Equal(new[] { ErrorsManager.GetTextOfError(1107) }, errors.Texts);
+                }
+                Assert.DoesNotContain(m.TopEdges.Children.OfType<CAMOperation>(), o => o.Name == "Opr_Steep");
+                Assert.Same(ui, Window<UIOperation>("BtnCreateOpr"));
+            }
+        }
+
+        [Fact]
         public void CreateOperation_OutOfReach_IsMarkedWrongInTheTree()
         {
             using (RibbonModel m = RibbonModel.Build())

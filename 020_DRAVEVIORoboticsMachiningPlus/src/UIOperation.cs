@@ -313,6 +313,12 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 MessageBox.Show(ErrorsManager.GetTextOfError(iRet));
                 return;
             }
+            iRet = _localOpr.GenerateOperation();
+            if (iRet != 0)
+            {
+                MessageBox.Show(ErrorsManager.GetTextOfError(iRet));
+                return;
+            }
             if (null == _targetNode)
             {
                 // update the counter only when create new operation
