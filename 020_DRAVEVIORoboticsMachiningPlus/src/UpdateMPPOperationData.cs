@@ -99,11 +99,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             {
                 // 查找program_id
                 CAMProgramGroup program = camSetUp.FindProgramByID(path.ProgramId);
-                // A missing program or operation ends the whole reload with return, not continue,
-                // so the remaining path procedures are left untouched.
+                // A missing program or operation skips only that path procedure with continue,
+                // so the remaining path procedures are still applied.
                 if (program == null)
                 {
-                    return;
+                    continue;
                 }
                 CAMOperation operation;
                 if (program.GetAllOperations().ToList().Exists(item => item.OperationID == path.OperationId))
@@ -113,7 +113,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 else
                 {
                     RALogger.Warning($"Operation reload failed. Detail: Program ID - {path.ProgramId}, Operation ID - {path.OperationId}.");
-                    return;
+                    continue;
                 }
 
                 DRAVEVIO.Robotics.Process.Machining.PathConvertSettings ps = operation.GetPathConvertSetting();
