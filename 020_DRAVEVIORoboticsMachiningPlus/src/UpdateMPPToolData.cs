@@ -36,13 +36,13 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 
             foreach (var controller in result)
             {
-                // On the first controller or task name missing from the station, the loop exits
-                // through break, so later controllers or tasks are skipped too.
+                // A controller or task name missing from the station is skipped; later controllers
+                // or tasks are still processed.
                 if (!controller.IsReadFromFolder)
                 {
                     // Check the controller name is in current station or not.
                     if (!station.Irc5Controllers.ToList().Exists(item => item.Name == controller.Name))
-                        break;
+                        continue;
 
                     // Get the station controller same as mpp controller.
                     var rsIrc5Controller = station.Irc5Controllers.ToList().Find(item => item.Name == controller.Name);
@@ -51,7 +51,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                     {
                         // Check the task name is in current station or not.
                         if (!rsIrc5Controller.Tasks.ToList().Exists(item => item.Name == task.Name))
-                            break;
+                            continue;
                         // Get the station task same as mpp task.
                         var rsTask = rsIrc5Controller.Tasks.ToList().Find(item => item.Name == task.Name);
 
@@ -60,8 +60,9 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 
                         foreach (var toolReload in task.RapidFilesFolder.ToolDatas)
                         {
-                            // First throws InvalidOperationException if the station task has no
-                            // tool data with this name.
+                            // Tool data the station task does not contain are skipped.
+                            if (!toolsData.Exists(item => item.Name == toolReload.Name))
+                                continue;
                             toolsData.First(item => item.Name == toolReload.Name).Name = toolReload.Name;
 
                             var matrix = toolsData.First(item => item.Name == toolReload.Name).Frame.Matrix;
