@@ -66,28 +66,32 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 }
                 else
                 {
-                    // break, not continue: the first reloaded controller not found in the station
-                    // stops processing of all later controllers.
+                    // A reloaded controller not found in the station is skipped; later controllers
+                    // are still processed.
                     if (!controllers.Exists(item => item.Name == controller.Name))
                     {
-                        break;
+                        continue;
                     }
 
                     RsIrc5Controller controllerToSource = controllers.Find(item => item.Name == controller.Name);
                     foreach (MppTask task in controller.Tasks)
                     {
-                        // Likewise, the first unknown task skips the rest of this controller's
-                        // tasks.
+                        // Likewise, an unknown task is skipped and the rest of this controller's
+                        // tasks are still processed.
                         if (!controllerToSource.Tasks.ToList().Exists(item => item.Name == task.Name))
                         {
-                            break;
+                            continue;
                         }
 
                         RsTask taskToSource = controllerToSource.Tasks.ToList().Find(item => item.Name == task.Name);
                         List<RsWorkObject> wobjs = GetWobj(taskToSource);
                         foreach (MppWorkObject wobjReload in task.RapidFilesFolder.WorkObjects)
                         {
-                            // First throws if the task has no work object with the reloaded name.
+                            // Skip reloaded work objects the task has no work object with the same name for.
+                            if (!wobjs.Exists(item => item.Name == wobjReload.Name))
+                            {
+                                continue;
+                            }
                             DRAVEVIO.Robotics.Math.Matrix4 userFrame = wobjs.First(item => item.Name == wobjReload.Name).UserFrame.Matrix;
                             DRAVEVIO.Robotics.Math.Matrix4 baseFrame = wobjs.First(item => item.Name == wobjReload.Name).ObjectFrame.Matrix;
                             wobjs.First(item => item.Name == wobjReload.Name).Name = wobjReload.Name;
