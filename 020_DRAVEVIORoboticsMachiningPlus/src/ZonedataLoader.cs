@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.MachiningApplication;
 using DRAVEVIO.Robotics.Process.Machining;
@@ -34,12 +35,12 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             ans.Name = name;
             // Field 0 is skipped; fields 1 to 6 are read in fixed order, so a value with extra
             // fields still parses, taking only the first seven.
-            ans.PathTcpPath = Double.Parse(zonedata[1]);
-            ans.PathOrientation = Double.Parse(zonedata[2]);
-            ans.PathExiAxis = Double.Parse(zonedata[3]);
-            ans.Orientation = Double.Parse(zonedata[4]);
-            ans.LinearAxis = Double.Parse(zonedata[5]);
-            ans.RotatingAxis = Double.Parse(zonedata[6]);
+            ans.PathTcpPath = Double.Parse(zonedata[1], CultureInfo.InvariantCulture);
+            ans.PathOrientation = Double.Parse(zonedata[2], CultureInfo.InvariantCulture);
+            ans.PathExiAxis = Double.Parse(zonedata[3], CultureInfo.InvariantCulture);
+            ans.Orientation = Double.Parse(zonedata[4], CultureInfo.InvariantCulture);
+            ans.LinearAxis = Double.Parse(zonedata[5], CultureInfo.InvariantCulture);
+            ans.RotatingAxis = Double.Parse(zonedata[6], CultureInfo.InvariantCulture);
             return ans;
         }
         /// <summary>
