@@ -523,8 +523,8 @@ namespace DRAVEVIO.Robotics.AutoTest
                 return;
             }
             RALogger.Info("Save selected testcase");
-            DialogResult result1 = folderBrowserDialog2.ShowDialog();
-            if (result1 == DialogResult.OK)
+            DialogResult result = folderBrowserDialog2.ShowDialog();
+            if (result == DialogResult.OK)
             {                
                 // Walks the tree nodes tracked by the selection handler rather than the TestCase
                 // list from GetSelectedTestCases, so a selected category node is handled through
@@ -552,17 +552,16 @@ namespace DRAVEVIO.Robotics.AutoTest
                             // Reads the TestContext.xml from the case's folder under TestCasesDir,
                             // not the copy, so the renamed file can be written over the copied
                             // one.
-                            TestContext TCopy = DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Load(TestContext.TestCasesDir + "\\" + text + "\\TestContext.xml", SerializedFormat.Xml);
-                            List<TestCase> listtestcases = TCopy.TestCases;
-                            foreach (TestCase testcase1 in listtestcases)
+                            TestContext savedContext = DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Load(TestContext.TestCasesDir + "\\" + text + "\\TestContext.xml", SerializedFormat.Xml);
+                            foreach (TestCase testCase in savedContext.TestCases)
                             {
-                                if (testcase1.Name == text)
+                                if (testCase.Name == text)
                                 {
                                     // Folder and Name are both set to the new folder name so the
                                     // saved case points at the folder it was copied into.
-                                    testcase1.Folder = s;
-                                    testcase1.Name = s;
-                                    DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Save(TCopy, path + "\\" + s + "\\TestContext.xml");
+                                    testCase.Folder = s;
+                                    testCase.Name = s;
+                                    DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Save(savedContext, path + "\\" + s + "\\TestContext.xml");
                                 }
                             }
                             saved = true;
@@ -584,29 +583,28 @@ namespace DRAVEVIO.Robotics.AutoTest
         private void linkLabel2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             RALogger.Info("Load selected testcase");
-            DialogResult result1 = folderBrowserDialog1.ShowDialog();
-            string path4 = folderBrowserDialog1.SelectedPath;
-            if (result1 == DialogResult.OK)
+            DialogResult result = folderBrowserDialog1.ShowDialog();
+            string selectedPath = folderBrowserDialog1.SelectedPath;
+            if (result == DialogResult.OK)
             {
                 // With no TestContext.xml in the chosen folder, each subfolder is treated as one
                 // case folder. Otherwise the chosen folder itself is imported.
-                if(!File.Exists(path4 + "\\TestContext.xml"))
+                if(!File.Exists(selectedPath + "\\TestContext.xml"))
                 {
-                    foreach (string d2 in Directory.GetDirectories(path4))
+                    foreach (string caseDir in Directory.GetDirectories(selectedPath))
                     {
-                        DirectoryInfo folder = new DirectoryInfo(d2);
-                        string path44 = d2;
+                        DirectoryInfo folder = new DirectoryInfo(caseDir);
                         try
                         {
                             // A folder name not yet under TestCasesDir is copied as is and its XML
                             // is loaded from the source path.
                             if (!Directory.Exists(TestContext.TestCasesDir + "\\" + folder.Name))
                             {
-                                String s01 = folder.Name;
-                                String path5 = path44 + "\\TestContext.xml";
-                                Directory.CreateDirectory(TestContext.TestCasesDir + "\\" + s01);
-                                Copy(path44, TestContext.TestCasesDir + "\\" + s01);
-                                Instance.BeforeUpdateTree(path5);
+                                String caseName = folder.Name;
+                                String contextFile = caseDir + "\\TestContext.xml";
+                                Directory.CreateDirectory(TestContext.TestCasesDir + "\\" + caseName);
+                                Copy(caseDir, TestContext.TestCasesDir + "\\" + caseName);
+                                Instance.BeforeUpdateTree(contextFile);
                             }
                             else
                             {
@@ -617,32 +615,31 @@ namespace DRAVEVIO.Robotics.AutoTest
                                 {
                                     if (!Directory.Exists(TestContext.TestCasesDir + "//" + folder.Name + "_" + n.ToString()))
                                     {
-                                        String s01 = folder.Name + "_" + n.ToString();
-                                        String path5 = path44 + "\\TestContext.xml";
+                                        String caseName = folder.Name + "_" + n.ToString();
+                                        String contextFile = caseDir + "\\TestContext.xml";
                                         // The source XML is read before copying so the cases can
                                         // be renamed. The copied XML is then deleted and rewritten
                                         // with the new name.
-                                        TestContext t3 = DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Load(path5, SerializedFormat.Xml);
-                                        Directory.CreateDirectory(TestContext.TestCasesDir + "\\" + s01);
-                                        Copy(path44, TestContext.TestCasesDir + "\\" + s01);
-                                        File.Delete(TestContext.TestCasesDir + "\\" + s01 + "\\TestContext.xml");
-                                        List<TestCase> testcases1 = t3.TestCases;
-                                        foreach (TestCase testcase1 in testcases1)
+                                        TestContext context = DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Load(contextFile, SerializedFormat.Xml);
+                                        Directory.CreateDirectory(TestContext.TestCasesDir + "\\" + caseName);
+                                        Copy(caseDir, TestContext.TestCasesDir + "\\" + caseName);
+                                        File.Delete(TestContext.TestCasesDir + "\\" + caseName + "\\TestContext.xml");
+                                        foreach (TestCase testCase in context.TestCases)
                                         {
                                             // Only cases whose name equals the source folder name
                                             // are renamed. Other cases in the file keep their
                                             // names and folders.
-                                            if (testcase1.Name == folder.Name)
+                                            if (testCase.Name == folder.Name)
                                             {
-                                                testcase1.Folder = s01;
-                                                testcase1.Name = s01;
+                                                testCase.Folder = caseName;
+                                                testCase.Name = caseName;
                                             }
                                         }                                                                             
-                                        DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Save(t3, TestContext.TestCasesDir + "\\" + s01 + "\\TestContext.xml");
+                                        DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Save(context, TestContext.TestCasesDir + "\\" + caseName + "\\TestContext.xml");
                                         // The renamed XML in the destination folder is loaded, not
                                         // the source one, so the cases added to the context carry
                                         // the suffixed name.
-                                        Instance.BeforeUpdateTree(TestContext.TestCasesDir + "\\" + s01 + "\\TestContext.xml");
+                                        Instance.BeforeUpdateTree(TestContext.TestCasesDir + "\\" + caseName + "\\TestContext.xml");
                                         break;
                                     }
                                 }
@@ -662,16 +659,15 @@ namespace DRAVEVIO.Robotics.AutoTest
                 else
                 {
                     DirectoryInfo folder = new DirectoryInfo(folderBrowserDialog1.SelectedPath);
-                    string path44 = folderBrowserDialog1.SelectedPath;
                     try
                     {
                         if (!Directory.Exists(TestContext.TestCasesDir + "\\" + folder.Name))
                         {
-                            String s01 = folder.Name;
-                            String path5 = path44 + "\\TestContext.xml";
-                            Directory.CreateDirectory(TestContext.TestCasesDir + "\\" + s01);
-                            Copy(path44, TestContext.TestCasesDir + "\\" + s01);
-                            Instance.BeforeUpdateTree(path5);
+                            String caseName = folder.Name;
+                            String contextFile = selectedPath + "\\TestContext.xml";
+                            Directory.CreateDirectory(TestContext.TestCasesDir + "\\" + caseName);
+                            Copy(selectedPath, TestContext.TestCasesDir + "\\" + caseName);
+                            Instance.BeforeUpdateTree(contextFile);
                         }
                         else
                         {
@@ -679,23 +675,22 @@ namespace DRAVEVIO.Robotics.AutoTest
                             {
                                 if (!Directory.Exists(TestContext.TestCasesDir + "//" + folder.Name + "_" + n.ToString()))
                                 {
-                                    String s01 = folder.Name + "_" + n.ToString();
-                                    String path5 = path44 + "\\TestContext.xml";
-                                    TestContext t3 = DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Load(path5, SerializedFormat.Xml);
-                                    Directory.CreateDirectory(TestContext.TestCasesDir + "\\" + s01);
-                                    Copy(path44, TestContext.TestCasesDir + "\\" + s01);
-                                    File.Delete(TestContext.TestCasesDir + "\\" + s01 + "\\TestContext.xml");
-                                    List<TestCase> testcases1 = t3.TestCases;
-                                    foreach (TestCase testcase1 in testcases1)
+                                    String caseName = folder.Name + "_" + n.ToString();
+                                    String contextFile = selectedPath + "\\TestContext.xml";
+                                    TestContext context = DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Load(contextFile, SerializedFormat.Xml);
+                                    Directory.CreateDirectory(TestContext.TestCasesDir + "\\" + caseName);
+                                    Copy(selectedPath, TestContext.TestCasesDir + "\\" + caseName);
+                                    File.Delete(TestContext.TestCasesDir + "\\" + caseName + "\\TestContext.xml");
+                                    foreach (TestCase testCase in context.TestCases)
                                     {
-                                        if (testcase1.Name == folder.Name)
+                                        if (testCase.Name == folder.Name)
                                         {
-                                            testcase1.Folder = s01;
-                                            testcase1.Name = s01;
+                                            testCase.Folder = caseName;
+                                            testCase.Name = caseName;
                                         }
                                     }
-                                    DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Save(t3, TestContext.TestCasesDir + "\\" + s01 + "\\TestContext.xml");
-                                    Instance.BeforeUpdateTree(TestContext.TestCasesDir + "\\" + s01 + "\\TestContext.xml");
+                                    DRAVEVIO.Robotics.Process.App.XMLSerializer<TestContext>.Save(context, TestContext.TestCasesDir + "\\" + caseName + "\\TestContext.xml");
+                                    Instance.BeforeUpdateTree(TestContext.TestCasesDir + "\\" + caseName + "\\TestContext.xml");
                                     break;
                                 }
                             }
