@@ -103,7 +103,7 @@ namespace DRAVEVIO.Robotics.AutoTest
         {
             Regex rgx1 = new Regex(@"\d*\.?\d+E\-?\d+", RegexOptions.IgnoreCase);
 
-            #region sprint14新增只判断_e生成实数的使用
+            #region Exponent expansion and integer padding
             // Exponent notation is expanded to plain decimal first, so later steps only ever see
             // digits and one dot.
             if (rgx1.IsMatch(Source))
@@ -264,7 +264,7 @@ namespace DRAVEVIO.Robotics.AutoTest
             return string.Join(",", Output1);//返回
         }
 
-#region sprint14新增只判断_e生成实数的使用
+#region Exponent notation
         /// <summary>
         /// Expands each exponent number in the text through double and then decimal, so "1.5E-3"
         /// becomes "0.0015".
