@@ -58,32 +58,32 @@ namespace DRAVEVIO.Robotics.AutoTest
 
             for (int i = 0; i < Math.Min(lines0.Length, lines1.Length); i++)
             {
-                string s1 = lines0[i];
-                string s2 = lines1[i];
+                string leftLine = lines0[i];
+                string rightLine = lines1[i];
 
-                string s3 = Regex.Replace(s1, @"\s", "");
-                string s4 = Regex.Replace(s2, @"\s", "");
+                string leftCompact = Regex.Replace(leftLine, @"\s", "");
+                string rightCompact = Regex.Replace(rightLine, @"\s", "");
 
-                string ts3 = GetFormatDigit(s3);
-                string ts4 = GetFormatDigit(s4);
+                string leftFormatted = GetFormatDigit(leftCompact);
+                string rightFormatted = GetFormatDigit(rightCompact);
             }
 
             for (int i = 0; i < Math.Min(lines0.Length, lines1.Length); i++)
             {
                 index = i + 1;
-                string s1 = lines0[i];
-                string s2 = lines1[i];
+                string leftLine = lines0[i];
+                string rightLine = lines1[i];
 
                 // All whitespace is removed first, so indentation and spacing never count as a
                 // difference.
-                string s3 = Regex.Replace(s1, @"\s", "");
-                string s4 = Regex.Replace(s2, @"\s", "");
+                string leftCompact = Regex.Replace(leftLine, @"\s", "");
+                string rightCompact = Regex.Replace(rightLine, @"\s", "");
 
-                string ts3 = GetFormatDigit(s3);
-                string ts4 = GetFormatDigit(s4);
+                string leftFormatted = GetFormatDigit(leftCompact);
+                string rightFormatted = GetFormatDigit(rightCompact);
                 // The first differing line marks the whole file as different and stops the
                 // comparison.
-                if (ts3 != ts4)
+                if (leftFormatted != rightFormatted)
                 {
                     diff.IsDiff = true;
 
@@ -101,19 +101,19 @@ namespace DRAVEVIO.Robotics.AutoTest
         /// </summary>
         static public string GetFormatDigit(string Source)
         {
-            Regex rgx1 = new Regex(@"\d*\.?\d+E\-?\d+", RegexOptions.IgnoreCase);
+            Regex exponentRegex = new Regex(@"\d*\.?\d+E\-?\d+", RegexOptions.IgnoreCase);
 
             #region Exponent expansion and integer padding
             // Exponent notation is expanded to plain decimal first, so later steps only ever see
             // digits and one dot.
-            if (rgx1.IsMatch(Source))
+            if (exponentRegex.IsMatch(Source))
             {
-                foreach (Match match in rgx1.Matches(Source))
+                foreach (Match match in exponentRegex.Matches(Source))
                 {
-                    if (rgx1.IsMatch(Source))
+                    if (exponentRegex.IsMatch(Source))
                     {
                         string matchText = match.Value;
-                        Source = Source.Replace(rgx1.Match(Source).Value, Convert_e_to_Double(matchText));
+                        Source = Source.Replace(exponentRegex.Match(Source).Value, Convert_e_to_Double(matchText));
                     }
                     else
                     {
@@ -128,7 +128,7 @@ namespace DRAVEVIO.Robotics.AutoTest
             string _source = Source.Replace("[", "").Replace("]", "").Replace(";", "").Replace(":=", " ").Replace(",", " ");
             int Scale = 5;
             var OutPutStr =_source.Split(' ');
-            int OutPutN= 0;
+            int outputCount= 0;
             for (int i = 0; i < OutPutStr.Length; i++)
             {
                 var t = OutPutStr[i];
@@ -147,17 +147,17 @@ namespace DRAVEVIO.Robotics.AutoTest
                     continue;
                 }
             }
-            string Source1 = string.Join(",", OutPutStr);
+            string expanded = string.Join(",", OutPutStr);
             // Adding the tiny offset can make ToString produce exponent notation again, so it is
             // expanded a second time.
-            if (rgx1.IsMatch(Source1))
+            if (exponentRegex.IsMatch(expanded))
             {
-                foreach (Match match in rgx1.Matches(Source1))
+                foreach (Match match in exponentRegex.Matches(expanded))
                 {
-                    if (rgx1.IsMatch(Source1))
+                    if (exponentRegex.IsMatch(expanded))
                     {
                         string matchText = match.Value;
-                        Source1 = Source1.Replace(rgx1.Match(Source1).Value, Convert_e_to_Double(matchText));
+                        expanded = expanded.Replace(exponentRegex.Match(expanded).Value, Convert_e_to_Double(matchText));
                     }
                     else
                     {
@@ -167,33 +167,32 @@ namespace DRAVEVIO.Robotics.AutoTest
             }
             #endregion
 
-            string Source2 = Source1.ToString();
-            string[] Source3 = Source2.Split(',');
-            string[] Output1 = new string[Source2.Split(',').Length];
-            foreach (string item in Source3)
+            string[] tokens = expanded.Split(',');
+            string[] output = new string[expanded.Split(',').Length];
+            foreach (string item in tokens)
             {
                 int i = 0;
                 // Tokens without a dot, such as names, keywords and "0", pass through unchanged.
                 if (!item.Contains('.'))
                 {
-                    Output1[OutPutN] = item;
-                    OutPutN++;
+                    output[outputCount] = item;
+                    outputCount++;
                     continue;
                 }
                 else
                 {
                     
-                    foreach (char item2 in item)
+                    foreach (char c in item)
                     {
                         i++;
-                        if (item2.Equals('.'))
+                        if (c.Equals('.'))
                         {
                             //mod 操作返回原样
-                            Regex rgx2 = new Regex(@"\.\bmod\b");
-                            if (rgx2.IsMatch(item))
+                            Regex modRegex = new Regex(@"\.\bmod\b");
+                            if (modRegex.IsMatch(item))
                             {
-                                Output1[OutPutN] = item;
-                                OutPutN++;
+                                output[outputCount] = item;
+                                outputCount++;
                                 break;
                             }
 
@@ -202,13 +201,13 @@ namespace DRAVEVIO.Robotics.AutoTest
                             {
                                 string s1 = item.Substring(0, i);
                                 string s2 = item.Substring(i);
-                                string dd1 = s2;
-                                for (int j = 0; j < Scale - dd1.Length; j++)
+                                string originalFraction = s2;
+                                for (int j = 0; j < Scale - originalFraction.Length; j++)
                                 {
                                     s2 = s2 + "0";
                                 }
-                                Output1[OutPutN] = s1 + s2;
-                                OutPutN++;
+                                output[outputCount] = s1 + s2;
+                                outputCount++;
                             }
                             else if (item.Length - item.LastIndexOf(".") == 7)
                             {
@@ -217,9 +216,9 @@ namespace DRAVEVIO.Robotics.AutoTest
                                 int int_s2 = int.Parse(s2);
                                 int_s2 = int_s2 + 5;
                                 string out_s2 = int_s2.ToString();
-                                string ssss = out_s2.PadLeft(Scale + 1, '0').Substring(0, Scale);
-                                Output1[OutPutN] = s1 + ssss;
-                                OutPutN++;
+                                string rounded = out_s2.PadLeft(Scale + 1, '0').Substring(0, Scale);
+                                output[outputCount] = s1 + rounded;
+                                outputCount++;
                             }
                             else
                             {
@@ -232,26 +231,26 @@ namespace DRAVEVIO.Robotics.AutoTest
                                 int int_s2 = int.Parse(s2);
                                 int_s2 = int_s2 + 5;
                                 string out_s2 = int_s2.ToString();
-                                string ssss = out_s2;
+                                string rounded = out_s2;
                                 
                                 if (out_s2.Length == Scale + 1)
                                 {
                                     var b =out_s2.Substring(0, Scale);
                                     var out_c = s1 + b;
-                                    Output1[OutPutN] = out_c;
-                                    OutPutN++;
+                                    output[outputCount] = out_c;
+                                    outputCount++;
                                 }
                                 else
                                 {
                                     for (int j = 0; j < Scale + 1 - out_s2.Length; j++)
                                     {
                                        
-                                        ssss = "0" + ssss;
+                                        rounded = "0" + rounded;
                                     }
-                                    var b = ssss.Substring(0, Scale);
+                                    var b = rounded.Substring(0, Scale);
                                     var out_c = s1 + b;
-                                    Output1[OutPutN] = out_c;
-                                    OutPutN++;
+                                    output[outputCount] = out_c;
+                                    outputCount++;
                                 }
                                 
                             }
@@ -261,7 +260,7 @@ namespace DRAVEVIO.Robotics.AutoTest
                     }
                 }
             }
-            return string.Join(",", Output1);//返回
+            return string.Join(",", output);//返回
         }
 
 #region Exponent notation
@@ -271,11 +270,9 @@ namespace DRAVEVIO.Robotics.AutoTest
         /// </summary>
         static public string Convert_e_to_Double(string text)
         {
-            Regex rgx1 = new Regex(@"\d*\.?\d+E\-?\d+", RegexOptions.IgnoreCase);
-            var pattern = rgx1;
-            var message = text;
-            var output = message;
-            var matches = pattern.Matches(message);
+            Regex exponentRegex = new Regex(@"\d*\.?\d+E\-?\d+", RegexOptions.IgnoreCase);
+            var output = text;
+            var matches = exponentRegex.Matches(text);
             foreach (Match match in matches)
             {
                 var number_e = match.Groups[0].Value;
