@@ -584,10 +584,10 @@ namespace DRAVEVIO.Robotics.Process.UIControls
 
                 // Nothing to draw when the invalid region lies entirely over the step buttons,
                 // because they paint themselves.
-                if (g.ClipBounds.X >= (this.Width - (m_bShowButtons ? ((int)Metrics.SliderButtonWidth) * 2 - 1 : 0)))
+                if (g.ClipBounds.X >= (this.Width - (m_bShowButtons ? Metrics.SliderButtonWidth * 2 - 1 : 0)))
                     return;
 
-                Rectangle rect = new Rectangle(0, 0, this.Width - (m_bShowButtons ? ((int)Metrics.SliderButtonWidth) * 2 - 1 : 0), Metrics.SliderHeight - 1);
+                Rectangle rect = new Rectangle(0, 0, this.Width - (m_bShowButtons ? Metrics.SliderButtonWidth * 2 - 1 : 0), Metrics.SliderHeight - 1);
 
                 {
                     Brush Filler;
@@ -643,10 +643,10 @@ namespace DRAVEVIO.Robotics.Process.UIControls
                     //	The right part
                     nLimitPos = this.CalcPixelPos(m_innerMaxLimit) + Metrics.SliderGripperWidth;
 
-                    if (nLimitPos < this.Width - (m_bShowButtons ? ((int)Metrics.SliderButtonWidth) * 2 : 0))
+                    if (nLimitPos < this.Width - (m_bShowButtons ? Metrics.SliderButtonWidth * 2 : 0))
                     {
                         rect = new Rectangle(nLimitPos, 1,
-                            this.Width - (m_bShowButtons ? ((int)Metrics.SliderButtonWidth) * 2 - nLimitPos + 1 : 0),
+                            this.Width - (m_bShowButtons ? Metrics.SliderButtonWidth * 2 - nLimitPos + 1 : 0),
                             Metrics.SliderHeight - 2);
                         {
                             Brush Filler = new System.Drawing.Drawing2D.LinearGradientBrush(rect,
@@ -658,8 +658,8 @@ namespace DRAVEVIO.Robotics.Process.UIControls
 
                         if (m_bShowButtons == false)
                             g.DrawLine(new Pen(SystemColors.ControlDarkDark), this.Width - 
-                                (m_bShowButtons ? ((int)Metrics.SliderButtonWidth) * 2 + 1 : 0), 1,
-                                this.Width - (m_bShowButtons ? ((int)Metrics.SliderButtonWidth) * 2 - 1 : 0), Metrics.SliderHeight - 2);
+                                (m_bShowButtons ? Metrics.SliderButtonWidth * 2 + 1 : 0), 1,
+                                this.Width - (m_bShowButtons ? Metrics.SliderButtonWidth * 2 - 1 : 0), Metrics.SliderHeight - 2);
                     }
                     sLimit = this.FormatStringX(m_innerMaxLimit);
                     rect = new Rectangle(nLimitPos - 40, 0, 40, Metrics.SliderHeight - 1);
@@ -735,7 +735,7 @@ namespace DRAVEVIO.Robotics.Process.UIControls
             // usable width of 100 with limits -100..100 maps value 0 to pixel 50 and value 100 to
             // pixel 100.
             double width = this.Width - Metrics.SliderGripperWidth -
-                    (m_bShowButtons ? (((int)Metrics.SliderButtonWidth) * 2 - 1) : 0);
+                    (m_bShowButtons ? (Metrics.SliderButtonWidth * 2 - 1) : 0);
             double pos = (val - m_outerMinLimit) / span;
             pos *= width;
             // Truncates toward zero. Values outside the outer limits give pixels outside the
@@ -746,7 +746,7 @@ namespace DRAVEVIO.Robotics.Process.UIControls
         double CalcValue(int pixel)
         {
             double width = this.Width - Metrics.SliderGripperWidth -
-                (m_bShowButtons ? (((int)Metrics.SliderButtonWidth) * 2 - 1) : 0);
+                (m_bShowButtons ? (Metrics.SliderButtonWidth * 2 - 1) : 0);
             // Inverse of CalcPixelPos. Callers pass the pill's left edge, not the pointer
             // position.
             double val = m_outerMinLimit + ((double)pixel) / width * (m_outerMaxLimit - m_outerMinLimit);
@@ -774,7 +774,7 @@ namespace DRAVEVIO.Robotics.Process.UIControls
             if (m_pillPressed)
             {
                 double width = this.Width - Metrics.SliderGripperWidth
-                                - (m_bShowButtons ? ((int)Metrics.SliderButtonWidth) * 2 - 1 : 0);
+                                - (m_bShowButtons ? Metrics.SliderButtonWidth * 2 - 1 : 0);
                 if (e.X - m_pillPressOffset != m_pillPos)
                 {
                     // Subtracting the grab offset keeps the point where the pill was grabbed under
@@ -861,7 +861,7 @@ namespace DRAVEVIO.Robotics.Process.UIControls
                     {
                         // if not increase flutter speed..
                         Value += (m_bForward ? delta : -delta);
-                        m_Timer.Interval = (int)400;
+                        m_Timer.Interval = 400;
                         m_Timer.Start();
                     }
                 }
