@@ -1934,29 +1934,29 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         private Image getHasEventImg(RobotInstructionNode node, Boolean isPre)
         {
             Image img = null;
-            object obj1 = Resources.ResourceManager.GetObject("hasevent");
-            object obj2 = Resources.ResourceManager.GetObject("noevent");
+            object hasEventImage = Resources.ResourceManager.GetObject("hasevent");
+            object noEventImage = Resources.ResourceManager.GetObject("noevent");
             // A null or empty event list both show the "noevent" image.
             if (isPre)
             {
                 if (node.Pre_Events == null || node.Pre_Events.Count == 0)
                 {
-                    img = (Image)obj2;
+                    img = (Image)noEventImage;
                 }
                 else
                 {
-                    img = (Image)obj1;
+                    img = (Image)hasEventImage;
                 }
             }
             else
             {
                 if (node.Post_Events == null || node.Post_Events.Count == 0)
                 {
-                    img = (Image)obj2;
+                    img = (Image)noEventImage;
                 }
                 else
                 {
-                    img = (Image)obj1;
+                    img = (Image)hasEventImage;
                 }
             }
             return img;
