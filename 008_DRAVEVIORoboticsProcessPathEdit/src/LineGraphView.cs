@@ -173,7 +173,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                     }
 
                     if (value != -65535)
-                        view.LabelString = string.Format("{0:F2} {1}", (double)value, _yUnit);
+                        view.LabelString = string.Format("{0:F2} {1}", value, _yUnit);
                     else
                         view.LabelString = "NULL";
                 }
