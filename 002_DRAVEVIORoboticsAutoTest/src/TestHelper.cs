@@ -35,8 +35,8 @@ namespace DRAVEVIO.Robotics.AutoTest
                 // Group 1 is always "-0", so dropping the first character keeps the following
                 // delimiter.
                 s = kRegexNegativeZeroToZero.Replace(s, match => {
-                    string ss = match.ToString();
-                    return ss.Substring(1);
+                    string matchText = match.ToString();
+                    return matchText.Substring(1);
                 });
             }
             return s;
@@ -199,25 +199,25 @@ namespace DRAVEVIO.Robotics.AutoTest
                             //取小数位数小于等于5位
                             if (item.Length - item.LastIndexOf(".") < 7)
                             {
-                                string s1 = item.Substring(0, i);
-                                string s2 = item.Substring(i);
-                                string originalFraction = s2;
+                                string wholePart = item.Substring(0, i);
+                                string fraction = item.Substring(i);
+                                string originalFraction = fraction;
                                 for (int j = 0; j < Scale - originalFraction.Length; j++)
                                 {
-                                    s2 = s2 + "0";
+                                    fraction = fraction + "0";
                                 }
-                                output[outputCount] = s1 + s2;
+                                output[outputCount] = wholePart + fraction;
                                 outputCount++;
                             }
                             else if (item.Length - item.LastIndexOf(".") == 7)
                             {
-                                string s1 = item.Substring(0, i);
-                                string s2 = item.Substring(i);
-                                int int_s2 = int.Parse(s2);
-                                int_s2 = int_s2 + 5;
-                                string out_s2 = int_s2.ToString();
-                                string rounded = out_s2.PadLeft(Scale + 1, '0').Substring(0, Scale);
-                                output[outputCount] = s1 + rounded;
+                                string wholePart = item.Substring(0, i);
+                                string fraction = item.Substring(i);
+                                int fractionValue = int.Parse(fraction);
+                                fractionValue = fractionValue + 5;
+                                string fractionText = fractionValue.ToString();
+                                string rounded = fractionText.PadLeft(Scale + 1, '0').Substring(0, Scale);
+                                output[outputCount] = wholePart + rounded;
                                 outputCount++;
                             }
                             else
@@ -226,29 +226,29 @@ namespace DRAVEVIO.Robotics.AutoTest
                                 // the same way. The left-padding keeps leading zeros, so
                                 // "0.000004" becomes "0.00000".
                                 var a = item.Remove(i + Scale + 1);
-                                string s1 = a.Substring(0, i);
-                                string s2 = a.Substring(i);
-                                int int_s2 = int.Parse(s2);
-                                int_s2 = int_s2 + 5;
-                                string out_s2 = int_s2.ToString();
-                                string rounded = out_s2;
+                                string wholePart = a.Substring(0, i);
+                                string fraction = a.Substring(i);
+                                int fractionValue = int.Parse(fraction);
+                                fractionValue = fractionValue + 5;
+                                string fractionText = fractionValue.ToString();
+                                string rounded = fractionText;
                                 
-                                if (out_s2.Length == Scale + 1)
+                                if (fractionText.Length == Scale + 1)
                                 {
-                                    var b =out_s2.Substring(0, Scale);
-                                    var out_c = s1 + b;
+                                    var b =fractionText.Substring(0, Scale);
+                                    var out_c = wholePart + b;
                                     output[outputCount] = out_c;
                                     outputCount++;
                                 }
                                 else
                                 {
-                                    for (int j = 0; j < Scale + 1 - out_s2.Length; j++)
+                                    for (int j = 0; j < Scale + 1 - fractionText.Length; j++)
                                     {
                                        
                                         rounded = "0" + rounded;
                                     }
                                     var b = rounded.Substring(0, Scale);
-                                    var out_c = s1 + b;
+                                    var out_c = wholePart + b;
                                     output[outputCount] = out_c;
                                     outputCount++;
                                 }
