@@ -214,12 +214,12 @@ namespace DRAVEVIO.Robotics.AutoTest
         /// </summary>
         public TestContext Clone()
         {
-            TestContext tmp = Instance;
+            TestContext source = Instance;
             string file = System.IO.Path.GetTempFileName();
-            XMLSerializer<TestContext>.Save(tmp, file);
-            TestContext tps = XMLSerializer<TestContext>.Load(file);
+            XMLSerializer<TestContext>.Save(source, file);
+            TestContext copy = XMLSerializer<TestContext>.Load(file);
             File.Delete(file);
-            return tps;
+            return copy;
         }
 
         /// <summary>
