@@ -132,8 +132,8 @@ namespace DRAVEVIO.Robotics.AppFx
                     {
                         // Keeps only the file name after the last backslash, the same form
                         // compared with TemplateFileName.
-                        string temp = path.Substring(path.LastIndexOf('\\') + 1);
-                        this.m_CmbTemplate.Items.Add(temp);
+                        string fileName = path.Substring(path.LastIndexOf('\\') + 1);
+                        this.m_CmbTemplate.Items.Add(fileName);
                     }
                 }
             }
