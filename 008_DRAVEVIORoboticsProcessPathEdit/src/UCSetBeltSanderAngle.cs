@@ -297,10 +297,10 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         {
             _lineCount = 0;
 
-            int num = Nodes.Count;
-            _yValues = new double[num];
-            _indexes = new int[num];
-            _keyNodeFlags = new bool[num];
+            int nodeCount = Nodes.Count;
+            _yValues = new double[nodeCount];
+            _indexes = new int[nodeCount];
+            _keyNodeFlags = new bool[nodeCount];
 
             for (int i = 0; i < Nodes.Count; i++)
             {
@@ -496,18 +496,18 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             desc = string.Empty;
             if (Nodes != null && Nodes.Count > 0)
             {
-                int num = Nodes.Count;
+                int nodeCount = Nodes.Count;
 
                 pen = null;
 
-                xNames = new string[num];
-                xValues = new double[num];
-                yValues = new double[num];
+                xNames = new string[nodeCount];
+                xValues = new double[nodeCount];
+                yValues = new double[nodeCount];
                 // The graph gets the live flag array rather than a copy, so flags changed by the
                 // slider show up on the next reload.
                 keyNodeFlags = _keyNodeFlags;
 
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < nodeCount; i++)
                 {
                     xNames[i] = Nodes[i].Name;
                     xValues[i] = _indexes[i];
