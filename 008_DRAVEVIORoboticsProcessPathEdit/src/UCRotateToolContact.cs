@@ -367,7 +367,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                     // Examples: 37 nodes give 40 and "0,10,20,30,40"; 250 give 300 and
                     // "0,75,150,225,300"; 5 give 10, which is not divisible by 4, so "0,5,10".
                     float max = this.Nodes.Count;
-                    int num = 1;
+                    int power = 1;
                     while (true)
                     {
                         max /= 10;
@@ -375,9 +375,9 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                         {
                             break;
                         }
-                        num++;
+                        power++;
                     }
-                    int maxInt = (int)System.Math.Ceiling(max) * (int)System.Math.Pow(10, num);
+                    int maxInt = (int)System.Math.Ceiling(max) * (int)System.Math.Pow(10, power);
                     if (maxInt % 4 == 0)
                     {
                         xAxis = string.Format("0,{0},{1},{2},{3}", maxInt / 4, maxInt / 2, maxInt * 3 / 4, maxInt);
