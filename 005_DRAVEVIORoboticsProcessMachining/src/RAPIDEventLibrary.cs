@@ -593,24 +593,22 @@ namespace DRAVEVIO.Robotics.Process.Machining
         private static RAPIDEventLibrary GetAllLibItem(string filepath)
         {
             var readList = new List<string[]>();
-            var isSys = "";
+            var moduleName = "";
             if (filepath.ToUpper().Contains("SYSTEM"))
             {
-                isSys = "system_event_library";
+                moduleName = "system_event_library";
             }
             else
             {
-                isSys = "user_event_library";
+                moduleName = "user_event_library";
             }
-            var fileName = isSys;
-            var path = filepath;
 
-            if (!File.Exists(path))
+            if (!File.Exists(filepath))
             {
                 return null;
             }
 
-            var readLines = File.ReadAllLines(path);
+            var readLines = File.ReadAllLines(filepath);
             if (readLines.Count() == 0)
                 return null;
 
@@ -622,7 +620,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             Regex regEventStart = new Regex(@"^\s*PROC p_", RegexOptions.Compiled);
             Regex regEventEnd = new Regex(@"^\s*ENDPROC\s*$", RegexOptions.Compiled);
             Regex regDiscription = new Regex(@"^\s*!Description:", RegexOptions.Compiled);
-            Regex regModuleBegin = new Regex(@"^\s*MODULE\s+m_" + fileName + @"\s*$", RegexOptions.Compiled);
+            Regex regModuleBegin = new Regex(@"^\s*MODULE\s+m_" + moduleName + @"\s*$", RegexOptions.Compiled);
             Regex regModuleEnd = new Regex(@"^\s*ENDMODULE\s*$", RegexOptions.Compiled);
 
 
