@@ -68,11 +68,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
             // 添加外部轴
             if (this._exAxisValues == null)
             {
-                // Six external-axis slots; 9e9 is the value every constructor also uses for each
-                // slot.
-                _exAxisValues = new double[]{9e9, 9e9,
-                    9e9, 9e9, 9e9,
-                    9e9};
+                // Six external-axis slots; RobotTarget.INVALID_EXAXIS_VALUE is the value every constructor
+                // also uses for each slot.
+                _exAxisValues = new double[]{RobotTarget.INVALID_EXAXIS_VALUE, RobotTarget.INVALID_EXAXIS_VALUE,
+                    RobotTarget.INVALID_EXAXIS_VALUE, RobotTarget.INVALID_EXAXIS_VALUE, RobotTarget.INVALID_EXAXIS_VALUE,
+                    RobotTarget.INVALID_EXAXIS_VALUE};
             }
         }
         # endregion
@@ -139,9 +139,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
             UDEAttList = new List<UDEAtt>();
             UDElist = new List<UDE>();
             // 添加外部轴
-            _exAxisValues = new double[]{9e9, 9e9,
-                9e9, 9e9, 9e9,
-                9e9};
+            _exAxisValues = new double[]{RobotTarget.INVALID_EXAXIS_VALUE, RobotTarget.INVALID_EXAXIS_VALUE,
+                RobotTarget.INVALID_EXAXIS_VALUE, RobotTarget.INVALID_EXAXIS_VALUE, RobotTarget.INVALID_EXAXIS_VALUE,
+                RobotTarget.INVALID_EXAXIS_VALUE};
         }
         public TargetInfo(Matrix4 mat, bool isRCS, e_MotionType type, float feed)
         {
@@ -163,9 +163,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
             UDEAttList = new List<UDEAtt>();
             UDElist = new List<UDE>();
             // 添加外部轴
-            _exAxisValues = new double[]{9e9, 9e9,
-                9e9, 9e9, 9e9,
-                9e9};
+            _exAxisValues = new double[]{RobotTarget.INVALID_EXAXIS_VALUE, RobotTarget.INVALID_EXAXIS_VALUE,
+                RobotTarget.INVALID_EXAXIS_VALUE, RobotTarget.INVALID_EXAXIS_VALUE, RobotTarget.INVALID_EXAXIS_VALUE,
+                RobotTarget.INVALID_EXAXIS_VALUE};
         }
         #endregion
 
