@@ -207,12 +207,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             // The work-object matrix is converted only when it holds no NaN; a NaN matrix is
             // passed on unchanged.
-            var temp=matActWobj;
-            if (!temp.IsNaN)
+            if (!matActWobj.IsNaN)
             {
-                TargetInfoHelper.MatM2MM(ref temp);
+                TargetInfoHelper.MatM2MM(ref matActWobj);
             }
-            MatInWobj0 = TargetInfoHelper.Transform2World(Mat, temp);
+            MatInWobj0 = TargetInfoHelper.Transform2World(Mat, matActWobj);
         }
 
         /// <summary>
@@ -220,12 +219,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// </summary>
         public void UpdateMatInWobj0(Matrix4 matActWobj, RsMechanicalUnit[] exAxisList)
         {
-            var temp = matActWobj;
-            if (!temp.IsNaN)
+            if (!matActWobj.IsNaN)
             {
-                TargetInfoHelper.MatM2MM(ref temp);
+                TargetInfoHelper.MatM2MM(ref matActWobj);
             }
-            MatInWobj0 = TargetInfoHelper.Transform2World(Mat, temp);
+            MatInWobj0 = TargetInfoHelper.Transform2World(Mat, matActWobj);
         }
         /// <summary>
         /// 判断是否忽略不可达解的分布系数检查
