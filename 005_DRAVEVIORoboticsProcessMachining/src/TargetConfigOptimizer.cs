@@ -101,7 +101,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         }
 
         /// <summary>
-        /// Copies nested per-operation settings and config, since UpdateTargetConfigSetttings
+        /// Copies nested per-operation settings and config, since UpdateTargetConfigSettings
         /// overwrites them per angle. _robotConfigSettings and ToolData are shared as they stand.
         /// </summary>
         private void _clonePathConvertSettings(List<PathConvertSettings> settingsList)
@@ -131,7 +131,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             }
         }
 
-        private void UpdateTargetConfigSetttings(TargetConfigSetting tcSetting)
+        private void UpdateTargetConfigSettings(TargetConfigSetting tcSetting)
         {           
             foreach (PathConvertSettings pathGroupItem in _settingsList)
             {
@@ -262,7 +262,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     tcSetting.AxisSettings.AngleZ = i * STEP_ROTATION_DEGREE;
 
                     // update sample config settings and convert.
-                    UpdateTargetConfigSetttings(tcSetting);
+                    UpdateTargetConfigSettings(tcSetting);
 
                     ConfigurationResult configRet = ConvertSample();
 
@@ -293,7 +293,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     tcSetting.AxisSettings.AngleZ = (i - t_num) * STEP_ROTATION_DEGREE;
 
                     // update sample config settings and convert.
-                    UpdateTargetConfigSetttings(tcSetting);
+                    UpdateTargetConfigSettings(tcSetting);
 
                     ConfigurationResult configRet = ConvertSample();
 
