@@ -283,7 +283,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     }
                     
                     data[i] = configRet.Reachability(bJointMove);
-                    validCount[i] = (int)configRet.HasConfig;
+                    validCount[i] = configRet.HasConfig;
                 }
 
                 // negative part.          
@@ -312,7 +312,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     }
 
                     data[t_num + i] = configRet.Reachability(bJointMove);
-                    validCount[t_num + i] = (int)configRet.HasConfig;
+                    validCount[t_num + i] = configRet.HasConfig;
                 }
             }
         }
