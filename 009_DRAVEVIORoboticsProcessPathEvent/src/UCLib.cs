@@ -97,22 +97,22 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
         private void appendAllLibEvent()
         {
             var es = new List<string[]>();
-            var pathEvents1 = RAPIDEventLibrary.GetAllLibItem();
-            var pathEvents2 = ActionEventLibrary.GetAllLibItem(out ActionEventLibrary action);
+            var rapidEvents = RAPIDEventLibrary.GetAllLibItem();
+            var actionEvents = ActionEventLibrary.GetAllLibItem(out ActionEventLibrary action);
             // Either library may return null; the list is filled from whichever one is not null.
             // If both are null the view stays empty.
-            if (pathEvents1 != null && pathEvents2 != null)
+            if (rapidEvents != null && actionEvents != null)
             {
-                es.AddRange(pathEvents1);
-                es.AddRange(pathEvents2);
+                es.AddRange(rapidEvents);
+                es.AddRange(actionEvents);
             }
-            else if (pathEvents1 == null && pathEvents2 != null)
+            else if (rapidEvents == null && actionEvents != null)
             {
-                es.AddRange(pathEvents2);
+                es.AddRange(actionEvents);
             }
-            else if (pathEvents1 != null && pathEvents2 == null)
+            else if (rapidEvents != null && actionEvents == null)
             {
-                es.AddRange(pathEvents1);
+                es.AddRange(rapidEvents);
             }
             else
             {
@@ -127,12 +127,12 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
                 // Each row carries five cells: number, name, the second field, type ("RAPID",
                 // "ActionInstruction" or "NAN") and the system flag. Code elsewhere reads cells 1
                 // to 4 by index, so this order must not change.
-                var lv1 = new ListViewItem(count.ToString());
-                lv1.SubItems.Add(par[0]);
-                lv1.SubItems.Add(par[1]);
-                lv1.SubItems.Add(par[3]);
-                lv1.SubItems.Add(par[4]);
-                listView_Lib.Items.Add(lv1);
+                var item = new ListViewItem(count.ToString());
+                item.SubItems.Add(par[0]);
+                item.SubItems.Add(par[1]);
+                item.SubItems.Add(par[3]);
+                item.SubItems.Add(par[4]);
+                listView_Lib.Items.Add(item);
                 count++;
             }
         }
@@ -576,14 +576,14 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
                 return;
             }
 
-            RsActionInstruction rsActionInstru1 = null;
-            RsInstructionDescription rsInstructionDescription1 = null;
+            RsActionInstruction matchedInstruction = null;
+            RsInstructionDescription matchedDescription = null;
             foreach (var rsActionInstruction in ParseActionUC.rsActionInstructions)
             {
                 if (campareNameEqual(selectedTemplateInstance.ToString(), rsActionInstruction))
                 {
-                    rsActionInstru1 = rsActionInstruction;
-                    rsInstructionDescription1 =
+                    matchedInstruction = rsActionInstruction;
+                    matchedDescription =
                         ParseActionUC.rsInstructionDescriptions[
                             ParseActionUC.rsActionInstructions.IndexOf(rsActionInstruction)];
                     break;
@@ -591,8 +591,8 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
             }
             try
             {
-                RobotStudioRetro.WriteData2TemplateArea(propertyGrid_Template_Arguments, rsActionInstru1,
-                    rsInstructionDescription1);
+                RobotStudioRetro.WriteData2TemplateArea(propertyGrid_Template_Arguments, matchedInstruction,
+                    matchedDescription);
             }
             catch (Exception exception)
             {
@@ -619,9 +619,9 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
 
             var strTemp = new System.Text.StringBuilder(comboBoxText);
             var pos = strTemp.ToString().IndexOf(" ");
-            var name1 = strTemp.ToString().Substring(0, pos);
-            var name2 = strTemp.ToString().Substring(pos + 1, strTemp.Length - 1 - pos);
-            if (name1 == rsActionInstruction.Name && name2 == rsActionInstruction.InstructionTemplateName)
+            var instructionName = strTemp.ToString().Substring(0, pos);
+            var templateName = strTemp.ToString().Substring(pos + 1, strTemp.Length - 1 - pos);
+            if (instructionName == rsActionInstruction.Name && templateName == rsActionInstruction.InstructionTemplateName)
             {
                 return true;
             }
@@ -644,11 +644,11 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
                 ActionEventLibrary.GetEventByName(name, ref actionEvent);
                 foreach (InstructionProcessTemplate selectedItem in comboBox.Items)
                 {
-                    var rsActionInstruction2 =
+                    var templateInstruction =
                         ParseActionUC.createInstructionHelper.CreateNewActionInstructionBasedOnTemplate(selectedItem,
                             DRAVEVIO.Robotics.RobotStudio.Stations.Station.ActiveStation.ActiveTask);
                     if (actionEvent.EventInstructions[0].InstructionName.ToUpper()
-                        == rsActionInstruction2.Name.ToUpper())
+                        == templateInstruction.Name.ToUpper())
                     {
                         // Setting SelectedItem raises
                         // comboBoxProcessTemplate_SelectedIndexChanged, which fills the grid with
