@@ -524,27 +524,26 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
 
         public static string OperationNameTextUpdate(in Operation resOperation)
         {
-            var empty = string.Empty;
-            var num = 0;
+            var totalCount = 0;
             // Robot targets are counted when there are any, otherwise tool path points are
             // counted. For example, 10 targets with 3 solved gives "Op1 (3/10 targets)". When the
             // fallback to the tool path is used, the solved count is 0.
             if (resOperation.theOperationData.RobotTargets.Count > 0)
             {
-                num = resOperation.theOperationData.RobotTargets.Count;
+                totalCount = resOperation.theOperationData.RobotTargets.Count;
             }
             else
             {
-                num = resOperation.theOperationData.ToolPath.Count;
+                totalCount = resOperation.theOperationData.ToolPath.Count;
             }
 
-            var num2 = resOperation.theOperationData.RobotTargets.Count(delegate(RobotTarget t)
+            var solvedCount = resOperation.theOperationData.RobotTargets.Count(delegate(RobotTarget t)
             {
                 return t.IsSolved;
             });
             // The placeholders are out of order on purpose: {3} is the solved count and {1} is the
             // total.
-            return string.Format("{0} ({3}/{1} {2})", resOperation.Name, num, "targets", num2);
+            return string.Format("{0} ({3}/{1} {2})", resOperation.Name, totalCount, "targets", solvedCount);
         }
 
         public static List<MachProgram> ProgramsExtractFunc(in CAMConvertSetup camConvertInstance, Guid processID,
