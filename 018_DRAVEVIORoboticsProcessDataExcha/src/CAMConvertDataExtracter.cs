@@ -67,47 +67,47 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
             }
             else
             {
-                foreach (var item2 in camConvertInstance.ToolSetup.ToolMappingList)
+                foreach (var item in camConvertInstance.ToolSetup.ToolMappingList)
                 {
                     Cutter cutter = null;
                     // There is no break, so when several library cutters share the display name,
                     // the last one in the list wins.
-                    foreach (var cutter2 in CutterLib.Instance.CutterList)
+                    foreach (var libCutter in CutterLib.Instance.CutterList)
                     {
-                        if (item2.ToolData.DisplayName == cutter2.GetRsToolData().DisplayName)
+                        if (item.ToolData.DisplayName == libCutter.GetRsToolData().DisplayName)
                         {
-                            cutter = cutter2;
+                            cutter = libCutter;
                         }
                     }
                     if (cutter == null)
                     {
                         continue;
                     }
-                    var machCutter2 = new MachCutter();
-                    machCutter2.ClassLevel = (GuidPostioner)5;
-                    machCutter2.ID = GuidManager.GuidGenerator(machCutter2);
-                    machCutter2.Type = (CutterTypes)5;
+                    var machCutter = new MachCutter();
+                    machCutter.ClassLevel = (GuidPostioner)5;
+                    machCutter.ID = GuidManager.GuidGenerator(machCutter);
+                    machCutter.Type = (CutterTypes)5;
                     // Only this branch adds the "T" prefix. Tag 3 with tool data "tool1" gives
                     // "T3_tool1" here but "3_tool1" in the empty-library branch.
-                    machCutter2.DisplayName = "T" + item2.ToolTag + "_" + item2.ToolDataName;
-                    machCutter2.ProperName = item2.ToolData.DisplayName;
-                    machCutter2.Description = null;
-                    machCutter2.RsTaskData = null;
-                    machCutter2.Data.GeometryData.ContactHValue = null;
-                    machCutter2.Data.GeometryData.HolderDiameter = null;
-                    machCutter2.Data.GeometryData.HolderLength = null;
-                    machCutter2.Data.GeometryData.TipDiameter = cutter.Radius * 2.0;
-                    machCutter2.Data.GeometryData.Tiplength = cutter.Length;
-                    machCutter2.Data.GeometryData.BallTip = cutter.BallTip;
-                    machCutter2.Data.LoadData = CutterLoadDataExtractFunc(item2.ToolData);
-                    machCutter2.Data.Rstool = item2.ToolData;
-                    machCutter2.Data.TCPFrame.RS_Edtion = item2.ToolData.Frame;
-                    machCutter2.Data.TCPFrame.Translation *= 1000.0;
-                    machCutter2.Data.TCPFrameinWorld.RS_Edtion = item2.ToolData.Frame.GlobalMatrix;
-                    machCutter2.Data.TCPFrameinWorld.Translation *= 1000.0;
-                    machCutter2.Data.RobotHold = item2.ToolData.RobotHold;
-                    machCutter2.CoordAttachment = FindCoordAttachmentbyRS(item2.ToolData);
-                    list.Add(machCutter2);
+                    machCutter.DisplayName = "T" + item.ToolTag + "_" + item.ToolDataName;
+                    machCutter.ProperName = item.ToolData.DisplayName;
+                    machCutter.Description = null;
+                    machCutter.RsTaskData = null;
+                    machCutter.Data.GeometryData.ContactHValue = null;
+                    machCutter.Data.GeometryData.HolderDiameter = null;
+                    machCutter.Data.GeometryData.HolderLength = null;
+                    machCutter.Data.GeometryData.TipDiameter = cutter.Radius * 2.0;
+                    machCutter.Data.GeometryData.Tiplength = cutter.Length;
+                    machCutter.Data.GeometryData.BallTip = cutter.BallTip;
+                    machCutter.Data.LoadData = CutterLoadDataExtractFunc(item.ToolData);
+                    machCutter.Data.Rstool = item.ToolData;
+                    machCutter.Data.TCPFrame.RS_Edtion = item.ToolData.Frame;
+                    machCutter.Data.TCPFrame.Translation *= 1000.0;
+                    machCutter.Data.TCPFrameinWorld.RS_Edtion = item.ToolData.Frame.GlobalMatrix;
+                    machCutter.Data.TCPFrameinWorld.Translation *= 1000.0;
+                    machCutter.Data.RobotHold = item.ToolData.RobotHold;
+                    machCutter.CoordAttachment = FindCoordAttachmentbyRS(item.ToolData);
+                    list.Add(machCutter);
                 }
             }
             return list;
@@ -399,30 +399,30 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
                 machOperation.Setting = OperationSettingExtractFunc(item, machOperation.ID);
                 // Cutters are matched by the RobotStudio tool's UniqueId. The last match wins, and
                 // with no match MachiningCutterID keeps its default.
-                foreach (var item2 in cutterCollection)
+                foreach (var cutter in cutterCollection)
                 {
-                    if (item2.Data.Rstool.UniqueId == item.Property.RobotConfig.Robotconfig.BaseTooling.UniqueId)
+                    if (cutter.Data.Rstool.UniqueId == item.Property.RobotConfig.Robotconfig.BaseTooling.UniqueId)
                     {
-                        machOperation.Data.MachiningCutterID = item2.ID;
+                        machOperation.Data.MachiningCutterID = cutter.ID;
                     }
                 }
 
                 // The operation's own work object takes precedence. Only when it is null does the
                 // match fall back to the work object in the program group's robot config. If
                 // nothing matches, the ID keeps its default.
-                foreach (var item3 in WobjCollection)
+                foreach (var wobj in WobjCollection)
                 {
                     if (item.theOperationData.WorkObject != null)
                     {
-                        if (item3.Data.RSWorkObjData.UniqueId == item.theOperationData.WorkObject.UniqueId)
+                        if (wobj.Data.RSWorkObjData.UniqueId == item.theOperationData.WorkObject.UniqueId)
                         {
-                            machOperation.Data.MachiningWobjID = item3.ID;
+                            machOperation.Data.MachiningWobjID = wobj.ID;
                         }
                     }
-                    else if (item3.Data.RSWorkObjData.UniqueId ==
+                    else if (wobj.Data.RSWorkObjData.UniqueId ==
                              item.Property.RobotConfig.Robotconfig.WorkObject.UniqueId)
                     {
-                        machOperation.Data.MachiningWobjID = item3.ID;
+                        machOperation.Data.MachiningWobjID = wobj.ID;
                     }
                 }
 
