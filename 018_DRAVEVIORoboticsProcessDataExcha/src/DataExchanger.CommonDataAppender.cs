@@ -16,10 +16,10 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
             // Only translation and rotation are carried over, so any scale or shear in the source
             // is lost; isMPP has no effect here. The rotation is read from the quaternion, which is
             // what a saved matrix keeps (its Euler angles are not saved).
-            Matrix4 temp4 = Matrix4.Identity;
-            temp4.Translation = resData.Translation;
-            temp4.Quaternion = new Quaternion(resData.Quaternion.q1, resData.Quaternion.q2, resData.Quaternion.q3, resData.Quaternion.q4);
-            targetData = temp4;
+            Matrix4 matrix = Matrix4.Identity;
+            matrix.Translation = resData.Translation;
+            matrix.Quaternion = new Quaternion(resData.Quaternion.q1, resData.Quaternion.q2, resData.Quaternion.q3, resData.Quaternion.q4);
+            targetData = matrix;
         }
         /// <summary>
         /// Copies the three components one by one into the caller's vector.
@@ -38,56 +38,56 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
             }
             // The existing target is cloned so fields not exchanged survive and the original
             // object is left as it was.
-            Machining.RobotTarget temp3 = targetData.Clone();
-            temp3.Collision = resData.Collision;
-            temp3.Config = resData.Config;
-            temp3.ExAxisValues = resData.ExAxisValues;
-            temp3.Joints = resData.Joints;
-            temp3.JointTarget = resData.JointTarget;
-            temp3.SimJoints = resData.SimJoints;
+            Machining.RobotTarget target = targetData.Clone();
+            target.Collision = resData.Collision;
+            target.Config = resData.Config;
+            target.ExAxisValues = resData.ExAxisValues;
+            target.Joints = resData.Joints;
+            target.JointTarget = resData.JointTarget;
+            target.SimJoints = resData.SimJoints;
             // Value assumes TargetInfoIndex is set; a null index throws.
-            temp3.TargetInfoIndex = resData.TargetInfoIndex.Value;
-            temp3.TargetName = resData.TargetName;
-            SMatrix4toMatrixAppendFunc(ref temp3.Mat, resData.Mat, isMPP);
-            SMatrix4toMatrixAppendFunc(ref temp3.MatInActiveWobj, resData.MatInActiveWobj, isMPP);
-            SMatrix4toMatrixAppendFunc(ref temp3.MatInWobj0, resData.MatInWobj0, isMPP);
-            SMatrix4toMatrixAppendFunc(ref temp3.TrackFrame, resData.TrackFrame, isMPP);
-            SVector3toVector3AppendFunc(ref temp3.TranslationForTrack, resData.TranslationForTrack);
+            target.TargetInfoIndex = resData.TargetInfoIndex.Value;
+            target.TargetName = resData.TargetName;
+            SMatrix4toMatrixAppendFunc(ref target.Mat, resData.Mat, isMPP);
+            SMatrix4toMatrixAppendFunc(ref target.MatInActiveWobj, resData.MatInActiveWobj, isMPP);
+            SMatrix4toMatrixAppendFunc(ref target.MatInWobj0, resData.MatInWobj0, isMPP);
+            SMatrix4toMatrixAppendFunc(ref target.TrackFrame, resData.TrackFrame, isMPP);
+            SVector3toVector3AppendFunc(ref target.TranslationForTrack, resData.TranslationForTrack);
             switch (resData.ErrorType)
             {
                 case MotionErrorType.AtMechanicalLimit:
-                    temp3.ErrorType = Motion.MotionErrorType.AtMechanicalLimit;
+                    target.ErrorType = Motion.MotionErrorType.AtMechanicalLimit;
                     break;
                 case MotionErrorType.ConfigurationError:
-                    temp3.ErrorType = Motion.MotionErrorType.ConfigurationError;
+                    target.ErrorType = Motion.MotionErrorType.ConfigurationError;
                     break;
                 case MotionErrorType.NearCollLevel105:
-                    temp3.ErrorType = Motion.MotionErrorType.NearCollLevel105;
+                    target.ErrorType = Motion.MotionErrorType.NearCollLevel105;
                     break;
                 case MotionErrorType.NearCollLevel85:
-                    temp3.ErrorType = Motion.MotionErrorType.NearCollLevel85;
+                    target.ErrorType = Motion.MotionErrorType.NearCollLevel85;
                     break;
                 case MotionErrorType.NearCollLevel91:
-                    temp3.ErrorType = Motion.MotionErrorType.NearCollLevel91;
+                    target.ErrorType = Motion.MotionErrorType.NearCollLevel91;
                     break;
                 case MotionErrorType.OK:
-                    temp3.ErrorType = Motion.MotionErrorType.OK;
+                    target.ErrorType = Motion.MotionErrorType.OK;
                     break;
                 case MotionErrorType.Red:
-                    temp3.ErrorType = Motion.MotionErrorType.Red;
+                    target.ErrorType = Motion.MotionErrorType.Red;
                     break;
                 case MotionErrorType.Unknown:
-                    temp3.ErrorType = Motion.MotionErrorType.Unknow;
+                    target.ErrorType = Motion.MotionErrorType.Unknow;
                     break;
                 case MotionErrorType.Unreachable:
-                    temp3.ErrorType = Motion.MotionErrorType.Unreachable;
+                    target.ErrorType = Motion.MotionErrorType.Unreachable;
                     break;
                 default:
                     // Error kinds not listed fall back to OtherError.
-                    temp3.ErrorType = Motion.MotionErrorType.OtherError;
+                    target.ErrorType = Motion.MotionErrorType.OtherError;
                     break;
             }
-            return temp3;
+            return target;
         }
     }
 }
