@@ -80,23 +80,23 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
                                         theSingleOperationData.NeedRecalculate = resOperationList[n].Data.NeedRecalculate;
                                         theSingleOperation.Recalculate = resOperationList[n].Data.NeedRecalculate;
                                         // Path nodes of the operation and of its data are paired
-                                        // by index i4, so the data RobotPath must be at least as
+                                        // by index nodeIndex, so the data RobotPath must be at least as
                                         // long as the operation's path.
-                                        for (int i4 = 0; i4 < localRobotPathNodeCount; i4++)
+                                        for (int nodeIndex = 0; nodeIndex < localRobotPathNodeCount; nodeIndex++)
                                         {
-                                            Machining.RobotInstructionNode localRobotPathNode = theSingleOperation.theOperationData.RobotPath[i4];
-                                            Machining.RobotInstructionNode syncSingleRobotPathNode = theSingleOperationData.RobotPath[i4];
+                                            Machining.RobotInstructionNode localRobotPathNode = theSingleOperation.theOperationData.RobotPath[nodeIndex];
+                                            Machining.RobotInstructionNode syncSingleRobotPathNode = theSingleOperationData.RobotPath[nodeIndex];
                                             List<MachInstNodeWrapper> syncMachWrapperList = resOperationList[n].Data.PathNodeWrapper;
                                             int count = syncMachWrapperList.Count;
-                                            for (int i5 = 0; i5 < count; i5++)
+                                            for (int wrapperIndex = 0; wrapperIndex < count; wrapperIndex++)
                                             {
                                                 // Wrappers are matched by the local node's UniqueId.
                                                 // Each match updates both the node and its data
                                                 // copy, so the two stay in step; duplicate IDs apply
                                                 // more than once and are counted more than once.
-                                                if (syncMachWrapperList[i5].ID == localRobotPathNode.UniqueId)
+                                                if (syncMachWrapperList[wrapperIndex].ID == localRobotPathNode.UniqueId)
                                                 {
-                                                    MachInstNodeWrapper syncMachInstNodeWrapper = syncMachWrapperList[i5];
+                                                    MachInstNodeWrapper syncMachInstNodeWrapper = syncMachWrapperList[wrapperIndex];
                                                     RobotInstructionNodeAppendFunc(ref localRobotPathNode, in syncMachInstNodeWrapper);
                                                     RobotInstructionNodeAppendFunc(ref syncSingleRobotPathNode, in syncMachInstNodeWrapper);
                                                     validCount.ValidInstructionNodeCount++;
