@@ -841,14 +841,14 @@ namespace DRAVEVIO.Robotics.Process.Machining
             // has loaded it.
             int nHeadLine = settings.exportRuleLibraryAtts._FileHead_Num + settings.exportRuleLibraryAtts._ProHead_Num + settings.exportRuleLibraryAtts._ProCodeHead_Num;
             int nTailLine = settings.exportRuleLibraryAtts._FileEnd_Num + settings.exportRuleLibraryAtts._ProEnd_Num + settings.exportRuleLibraryAtts._ProCodeEnd_Num;
-            int num = nHeadLine + nTailLine;
+            int templateLineCount = nHeadLine + nTailLine;
 
             if (settings.exportUserDefinedAtts.MaxType == (int)enumMaxType.MAXLINE)
             {
                 int maxLineCount = settings.exportUserDefinedAtts.Max;
                 // Line budget for a sub-module body: the maximum file lines less the template head
                 // and tail lines. For example 2000 - 30 = 1970.
-                return maxLineCount - num;
+                return maxLineCount - templateLineCount;
             }
             else
             {
@@ -880,7 +880,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 // bytes gives 1024*1000/51200 = 20 lines per KB. Max KB times this rate, less the
                 // head and tail lines, gives the line budget.
                 double bodyLineSize = (1024 * strlist.Count) / st;
-                int maxCount = (int)(settings.exportUserDefinedAtts.Max * bodyLineSize - num);
+                int maxCount = (int)(settings.exportUserDefinedAtts.Max * bodyLineSize - templateLineCount);
 
                 return maxCount;                
             }
