@@ -450,26 +450,26 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
                     listView_Lib.Items.Remove(selectItem);
                     RAPIDEventLibrary.DeleteOneEventInUserLib(name);
                     // Rows are renumbered after each removal so that the "No." cells stay 1..n.
-                    for (var num = 0; num < listView_Lib.Items.Count; num++)
+                    for (var row = 0; row < listView_Lib.Items.Count; row++)
                     {
-                        listView_Lib.Items[num].SubItems[0].Text = (num + 1).ToString();
+                        listView_Lib.Items[row].SubItems[0].Text = (row + 1).ToString();
                     }
                 }
                 else if (selectItem.SubItems[3].Text == "ActionInstruction")
                 {
                     listView_Lib.Items.Remove(selectItem);
                     ActionEventLibrary.DeleteEventInUserLib(name);
-                    for (var num = 0; num < listView_Lib.Items.Count; num++)
+                    for (var row = 0; row < listView_Lib.Items.Count; row++)
                     {
-                        listView_Lib.Items[num].SubItems[0].Text = (num + 1).ToString();
+                        listView_Lib.Items[row].SubItems[0].Text = (row + 1).ToString();
                     }
                 }
                 else
                 {
                     listView_Lib.Items.Remove(selectItem);
-                    for (var num = 0; num < listView_Lib.Items.Count; num++)
+                    for (var row = 0; row < listView_Lib.Items.Count; row++)
                     {
-                        listView_Lib.Items[num].SubItems[0].Text = (num + 1).ToString();
+                        listView_Lib.Items[row].SubItems[0].Text = (row + 1).ToString();
                     }
                 }
             }
