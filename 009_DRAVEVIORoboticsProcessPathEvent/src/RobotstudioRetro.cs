@@ -214,12 +214,12 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
             {
                 return 0;
             }
-            int num = Array.IndexOf<string>(arr, "Disabled");
-            if (num == -1)
+            int disabledIndex = Array.IndexOf<string>(arr, "Disabled");
+            if (disabledIndex == -1)
             {
                 return 0;
             }
-            return num;
+            return disabledIndex;
         }
 
         private static bool ArgumentReadOnlyInPropertyGrid(string instructionArgumentName, RsInstructionParameter instructionParameter)
