@@ -331,9 +331,9 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
 
             // Every other row is deselected so that SelectedItems[0] is the new row. Apply,
             // validation and the change check all depend on that index.
-            foreach (ListViewItem item1 in listView_Lib.Items)
+            foreach (ListViewItem item in listView_Lib.Items)
             {
-                item1.Selected = false;
+                item.Selected = false;
             }
 
             var itemIndex = listView_Lib.Items.IndexOf(ls);
@@ -1056,10 +1056,10 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
             var arrayList = new List<bool>();
             foreach (var evteInstruction in pathEvent.EventInstructions)
             {
-                foreach (var evteArgument2 in evteInstruction.Arguments)
+                foreach (var evteArgument in evteInstruction.Arguments)
                 {
                     var rsInstrucArgument =
-                        EventConverter.ConvertEventInstructionArgument2RsInstructionArgument(evteArgument2);
+                        EventConverter.ConvertEventInstructionArgument2RsInstructionArgument(evteArgument);
                     var containerValue = dataSourcePrope.GetValue(rsInstrucArgument.Name) as string;
                     if (rsInstrucArgument.Value == "")
                     {
