@@ -87,9 +87,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 exportBaseAtts.AxisNameList.Add(item);
             }
             exportBaseAtts.AxisIndexList = new List<int>();
-            foreach (int item1 in settings.AxisIndexList)
+            foreach (int axisIndex in settings.AxisIndexList)
             {
-                exportBaseAtts.AxisIndexList.Add(item1);
+                exportBaseAtts.AxisIndexList.Add(axisIndex);
             }
             exportBaseAtts.RobotName = settings.RobotName;
             exportBaseAtts.strLineSpace = settings.strLineSpace;
