@@ -407,10 +407,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 foreach (var item in filehead._instructions)
                 {
                     string strSentence = item._Instruction;
-                    foreach (var item1 in item._paras)
+                    foreach (var para in item._paras)
                     {
                         // Each template placeholder must be a key of the map or the lookup throws.
-                        strSentence = strSentence.Replace(item1._paraStr, dicKeyWords[item1._paraStr]);
+                        strSentence = strSentence.Replace(para._paraStr, dicKeyWords[para._paraStr]);
                     }
                     sw.WriteLine(strSentence);
                     iNum++;
