@@ -221,21 +221,21 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 		/// <returns></returns>
 		public bool JumpWithCheck(double[] robotjoints, double[] exterjoints)
 		{
-			bool flag;
+			bool collides;
 			// With an empty group the mechanisms are not moved at all.
 			if (this._cs.FirstGroup.Count > 0 && this._cs.SecondGroup.Count > 0)
 			{
 				this.JumpTo(robotjoints, exterjoints);
 
 				// Check for a finished collision detection
-				flag = this.Check();
+				collides = this.Check();
 			}
 			else
 			{
-				flag = false;
+				collides = false;
 			}
 
-			return flag;
+			return collides;
 		}
 
 		/// <summary>
@@ -246,21 +246,21 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 		/// <returns></returns>
 		public bool Check(double[] robotjoints, double[] exterjoints)
 		{
-			bool flag;
+			bool collides;
 			if (this._cs.FirstGroup.Count > 0 && this._cs.SecondGroup.Count > 0)
 			{
 				// Same as JumpWithCheck but without redrawing the graphics.
 				this.JumpToWithNoPreview(robotjoints, exterjoints);
 
 				// Check for a finished collision detection
-				flag = this.Check();
+				collides = this.Check();
 			}
 			else
 			{
-				flag = false;
+				collides = false;
 			}
 
-			return flag;
+			return collides;
 		}
 
 		/// <summary>
