@@ -17,15 +17,15 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger{
             {
                 return;
             }
-            foreach (var temp in resProcess)
+            foreach (var robot in resProcess)
             {
                 foreach (var item in Station.ActiveStation.Irc5Controllers)
                 {
-                    foreach (RsTask item1 in ((RsIrc5Controller)item).Tasks)
+                    foreach (RsTask task in ((RsIrc5Controller)item).Tasks)
                     {
-                        if(item1.Mechanism.DisplayName == temp.DisplayName && item1.Mechanism.ModelName == temp.ProperName)
+                        if(task.Mechanism.DisplayName == robot.DisplayName && task.Mechanism.ModelName == robot.ProperName)
                         {
-                            item1.Mechanism.SetJointValues(temp.InitialJoints, true);
+                            task.Mechanism.SetJointValues(robot.InitialJoints, true);
                         }
 
                     }
