@@ -56,13 +56,13 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
             List<RobotData> resData = new List<RobotData>();
             foreach (var item in Station.ActiveStation.Irc5Controllers)
             {
-                foreach (RsTask item2 in ((RsIrc5Controller)item).Tasks)
+                foreach (RsTask task in ((RsIrc5Controller)item).Tasks)
                 {
                     RobotData robotData = new RobotData
                     {
-                        InitialJoints = item2.Mechanism.GetJointValues(),
-                        DisplayName = item2.Mechanism.DisplayName,
-                        ProperName = item2.Mechanism.ModelName
+                        InitialJoints = task.Mechanism.GetJointValues(),
+                        DisplayName = task.Mechanism.DisplayName,
+                        ProperName = task.Mechanism.ModelName
                     };
                     // The ID is generated before the duplicate pass, so a removed duplicate's ID
                     // is simply dropped.
