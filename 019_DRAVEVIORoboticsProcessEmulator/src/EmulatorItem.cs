@@ -110,9 +110,9 @@ namespace DRAVEVIO.Robotics.Process.Emulator
             var output = new List<Part>();
             foreach (var item in Station.ActiveStation.GraphicComponents)
             {
-                List<Part> output1 = new List<Part>();
-                FindAllParts_(item, output1);
-                output.AddRange(output1);
+                List<Part> componentParts = new List<Part>();
+                FindAllParts_(item, componentParts);
+                output.AddRange(componentParts);
             }
 
             if (visibleFilte)
