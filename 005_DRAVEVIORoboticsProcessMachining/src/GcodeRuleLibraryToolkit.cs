@@ -230,7 +230,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
         private static bool checkKey(CCArrayList<StructKeyword> line, GcodeRule rule)
         {
-            bool flag = false;
+            bool found = false;
             // With an empty _keyWord the key stays a space, which matches only a keyword whose key
             // is a space.
             char key = ' ';
@@ -242,18 +242,18 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 if (searchKeyword(line, key, rule._keynumber) != -1)
                 {
-                    flag = true;
+                    found = true;
                 }
             }
             else
             {
                 if (searchKeyword(line, key) != -1)
                 {
-                    flag = true;
+                    found = true;
                 }
             }
 
-            return flag;
+            return found;
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// </summary>
         static bool checkAtts(CCArrayList<StructKeyword> line, GcodeRule rule)
         {
-            bool flag = false;
+            bool found = false;
             foreach (GcodeAtt att in rule._atts)
             {
                 string sKey = att._keyWord;
@@ -270,12 +270,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     char key = sKey[0];
                     if (searchKeyword(line, key) != -1)
                     {
-                        flag = true;
+                        found = true;
                         break;
                     }
                 }
             }
-            return flag;
+            return found;
         }
 
 
