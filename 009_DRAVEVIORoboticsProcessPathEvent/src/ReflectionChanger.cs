@@ -14,17 +14,17 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
         {
             BindingFlags bindflags = BindingFlags.Instance | BindingFlags.Static| BindingFlags.Public
                 | BindingFlags.NonPublic;
-            var flag = false;
+            var found = false;
             var allFields = GetAllField(type, instance);
             foreach(var allField in allFields)
             {
                 if(allField.Name == fieldName)
                 {
-                    flag = true;
+                    found = true;
                     break;
                 }
             }
-            if(flag)
+            if(found)
                 return type.GetField(fieldName, bindflags).GetValue(instance);
             else
                 return null;
@@ -36,17 +36,17 @@ namespace DRAVEVIO.Robotics.Process.PathEvent
         /// </summary>
         internal static void ChangeInstanceField(Type type, object instance, string fieldName, Object value)
         {
-            var flag = false;
+            var found = false;
             var allFields = GetAllField(type, instance);
             foreach (var allField in allFields)
             {
                 if (allField.Name == fieldName)
                 {
-                    flag = true;
+                    found = true;
                     break;
                 }
             }
-            if (flag)
+            if (found)
                 type
                 .GetField(fieldName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.GetField | BindingFlags.ExactBinding)
                 .SetValue(instance, value);
