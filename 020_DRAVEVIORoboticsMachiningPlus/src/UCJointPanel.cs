@@ -259,31 +259,31 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             target = _jointsPrecent[i];
             // Percent values map onto the table height as drawJointCurve draws them: 1.0 is half
             // a cell below the top edge and 0.0 is the bottom edge.
-            float ms = getTableHeight();
-            var list = new List<double>
+            float tableHeight = getTableHeight();
+            var jointPercents = new List<double>
             {
                 target.J1Pre, target.J2Pre, target.J3Pre, target.J4Pre, target.J5Pre, target.J6Pre
             };
 
             // Picks the visible joint whose curve is closest to the click, and only one within 5
             // pixels. The 10000 start value is larger than any real distance.
-            var num = 10000.0;
+            var bestDistance = 10000.0;
             var index = -1;
-            for (var j = 0; j < list.Count; j++)
+            for (var j = 0; j < jointPercents.Count; j++)
             {
-                var num2 = Math.Abs(p.Y - _topSpace - ((ms - CellHeight / 2f) * (float)(1.0 - list[j]) + CellHeight / 2f));
-                if (num2 < num && num2 < 5.0 && _drawList[j])
+                var distance = Math.Abs(p.Y - _topSpace - ((tableHeight - CellHeight / 2f) * (float)(1.0 - jointPercents[j]) + CellHeight / 2f));
+                if (distance < bestDistance && distance < 5.0 && _drawList[j])
                 {
                     index = j;
-                    num = Math.Abs(num2);
+                    bestDistance = Math.Abs(distance);
                 }
             }
 
             if (index > -1)
             {
-                var num3 = ms * (float)(1.0 - list[index]);
-                onCurve = new PointF((i + _ucMinX - _minX) * cellWidth + cellWidth / 2f, num3);
-                // JIndex is 1-based (joint 1 to 6), which matches GetJPre and GetJValue. The list
+                var curveY = tableHeight * (float)(1.0 - jointPercents[index]);
+                onCurve = new PointF((i + _ucMinX - _minX) * cellWidth + cellWidth / 2f, curveY);
+                // JIndex is 1-based (joint 1 to 6), which matches GetJPre and GetJValue. The jointPercents
                 // index is 0-based.
                 JIndex = index + 1;
                 return true;
@@ -355,23 +355,23 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             }
 
             var cellWidth = CellWidth;
-            float num = getTableHeight();
+            float tableHeight = getTableHeight();
             // This compares a pixel X with a column index. Mainly it decides when the tooltip is
             // moved to the point column under the cursor.
-            var num2 = (int)_pressedJPoint.X;
-            var num3 = (int)((location.X - _leftSpace) / cellWidth + _minX - _ucMinX);
-            if (num3 < 0 || num3 >= _jointsPrecent.Count)
+            var pressedX = (int)_pressedJPoint.X;
+            var column = (int)((location.X - _leftSpace) / cellWidth + _minX - _ucMinX);
+            if (column < 0 || column >= _jointsPrecent.Count)
             {
                 return;
             }
 
             // While a point is selected, the tooltip follows the mouse along the same joint, one
             // point column at a time.
-            if (num3 != num2)
+            if (column != pressedX)
             {
-                _pressedJInfo = _jointsPrecent[num3];
-                var value = num * (float)(1.0 - _pressedJInfo.GetJPre(_pressedJIndex)) + CellHeight / 2f;
-                _pressedJPoint = new PointF((num3 + _ucMinX - _minX) * cellWidth, value);
+                _pressedJInfo = _jointsPrecent[column];
+                var value = tableHeight * (float)(1.0 - _pressedJInfo.GetJPre(_pressedJIndex)) + CellHeight / 2f;
+                _pressedJPoint = new PointF((column + _ucMinX - _minX) * cellWidth, value);
                 rePaintInfo(_pressedJInfo, _pressedJIndex, _pressedJPoint);
                 Invalidate();
             }
@@ -416,77 +416,77 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         [SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
         private void rePaintPanel(Graphics g)
         {
-            var num = CellWidth;
-            var num2 = CellHeight;
+            var cellWidth = CellWidth;
+            var cellHeight = CellHeight;
             var pen = new Pen(Color.Black);
             var font = new Font("Arial", 10f);
             var brush = new SolidBrush(Color.Black);
-            var brush2 = new SolidBrush(Color.Red);
+            var redBrush = new SolidBrush(Color.Red);
             var stringFormat = new StringFormat();
             g.DrawLine(pen, _leftSpace, _topSpace, _leftSpace, Height - _bottomSpace);
             g.DrawLine(pen, _leftSpace, Height - _bottomSpace, Width - _rightSpace, Height - _bottomSpace);
             g.DrawLine(pen, Width - _rightSpace, _topSpace, Width - _rightSpace, Height - _bottomSpace);
             // Tick spacing for the X axis. If cells are narrower than 10 px, ticks are thinned.
             // For example, a 4 px cell gives every (10/4)+1 = 3rd column.
-            var num3 = 1;
-            if (num < 10f)
+            var xTickStep = 1;
+            if (cellWidth < 10f)
             {
-                num3 = (int)(10f / num) + 1;
+                xTickStep = (int)(10f / cellWidth) + 1;
             }
 
-            var num4 = 1;
-            if (num2 < 10f)
+            var yTickStep = 1;
+            if (cellHeight < 10f)
             {
-                num4 = (int)(10f / num2) + 1;
+                yTickStep = (int)(10f / cellHeight) + 1;
             }
 
-            var num5 = getPointLocationInBMP(_minX, _minY / _stepY).X + _leftSpace;
-            var num6 = getPointLocationInBMP(_minX, _minY / _stepY).Y + _topSpace;
+            var originX = getPointLocationInBMP(_minX, _minY / _stepY).X + _leftSpace;
+            var originY = getPointLocationInBMP(_minX, _minY / _stepY).Y + _topSpace;
             stringFormat.LineAlignment = StringAlignment.Near;
             stringFormat.Alignment = StringAlignment.Center;
             int index;
-            for (index = _minX; index < _maxX; index += num3)
+            for (index = _minX; index < _maxX; index += xTickStep)
             {
-                var num7 = num5 + (index - _minX) * num;
-                var num8 = Height - _bottomSpace;
-                g.DrawLine(pen, num7, num8, num7, num8 + 5f);
+                var tickX = originX + (index - _minX) * cellWidth;
+                var tickY = Height - _bottomSpace;
+                g.DrawLine(pen, tickX, tickY, tickX, tickY + 5f);
                 // Labels every tenth tick, plus the first one. A label is skipped when it would
                 // fall within half a label gap of the max label, which is drawn separately below.
-                if (((index - _minX) % (num3 * 10) == 0 && _maxX - index >= num3 * 10 / 2) || index == _minX)
+                if (((index - _minX) % (xTickStep * 10) == 0 && _maxX - index >= xTickStep * 10 / 2) || index == _minX)
                 {
-                    var text = index.ToString();
-                    g.DrawString(text, font, brush, num7, Height - _bottomSpace * 3 / 4, stringFormat);
+                    var label = index.ToString();
+                    g.DrawString(label, font, brush, tickX, Height - _bottomSpace * 3 / 4, stringFormat);
                 }
             }
 
             // The last X tick and the max label are always drawn, whatever the thinning step is.
-            g.DrawLine(pen, num5 + (_maxX - _minX) * num, Height - _bottomSpace, num5 + (_maxX - _minX) * num,
+            g.DrawLine(pen, originX + (_maxX - _minX) * cellWidth, Height - _bottomSpace, originX + (_maxX - _minX) * cellWidth,
                 Height - _bottomSpace + 5);
-            g.DrawString(_maxX.ToString(), font, brush, num5 + (_maxX - _minX) * num, Height - _bottomSpace * 3 / 4,
+            g.DrawString(_maxX.ToString(), font, brush, originX + (_maxX - _minX) * cellWidth, Height - _bottomSpace * 3 / 4,
                 stringFormat);
             stringFormat.LineAlignment = StringAlignment.Center;
             stringFormat.Alignment = StringAlignment.Far;
-            for (index = _minY / _stepY; index < _maxY / _stepY; index += num4)
+            for (index = _minY / _stepY; index < _maxY / _stepY; index += yTickStep)
             {
-                float num7 = _leftSpace;
-                var num8 = num6 - (index - _minY / _stepY) * num2;
-                g.DrawLine(pen, num7 - 5f, num8, num7, num8);
+                float tickX = _leftSpace;
+                var tickY = originY - (index - _minY / _stepY) * cellHeight;
+                g.DrawLine(pen, tickX - 5f, tickY, tickX, tickY);
                 // Y labels come every sixth thinned tick. Labels near the top are skipped, because
                 // the max percent label is drawn separately after the loop.
-                if (((index - _minY / _stepY) % (num4 * 6) == 0 && _maxY / _stepY - index >= num4 * 6 / 2) ||
+                if (((index - _minY / _stepY) % (yTickStep * 6) == 0 && _maxY / _stepY - index >= yTickStep * 6 / 2) ||
                     index == _minY)
                 {
-                    var text2 = index * _stepY + "%";
-                    g.DrawString(text2, font, brush, _leftSpace - 12, num8, stringFormat);
+                    var label = index * _stepY + "%";
+                    g.DrawString(label, font, brush, _leftSpace - 12, tickY, stringFormat);
                 }
             }
 
-            g.DrawLine(pen, _leftSpace - 5, num6 - (_maxY / _stepY - _minY / _stepY) * num2, _leftSpace,
-                num6 - (_maxY / _stepY - _minY / _stepY) * num2);
-            g.DrawString(_maxY + "%", font, brush, _leftSpace - 12, num6 - (_maxY / _stepY - _minY / _stepY) * num2,
+            g.DrawLine(pen, _leftSpace - 5, originY - (_maxY / _stepY - _minY / _stepY) * cellHeight, _leftSpace,
+                originY - (_maxY / _stepY - _minY / _stepY) * cellHeight);
+            g.DrawString(_maxY + "%", font, brush, _leftSpace - 12, originY - (_maxY / _stepY - _minY / _stepY) * cellHeight,
                 stringFormat);
             brush.Dispose();
-            brush2.Dispose();
+            redBrush.Dispose();
             pen.Dispose();
             font.Dispose();
         }
@@ -502,45 +502,45 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 return;
             }
 
-            var num = nearPoint.X + 5f;
-            var num2 = nearPoint.Y - infoHeight / 2;
+            var boxX = nearPoint.X + 5f;
+            var boxY = nearPoint.Y - infoHeight / 2;
             // Flips the tooltip to the left of the point when it would run past the right edge of
             // the table.
             if (nearPoint.X + 5f + infoWidth + 5f >= getTableWidth())
             {
-                num = nearPoint.X - 5f - infoWidth;
+                boxX = nearPoint.X - 5f - infoWidth;
             }
 
             // A tooltip that would start above the table is moved down by one box height. A
             // tooltip whose top is at or below the table bottom is pulled up.
-            if (num2 < 0f)
+            if (boxY < 0f)
             {
-                num2 = infoHeight;
+                boxY = infoHeight;
             }
-            else if (num2 >= getTableHeight())
+            else if (boxY >= getTableHeight())
             {
-                num2 = getTableHeight() - infoHeight;
+                boxY = getTableHeight() - infoHeight;
             }
 
             Brush brush = new SolidBrush(Color.White);
-            Brush brush2 = new SolidBrush(Color.Blue);
-            Brush brush3 = new SolidBrush(Color.Black);
+            Brush borderBrush = new SolidBrush(Color.Blue);
+            Brush textBrush = new SolidBrush(Color.Black);
             var stringFormat = new StringFormat();
             var font = new Font("Arial", 10f);
             stringFormat.LineAlignment = StringAlignment.Center;
             stringFormat.Alignment = StringAlignment.Near;
             // Joint values are converted from radians to degrees for display.
-            var jValue = Jinfo.GetJValue(Jindex) * 180.0 / 3.1415926535897931;
-            var num3 = 1;
-            graphics.FillEllipse(brush, nearPoint.X, nearPoint.Y, num3, num3);
-            graphics.FillRectangle(brush2, num, num2, infoWidth, infoHeight);
-            graphics.FillRectangle(brush, num + 2f, num2 + 2f, infoWidth - 4, infoHeight - 4);
-            graphics.DrawString("Joint Value: " + jValue.ToString("0.00"), font, brush3, num + 10f,
-                num2 + infoHeight / 4, stringFormat);
-            graphics.DrawString("Joint Number: " + Jindex, font, brush3, num + 10f, num2 + infoHeight * 3 / 4,
+            var jValue = Jinfo.GetJValue(Jindex) * 180.0 / Math.PI;
+            var dotSize = 1;
+            graphics.FillEllipse(brush, nearPoint.X, nearPoint.Y, dotSize, dotSize);
+            graphics.FillRectangle(borderBrush, boxX, boxY, infoWidth, infoHeight);
+            graphics.FillRectangle(brush, boxX + 2f, boxY + 2f, infoWidth - 4, infoHeight - 4);
+            graphics.DrawString("Joint Value: " + jValue.ToString("0.00"), font, textBrush, boxX + 10f,
+                boxY + infoHeight / 4, stringFormat);
+            graphics.DrawString("Joint Number: " + Jindex, font, textBrush, boxX + 10f, boxY + infoHeight * 3 / 4,
                 stringFormat);
             brush.Dispose();
-            brush2.Dispose();
+            borderBrush.Dispose();
         }
 
         private void rePaintCells()
@@ -609,61 +609,61 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 
             var pen = new Pen(color);
             pen.Width = 2f;
-            var pen2 = new Pen(UCPathOptimizer.DynamicErrorColor);
-            pen2.Width = 2f;
+            var jumpPen = new Pen(UCPathOptimizer.DynamicErrorColor);
+            jumpPen.Width = 2f;
             var cellWidth = CellWidth;
             var cellHeight = CellHeight;
             float coHeight = getTableHeight();
-            var list = new List<Point>();
-            var list2 = new List<JointPrecent>();
+            var points = new List<Point>();
+            var samples = new List<JointPrecent>();
             // Builds one point per data entry. Column i maps to data index i - _ucMinX, and the X
             // position is shifted by the current scroll origin _minX.
             for (var i = _ucMinX; i < _jointsPrecent.Count + _ucMinX; i++)
             {
-                var num = (i - _minX) * cellWidth + cellWidth / 2f;
+                var x = (i - _minX) * cellWidth + cellWidth / 2f;
                 // The curve range is shrunk by half a cell at the top and offset half a cell down.
                 // The result is then clamped to the table, so out-of-range percents stay visible.
-                var num2 = (coHeight - cellHeight / 2f) * (1.0 - _jointsPrecent[i - _ucMinX].GetJPre(Jindex)) +
+                var y = (coHeight - cellHeight / 2f) * (1.0 - _jointsPrecent[i - _ucMinX].GetJPre(Jindex)) +
                            cellHeight / 2f;
-                if (num2 > coHeight)
+                if (y > coHeight)
                 {
-                    num2 = coHeight;
+                    y = coHeight;
                 }
-                else if (num2 < 0.0)
+                else if (y < 0.0)
                 {
-                    num2 = 0.0;
+                    y = 0.0;
                 }
 
-                list.Add(new Point((int)num, (int)num2));
-                list2.Add(_jointsPrecent[i - _ucMinX]);
+                points.Add(new Point((int)x, (int)y));
+                samples.Add(_jointsPrecent[i - _ucMinX]);
             }
 
             // Adds a pad point at each end, half a cell outward, so the curve spans the first and
             // last cells fully. Because of the pad at the front, the data index is j - 1.
-            list.Insert(0, new Point((int)(list[0].X - CellWidth / 2f), list[0].Y));
-            list.Add(new Point((int)(list[list.Count - 1].X + CellWidth / 2f), list[list.Count - 1].Y));
-            var list3 = new List<List<Point>>();
-            var num3 = 0;
+            points.Insert(0, new Point((int)(points[0].X - CellWidth / 2f), points[0].Y));
+            points.Add(new Point((int)(points[points.Count - 1].X + CellWidth / 2f), points[points.Count - 1].Y));
+            var segments = new List<List<Point>>();
+            var segmentStart = 0;
             // Splits the curve where a joint jumps by 45 degrees (pi/4 radians) or more between
             // neighbouring points. That way DrawCurve does not smooth across the jump.
-            for (var j = 2; list.Count > 2 && j < list.Count - 1; j++)
+            for (var j = 2; points.Count > 2 && j < points.Count - 1; j++)
             {
-                if (Math.Abs(list2[j - 1].GetJValue(Jindex) - list2[j - 2].GetJValue(Jindex)) >= 0.78539816339744828)
+                if (Math.Abs(samples[j - 1].GetJValue(Jindex) - samples[j - 2].GetJValue(Jindex)) >= Math.PI / 4)
                 {
-                    list3.Add(list.GetRange(num3, j - num3));
-                    num3 = j;
+                    segments.Add(points.GetRange(segmentStart, j - segmentStart));
+                    segmentStart = j;
                 }
             }
 
-            list3.Add(list.GetRange(num3, list.Count - num3));
-            for (var k = 0; k < list3.Count; k++)
+            segments.Add(points.GetRange(segmentStart, points.Count - segmentStart));
+            for (var k = 0; k < segments.Count; k++)
             {
-                var list4 = list3[k];
+                var segment = segments[k];
                 // A segment with a single point is not drawn as a curve. Only its connector line
                 // is drawn.
-                if (list4.Count > 1)
+                if (segment.Count > 1)
                 {
-                    g.DrawCurve(pen, list4.ToArray());
+                    g.DrawCurve(pen, segment.ToArray());
                 }
 
                 if (k <= 0)
@@ -671,14 +671,14 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                     continue;
                 }
 
-                var list5 = list3[k - 1];
+                var previousSegment = segments[k - 1];
                 // Each jump is marked by a straight line in DynamicErrorColor, from the end of the
                 // previous segment to the start of this one.
-                g.DrawLine(pen2, list5[list5.Count - 1], list4[0]);
+                g.DrawLine(jumpPen, previousSegment[previousSegment.Count - 1], segment[0]);
             }
 
             pen.Dispose();
-            pen2.Dispose();
+            jumpPen.Dispose();
         }
 
         private PointF getPointLocationInBMP(int xindex, int yindex)
