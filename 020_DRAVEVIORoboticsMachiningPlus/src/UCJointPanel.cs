@@ -201,20 +201,20 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             var xList = new List<int>();
             // Keeps only the first point for each X value, so a column never gets more than one
             // curve point.
-            foreach (var point3 in offsets)
+            foreach (var point in offsets)
             {
-                if (xList.Contains(point3.X))
+                if (xList.Contains(point.X))
                 {
                     continue;
                 }
 
-                discretePoints.Add(point3);
-                xList.Add(point3.X);
+                discretePoints.Add(point);
+                xList.Add(point.X);
             }
 
-            foreach (var point4 in discretePoints)
+            foreach (var point in discretePoints)
             {
-                points.Add(getPointLocationInBMP(point4.X, point4.Y));
+                points.Add(getPointLocationInBMP(point.X, point.Y));
             }
 
             // Moves the first and last points out by half a cell, so the polyline reaches the cell
@@ -326,19 +326,19 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             Invalidate();
         }
 
-        private float getMiddle(float min, float max, float num)
+        private float getMiddle(float min, float max, float value)
         {
-            if (num > max)
+            if (value > max)
             {
                 return max;
             }
 
-            if (num < min)
+            if (value < min)
             {
                 return min;
             }
 
-            return num;
+            return value;
         }
 
         /// <summary>
