@@ -446,20 +446,20 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         }
 
         /// <summary>
-        /// Clamps num to the range min to max. max is checked first, so when min &gt; max a large
-        /// num returns max.
+        /// Clamps value to the range min to max. max is checked first, so when min &gt; max a large
+        /// value returns max.
         /// </summary>
-        private float getMiddle(float min, float max, float num)
+        private float getMiddle(float min, float max, float value)
         {
-            if (num > max)
+            if (value > max)
             {
                 return max;
             }
-            if (num < min)
+            if (value < min)
             {
                 return min;
             }
-            return num;
+            return value;
         }
 
         private void panelMouseMove(object sender, MouseEventArgs e)
@@ -623,7 +623,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             }
             if (e.Delta > 0)
             {
-                float xum1 = Xnum;
+                float oldColumnCount = Xnum;
                 // Zooming in drops 3 columns from the right but keeps at least two visible.
                 int max = _maxX - step;
                 if (max <= _minX)
@@ -633,11 +633,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 float x0 = (i + _ucMinX - _minX) * cellWidth;
                 this._maxX = max;
                 float x2 = (i + _ucMinX - _minX) * this.CellWidth;
-                float xum2 = Xnum;
+                float newColumnCount = Xnum;
                 // Splines are scaled by the old over the new column count so they stay on the same
                 // data; going from 20 to 17 columns scales X by 20/17.
-                _curBSpine.Scall(xum1 / xum2, 1);
-                _dragBSpine.Scall(xum1 / xum2, 1);
+                _curBSpine.Scall(oldColumnCount / newColumnCount, 1);
+                _dragBSpine.Scall(oldColumnCount / newColumnCount, 1);
 
                 // The window then shifts by whole columns, and the splines move the other way by
                 // the same pixels.
@@ -649,7 +649,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             }
             else if (e.Delta < 0)
             {
-                float xum1 = Xnum;
+                float oldColumnCount = Xnum;
                 int min = this._minX;
                 int max = this._maxX + step;
                 // Widening past the full range shifts the window start left instead.
@@ -669,9 +669,9 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                     this._minX = min;
                     this._maxX = _minX + _initXNum - 1;
                 }
-                float xum2 = Xnum;
-                _curBSpine.Scall(xum1 / xum2, 1);
-                _dragBSpine.Scall(xum1 / xum2, 1);
+                float newColumnCount = Xnum;
+                _curBSpine.Scall(oldColumnCount / newColumnCount, 1);
+                _dragBSpine.Scall(oldColumnCount / newColumnCount, 1);
 
                 float x0 = (i + _ucMinX - _minX) * cellWidth;
                 float x2 = (i + _ucMinX - _minX) * this.CellWidth;
@@ -1050,12 +1050,12 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                     List<Color> cy = _colors[cx];
                     for (int row = 0; row < yNum; row++)
                     {
-                        int cy1 = _minY / _stepY - _ucMinY / _stepY + row;
-                        if (cy.Count <= cy1)
+                        int rowIndex = _minY / _stepY - _ucMinY / _stepY + row;
+                        if (cy.Count <= rowIndex)
                         {
                             break;
                         }
-                        Color c = cy[cy1];
+                        Color c = cy[rowIndex];
                         brush.Color = c;
                         float x = col * cellWidth;
                         float y = bmpHeight - (0 + (row + 1) * cellHeight);
