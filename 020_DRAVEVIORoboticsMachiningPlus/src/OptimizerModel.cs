@@ -437,12 +437,12 @@ namespace DRAVEVIO.Robotics.MachiningPlus {
             if (!ok) {
                 // With no straight path, midpoints are sampled at five targets. The values are
                 // 1-based positions paired with offsets in steps.
-                int[] indexs = new int[] { 1, TargetCount / 4, TargetCount * 2 / 4, TargetCount * 3 / 4, TargetCount };
+                int[] indices = new int[] { 1, TargetCount / 4, TargetCount * 2 / 4, TargetCount * 3 / 4, TargetCount };
 
-                foreach (int i in indexs) {
-                    bool ok2;
-                    int angle = findMidConnecedInCells(i - 1, out ok2);
-                    if (!ok2) { angle = 0; }
+                foreach (int i in indices) {
+                    bool found;
+                    int angle = findMidConnectedInCells(i - 1, out found);
+                    if (!found) { angle = 0; }
                     points.Add(new Point(i, angle));
                 }
 
@@ -456,7 +456,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus {
             return points;
         }
 
-        private int findMidConnecedInCells(int x, out bool ok) {
+        private int findMidConnectedInCells(int x, out bool ok) {
             ok = true;
             if (x < 0 || x >= TargetCount) { return -1; }
             List<CellItem> cells = _errors[x];
@@ -467,11 +467,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus {
             // from zero. If the run reaches the row end, getFirst gives -1, so -2 and -1 mark
             // those ends.
             if (cells[center].IsConnected) {
-                int mid1 = getFirst(cells, center, 1, false) - 1;
-                if (mid1 == -2) { mid1 = cells.Count - 1; }
-                int mid2 = getFirst(cells, center, -1, false) + 1;
-                if (mid2 == -1) { mid2 = 0; }
-                return (mid1 + mid2) / 2 - center;
+                int runEnd = getFirst(cells, center, 1, false) - 1;
+                if (runEnd == -2) { runEnd = cells.Count - 1; }
+                int runStart = getFirst(cells, center, -1, false) + 1;
+                if (runStart == -1) { runStart = 0; }
+                return (runEnd + runStart) / 2 - center;
             }
 
             int start1 = getFirst(cells, center, -1, true);
@@ -481,39 +481,39 @@ namespace DRAVEVIO.Robotics.MachiningPlus {
             // A run above that reaches the row end ends at the last cell; no run above gives -1.
             if (end2 < -1) { end2 = start2 > -1 ? cells.Count - 1 : -1; }
 
-            var mid3 = (end2 + start2) / 2;
-            var mid4 = (start1 + end1) / 2;
+            var midAbove = (end2 + start2) / 2;
+            var midBelow = (start1 + end1) / 2;
 
             // Otherwise the nearer connected run above or below zero is chosen. ok is false when
             // neither exists.
             if (start1 > -1 && end2 > -1) {
-                if ((Math.Abs(mid3 - center)) > (Math.Abs(mid4 - center))) { return mid4 - center; }
-                return mid3 - center;
+                if ((Math.Abs(midAbove - center)) > (Math.Abs(midBelow - center))) { return midBelow - center; }
+                return midAbove - center;
             }
             else if (start1 == -1 && end2 > -1) {
-                return mid3 - center;
+                return midAbove - center;
             }
             else if (start1 > -1 && end2 == -1) {
-                return mid4 - center;
+                return midBelow - center;
             }
             ok = false;
             return 0;
         }
 
         /// <summary>
-        /// Steps from start in direction src (+1 or -1) to the first cell whose IsConnected equals
+        /// Steps from start by direction (+1 or -1) to the first cell whose IsConnected equals
         /// connected. The start cell itself is excluded, and -1 means none was found before the
         /// edge.
         /// </summary>
-        private int getFirst(List<CellItem> items, int start, int src, bool connected) {
+        private int getFirst(List<CellItem> items, int start, int direction, bool connected) {
             if (start < 0 || start >= items.Count) { return -1; }
-            int mid5 = start + src;
-            while (mid5 >= 0 && mid5 < items.Count) {
-                if (items[mid5].IsConnected == connected) { break; }
-                mid5 += src;
+            int index = start + direction;
+            while (index >= 0 && index < items.Count) {
+                if (items[index].IsConnected == connected) { break; }
+                index += direction;
             }
-            if (mid5 < 0 || mid5 >= items.Count) { return -1; }
-            return mid5;
+            if (index < 0 || index >= items.Count) { return -1; }
+            return index;
         }
 
         /// <summary>
