@@ -165,15 +165,15 @@ namespace DRAVEVIO.Robotics.AppFx
                 return settingError;
             }
                 
-            bool flag = true;
-            string str6 = AppResources.TXT_WARNING_EXPORT_SOME_OPERATION_NOT_READY + '\n';
-            DialogResult result1;
+            bool allOperationsReady = true;
+            string notReadyWarning = AppResources.TXT_WARNING_EXPORT_SOME_OPERATION_NOT_READY + '\n';
+            DialogResult answer;
 
-            if (flag == false)
+            if (allOperationsReady == false)
             {
-                result1 = MessageBox.Show(str6, "Export", MessageBoxButtons.YesNo, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                answer = MessageBox.Show(notReadyWarning, "Export", MessageBoxButtons.YesNo, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 
-                if (result1 == DialogResult.Yes)
+                if (answer == DialogResult.Yes)
                 {
                     return null;
                 }
@@ -184,7 +184,7 @@ namespace DRAVEVIO.Robotics.AppFx
             string exportDir = Path.Combine(generator._ExportSettings.exportBaseAtts._fileFord, generator._ExportSettings.exportUserDefinedAtts.ModuleName);
             // CheckFolder creates the folder before the duplicate-name check, so the folder can
             // exist even when the export then stops.
-            bool flag2 = CheckFolder(exportDir);
+            bool folderHasNoModules = CheckFolder(exportDir);
             string checkResult = CheckDuplicateName(generator, false);
             if (checkResult != string.Empty)
             {
@@ -192,7 +192,7 @@ namespace DRAVEVIO.Robotics.AppFx
                 return null;
             }
 
-            if (!flag2)
+            if (!folderHasNoModules)
             {
                 FrmCheckFolder dir = new FrmCheckFolder();
 
