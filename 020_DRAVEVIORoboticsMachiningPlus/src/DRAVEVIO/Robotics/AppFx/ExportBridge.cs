@@ -275,7 +275,7 @@ namespace DRAVEVIO.Robotics.AppFx
                 CAMOperation firstOp = group.Children[0] as CAMOperation;
                 // A home node is only inserted when the path does not already start with one, so
                 // running the export again does not stack home positions.
-                if ((firstOp.CAMPath[0] as RobotInstructionNode).ProcessType != ProcessType.HomePosition)
+                if (firstOp.CAMPath[0].ProcessType != ProcessType.HomePosition)
                 {
                     // The index 1 is used in the target names ("HP_1T1") to tell the head home
                     // position from the tail home position, which uses 2.
@@ -284,7 +284,7 @@ namespace DRAVEVIO.Robotics.AppFx
                 }
                 
                 CAMOperation lastOp = group.Children[group.Children.Count - 1] as CAMOperation;
-                if ((lastOp.CAMPath[lastOp.CAMPath.Count - 1] as RobotInstructionNode).ProcessType != ProcessType.HomePosition)
+                if (lastOp.CAMPath[lastOp.CAMPath.Count - 1].ProcessType != ProcessType.HomePosition)
                 {
                     CAMInstructionNode homeTail = _CreateHomePositionInstruction(group, 2);
                     lastOp.CAMPath.Add(homeTail);
@@ -312,13 +312,13 @@ namespace DRAVEVIO.Robotics.AppFx
             if (group.enableHome && group.Children.Count > 0)
             {
                 CAMOperation firstOp = group.Children[0] as CAMOperation;
-                if ((firstOp.CAMPath[0] as RobotInstructionNode).ProcessType == ProcessType.HomePosition)
+                if (firstOp.CAMPath[0].ProcessType == ProcessType.HomePosition)
                 {
                     firstOp.CAMPath.RemoveAt(0);
                 }
 
                 CAMOperation lastOp = group.Children[group.Children.Count - 1] as CAMOperation;
-                if ((lastOp.CAMPath[lastOp.CAMPath.Count - 1] as RobotInstructionNode).ProcessType == ProcessType.HomePosition)
+                if (lastOp.CAMPath[lastOp.CAMPath.Count - 1].ProcessType == ProcessType.HomePosition)
                 {
                     lastOp.CAMPath.RemoveAt(lastOp.CAMPath.Count - 1);
                 } 
@@ -398,8 +398,8 @@ namespace DRAVEVIO.Robotics.AppFx
             {
                 foreach (CAMInstructionNode node in op.CAMPath)
                 {
-                    if ((node as RobotInstructionNode).ProcessType != ProcessType.HomePosition &&
-                        (node as RobotInstructionNode).ProcessType != ProcessType.ChangeToolHomePosition)
+                    if (node.ProcessType != ProcessType.HomePosition &&
+                        node.ProcessType != ProcessType.ChangeToolHomePosition)
                     {
                         templateNode = node;
                         break;
