@@ -39,7 +39,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 str = str + "    " + temp.resettargets.Count + " point(s) will be reset." + Environment.NewLine;
                 str = str + "    " + temp.sametargets.Count + " point(s) needn't reset." + Environment.NewLine;
                 str = str + "    " + temp.errortargets.Count + " point(s) parse error." + Environment.NewLine;
-                str = str + "    " + temp.loseinstrctions.Count + " instruction(s) will be removed." + Environment.NewLine;
+                str = str + "    " + temp.lostInstructions.Count + " instruction(s) will be removed." + Environment.NewLine;
 
                 InfoString += str;
             }

@@ -45,7 +45,7 @@ namespace DRAVEVIO.Robotics.AppFx
         public List<modifyStruct> resettargets;
         public List<string> addedtargets;
         public List<modifyStruct> errortargets;
-        public List<CAMInstructionNode> loseinstrctions;
+        public List<CAMInstructionNode> lostInstructions;
         public List<string> filenames;
     }
 }

@@ -290,7 +290,7 @@ namespace DRAVEVIO.Robotics.AppFx
                 }
                 // Lost instructions are removed before UpdateRobotPath, which starts from
                 // CAMPath[0]. It is skipped when no instruction is left.
-                foreach (CAMInstructionNode cin in setinfolist[i].loseinstrctions)
+                foreach (CAMInstructionNode cin in setinfolist[i].lostInstructions)
                 {
                     opr.CAMPath.Remove( cin);
                 }
@@ -298,7 +298,7 @@ namespace DRAVEVIO.Robotics.AppFx
 
                 // The change is recorded per operation, but it is pushed to the undo context only
                 // once, after every operation is applied.
-                rchange.AddChange(opr,morig,mmodifed,setinfolist[i].loseinstrctions);
+                rchange.AddChange(opr,morig,mmodifed,setinfolist[i].lostInstructions);
 
                 if (opr.CAMPath.Count > 0)
                     ConvertCalculator.UpdateRobotPath((opr.CAMPath[0] as RobotInstructionNode).Target1, targetsInPathConvertSetPos, matrices, opr.GetPathConvertSetting());
@@ -353,7 +353,7 @@ namespace DRAVEVIO.Robotics.AppFx
                 List<modifyStruct> resettargets = new List<modifyStruct>();
                 List<string> addedtargets = new List<string>();
                 List<modifyStruct> errortargets = new List<modifyStruct>();
-                List<CAMInstructionNode> loseinstrctions = new List<CAMInstructionNode>();
+                List<CAMInstructionNode> lostInstructions = new List<CAMInstructionNode>();
                 List<string> filenames = new List<string>();
 
 
@@ -483,15 +483,15 @@ namespace DRAVEVIO.Robotics.AppFx
                     {
                         RobotTarget tmp = searchpath[operationi][targeti].target;
                         CAMInstructionNode instrctionTmp = operationsTmp[searchpath[operationi][targeti].targetpos[0]].CAMPath[searchpath[operationi][targeti].targetpos[1]];
-                        if (!loseinstrctions.Contains(instrctionTmp))
-                            loseinstrctions.Add( instrctionTmp);
+                        if (!lostInstructions.Contains(instrctionTmp))
+                            lostInstructions.Add( instrctionTmp);
                     }
                 }
 
                 setinfo.opr = opr;
                 setinfo.addedtargets = addedtargets;
                 setinfo.errortargets = errortargets;
-                setinfo.loseinstrctions = loseinstrctions;
+                setinfo.lostInstructions = lostInstructions;
                 setinfo.resettargets = resettargets;
                 setinfo.sametargets = sametargets;
                 foreach(string filepath in prgFilepaths)
