@@ -95,14 +95,12 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             // target and the object frame are both read below.
             if (CAMSetup.Instance.Preferences.AutoZoomToPath && tmpOp != null && tmpOp.CAMPath.Count > 0 && tmpOp.CAMWorkobj != null)
             {
-                // Every instruction in the path is cast to RobotInstructionNode, so a path holding
-                // any other node type throws here.
-                Vector3 v1 = ((RobotInstructionNode)tmpOp.CAMPath[0]).Target1.MatInActiveWobj.Translation;
+                Vector3 v1 = tmpOp.CAMPath[0].Target1.MatInActiveWobj.Translation;
                 Vector3 v2 = Vector3.ZeroVector, v3 = Vector3.ZeroVector;
                 foreach (CAMInstructionNode node in tmpOp.CAMPath)
                 {
-                    v2 += ((RobotInstructionNode)node).Target1.MatInActiveWobj.Translation;
-                    v3 += ((RobotInstructionNode)node).Target1.MatInActiveWobj.GetAxisVector(Axis.Z);
+                    v2 += node.Target1.MatInActiveWobj.Translation;
+                    v3 += node.Target1.MatInActiveWobj.GetAxisVector(Axis.Z);
                 }
                 v3 /= tmpOp.CAMPath.Count;
                 v2 /= tmpOp.CAMPath.Count;

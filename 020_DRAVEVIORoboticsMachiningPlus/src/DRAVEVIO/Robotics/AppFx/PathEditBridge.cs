@@ -301,7 +301,7 @@ namespace DRAVEVIO.Robotics.AppFx
                 rchange.AddChange(opr,morig,mmodifed,setinfolist[i].lostInstructions);
 
                 if (opr.CAMPath.Count > 0)
-                    ConvertCalculator.UpdateRobotPath((opr.CAMPath[0] as RobotInstructionNode).Target1, targetsInPathConvertSetPos, matrices, opr.GetPathConvertSetting());
+                    ConvertCalculator.UpdateRobotPath(opr.CAMPath[0].Target1, targetsInPathConvertSetPos, matrices, opr.GetPathConvertSetting());
               
                 UpdateAfterEdit( opr);
             }
@@ -367,25 +367,23 @@ namespace DRAVEVIO.Robotics.AppFx
                     for (int j = 0; j < operation.CAMPath.Count; j++)
                     {
                         CAMInstructionNode ins = operation.CAMPath[j];
-                        // Every instruction is cast to RobotInstructionNode, so a CAMPath entry of
-                        // another type would fail here.
-                        if (null != (ins as RobotInstructionNode).Target1)
+                        if (null != ins.Target1)
                         {
                             targetItem tiemT = new targetItem();
-                            tiemT.target = (ins as RobotInstructionNode).Target1;
+                            tiemT.target = ins.Target1;
                             // targetpos holds {operation index in operationsTmp, instruction index
                             // in CAMPath, 0 for Target1 or 1 for Target2}. It is used later to
                             // find the instruction of any target that never matched.
                             tiemT.targetpos = new int[] {i,j, 0 };
-                            tiemT.names = new string[] { operation.ExportName, (ins as RobotInstructionNode).ExportName, (ins as RobotInstructionNode).Target1.TargetName };
+                            tiemT.names = new string[] { operation.ExportName, ins.ExportName, ins.Target1.TargetName };
                             path.Add(tiemT);
                         }
-                        if (null != (ins as RobotInstructionNode).Target2)
+                        if (null != ins.Target2)
                         {
                             targetItem tiemT = new targetItem();
-                            tiemT.target = (ins as RobotInstructionNode).Target2;
+                            tiemT.target = ins.Target2;
                             tiemT.targetpos = new int[] { i, j, 1 };
-                            tiemT.names = new string[] { operation.ExportName, (ins as RobotInstructionNode).ExportName, (ins as RobotInstructionNode).Target2.TargetName };
+                            tiemT.names = new string[] { operation.ExportName, ins.ExportName, ins.Target2.TargetName };
                             path.Add(tiemT);
                         }
                     }

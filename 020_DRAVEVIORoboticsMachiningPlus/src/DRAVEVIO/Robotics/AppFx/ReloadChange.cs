@@ -87,9 +87,8 @@ namespace DRAVEVIO.Robotics.AppFx
                     opr.CAMPath.Add(node);
                 }
 
-                // Needs a non-empty CAMPath whose first node is a RobotInstructionNode; otherwise
-                // the index or the cast throws.
-                ConvertCalculator.UpdateRobotPath(((RobotInstructionNode)opr.CAMPath[0]).Target1, targets, mats, opr.GetPathConvertSetting());
+                // Needs a non-empty CAMPath; otherwise the index throws.
+                ConvertCalculator.UpdateRobotPath(opr.CAMPath[0].Target1, targets, mats, opr.GetPathConvertSetting());
 
                 OperationData data = opr.GetOperationData();
                 data.NeedRecalculate = true;
@@ -134,7 +133,7 @@ namespace DRAVEVIO.Robotics.AppFx
                 }
 
                 if (opr.CAMPath.Count > 0)
-                    ConvertCalculator.UpdateRobotPath(((RobotInstructionNode)opr.CAMPath[0]).Target1, targets, mats, opr.GetPathConvertSetting());
+                    ConvertCalculator.UpdateRobotPath(opr.CAMPath[0].Target1, targets, mats, opr.GetPathConvertSetting());
 
                 OperationData data = opr.GetOperationData();
                 data.NeedRecalculate = true;
