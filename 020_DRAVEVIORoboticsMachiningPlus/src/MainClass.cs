@@ -704,7 +704,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             ToolWindow bs = ToolWindowManager.SearchToolWindow("BtnSpecifyFace");
             if (bs != null)
             {
-                ((bs.Control as GeometryPicker) as GeometryPicker).ResumeFaceColor();
+                (bs.Control as GeometryPicker).ResumeFaceColor();
             }
 
             // The version is written only when the serializer reports that the save succeeded.
@@ -725,7 +725,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             ToolWindow bs = ToolWindowManager.SearchToolWindow("BtnSpecifyFace");
             if (bs != null)
             {
-                ((bs.Control as GeometryPicker) as GeometryPicker).HighlightFaces();
+                (bs.Control as GeometryPicker).HighlightFaces();
             }
         }
 
