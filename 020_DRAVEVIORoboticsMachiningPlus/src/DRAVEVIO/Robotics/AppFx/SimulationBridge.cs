@@ -606,7 +606,7 @@ namespace DRAVEVIO.Robotics.AppFx
             bool targetFound = false;
             for (int i = 0; i < _operationList.Count; i++)
             {
-                CAMOperation opr = _operationList[i] as CAMOperation;
+                CAMOperation opr = _operationList[i];
                 foreach (RobotInstructionNode rinNode in opr.CAMPath)
                 {
                     // Targets are matched by reference equality.
