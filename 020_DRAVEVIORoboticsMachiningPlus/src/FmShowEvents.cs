@@ -159,8 +159,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             for (int i = 0; i < m_eventList.Items.Count; i++)
             {
                 var it = m_eventList.Items[i];
-                string name2 = it.SubItems[0].Text;
-                if (string.Equals(name2, name))
+                string rowName = it.SubItems[0].Text;
+                if (string.Equals(rowName, name))
                 {
                     it.SubItems[1].Text = des;
                 }
@@ -243,20 +243,20 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 string dir = _getDirFromName(name);
                 _curEditFfile = name;
                 string filePath = string.Format("{0}\\{1}.mod", dir, name);
-                string name2, des, ins;
+                string nameInFile, des, ins;
                 // The editor fields take the values read back from the file.
-                EventsHelper.CheckEventFile(filePath, out name2, out des, out ins);
+                EventsHelper.CheckEventFile(filePath, out nameInFile, out des, out ins);
 
-                m_textName.Text = name2;
+                m_textName.Text = nameInFile;
                 m_textDes.Text = des;
                 m_textIns.Text = ins;
-                m_labModuleStart.Text = "MODULE m_" + name2;
-                m_labProcStart.Text = "PROC p_" + name2 + "()";
+                m_labModuleStart.Text = "MODULE m_" + nameInFile;
+                m_labProcStart.Text = "PROC p_" + nameInFile + "()";
 
                 m_textName.Enabled = true;
                 m_textDes.Enabled = true;
                 m_textIns.Enabled = true;
-                m_grpEvent.Text = name2;
+                m_grpEvent.Text = nameInFile;
 
                 m_btnRemove.Enabled = true;
                 m_btnApply.Enabled = true;
@@ -343,10 +343,10 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             for (int i = 0; i < m_eventList.Items.Count; i++)
             {
                 var it = m_eventList.Items[i];
-                string name2 = it.SubItems[1].Text;
+                string rowName = it.SubItems[1].Text;
                 // Matches on the old name, then moves _curEditFfile to the new one so later clicks
                 // target the renamed file.
-                if (string.Equals(name2, _curEditFfile))
+                if (string.Equals(rowName, _curEditFfile))
                 {
                     _curEditFfile = name;
                     it.SubItems[1].Text = name;
