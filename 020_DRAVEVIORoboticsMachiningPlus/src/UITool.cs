@@ -347,10 +347,10 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         /// </summary>
         private void m_btnOK_Click(object sender, EventArgs e)
         {
-            int num = _checkParameters();
-            if (num > 0)
+            int errCode = _checkParameters();
+            if (errCode > 0)
             {
-                MessageBox.Show("Error: " + ErrorsManager.GetTextOfError(num));
+                MessageBox.Show("Error: " + ErrorsManager.GetTextOfError(errCode));
                 return;
             }
             if (_targetTool == null)
@@ -482,8 +482,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             int result = 0;
             if (_targetTool == null || _targetTool.Name != _localTool.Name)
             {
-                bool flag = SyntaxChecker.IsUniqueCAMName(_localTool.Name);
-                if (!flag)
+                bool isUnique = SyntaxChecker.IsUniqueCAMName(_localTool.Name);
+                if (!isUnique)
                 {
                     result = 1201;
                 }
@@ -499,10 +499,10 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         {
             if (!Initializing)
             {
-                int num = _checkParameters();
-                if (num > 0)
+                int errCode = _checkParameters();
+                if (errCode > 0)
                 {
-                    m_txtWarning.Text = $"{DRAVEVIO.Robotics.Process.App.Resources.Warning}: {ErrorsManager.GetTextOfError(num)}";
+                    m_txtWarning.Text = $"{DRAVEVIO.Robotics.Process.App.Resources.Warning}: {ErrorsManager.GetTextOfError(errCode)}";
                     return;
                 }
                 m_txtWarning.Text = string.Empty;
@@ -547,13 +547,13 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 // Ball cutter only: tip diameter is derived as HD²/(4·TL) + TL, the diameter of a
                 // sphere whose cap of height TL spans the holder width HD. For example, HD 6 and
                 // TL 4 give 36/16 + 4 = 6.25.
-                double num = System.Math.Pow(_localTool.HolderDiameter, 2.0) / (4.0 * m_numTL.Value) + m_numTL.Value;
+                double tipDiameter = System.Math.Pow(_localTool.HolderDiameter, 2.0) / (4.0 * m_numTL.Value) + m_numTL.Value;
                 // The edit is applied only when TL > TD/2, which works out to TL > HD/2, and only
                 // when TD actually differs. With HD 6 and TL 2 the result is 6.5, but 2 is not
                 // above 3.25, so nothing changes. A TL of 0 gives infinity and is skipped.
-                if (System.Math.Abs(m_numTD.Value - num) > MathHelper.M_MATH_EPSLON && m_numTL.Value > num / 2.0)
+                if (System.Math.Abs(m_numTD.Value - tipDiameter) > MathHelper.M_MATH_EPSLON && m_numTL.Value > tipDiameter / 2.0)
                 {
-                    m_numTD.Value = (_localTool.TipDiameter = num);
+                    m_numTD.Value = (_localTool.TipDiameter = tipDiameter);
                 }
             }
             else
@@ -732,10 +732,10 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         /// </summary>
         private void _exportButton_Click(object sender, EventArgs e)
         {
-            int num = _checkParameters();
-            if (num > 0)
+            int errCode = _checkParameters();
+            if (errCode > 0)
             {
-                MessageBox.Show(DRAVEVIO.Robotics.Process.App.Resources.Error + ": " + ErrorsManager.GetTextOfError(num));
+                MessageBox.Show(DRAVEVIO.Robotics.Process.App.Resources.Error + ": " + ErrorsManager.GetTextOfError(errCode));
                 return;
             }
             ToolTemplate toolTemplate = ToolTemplate.Create(_localTool);
