@@ -71,22 +71,22 @@ namespace DRAVEVIO.Robotics.MachiningPlus
         {
             get
             {
-                int num = 0;
+                int count = 0;
                 if (this._object is CAMGroup)
                 {
                     CAMOperation[] ops = (this._object as CAMGroup).GetAllOperations();
                     foreach (CAMOperation it in ops)
                     {
-                        num += it.CAMPath.Count;
+                        count += it.CAMPath.Count;
                     }
                 }
                 else if (this._object is CAMOperation)
                 {
                     CAMOperation op = (this._object as CAMOperation);
-                    num = op.CAMPath.Count;
+                    count = op.CAMPath.Count;
                 }
 
-                return num;
+                return count;
             }
         }
         /// <summary>
@@ -426,7 +426,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             if (ONT.Instance.CopiedObjs.Count == 0)
                 return false;
 
-            bool flag = false;
+            bool canPaste = false;
             CAMObjectType type1 = ONT.Instance.CopiedObjs[0].GetType();
             CAMObjectType type2 = this.GetType();
 
@@ -438,34 +438,34 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                         || type2 == CAMObjectType.NodeUncategorized
                         || type2 == CAMObjectType.NodeProgramGroup
                         || type2 == CAMObjectType.NodeOperation)
-                        flag = true;
+                        canPaste = true;
 
                     break;
                 case CAMObjectType.NodeGeometryGroup:
                     if (type2 == CAMObjectType.NodeWorkobject
                         || type2 == CAMObjectType.NodeGeometryGroup
                         || type2 == CAMObjectType.NodeUncategorized)
-                        flag = true;
+                        canPaste = true;
 
                     break;
                 case CAMObjectType.NodeTool:
                     if (type2 == CAMObjectType.NodeTool)
-                        flag = true;
+                        canPaste = true;
 
                     break;
                 case CAMObjectType.NodeProgramGroup:
                     if (type2 == CAMObjectType.NodeProgramGroup)
-                        flag = true;
+                        canPaste = true;
 
                     break;
                 case CAMObjectType.NodeWorkobject:
                     if (type2 == CAMObjectType.NodeWorkobject)
-                        flag = true;
+                        canPaste = true;
 
                     break;
             }
 
-            return flag;
+            return canPaste;
         }
         /// <summary>
         ///  This virtual method judges whether the node can be copied.
