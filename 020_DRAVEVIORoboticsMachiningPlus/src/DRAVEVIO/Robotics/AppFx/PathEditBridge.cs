@@ -104,10 +104,10 @@ namespace DRAVEVIO.Robotics.AppFx
             }
             else if (_camObj is CAMOperation)
             {
-                int num = (_camObj as CAMOperation).Check();
-                if (num != 0)
+                int errCode = (_camObj as CAMOperation).Check();
+                if (errCode != 0)
                 {
-                    System.Windows.Forms.MessageBox.Show(ErrorsManager.GetTextOfError(num));
+                    System.Windows.Forms.MessageBox.Show(ErrorsManager.GetTextOfError(errCode));
                     return;
                 }
 
@@ -406,7 +406,7 @@ namespace DRAVEVIO.Robotics.AppFx
                     //parse .prg file and set all values to robotstudio 
                     for (int j = 0; j < prgStr.Count();j++)
                 {
-                    string str1 = prgStr[j];
+                    string line = prgStr[j];
                     
                     Vector3 pos = new Vector3();
                     Quaternion qua = new Quaternion();
@@ -418,7 +418,7 @@ namespace DRAVEVIO.Robotics.AppFx
                     // parseLine returns 1 for a matched and fully parsed target, 0 for a matched
                     // target whose values are malformed, -1 for a robtarget line with no remaining
                     // match, and -2 for any other line. Lines returning -2 are ignored.
-                    int isSetment = parseLine(operationsTmp, str1, ref searchpath, out target, out oprindex, out targetName, out pos, out qua, out config, out exAxis);
+                    int isSetment = parseLine(operationsTmp, line, ref searchpath, out target, out oprindex, out targetName, out pos, out qua, out config, out exAxis);
                     if (isSetment == 1)
                     {
                         modifyStruct ms = new modifyStruct();
