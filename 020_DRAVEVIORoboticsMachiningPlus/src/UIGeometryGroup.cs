@@ -507,15 +507,15 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 IntersectionGeometry geom = _localGeom as IntersectionGeometry;
                 Matrix4 mtx = Matrix4.Identity;
                 double interval = 0;
-                int num = 0;
+                int planeCount = 0;
                 // Frame, interval and plane count come back by ref. The identity, 0 and 0 are only
                 // starting values.
-                IntersectSurfaceByPlane.RecommendPlanesForArea(faceArray, ref mtx, ref interval, ref num);
+                IntersectSurfaceByPlane.RecommendPlanesForArea(faceArray, ref mtx, ref interval, ref planeCount);
 
                 geom.Type = PlaneCreationType.UserDefined;
                 geom.FrameInGlobal = mtx;
                 geom.PlaneInterval = interval;
-                geom.PlaneRepeat = num;
+                geom.PlaneRepeat = planeCount;
             }
             else if (_localGeom is ProjectionGeometry)
             {
