@@ -110,17 +110,17 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 		private void m_btnOK_Click(object sender, EventArgs e)
 		{
 			// Update plane parameters
-			UpdatePlaneParameters obj = UpdateParameters;
-			if (obj != null)
+			UpdatePlaneParameters updateHandler = UpdateParameters;
+			if (updateHandler != null)
 			{
 				// The frame comes from the picker, not from the matrix passed to Init.
-				obj.Invoke(_type, ucVectorPicker1.FrameInGlobal, m_numDistance.Value, m_numAngleFromX.Value, (int)m_numRepeat.Value);
+				updateHandler.Invoke(_type, ucVectorPicker1.FrameInGlobal, m_numDistance.Value, m_numAngleFromX.Value, (int)m_numRepeat.Value);
 			}
 
-			EventHandler obj2 = DialogClosed;
-			if (obj2 != null)
+			EventHandler closedHandler = DialogClosed;
+			if (closedHandler != null)
 			{
-				obj2(this, EventArgs.Empty);
+				closedHandler(this, EventArgs.Empty);
 			}
 			ToolWindowManager.Hide("BtnSpecifyPlane");
 		}
