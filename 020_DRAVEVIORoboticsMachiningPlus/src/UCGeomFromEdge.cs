@@ -94,12 +94,11 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             {
                 return edges.ToArray();
             }
-            Matrix4 matrix4 = face.Body.Transform.GlobalMatrix;
             // The picked position is in world coordinates. The edge search works in the body's
             // local frame, so the point is mapped back through the inverse of the body's global
             // matrix.
-            Matrix4 matrix5 = face.Body.Transform.GlobalMatrix.Inverse();
-            Edge nearestEdge = GeometryHelper.FindEdgeByPoint(face, matrix5.MultiplyPoint(position));
+            Matrix4 inverseMatrix = face.Body.Transform.GlobalMatrix.Inverse();
+            Edge nearestEdge = GeometryHelper.FindEdgeByPoint(face, inverseMatrix.MultiplyPoint(position));
             // Only edges of the initial cut area can be picked from a face.
             if (nearestEdge != null && _isEdgeBelongsToArea(nearestEdge, ((GeometryGroup)_geom).GetInitialCutArea()))
             {
@@ -120,9 +119,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             {
                 return edges.ToArray();
             }
-            Matrix4 matrix4 = face.Body.Transform.GlobalMatrix;
-            Matrix4 matrix5 = face.Body.Transform.GlobalMatrix.Inverse();
-            Edge nearestEdge = GeometryHelper.FindEdgeByPoint(face, matrix5.MultiplyPoint(position));
+            Matrix4 inverseMatrix = face.Body.Transform.GlobalMatrix.Inverse();
+            Edge nearestEdge = GeometryHelper.FindEdgeByPoint(face, inverseMatrix.MultiplyPoint(position));
             if (nearestEdge != null && _isEdgeBelongsToArea(nearestEdge, ((GeometryGroup)_geom).GetInitialCutArea()))
             {
                 edges.Add(nearestEdge);
@@ -143,9 +141,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             {
                 return edges.ToArray();
             }
-            Matrix4 matrix4 = face.Body.Transform.GlobalMatrix;
-            Matrix4 matrix5 = face.Body.Transform.GlobalMatrix.Inverse();
-            Edge nearestEdge = GeometryHelper.FindEdgeByPoint(face, matrix5.MultiplyPoint(position));
+            Matrix4 inverseMatrix = face.Body.Transform.GlobalMatrix.Inverse();
+            Edge nearestEdge = GeometryHelper.FindEdgeByPoint(face, inverseMatrix.MultiplyPoint(position));
             // The seed edge must itself be on the area boundary, or no boundary walk starts.
             if (nearestEdge != null && _isEdgeBelongsToArea(nearestEdge, ((GeometryGroup)_geom).GetInitialCutArea()) &&
                 !_isEdgeSharedByFaces(nearestEdge, ((GeometryGroup)_geom).GetInitialCutArea().ToArray()))
@@ -196,9 +193,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 {
                     // Wire edges are taken without the cut-area membership test used for faces.
                     Wire wire = e.PickedObject as Wire;
-                    Matrix4 matrix4 = wire.Body.Transform.GlobalMatrix;
-                    Matrix4 matrix5 = wire.Body.Transform.GlobalMatrix.Inverse();
-                    Edge nearestEdge = GeometryHelper.FindEdgeByPoint(wire, matrix5.MultiplyPoint(e.PickedPosition));
+                    Matrix4 inverseMatrix = wire.Body.Transform.GlobalMatrix.Inverse();
+                    Edge nearestEdge = GeometryHelper.FindEdgeByPoint(wire, inverseMatrix.MultiplyPoint(e.PickedPosition));
                     List<Edge> edges = new List<Edge>();
                     edges.Add(nearestEdge);
                     _previewEdges(_previewToBeSel, edges.ToArray(), Color.Yellow);
@@ -266,9 +262,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
                 else if (e.PickedObject is Wire)
                 {
                     Wire wire = e.PickedObject as Wire;
-                    Matrix4 matrix4 = wire.Body.Transform.GlobalMatrix;
-                    Matrix4 matrix5 = wire.Body.Transform.GlobalMatrix.Inverse();
-                    Edge nearestEdge = GeometryHelper.FindEdgeByPoint(wire, matrix5.MultiplyPoint(e.PickedPosition));
+                    Matrix4 inverseMatrix = wire.Body.Transform.GlobalMatrix.Inverse();
+                    Edge nearestEdge = GeometryHelper.FindEdgeByPoint(wire, inverseMatrix.MultiplyPoint(e.PickedPosition));
                     List<Edge> edges = new List<Edge>();
                     edges.Add(nearestEdge);
                     _addEdges(edges.ToArray());
