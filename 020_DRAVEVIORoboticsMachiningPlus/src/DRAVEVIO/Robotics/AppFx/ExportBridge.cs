@@ -57,14 +57,14 @@ namespace DRAVEVIO.Robotics.AppFx
             List<NameType> nameList = new List<NameType>();
             AddToNameTypeList(nameList, "Group_", "Group");
             AddToNameTypeList(nameList, "Path_", "Path");
-            NameType item;
-            item.Name = generator._ExportSettings.exportUserDefinedAtts.ModuleName;
-            item.Type = "Main Module Name";
-            nameList.Add(item);
-            NameType item2;
-            item2.Name = generator._ExportSettings.exportUserDefinedAtts.RoutineName;
-            item2.Type = "Main Routine Name";
-            nameList.Add(item2);
+            NameType moduleNameItem;
+            moduleNameItem.Name = generator._ExportSettings.exportUserDefinedAtts.ModuleName;
+            moduleNameItem.Type = "Main Module Name";
+            nameList.Add(moduleNameItem);
+            NameType routineNameItem;
+            routineNameItem.Name = generator._ExportSettings.exportUserDefinedAtts.RoutineName;
+            routineNameItem.Type = "Main Routine Name";
+            nameList.Add(routineNameItem);
 
             AddToNameTypeList(nameList, "vCN1", "Speed Data");
             AddToNameTypeList(nameList, "vCN2", "Speed Data");
