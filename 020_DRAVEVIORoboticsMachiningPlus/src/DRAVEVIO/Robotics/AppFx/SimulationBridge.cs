@@ -602,7 +602,7 @@ namespace DRAVEVIO.Robotics.AppFx
         /// </summary>
         public void UpdateTrackBar(RobotTarget selectedTarget)
         {
-            int _trackBarCounter = 0;
+            int trackBarCounter = 0;
             bool targetFound = false;
             for (int i = 0; i < _operationList.Count; i++)
             {
@@ -620,16 +620,16 @@ namespace DRAVEVIO.Robotics.AppFx
                         targetFound = true;
                         // A Target2 match counts one extra step, landing on the second point of
                         // that instruction.
-                        _trackBarCounter++;
+                        trackBarCounter++;
                         break;
                     }
                     else if (rinNode.MotionType == MoveType.MoveC)
                     {
-                        _trackBarCounter = _trackBarCounter + 2;
+                        trackBarCounter = trackBarCounter + 2;
                     }
                     else
                     {
-                        _trackBarCounter++;
+                        trackBarCounter++;
                     }
                 }
                 if (targetFound)
@@ -643,7 +643,7 @@ namespace DRAVEVIO.Robotics.AppFx
                 // An unmatched target leaves the track bar unchanged.
                 if (targetFound)
                 {
-                    _ctrl.PathEditSelectHandler(_trackBarCounter);
+                    _ctrl.PathEditSelectHandler(trackBarCounter);
                 }
             }
         }
