@@ -57,6 +57,18 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
         public List<Matrix4> PreviewMatrices { get; set; }
 
+        /// <summary>
+        /// PreviewMatrices holds one matrix per target, Target1 then Target2 of each node, so a
+        /// node's first matrix comes after those of the nodes before it.
+        /// </summary>
+        public static int PreviewMatrixIndex(List<RobotInstructionNode> nodes, int nodeIndex)
+        {
+            int matrixIndex = 0;
+            for (int i = 0; i < nodeIndex; i++)
+                matrixIndex += nodes[i].Targets.Count;
+            return matrixIndex;
+        }
+
         private SimTool _simTool;
         private Part _toolPart;
         private CCCanvas _previewCanvas;

@@ -337,7 +337,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 // Runs even when the change came from the selection, so moving the selection still
                 // refreshes the preview at that index.
                 PathEdit.CalcBasedOnRotation(Nodes, ConvertToRad(_values));
-                PathEdit.Preview(PathEdit.PreviewMatrices, PreviewMatrixIndex(index));
+                PathEdit.Preview(PathEdit.PreviewMatrices, PathEdit.PreviewMatrixIndex(Nodes, index));
             }
         }
 
@@ -507,17 +507,9 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 {
                     // PreviewMatrices holds one matrix per target, so the node index is mapped to
                     // the first matrix of its node.
-                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[PreviewMatrixIndex(index)]);
+                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[PathEdit.PreviewMatrixIndex(Nodes, index)]);
                 }
             }
-        }
-
-        private int PreviewMatrixIndex(int nodeIndex)
-        {
-            int previewIndex = 0;
-            for (int i = 0; i < nodeIndex; i++)
-                previewIndex += Nodes[i].Targets.Count;
-            return previewIndex;
         }
 
         private void _dynamicPreviewButton_Click(object sender, EventArgs e)

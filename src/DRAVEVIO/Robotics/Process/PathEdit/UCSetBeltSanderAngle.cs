@@ -212,17 +212,6 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             }
         }
 
-        private int MatrixIndexOf(int nodeIndex)
-        {
-            int matrixIndex = 0;
-            for (int i = 0; i < nodeIndex && i < _nodes.Count; i++)
-            {
-                if (_nodes[i].Target1 != null) matrixIndex++;
-                if (_nodes[i].Target2 != null) matrixIndex++;
-            }
-            return matrixIndex;
-        }
-
         void SetSliderRange(double min, double max)
         {
             _slider.InnerMinLimit = min;
@@ -437,7 +426,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 ChangeRecord.GetDelta(out dTaixes, out dTangles);
 
                 PathEdit.CalcBeltSanderRotation(Nodes, dTaixes, dTangles);
-                PathEdit.Preview(PathEdit.PreviewMatrices, MatrixIndexOf(index));
+                PathEdit.Preview(PathEdit.PreviewMatrices, PathEdit.PreviewMatrixIndex(Nodes, index));
             }
             
         }
@@ -589,7 +578,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 // PreviewMatrices holds one matrix per non-null Target1 and Target2, so the node
                 // index is mapped to the node's first matrix.
                 if(PathEdit.PreviewMatrices != null)
-                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[MatrixIndexOf(index)]);
+                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[PathEdit.PreviewMatrixIndex(Nodes, index)]);
             }
         }
         #endregion

@@ -331,7 +331,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
                 // Move/Adjust preview matrices
                 PathEdit.PreviewMatrices = CalcPreviewMatrix();
-                PathEdit.Preview(PathEdit.PreviewMatrices, MatrixIndexOf(index));
+                PathEdit.Preview(PathEdit.PreviewMatrices, PathEdit.PreviewMatrixIndex(Nodes, index));
             }
         }
 
@@ -504,26 +504,9 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 _modifiedByGraphicView = false;
                 if (PathEdit.PreviewMatrices != null)
                 {
-                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[MatrixIndexOf(index)]);
+                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[PathEdit.PreviewMatrixIndex(Nodes, index)]);
                 }
             }
-        }
-
-        /// <summary>
-        /// PreviewMatrices holds Target1 then Target2 of each node, so a node's first matrix comes
-        /// after those of the nodes before it.
-        /// </summary>
-        private int MatrixIndexOf(int nodeIndex)
-        {
-            int matIndex = 0;
-            for (int i = 0; i < nodeIndex; i++)
-            {
-                if (Nodes[i].Target1 != null)
-                    matIndex++;
-                if (Nodes[i].Target2 != null)
-                    matIndex++;
-            }
-            return matIndex;
         }
     }
 }

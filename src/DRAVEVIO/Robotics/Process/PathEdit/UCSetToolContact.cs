@@ -331,7 +331,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 }                
                 // The last argument is true when "Tool Axis" (index 0) is selected.
                 PathEdit.CalcBasedOnHValues(Nodes, _values,_fixedAxisCombo.SelectedIndex == 0);
-                PathEdit.Preview(PathEdit.PreviewMatrices, PreviewMatrixIndex(index));
+                PathEdit.Preview(PathEdit.PreviewMatrices, PathEdit.PreviewMatrixIndex(Nodes, index));
             }
         }
         public void AxisUnits(LineGraphView graphView, out string xUnit, out string yUnit)
@@ -482,21 +482,8 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 // PreviewMatrices holds one entry per target, so the selected point maps to the
                 // first target of its node.
                 if (PathEdit.PreviewMatrices != null)
-                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[PreviewMatrixIndex(index)]);
+                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[PathEdit.PreviewMatrixIndex(Nodes, index)]);
             }
-        }
-
-        private int PreviewMatrixIndex(int nodeIndex)
-        {
-            int offset = 0;
-            for (int i = 0; i < nodeIndex; ++i)
-            {
-                foreach (var t in Nodes[i].Targets)
-                {
-                    ++offset;
-                }
-            }
-            return offset;
         }
 
         private void _dynamicPreviewButton_Click(object sender, EventArgs e)
