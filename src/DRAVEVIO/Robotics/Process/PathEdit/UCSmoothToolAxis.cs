@@ -262,12 +262,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             {
                 return node.Target1 != null ? 1 : 0;
             }
-            int count = 0;
-            foreach (var target in node.Targets)
-            {
-                count++;
-            }
-            return count;
+            return node.Targets.Count;
         }
 
         private void _listView_ItemChecked(object sender, System.Windows.Forms.ItemCheckedEventArgs e)
