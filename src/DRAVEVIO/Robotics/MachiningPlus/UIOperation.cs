@@ -302,8 +302,9 @@ namespace DRAVEVIO.Robotics.MachiningPlus
 
         #region Event Handlers
         /// <summary>
-        /// The order matters: validate, count the new operation, regenerate the path, clear the
-        /// safe lists, then attach to the model and record undo.
+        /// The order matters: validate, generate the path (an error ends here), count the new
+        /// operation, regenerate the path and preview, clear the safe lists, then attach to the
+        /// model and record undo.
         /// </summary>
         private void m_btnOK_Click(object sender, EventArgs e)
         {
