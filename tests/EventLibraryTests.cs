@@ -278,6 +278,8 @@ namespace DRAVEVIO.Robotics.Tests
             WriteSystemRapidEvent("Purge", "blows out", "PulseDO doPurge;");
 
             Assert.Equal(new[] { "Purge", "blows out", "PulseDO doPurge;", "RAPID", "True" }, Assert.Single(RAPIDEventLibrary.GetAllLibItem()));
+            // With no user events, Load still gives the system events.
+            Assert.True(Assert.Single(RAPIDEventLibrary.Load().RAPIDEventTemplates).IsSys);
             RAPIDEventLibrary.GetEventByName("Purge", true, out string des, out string ins);
             Assert.Equal("PulseDO doPurge;", ins);
             RAPIDEventLibrary.GetEventByName("Purge", false, out des, out ins);

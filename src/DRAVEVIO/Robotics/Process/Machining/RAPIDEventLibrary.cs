@@ -105,10 +105,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 RAHelper.RACreateDirectory(sysDatabaseDir);
             }
 
-            // The system library is added only when the user file gave at least one event. With no
-            // user events, the result is empty even if system events exist. User events go first,
-            // so lookups prefer them.
-            if (usrLib != null)
+            // Either library may be missing or hold no events. User events go first, so lookups
+            // prefer them.
+            if (usrLib != null || sysLib != null)
             {
                 lib.Append(usrLib);
                 lib.Append(sysLib);
