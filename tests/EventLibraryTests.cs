@@ -157,6 +157,7 @@ namespace DRAVEVIO.Robotics.Tests
             RAPIDEventLibrary.GetEventByName("OpenValve", false, out string des, out string ins);
             Assert.Equal("opens the valve", des);
             Assert.Equal(open, ins);
+            Assert.False(RAPIDEventLibrary.Load().FindTemplate("OpenValve").IsSys);
         }
 
         [Fact]

@@ -586,8 +586,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
         }
 
         /// <summary>
-        /// The module name is chosen by whether the path contains "SYSTEM" in any case. Events
-        /// built here always carry "true" as their fifth field, even for the user file.
+        /// The module name is chosen by whether the path contains "SYSTEM" in any case, and with it
+        /// the fifth field: events of the system file carry "True", those of the user file "False".
         /// </summary>
         private static RAPIDEventLibrary GetAllLibItem(string filepath)
         {
@@ -646,7 +646,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 {
                     StringConstructor(ref eventIns, 2, eventInstr);
                     StringConstructor(ref eventIns, 3, "RAPID");
-                    StringConstructor(ref eventIns, 4, "true");
+                    StringConstructor(ref eventIns, 4, Convert.ToString(moduleName == "system_event_library"));
 
                     var readEventList = (string[])eventIns.Clone();
                     readList.Add(readEventList);
