@@ -202,6 +202,18 @@ namespace DRAVEVIO.Robotics.Tests
         }
 
         [Fact]
+        public void PreProcess_LetsTheFileGoAfterItsScan()
+        {
+            GCodeParser parser = CreateParser();
+            string file = WriteProgram("G55", "G1 X10 Y10 Z0 F100");
+
+            parser.PreProcess(file);
+
+            // The file is closed again, so the program can be written at once.
+            File.WriteAllText(file, "G1 X20");
+        }
+
+        [Fact]
         public void UpdateCNCRuleLibrary_FileThatIsNoRuleLibraryThrowsNamingIt()
         {
             File.WriteAllText(Path.Combine(_dir, "broken.xml"), "<GcodeRuleLibrary><_rules>");

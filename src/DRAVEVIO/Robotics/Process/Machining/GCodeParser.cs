@@ -124,7 +124,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 if (!File.Exists(filename))
                     return _digest;
 
-                StreamReader sr = new StreamReader(filename);
+                using StreamReader sr = new StreamReader(filename);
                 GcodeRule tcpModeRule=_ruleLibrary.GetTCPModeRule();
                 GcodeRule kinAxisNameRule = _ruleLibrary.GetKin5AxisNameRule();
                 List<GcodeRule> subCoordRules = _ruleLibrary.GetSubCoordRules();
