@@ -177,6 +177,10 @@ namespace DRAVEVIO.Robotics.Tests
             AssertPoint(105, -5, 0, cl[2].Position);
             AssertPoint(105, -5, 25.4, cl[3].Position);
             Assert.Equal(new List<int> { 0, 1 }, parser.ListUsedSubCoordIndex);
+
+            // A comment after a line's words leaves its move, and its own words are not read.
+            cl = parser.Parse(WriteProgram("G90 G1 X1 Y2 Z3 F100 (finish Z50) ; X9"));
+            AssertPoint(1, 2, 3, Assert.Single(cl).Position);
         }
 
         [Fact]

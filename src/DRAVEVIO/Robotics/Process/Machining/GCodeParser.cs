@@ -19,10 +19,15 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// </summary>
         private GcodeRuleLibrary _ruleLibrary;
         /// <summary>
-        /// A line counts as a comment when, after optional whitespace, it has '%', ';' or '('
-        /// anywhere, so a trailing "(...)" also drops the whole line.
+        /// A line counts as a comment when, after optional whitespace, it begins with '%', ';' or
+        /// '('.
         /// </summary>
-        private Regex _commentRegex = new Regex(@"\s*[%;(]", RegexOptions.Compiled);
+        private Regex _commentRegex = new Regex(@"^\s*[%;(]", RegexOptions.Compiled);
+        /// <summary>
+        /// A comment after a line's words: "(...)", or ';' to the end of the line. Its characters
+        /// are read as blanks, so the words keep their places in the line.
+        /// </summary>
+        private Regex _inlineCommentRegex = new Regex(@"\([^)]*\)?|;.*", RegexOptions.Compiled);
         /// <summary>
         /// Captures a letter and its number, e.g. "X-12.5" gives key X and value -12.5, and
         /// "X-12" gives -12. The lookahead rejects a number followed by another digit or point.
@@ -148,7 +153,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 Regex subCoordRegex = new Regex(string.Format(@"{0}({1})", subCoordRules[0]._keyWord, string.Join("|", subCoordNumbers)), RegexOptions.Compiled);
                 while (!sr.EndOfStream)
                 {
-                    string line = sr.ReadLine();
+                    string line = _inlineCommentRegex.Replace(sr.ReadLine(), c => new string(' ', c.Length));
                     if (_commentRegex.IsMatch(line))
                     {
                         continue;
@@ -301,7 +306,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         public int ExtructKeyWordFromLine(String line, out CCArrayList<StructKeyword> keywordList)
         {
             keywordList = new CCArrayList<StructKeyword>();
-            foreach (Match m in _gcodeRegex.Matches(line))
+            foreach (Match m in _gcodeRegex.Matches(_inlineCommentRegex.Replace(line, c => new string(' ', c.Length))))
             {
                 StructKeyword structKeyword = new StructKeyword();
                 structKeyword.Key = char.Parse(m.Groups[1].Captures[0].Value);
