@@ -73,7 +73,7 @@ namespace DRAVEVIO.Robotics.Tests
             library._rules.Add(Rule("G70", e_CNCBehavior.UNIT_INCH, e_CNCType.STATE));
             library._rules.Add(Rule("G90", e_CNCBehavior.ABSOLUTE, e_CNCType.STATE));
             library._rules.Add(Rule("G91", e_CNCBehavior.INCREMENTAL, e_CNCType.STATE));
-            library.Save();
+            Assert.True(library.Save());
 
             GCodeParser parser = new GCodeParser();
             parser.UpdateCNCRuleLibrary(_dir, "TestRules.XML", true);
@@ -226,6 +226,11 @@ namespace DRAVEVIO.Robotics.Tests
             Exception ex = Assert.ThrowsAny<Exception>(() => parser.UpdateCNCRuleLibrary(_dir, "broken.xml", false));
 
             Assert.Contains(Path.Combine(_dir, "broken.xml") + " is not a valid CNC code template!", ex.Message);
+
+            // A library that cannot be written says so.
+            GcodeRuleLibrary library = new GcodeRuleLibrary();
+            library._name = Path.Combine(_dir, "missing", "TestRules");
+            Assert.False(library.Save());
         }
     }
 }

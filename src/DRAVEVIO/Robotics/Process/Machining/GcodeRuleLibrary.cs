@@ -120,11 +120,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
         /// <summary>
         /// Writes to the working directory under the library name plus ".XML", not to
-        /// _strControllerDir. Failures are ignored.
+        /// _strControllerDir. Returns false when the file could not be written.
         /// </summary>
-        public void Save()
+        public bool Save()
         {
-            this.writeXmlFile(this._name + ".XML", typeof(GcodeRuleLibrary), this);
+            return this.writeXmlFile(this._name + ".XML", typeof(GcodeRuleLibrary), this);
         }
 
         public GcodeRuleLibrary Copy(string NewName)
