@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.MachiningApplication;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Emulator;
+using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
@@ -97,6 +98,14 @@ namespace DRAVEVIO.Robotics.Tests
                     Assert.False(running);
                     Assert.Equal(EmulatorState.Stopped, emulator.State);
                     Assert.Equal(SimulationState.Stopped, Simulator.State);
+
+                    // A module that cannot be written: the program's speeds and paths stay as they were.
+                    File.Delete(module);
+                    Directory.CreateDirectory(module);
+                    c.Program.enableHome = true;
+                    Speedinfo[] speeds = op.CAMPath.Select(n => n.SpeedInfo).ToArray();
+                    Assert.ThrowsAny<Exception>(() => new EmulatorRAPID(c.Program).GenerateRAPID());
+                    Assert.Equal(speeds, op.CAMPath.Select(n => n.SpeedInfo));
                 }
             }
             finally

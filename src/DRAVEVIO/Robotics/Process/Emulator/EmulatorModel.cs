@@ -78,7 +78,7 @@ namespace DRAVEVIO.Robotics.Process.Emulator
 
         /// <summary>
         /// Speeds are swapped only for export and restored right afterwards, so the CAM data keeps
-        /// its own speeds. If export throws, RecoverSpeed is skipped.
+        /// its own speeds, also when export throws.
         /// </summary>
         public bool GenerateRAPID()
         {
@@ -88,8 +88,14 @@ namespace DRAVEVIO.Robotics.Process.Emulator
                 return false;
             }
             ChangeSpeed();
-            ExportVCRapid();
-            RecoverSpeed();
+            try
+            {
+                ExportVCRapid();
+            }
+            finally
+            {
+                RecoverSpeed();
+            }
             return true;
         }
 
@@ -138,16 +144,21 @@ namespace DRAVEVIO.Robotics.Process.Emulator
             }
 
             //generate rapid
-            GenerateVCRapidFiles(pgData);
-
-            //remove home position instructions
-            if (CAMObj is CAMProgramGroup && ((CAMProgramGroup)CAMObj).enableHome)
+            try
             {
-                var opr = Oprs[0];
-                opr.CAMPath.RemoveAt(0);
+                GenerateVCRapidFiles(pgData);
+            }
+            finally
+            {
+                //remove home position instructions
+                if (CAMObj is CAMProgramGroup && ((CAMProgramGroup)CAMObj).enableHome)
+                {
+                    var opr = Oprs[0];
+                    opr.CAMPath.RemoveAt(0);
 
-                opr = Oprs[Oprs.Count - 1];
-                opr.CAMPath.RemoveAt(opr.CAMPath.Count - 1);
+                    opr = Oprs[Oprs.Count - 1];
+                    opr.CAMPath.RemoveAt(opr.CAMPath.Count - 1);
+                }
             }
         }
 
