@@ -56,6 +56,10 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.Equal(speed, side.CAMPath[5].Speed);
             Assert.Equal(saved.Translation.z, side.CAMPath[5].Target1.MatInActiveWobj.Translation.z, 9);
             Assert.Throws<System.Exception>(() => exchanger.LoadProcessFile(Path.ChangeExtension(file, ".zip")));
+            // A work object held by a unit that the task has not: no external axis, and the process is still mapped.
+            c.WBox.UserFrameProgrammed = false;
+            c.WBox.UserFrameMechanicalUnit = "Table";
+            Assert.Empty(exchanger.MapProcess2Context().Data.ExAxis);
         }
 
         [Fact]

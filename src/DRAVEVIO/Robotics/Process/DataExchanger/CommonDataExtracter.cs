@@ -496,9 +496,9 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
                     // The result always has two slots, laid out the way ExAxisExtractFunc expects:
                     // a unit with a prismatic joint goes to slot 1 (track), and anything else goes
                     // to slot 0 (rotary table). If no matching positioner was found, exAxis stays
-                    // null here and is passed to IsTrack as it is.
+                    // null here and both slots stay empty.
                     RsMechanicalUnit[] units = new RsMechanicalUnit[2];
-                    if (IsTrack(exAxis))
+                    if (exAxis != null && IsTrack(exAxis))
                     {
                         units[1] = exAxis;
                     }
