@@ -47,6 +47,8 @@ namespace DRAVEVIO.Robotics.Tests
             try
             {
                 exchanger.LoadProcessFile(file);
+                // The package is closed after loading: it can be saved again.
+                Assert.True(exchanger.SaveProcessFile(file, entity) > 0);
             }
             finally
             {

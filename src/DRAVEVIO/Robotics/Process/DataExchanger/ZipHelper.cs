@@ -113,12 +113,12 @@ namespace DRAVEVIO.Robotics.Process.DataExchanger
         }
 
         /// <summary>
-        /// The archive is never disposed, so the file stays open; First throws when no entry name
+        /// The archive is disposed on return, so the file is closed; First throws when no entry name
         /// contains ".json".
         /// </summary>
         public static string GetJsonfronZip(string fullPath)
         {
-            var zip = System.IO.Compression.ZipFile.OpenRead(fullPath);
+            using var zip = System.IO.Compression.ZipFile.OpenRead(fullPath);
             string jsonString;
 
             var json = zip.Entries.Where(x => x.Name.Contains(".json")).First();
