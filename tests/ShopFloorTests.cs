@@ -50,6 +50,9 @@ namespace DRAVEVIO.Robotics.Tests
                 Click(filter, "ok_Click");
                 Assert.Equal(DialogResult.OK, filter.DialogResult);
                 context.Data = filter.GetSelectedData();
+                // Checked again, Program_1 comes back with its operation.
+                ((FilterNode)programs.Nodes[1]).IsChecked = true;
+                Assert.Single(model.GetSelectedData().ProgramCollection[1].Data.OperationList);
             }
             Assert.Equal("Program", context.Data.ProgramCollection.Single().ProperName);
             Assert.Single(context.Data.CutterCollection);

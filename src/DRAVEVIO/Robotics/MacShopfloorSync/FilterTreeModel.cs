@@ -156,9 +156,14 @@ namespace DRAVEVIO.Robotics.MacShopfloorSync
                 // find matched operation
                 if (program != null)
                 {
-                    // The filtered list is written to the OperationList of the program object
-                    // taken from _data.
-                    program.Data.OperationList = GetSelectedData(node.Nodes[i].Nodes, program.Data.OperationList);
+                    // The filtered list goes to a copy of the program, so that the program in
+                    // _data keeps all its operations for a later selection.
+                    program = new MachProgram
+                    {
+                        ID = program.ID, DisplayName = program.DisplayName, ProperName = program.ProperName, ClassLevel = program.ClassLevel,
+                        RelatedProcessID = program.RelatedProcessID, ProgIndex = program.ProgIndex,
+                        Data = new ProgramData { HP = program.Data.HP, EnableHome = program.Data.EnableHome, OperationList = GetSelectedData(node.Nodes[i].Nodes, program.Data.OperationList) }
+                    };
                     if (program.Data.OperationList?.Count > 0)
                     {
                         Output.Add(program);
