@@ -239,7 +239,9 @@ namespace DRAVEVIO.Robotics.Tests
             StationSetting station = new StationSetting();
             Assert.NotNull(station.RotaryTable);
             TargetConfigSetting config = new TargetConfigSetting();
+            config.ExAngle = new[] { 9E+09, 0, 0, 0, 0, 45 };
             config.UpdateExAxis(station.ExAxisList);
+            Assert.Equal(new double[] { 0, 0, 0, 0, 0, 45 }, config.ExAngle);
             PositionerInterpolationSetting table = (PositionerInterpolationSetting)config.ExAxisSetting[StationSetting.kRotaryTable];
             table.FixedValue = 90;
             table.formateCurrent();

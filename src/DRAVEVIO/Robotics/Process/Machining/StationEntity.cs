@@ -642,12 +642,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
         }
         public void UpdateExAxis(RsMechanicalUnit[] exAxisList)
         {
-            // ExFlags and ExAngle are reset first, so a flag is set only for the axis units passed
-            // in this call. Any stored angle is lost here, including the 9E+09 value tested below.
+            // ExFlags are reset first, so a flag is set only for the axis units passed in this
+            // call. Stored angles are kept, apart from the 9E+09 value tested below.
             for (int i = 0; i < kExternalAxisCount; i++)
             {
                 ExFlags[i] = false;
-                ExAngle[i] = 0;
             }
             // The settings array is rebuilt only when it is missing or its length is not
             // kExternalAxisCount; otherwise the existing entries are reused.
