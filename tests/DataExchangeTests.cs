@@ -33,6 +33,9 @@ namespace DRAVEVIO.Robotics.Tests
             MachOperation exported = entity.Data.ProgramCollection[0].Data.OperationList[0];
             Assert.Equal(front.CAMPath.Select(n => n.Name), exported.Data.PathNodeWrapper.Select(n => n.ProperName));
             Assert.Equal("Mill10", entity.Data.CutterCollection.Single().ProperName);
+            // A common model's cutter touches at half its tip length, a spherical tip too.
+            CutterGeomData ball = new SphericalTipCutter().Data.GeometryData;
+            Assert.Equal(ball.Tiplength / 2, ball.ContactHValue);
             Assert.Equal(front.CAMPath[5].Target1.MatInActiveWobj.Translation.x,
                 exported.Data.PathNodeWrapper[5].RobotInstructionNode.Target1.MatInActiveWobj.Translation.x, 9);
 

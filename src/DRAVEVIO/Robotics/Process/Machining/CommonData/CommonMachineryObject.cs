@@ -1069,7 +1069,6 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
             Data.GeometryData.HolderDiameter = 50.0 / 1000;//[m]
             Data.GeometryData.HolderLength = 80.0 / 1000;//[m]
             Data.GeometryData.TipDiameter = 60.0 / 1000;//[m]
-            Data.GeometryData.ContactHValue = Data.GeometryData.Tiplength / 2;//[m]  
             // Tiplength is the sphere radius plus the height of the spherical cap above the holder
             // circle: r + sqrt(r² − h²), with r = TipDiameter/2 and h = HolderDiameter/2. With the
             // defaults, r = 0.03 and h = 0.025, so sqrt(0.0009 − 0.000625) = sqrt(0.000275) ≈
@@ -1077,6 +1076,7 @@ namespace DRAVEVIO.Robotics.Process.Machining.CommonData
             // or the square root gets a negative argument and yields NaN. Both diameters must be
             // set before this line, because the casts throw on null.
             Data.GeometryData.Tiplength = Data.GeometryData.TipDiameter / 2.0 + System.Math.Sqrt(System.Math.Pow((double)(Data.GeometryData.TipDiameter / 2.0), 2) - System.Math.Pow((double)(Data.GeometryData.HolderDiameter / 2.0), 2)); //[m]
+            Data.GeometryData.ContactHValue = Data.GeometryData.Tiplength / 2;//[m]  
         }
 
     }
