@@ -336,6 +336,11 @@ namespace DRAVEVIO.Robotics.Tests
             RibbonModel.Click(setSpeed, "_applyButton_Click");
 
             Assert.Equal(new[] { false, true, true, false }, path.Take(4).Select(n => n.SpeedInfo.Name == speed.Name));
+            // Reloading one operation, cancelled, leaves the editor with the program's operations.
+            Directory.CreateDirectory(Path.Combine(Controller.SystemPath, "HOME", CAMSetup.Instance.RapidGenerator._ExportSettings.exportUserDefinedAtts.ModuleName));
+            When<FrmReloadInfo>(form => form.DialogResult = DialogResult.Cancel);
+            MainClass.PathEditBridge.ReloadPath(_m.FrontOperation);
+            Assert.Equal(new[] { _m.TopOperation.Name, _m.FrontOperation.Name }, ((IPathEdit)MainClass.PathEditBridge).GetOperationNames());
             ToolWindowManager.SearchToolWindow("OperationInstructions").Close();
             Assert.False(MainClass.PathEditBridge.Active);
             Assert.True(CommandBarButton.FromID("BtnSimulate").IsEnabled);

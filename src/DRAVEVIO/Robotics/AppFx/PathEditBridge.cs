@@ -160,7 +160,7 @@ namespace DRAVEVIO.Robotics.AppFx
         public void ReloadPath(CAMOperation operation)
         {
             _camObj = operation;
-            _operationList = new List<CAMOperation> { operation };
+            List<CAMOperation> operations = new List<CAMOperation> { operation };
 
             _pathEdit.ExAxisList    = CAMSetup.Instance.StationSettings.ExAxisList;
             _pathEdit.SpeedList     = CAMSetup.Instance.Preferences.SpeedList;
@@ -176,7 +176,7 @@ namespace DRAVEVIO.Robotics.AppFx
             List<targetfileInfo> setinfolist = null;
             List<CAMOperation> resetOpr = null;
             string[] filepaths = Directory.GetFiles(exportPath, "*.mod");
-            resetPath(new List<CAMOperation> { operation  }, filepaths, out setinfolist, out resetOpr);
+            resetPath(operations, filepaths, out setinfolist, out resetOpr);
 
             FrmReloadInfo frm = new FrmReloadInfo(setinfolist, resetOpr);
 
@@ -199,13 +199,13 @@ namespace DRAVEVIO.Robotics.AppFx
         public void ReloadPath(GeometryGroup geo)
         {
             _camObj = geo;
-            _operationList = new List<CAMOperation>();
+            List<CAMOperation> operations = new List<CAMOperation>();
 
             foreach (CAMOperation op in geo.Children)
             {
                 // Null children are skipped here, unlike in the other listings.
                 if(op != null)
-                _operationList.Add(op);
+                operations.Add(op);
             }
 
             RsIrc5Controller controller = CAMSetup.Instance.StationSettings.Robot.Task.Parent as RsIrc5Controller;
@@ -216,7 +216,7 @@ namespace DRAVEVIO.Robotics.AppFx
             List<CAMOperation> resetOpr = null;
             string[] filepaths = Directory.GetFiles(exportPath, "*.mod");
 
-            resetPath(_operationList, filepaths, out setinfolist, out resetOpr);
+            resetPath(operations, filepaths, out setinfolist, out resetOpr);
 
             FrmReloadInfo frm = new FrmReloadInfo(setinfolist, resetOpr);
 
