@@ -379,5 +379,21 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.Contains("BtnPaste", Ids(Popup(_ont.ProgramView.FindNodeByObject(CAMSetup.Instance.ProgramRoot.Children[0]))));
             Assert.DoesNotContain("BtnPaste", Ids(Popup(_ont.GeometryView.FindNodeByObject(_m.Wobj))));
         }
+
+        [Fact]
+        public void MoveThenClone_MovesAndTurnsTheCopyInTheChosenReferenceSystem()
+        {
+            UICorrectGeometry ui = new UICorrectGeometry(_m.TopEdges);
+            RibbonModel.Field<ComboBox>(ui, "modelComboBox").SelectedItem = _m.Box;
+            RibbonModel.Field<ComboBox>(ui, "RefSysComboBox").SelectedItem = "World";
+            DRAVEVIO.Robotics.Math.Vector3 t = new DRAVEVIO.Robotics.Math.Vector3(0.01, 0, 0), r = new DRAVEVIO.Robotics.Math.Vector3(0, 0, System.Math.PI / 2);
+            RibbonModel.Field<DRAVEVIO.Robotics.RobotStudio.Stations.Forms.PositionControl>(ui, "pc").Value = t;
+            RibbonModel.Field<DRAVEVIO.Robotics.RobotStudio.Stations.Forms.OrientationControl>(ui, "oc").Value = r;
+            RibbonModel.Field<TextBox>(ui, "GeometryNmaetextBox").Text = "Geom_Moved";
+            RibbonModel.Click(ui, "button1_Click");
+            GeometryGroup moved = _m.Wobj.Children.OfType<GeometryGroup>().Single(g => g.Name == "Geom_Moved");
+            DRAVEVIO.Robotics.Math.Matrix4 expected = new DRAVEVIO.Robotics.Math.Matrix4(t, r) * _m.TopEdges.GetGeomContainer().Transform.GlobalMatrix;
+            Assert.True(expected.AlmostEquals(moved.GetGeomContainer().Transform.GlobalMatrix));
+        }
     }
 }

@@ -127,10 +127,18 @@ namespace DRAVEVIO.Robotics.MachiningPlus
       Vector3 t,
       Vector3 r)
     {
-      // Only the translation is set. For example, t = (10, 0, 5) gives the identity rotation moved
-      // 10 along x and 5 along z.
-      Matrix4 offset = Matrix4.Identity;
-      offset.Translation += t;
+      // t and the Euler ZYX angles r are given in the chosen reference system. GeomCorrection
+      // applies the offset in the model's frame, so it is carried into that frame. For example,
+      // World with t = (10, 0, 5) moves the geometry 10 along the world's x and 5 along its z.
+      Matrix4 modelFrame = model == null ? Matrix4.Identity : model.Transform.GlobalMatrix;
+      Matrix4 refFrame = Matrix4.Identity;
+      if (selectEnum == RefSys.Local)
+        refFrame = modelFrame;
+      else if (selectEnum == RefSys.Wobj)
+        refFrame = this.ResGroup.WobjFrame;
+      else if (selectEnum == RefSys.Tool)
+        refFrame = Station.ActiveStation.ActiveTask.ActiveTool.Frame.GlobalMatrix;
+      Matrix4 offset = modelFrame.Inverse() * refFrame * new Matrix4(t, r) * refFrame.Inverse() * modelFrame;
       return new ModelOffset(model, offset);
     }
 
