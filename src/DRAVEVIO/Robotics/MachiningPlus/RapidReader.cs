@@ -68,8 +68,8 @@ namespace DRAVEVIO.Robotics.MachiningPlus
             {
                 MppController mppController = new MppController();
                 List<DRAVEVIO.Robotics.Controllers.RapidDomain.Task> tasks = controller.Rapid.GetTasks().ToList();
-                // Remember file path.
-                string securityPath = Path.GetFullPath((DRAVEVIO.Robotics.RobotStudio.Stations.Station.ActiveStation.ActiveTask.Parent as RsIrc5Controller).SystemPath + @"\HOME\TempData");
+                // Remember file path: HOME\TempData in the system folder of the controller being read.
+                string securityPath = Path.GetFullPath(controller.SystemPath + @"\HOME\TempData");
                 if (!Directory.Exists(securityPath))
                 {
                     Directory.CreateDirectory(securityPath);
