@@ -336,6 +336,11 @@ namespace DRAVEVIO.Robotics.Tests
             RibbonModel.Click(setSpeed, "_applyButton_Click");
 
             Assert.Equal(new[] { false, true, true, false }, path.Take(4).Select(n => n.SpeedInfo.Name == speed.Name));
+            // Before any export, a reload finds no file for the group's operation.
+            string info = null;
+            When<FrmReloadInfo>(form => { info = RibbonModel.Field<TextBox>(form, "TextInfo").Text; form.DialogResult = DialogResult.Cancel; });
+            MainClass.PathEditBridge.ReloadPath(_m.TopEdges);
+            Assert.Contains(_m.TopOperation.Name + " doesn't match any files.", info);
             // Reloading one operation, cancelled, leaves the editor with the program's operations.
             Directory.CreateDirectory(Path.Combine(Controller.SystemPath, "HOME", CAMSetup.Instance.RapidGenerator._ExportSettings.exportUserDefinedAtts.ModuleName));
             When<FrmReloadInfo>(form => form.DialogResult = DialogResult.Cancel);

@@ -169,13 +169,13 @@ namespace DRAVEVIO.Robotics.AppFx
 
             RsIrc5Controller controller = CAMSetup.Instance.StationSettings.Robot.Task.Parent as RsIrc5Controller;
             // Exported modules are read from HOME\<module name> under the controller system
-            // folder. Directory.GetFiles throws if that folder is missing.
+            // folder. While that folder is missing, no file matches.
             string controllerPath = Path.GetFullPath( controller.SystemPath + @"\HOME");
             string exportPath = Path.GetFullPath(controllerPath + @"\" + Generator._ExportSettings.exportUserDefinedAtts.ModuleName);
 
             List<targetfileInfo> setinfolist = null;
             List<CAMOperation> resetOpr = null;
-            string[] filepaths = Directory.GetFiles(exportPath, "*.mod");
+            string[] filepaths = Directory.Exists(exportPath) ? Directory.GetFiles(exportPath, "*.mod") : new string[0];
             resetPath(operations, filepaths, out setinfolist, out resetOpr);
 
             FrmReloadInfo frm = new FrmReloadInfo(setinfolist, resetOpr);
@@ -214,7 +214,7 @@ namespace DRAVEVIO.Robotics.AppFx
 
             List<targetfileInfo> setinfolist = null;
             List<CAMOperation> resetOpr = null;
-            string[] filepaths = Directory.GetFiles(exportPath, "*.mod");
+            string[] filepaths = Directory.Exists(exportPath) ? Directory.GetFiles(exportPath, "*.mod") : new string[0];
 
             resetPath(operations, filepaths, out setinfolist, out resetOpr);
 
