@@ -306,7 +306,14 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.NotEmpty(Shown("Line"));
             Assert.All(Shown("Line"), t => Assert.Same(_m.TopEdges.GetGeomContainer(), t.AttachedTo));
 
-            Directory.CreateDirectory(((RsIrc5Controller)_m.S.Task.Parent).SystemPath);
+            // A module that cannot be written: the home moves put in for the export are taken out again.
+            string module = Path.Combine(((RsIrc5Controller)_m.S.Task.Parent).SystemPath, "HOME", "SIMRAPID", SimulationGlobal.VCModulename + ".mod");
+            Directory.CreateDirectory(module);
+            _m.Program.enableHome = true;
+            int[] counts = { _m.TopOperation.CAMPath.Count, _m.FrontOperation.CAMPath.Count };
+            Assert.ThrowsAny<Exception>(() => Press(Tab(2), _m.Program, "BtnSimulate"));
+            Assert.Equal(counts, new[] { _m.TopOperation.CAMPath.Count, _m.FrontOperation.CAMPath.Count });
+            Directory.Delete(module);
             Press(Tab(2), _m.Program, "BtnSimulate");
             Assert.True(MainClass.SimulationBridge.Active);
             Assert.IsType<UCProcessBar>(ToolWindowManager.SearchToolWindow("SimulationWindowStringId").Control);

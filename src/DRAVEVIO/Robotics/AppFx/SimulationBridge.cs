@@ -289,7 +289,7 @@ namespace DRAVEVIO.Robotics.AppFx
                     CAMInstructionNode node = ExportBridge._CreateHomePositionInstruction(progroup, 1);
                     // Home instructions go in only for the export: one at the start of the first
                     // operation and one at the end of the last. They are removed again after
-                    // generation so CAMPath is left as before.
+                    // generation, also when it fails, so CAMPath is left as before.
                     operation.CAMPath.Insert(0, node);
                     operation = _operationList[_operationList.Count - 1];
                     node = ExportBridge._CreateHomePositionInstruction(progroup, 2);
@@ -307,17 +307,22 @@ namespace DRAVEVIO.Robotics.AppFx
                 pgd.Add(oprData);
                 i++;
             }
-            ExportBridge.GenerateVCRapidFiles(pgd);
-
-            if (_camObj is CAMProgramGroup)
+            try
             {
-                CAMProgramGroup progroup = (CAMProgramGroup)_camObj;
-                if (progroup.enableHome)
+                ExportBridge.GenerateVCRapidFiles(pgd);
+            }
+            finally
+            {
+                if (_camObj is CAMProgramGroup)
                 {
-                    CAMOperation operation = _operationList[0];
-                    operation.CAMPath.RemoveAt(0);
-                    operation = _operationList[_operationList.Count - 1];
-                    operation.CAMPath.RemoveAt(operation.CAMPath.Count - 1);
+                    CAMProgramGroup progroup = (CAMProgramGroup)_camObj;
+                    if (progroup.enableHome)
+                    {
+                        CAMOperation operation = _operationList[0];
+                        operation.CAMPath.RemoveAt(0);
+                        operation = _operationList[_operationList.Count - 1];
+                        operation.CAMPath.RemoveAt(operation.CAMPath.Count - 1);
+                    }
                 }
             }
         }
