@@ -269,6 +269,14 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.True(files.Length > 1);
             Assert.All(files, f => Assert.Contains("\t" + f + ".mod\n", result()));
             Assert.Contains("MODULE " + module, File.ReadAllText(Path.Combine(folder, module + ".mod")));
+
+            // A module that cannot be written: the home moves put in for the export are taken out again.
+            File.Delete(Path.Combine(folder, module + ".mod"));
+            Directory.CreateDirectory(Path.Combine(folder, module + ".mod"));
+            _m.Program.enableHome = true;
+            int[] counts = { _m.TopOperation.CAMPath.Count, _m.FrontOperation.CAMPath.Count };
+            Assert.ThrowsAny<Exception>(() => RibbonModel.Press("BtnExport"));
+            Assert.Equal(counts, new[] { _m.TopOperation.CAMPath.Count, _m.FrontOperation.CAMPath.Count });
         }
 
         [Fact]

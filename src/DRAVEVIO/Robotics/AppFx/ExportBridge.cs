@@ -297,31 +297,37 @@ namespace DRAVEVIO.Robotics.AppFx
                 tempOpers.Add(op);
             }
 
-            if (tempOpers.Count > 0)
+            try
             {
-                Export(tempOpers, showResult);
-            }
-            else
-            {
-                MessageBox.Show("There is no operation under the selected startPG group.");
-            }
-
-            // This runs after the export and takes out only a node that is still a HomePosition at
-            // either end. A home position that the path already had before the export is also
-            // removed here, because the check cannot tell it from an added one.
-            if (group.enableHome && group.Children.Count > 0)
-            {
-                CAMOperation firstOp = group.Children[0] as CAMOperation;
-                if (firstOp.CAMPath[0].ProcessType == ProcessType.HomePosition)
+                if (tempOpers.Count > 0)
                 {
-                    firstOp.CAMPath.RemoveAt(0);
+                    Export(tempOpers, showResult);
                 }
-
-                CAMOperation lastOp = group.Children[group.Children.Count - 1] as CAMOperation;
-                if (lastOp.CAMPath[lastOp.CAMPath.Count - 1].ProcessType == ProcessType.HomePosition)
+                else
                 {
-                    lastOp.CAMPath.RemoveAt(lastOp.CAMPath.Count - 1);
-                } 
+                    MessageBox.Show("There is no operation under the selected startPG group.");
+                }
+            }
+            finally
+            {
+                // This runs after the export, also when it fails, and takes out only a node that is
+                // still a HomePosition at either end. A home position that the path already had
+                // before the export is also removed here, because the check cannot tell it from an
+                // added one.
+                if (group.enableHome && group.Children.Count > 0)
+                {
+                    CAMOperation firstOp = group.Children[0] as CAMOperation;
+                    if (firstOp.CAMPath[0].ProcessType == ProcessType.HomePosition)
+                    {
+                        firstOp.CAMPath.RemoveAt(0);
+                    }
+
+                    CAMOperation lastOp = group.Children[group.Children.Count - 1] as CAMOperation;
+                    if (lastOp.CAMPath[lastOp.CAMPath.Count - 1].ProcessType == ProcessType.HomePosition)
+                    {
+                        lastOp.CAMPath.RemoveAt(lastOp.CAMPath.Count - 1);
+                    } 
+                }
             }
         }
 
