@@ -746,7 +746,7 @@ namespace DRAVEVIO.Robotics.Process.WorkEnvelope
                 name = "gc";
 
             // Counts up from 1 until a free name is found, e.g. with "gc" and "gc_1" taken it
-            // returns "gc_2". With no open station every name is invalid, so this loop never ends.
+            // returns "gc_2". With no open station no name is taken, so the name itself is returned.
             if ( NameIsValid_GraphicComponent(name) )
                 return name;
 
@@ -768,7 +768,7 @@ namespace DRAVEVIO.Robotics.Process.WorkEnvelope
             stn = Project.ActiveProject as Station;
             if ( stn == null )
             {
-                return false;
+                return !string.IsNullOrEmpty(name);
             }
 
             if ( string.IsNullOrEmpty(name) )
