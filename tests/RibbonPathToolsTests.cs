@@ -359,6 +359,26 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.True(CommandBarButton.FromID("BtnSimulate").IsEnabled);
         }
 
+        [Fact]
+        public void ReloadPath_AppliesTheExportedTargetsAndUndoPutsALostInstructionBackInItsPlace()
+        {
+            List<CAMInstructionNode> path = _m.FrontOperation.CAMPath.ToList();
+            string folder = Path.Combine(Controller.SystemPath, "HOME", CAMSetup.Instance.RapidGenerator._ExportSettings.exportUserDefinedAtts.ModuleName);
+            Directory.CreateDirectory(folder);
+            path.ForEach(n => { n.UpdataInsiteName(); n.UpdataTargetName(); });
+            File.WriteAllLines(Path.Combine(folder, "TargetDef_0_" + _m.FrontOperation.OperationID + ".mod"), path.Where(n => n != path[1])
+                .SelectMany(n => n.Targets).Select(t => " CONST robtarget " + t.TargetName + ":=[[0,0,0],[1,0,0,0],[0,0,0,0],[9E9,9E9,9E9,9E9,9E9,9E9]];"));
+            When<FrmReloadInfo>(frm => frm.DialogResult = DialogResult.OK);
+            RobotStudio.Project.UndoContext.BeginUndoStep("Reload");
+            MainClass.PathEditBridge.ReloadPath(_m.FrontOperation);
+            RobotStudio.Project.UndoContext.EndUndoStep();
+
+            NothingUnexpected();
+            Assert.Equal(path.Where(n => n != path[1]), _m.FrontOperation.CAMPath);
+            Assert.True(RobotStudio.Project.UndoContext.Undo());
+            Assert.Equal(path, _m.FrontOperation.CAMPath);
+        }
+
         /// <summary>
         /// Narrows the robot's sixth joint to 0.2..1.5 rad: the operations' targets, generated before,
         /// need a turn about the tool axis to be reached.

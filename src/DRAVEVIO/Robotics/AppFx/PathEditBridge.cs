@@ -288,6 +288,10 @@ namespace DRAVEVIO.Robotics.AppFx
                     Matrix4 targetsInWobj = ms1.target.MatInActiveWobj;
                     matrices.Add(targetsInWobj);
                 }
+                // The change is recorded per operation, before its lost instructions are removed,
+                // but it is pushed to the undo context only once, after every operation is applied.
+                rchange.AddChange(opr,morig,mmodifed,setinfolist[i].lostInstructions);
+
                 // Lost instructions are removed before UpdateRobotPath, which starts from
                 // CAMPath[0]. It is skipped when no instruction is left.
                 foreach (CAMInstructionNode cin in setinfolist[i].lostInstructions)
@@ -295,10 +299,6 @@ namespace DRAVEVIO.Robotics.AppFx
                     opr.CAMPath.Remove( cin);
                 }
 
-
-                // The change is recorded per operation, but it is pushed to the undo context only
-                // once, after every operation is applied.
-                rchange.AddChange(opr,morig,mmodifed,setinfolist[i].lostInstructions);
 
                 if (opr.CAMPath.Count > 0)
                     ConvertCalculator.UpdateRobotPath(opr.CAMPath[0].Target1, targetsInPathConvertSetPos, matrices, opr.GetPathConvertSetting());

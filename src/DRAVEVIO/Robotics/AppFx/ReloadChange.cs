@@ -21,6 +21,7 @@ namespace DRAVEVIO.Robotics.AppFx
             public List<modifyStruct> prelist;
             public List<modifyStruct> changelist;
             public List<CAMInstructionNode> inslist;
+            public List<int> insindex;
         }
 
         private List<changeItem> _changelist = new List<changeItem>();
@@ -37,6 +38,8 @@ namespace DRAVEVIO.Robotics.AppFx
             item.prelist = prelist;
             item.changelist = changelist;
             item.inslist = instructions;
+            // Called while the removed nodes are still in CAMPath, so their places are kept.
+            item.insindex = instructions.ConvertAll(node => operation.CAMPath.IndexOf(node));
             _changelist.Add(item);
         }
 
@@ -80,11 +83,11 @@ namespace DRAVEVIO.Robotics.AppFx
                     mats.Add(mat);
                 }
                 /// Undo insert
-                foreach (CAMInstructionNode node in ci.inslist)
+                for (int k = 0; k < ci.inslist.Count; k++)
                 {
-                    // Removed nodes are appended at the end of CAMPath, not put back at their
-                    // former positions.
-                    opr.CAMPath.Add(node);
+                    // Removed nodes are listed in path order, so each goes back at its former
+                    // position.
+                    opr.CAMPath.Insert(ci.insindex[k], ci.inslist[k]);
                 }
 
                 // Needs a non-empty CAMPath; otherwise the index throws.
