@@ -304,6 +304,56 @@ namespace DRAVEVIO.Robotics.Tests
             }
         }
 
+        [Fact]
+        public void AutoTest_SavesSelectedCasesOfOnePrefixIntoAFolderEach()
+        {
+            string dest = Path.Combine(Path.GetTempPath(), "SavedTestCases");
+            Directory.CreateDirectory(dest);
+            List<TestCase> cases = new[] { "SaveAs_1", "SaveAs_2", "SaveAs_3", "SaveAs_4" }.Select(n => new TestCase { Name = n, Folder = n }).ToList();
+            TestContext one = TestContext.Instance.Clone();
+            foreach (TestCase tc in cases)
+            {
+                tc.Save();
+                one.TestCases.Clear();
+                one.TestCases.Add(tc);
+                XMLSerializer<TestContext>.Save(one, Path.Combine(tc.Path, "TestContext.xml"));
+                TestContext.Instance.TestCases.Add(tc);
+            }
+            UCTestExplorer explorer = UCTestExplorer.Instance;
+            explorer.UpdateTree();
+            TreeViewAdv tree = RibbonModel.Field<TreeViewAdv>(explorer, "_treeView");
+            typeof(TreeViewAdv).GetMethod("Select", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(IEnumerable<TreeNodeAdv>) }, null)
+                .Invoke(tree, new object[] { tree.AllNodes.Where(n => n.Tag is NodeTestCase && cases.Contains(((NodeTestCase)n.Tag).TestCase)).ToArray() });
+            RibbonModel.Field<FolderBrowserDialog>(explorer, "folderBrowserDialog2").SelectedPath = dest;
+            try
+            {
+                using (Timer timer = new Timer { Interval = 50 })
+                {
+                    timer.Tick += (sender, e) =>
+                    {
+                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                        if (box != null)
+                        {
+                            box.DialogResult = DialogResult.OK;
+                        }
+                    };
+                    timer.Start();
+                    explorer.GetType().GetMethod("linkLabel1_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(explorer, new object[] { null, new LinkLabelLinkClickedEventArgs(null) });
+                }
+                string[] folders = Directory.GetDirectories(dest);
+                Assert.Equal(cases.Count, folders.Length);
+                Assert.All(folders, f => Assert.Equal(Path.GetFileName(f),
+                    XMLSerializer<TestContext>.Load(Path.Combine(f, "TestContext.xml"), SerializedFormat.Xml).TestCases.Single().Name));
+            }
+            finally
+            {
+                cases.ForEach(TestContext.Instance.RemoveTestCase);
+                explorer.UpdateTree();
+                Directory.Delete(dest, true);
+            }
+        }
+
         private static CAMPoint Point(string name, double x, double y, double z)
         {
             // The tool's z axis points down onto the box's top face.

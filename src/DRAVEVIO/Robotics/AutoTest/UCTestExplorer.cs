@@ -547,6 +547,10 @@ namespace DRAVEVIO.Robotics.AutoTest
                             // month, day, hour, minute, second and hundredths, so repeated saves
                             // land in different folders.
                             string s = text.Remove(count) + "_" + DateTime.Now.ToString("yyyyMMddHHmmssff");
+                            // Cases of one prefix saved within the same hundredth take their
+                            // node's index too, so each gets a folder of its own.
+                            if (Directory.Exists(path + "\\" + s))
+                                s += "_" + j;
                             Directory.CreateDirectory(path + "\\" + s);
                             Copy(TestContext.TestCasesDir + "\\" + text, path + "\\" + s);
                             // Reads the TestContext.xml from the case's folder under TestCasesDir,
