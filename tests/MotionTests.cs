@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Motion;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
@@ -44,6 +45,11 @@ namespace DRAVEVIO.Robotics.Tests
             int count = kin.GetAllIKSolutions(pose, out all, out msg, false);
             Assert.True(count > 1);
             Assert.True(kin.ReachabilityToWristCenterPos(pose, out msg));
+
+            // The wrist-center check weighs joint 3 too: with its limits narrowed to -20..-10 degrees the pose is still reached.
+            ((double[])typeof(Mechanism).GetField("_min", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s.Robot))[2] = TestStation.Deg(-20);
+            ((double[])typeof(Mechanism).GetField("_max", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s.Robot))[2] = TestStation.Deg(-10);
+            Assert.True(PrepareKin(s).ReachabilityToWristCenterPos(pose, out msg));
         }
 
         [Fact]

@@ -1027,6 +1027,10 @@ namespace DRAVEVIO.Robotics.Process.Motion
                         {
                             joints[2] = jValue[2][solution] + joints[1];
                         }
+                        else
+                        {
+                            joints[2] = jValue[2][solution];
+                        }
 
                         double[] excess = new double[6];
                         if (checkMainAxesLimits(joints, ref excess) == -1)
