@@ -127,6 +127,20 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.Equal("p1", move.Target.Name);
             Assert.Equal("[[1,2,3],[1,0,0,0],[0,0,0,0],[9E9,9E9,9E9,9E9,9E9,9E9]]", move.Target.Value);
             Assert.Null(move.SpeedData.Value);
+
+            // A routine of another program with the same operation number keeps to its own moves.
+            File.WriteAllLines(Path.Combine(_dir, "Group_001_003_000.mod"), new[]
+            {
+                "MODULE Group_001_003_000",
+                "PROC Path_001_003_000()",
+                "MoveL p2,v100,z1,tool0\\WObj:=wobj0;",
+                "ENDPROC",
+                "ENDMODULE",
+            });
+            folder = new MppRapidFilesFolder(_dir);
+            folder.Parse();
+            Assert.Equal(2, folder.PathProcedures.Count);
+            Assert.All(folder.PathProcedures, p => Assert.Equal(p.ProgramId, Assert.Single(p.Instructions).ProgramId));
         }
     }
 }

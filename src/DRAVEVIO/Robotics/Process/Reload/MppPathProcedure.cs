@@ -5,7 +5,7 @@ namespace DRAVEVIO.Robotics.Process.Reload
 {
     /// <summary>
     /// One path procedure, keyed by its program, operation and routine numbers. Parsing steps
-    /// attach instructions to it by matching OperationId.
+    /// attach instructions to it by matching ProgramId and OperationId.
     /// </summary>
     public class MppPathProcedure
     {

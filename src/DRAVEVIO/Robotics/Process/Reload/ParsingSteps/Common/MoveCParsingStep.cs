@@ -8,7 +8,7 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Common
 {
     /// <summary>
     /// Collects MoveC lines from procedures whose header begins "PROC Path", and appends them to
-    /// path procedures that have the same OperationId.
+    /// path procedures that have the same ProgramId and OperationId.
     /// </summary>
     public class MoveCParsingStep : IParsingStep
     {
@@ -107,13 +107,13 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Common
             }
             #endregion
 
-            // Instructions are appended to every procedure whose OperationId matches, regardless
-            // of the other ids.
+            // Instructions are appended to every procedure whose ProgramId and OperationId match,
+            // regardless of the RoutineId.
             foreach (var moveCData in mppRapidFilesFolder.PathProcedures)
             {
                 foreach (var moveC in moveCInstructions)
                 {
-                    if (moveCData.OperationId == moveC.OperationId)
+                    if (moveCData.ProgramId == moveC.ProgramId && moveCData.OperationId == moveC.OperationId)
                     {
                         moveCData.Instructions.Add(moveC);
                     }

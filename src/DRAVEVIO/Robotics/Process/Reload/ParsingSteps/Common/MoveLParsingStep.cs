@@ -8,7 +8,7 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Common
 {
     /// <summary>
     /// Collects MoveL lines from procedures whose header begins "PROC Path", and appends them to
-    /// path procedures that have the same OperationId.
+    /// path procedures that have the same ProgramId and OperationId.
     /// </summary>
     public class MoveLParsingStep : IParsingStep
     {
@@ -108,12 +108,12 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Common
             }
             #endregion
 
-            // Instructions are attached by OperationId only, to each procedure that matches.
+            // Instructions are attached by ProgramId and OperationId, to each procedure that matches.
             foreach (var moveLData in mppRapidFilesFolder.PathProcedures)
             {
                 foreach (var moveL in moveLInstructions)
                 {
-                    if (moveLData.OperationId == moveL.OperationId)
+                    if (moveLData.ProgramId == moveL.ProgramId && moveLData.OperationId == moveL.OperationId)
                     {
                         moveLData.Instructions.Add(moveL);
                     }

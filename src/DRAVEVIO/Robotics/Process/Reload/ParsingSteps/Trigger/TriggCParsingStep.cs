@@ -10,7 +10,7 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Trigger
 {
     /// <summary>
     /// Collects TriggC lines from procedures whose header begins "PROC Path", and appends them to
-    /// path procedures that have the same OperationId.
+    /// path procedures that have the same ProgramId and OperationId.
     /// </summary>
     public class TriggCParsingStep : IParsingStep
     {
@@ -114,13 +114,13 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Trigger
             }
             #endregion
 
-            // Matching uses OperationId alone, so procedures that share it all receive the same
-            // instructions.
+            // Matching uses ProgramId and OperationId, so procedures that share both all receive the
+            // same instructions.
             foreach (var triggCData in mppRapidFilesFolder.PathProcedures)
             {
                 foreach (var triggC in triggCInstructions)
                 {
-                    if (triggCData.OperationId == triggC.OperationId)
+                    if (triggCData.ProgramId == triggC.ProgramId && triggCData.OperationId == triggC.OperationId)
                     {
                         triggCData.Instructions.Add(triggC);
                     }

@@ -10,7 +10,7 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Trigger
 {
     /// <summary>
     /// Collects TriggL lines from procedures whose header begins "PROC Path", and appends them to
-    /// path procedures that have the same OperationId.
+    /// path procedures that have the same ProgramId and OperationId.
     /// </summary>
     public class TriggLParsingStep : IParsingStep
     {
@@ -114,13 +114,13 @@ namespace DRAVEVIO.Robotics.Process.Reload.ParsingSteps.Trigger
             }
             #endregion
 
-            // An instruction is added to every procedure with the same OperationId, even when
-            // ProgramId or RoutineId differ.
+            // An instruction is added to every procedure with the same ProgramId and OperationId,
+            // even when RoutineId differs.
             foreach (var triggLData in mppRapidFilesFolder.PathProcedures)
             {
                 foreach (var triggL in triggLInstructions)
                 {
-                    if (triggLData.OperationId == triggL.OperationId)
+                    if (triggLData.ProgramId == triggL.ProgramId && triggLData.OperationId == triggL.OperationId)
                     {
                         triggLData.Instructions.Add(triggL);
                     }
