@@ -24,8 +24,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// </summary>
         private Regex _commentRegex = new Regex(@"^\s*[%;(]", RegexOptions.Compiled);
         /// <summary>
-        /// A comment after a line's words: "(...)", or ';' to the end of the line. Its characters
-        /// are read as blanks, so the words keep their places in the line.
+        /// A comment after a line's words: "(...)", or ';' to the end of the line.
         /// </summary>
         private Regex _inlineCommentRegex = new Regex(@"\([^)]*\)?|;.*", RegexOptions.Compiled);
         /// <summary>
@@ -153,11 +152,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 Regex subCoordRegex = new Regex(string.Format(@"{0}({1})", subCoordRules[0]._keyWord, string.Join("|", subCoordNumbers)), RegexOptions.Compiled);
                 while (!sr.EndOfStream)
                 {
-                    string line = _inlineCommentRegex.Replace(sr.ReadLine(), c => new string(' ', c.Length));
+                    string line = sr.ReadLine();
                     if (_commentRegex.IsMatch(line))
                     {
                         continue;
                     }
+                    line = BlankInlineComments(line);
 
                     //TCP mode
                     if (!_digest.TcpMode)
@@ -300,13 +300,22 @@ namespace DRAVEVIO.Robotics.Process.Machining
         #endregion
 
         /// <summary>
+        /// The line with each comment after its words turned into as many blanks, so the words
+        /// keep their places in the line.
+        /// </summary>
+        private string BlankInlineComments(string line)
+        {
+            return _inlineCommentRegex.Replace(line, c => new string(' ', c.Length));
+        }
+
+        /// <summary>
         /// Returns how many keywords were found. A key with no digits gets UInt16.MaxValue (65535)
         /// to mean "no value", so a literal 65535 cannot be told apart from it.
         /// </summary>
         public int ExtructKeyWordFromLine(String line, out CCArrayList<StructKeyword> keywordList)
         {
             keywordList = new CCArrayList<StructKeyword>();
-            foreach (Match m in _gcodeRegex.Matches(_inlineCommentRegex.Replace(line, c => new string(' ', c.Length))))
+            foreach (Match m in _gcodeRegex.Matches(BlankInlineComments(line)))
             {
                 StructKeyword structKeyword = new StructKeyword();
                 structKeyword.Key = char.Parse(m.Groups[1].Captures[0].Value);
