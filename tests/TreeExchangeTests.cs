@@ -26,10 +26,11 @@ namespace DRAVEVIO.Robotics.Tests
     public class TreeExchangeTests
     {
         /// <summary>
-        /// Answers the first modal window the code shows, checking every given milliseconds, as
-        /// its user would; disposing the timer stops it, so that no test waits on a window for ever.
+        /// Answers the first modal window the code shows (or, not once, each one), checking every
+        /// given milliseconds, as its user would; disposing the timer stops it, so that no test
+        /// waits on a window for ever.
         /// </summary>
-        private static Timer Answer(DialogResult result, int every = 50)
+        private static Timer Answer(DialogResult result, int every = 50, bool once = true)
         {
             Timer timer = new Timer { Interval = every };
             timer.Tick += (sender, e) =>
@@ -37,7 +38,10 @@ namespace DRAVEVIO.Robotics.Tests
                 Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
                 if (box != null)
                 {
-                    timer.Dispose();
+                    if (once)
+                    {
+                        timer.Dispose();
+                    }
                     box.DialogResult = result;
                 }
             };
@@ -327,17 +331,8 @@ namespace DRAVEVIO.Robotics.Tests
             RibbonModel.Field<FolderBrowserDialog>(explorer, "folderBrowserDialog2").SelectedPath = dest;
             try
             {
-                using (Timer timer = new Timer { Interval = 50 })
+                using (Answer(DialogResult.OK, once: false))
                 {
-                    timer.Tick += (sender, e) =>
-                    {
-                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                        if (box != null)
-                        {
-                            box.DialogResult = DialogResult.OK;
-                        }
-                    };
-                    timer.Start();
                     explorer.GetType().GetMethod("linkLabel1_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
                         .Invoke(explorer, new object[] { null, new LinkLabelLinkClickedEventArgs(null) });
                 }
