@@ -46,6 +46,19 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.True(count > 1);
             Assert.True(kin.ReachabilityToWristCenterPos(pose, out msg));
 
+            // With every joint free over +-400 degrees, a pose near the base has eight base solutions,
+            // each with up to six turns of joints 4 and 6.
+            double[] min = (double[])typeof(Mechanism).GetField("_min", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s.Robot);
+            double[] max = (double[])typeof(Mechanism).GetField("_max", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s.Robot);
+            for (int i = 0; i < 6; i++)
+            {
+                min[i] = TestStation.Deg(-400);
+                max[i] = TestStation.Deg(400);
+            }
+            Assert.True(s.Robot.SetJointValues(new[] { TestStation.Deg(10), 0, TestStation.Deg(60), TestStation.Deg(30), TestStation.Deg(10), TestStation.Deg(20) }, false));
+            int turns = PrepareKin(s).GetAllIKSolutions(s.Robot.GetFlanges()[0].GlobalMatrix, out all, out msg, true);
+            Assert.True(turns > 32, msg);
+
             // The wrist-center check weighs joint 3 too: with its limits narrowed to -20..-10 degrees the pose is still reached.
             ((double[])typeof(Mechanism).GetField("_min", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s.Robot))[2] = TestStation.Deg(-20);
             ((double[])typeof(Mechanism).GetField("_max", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s.Robot))[2] = TestStation.Deg(-10);

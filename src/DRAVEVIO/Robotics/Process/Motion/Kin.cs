@@ -2074,9 +2074,10 @@ namespace DRAVEVIO.Robotics.Process.Motion
         }
 
         /// <summary>
-        /// Returns the number of solutions written into outSolutionList (32 rows of 10), or −1 on
-        /// error. With includeTurns, the base solutions are copied first, because the list is
-        /// rewritten from index 0 with their turn variants.
+        /// Returns the number of solutions written into outSolutionList (48 rows of 10, room for up
+        /// to 8 base solutions with 6 turn variants each), or −1 on error. With includeTurns, the
+        /// base solutions are copied first, because the list is rewritten from index 0 with their
+        /// turn variants.
         /// </summary>
         public int GetAllIKSolutions(Matrix4 iM, out double[][] outSolutionList, out string msg, bool includeTurns)
         {
@@ -2092,8 +2093,8 @@ namespace DRAVEVIO.Robotics.Process.Motion
                 calcWristCenterFromTarget(tcpType, target, ref wristCenter, ref wristMatrix, ref msg);
                 if (msg == null)
                 {
-                    outSolutionList = new double[32][];
-                    for (int i = 0; i < 32; i++)
+                    outSolutionList = new double[48][];
+                    for (int i = 0; i < 48; i++)
                     {
                         outSolutionList[i] = new double[10];
                     }
