@@ -296,6 +296,11 @@ namespace DRAVEVIO.Robotics.Tests
                     Assert.Equal(Directory.GetFiles(saved.RapidPath).Length, played.FileDiffs.Count);
                     Assert.DoesNotContain(played.FileDiffs, d => d.IsDiff);
                     Assert.Contains("Test Run Passed", File.ReadAllText(TestContext.Instance.Report.ReportFile));
+                    // A produced file that lost its last line differs from the recorded one.
+                    string recorded = Directory.GetFiles(saved.RapidPath)[0], cut = Path.GetTempFileName();
+                    File.WriteAllLines(cut, File.ReadAllLines(recorded).Take(File.ReadAllLines(recorded).Length - 1));
+                    Assert.False(TestHelper.CompareFile(new FileDiff("", ""), recorded, cut));
+                    File.Delete(cut);
                 }
                 finally
                 {

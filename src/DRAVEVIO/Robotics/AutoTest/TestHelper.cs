@@ -47,8 +47,8 @@ namespace DRAVEVIO.Robotics.AutoTest
         /// </summary>
         public static bool CompareFile(FileDiff diff, string file0, string file1)
         {
-            // Lines are compared only up to the shorter file's length. Both full line lists are
-            // stored in the diff for the report either way.
+            // Lines are compared up to the shorter file's length, and files of different lengths
+            // differ. Both full line lists are stored in the diff for the report either way.
             int index = 0;
             string[] lines0 = File.ReadAllLines(file0);
             string[] lines1 = File.ReadAllLines(file1);
@@ -89,6 +89,12 @@ namespace DRAVEVIO.Robotics.AutoTest
 
                     return false;
                 }
+            }
+
+            if (lines0.Length != lines1.Length)
+            {
+                diff.IsDiff = true;
+                return false;
             }
 
             return true;
