@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Machining;
 using Xunit;
@@ -181,6 +183,19 @@ namespace DRAVEVIO.Robotics.Tests
             // A comment after a line's words leaves its move, and its own words are not read.
             cl = parser.Parse(WriteProgram("G90 G1 X1 Y2 Z3 F100 (finish Z50) ; X9"));
             AssertPoint(1, 2, 3, Assert.Single(cl).Position);
+
+            // A decimal point is read as one where the culture writes a decimal comma.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                cl = parser.Parse(WriteProgram("G90 G1 X1.5 Y2 Z3 F100"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            AssertPoint(1.5, 2, 3, Assert.Single(cl).Position);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using DRAVEVIO.Robotics.Math;
@@ -189,7 +190,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     foreach (Match m in subCoordRegex.Matches(line))
                     {
                         // Parsed as decimal so it compares exactly with the rule's _keynumber.
-                        decimal keynumber = decimal.Parse(m.Groups[1].Captures[0].Value);
+                        decimal keynumber = decimal.Parse(m.Groups[1].Captures[0].Value, CultureInfo.InvariantCulture);
                         foreach (GcodeRule rule in subCoordRules)
                         {
                             if (rule._keynumber == keynumber)
@@ -322,7 +323,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 Group group = m.Groups["value"];
                 if (group != null && group.Captures[0].Value.Length > 0)
                 {
-                    structKeyword.Decimal = decimal.Parse(group.Captures[0].Value);
+                    structKeyword.Decimal = decimal.Parse(group.Captures[0].Value, CultureInfo.InvariantCulture);
                 }
                 else
                 {
