@@ -307,6 +307,11 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.Equal(new[] { "Drill", "Drill2" }, RAPIDEventLibrary.GetAllLibItem().Select(r => r[0]));
             RAPIDEventLibrary.GetEventByName("Drill", false, out string des, out string ins);
             Assert.Equal("PulseDO doDrill3;", ins);
+
+            // A user event named as a system event is replaced too.
+            RAPIDEventLibrary.AddNewEventInUserLib("Drill2", "", "PulseDO doDrill4;");
+            RAPIDEventLibrary.AddNewEventInUserLib("Drill2", "", "PulseDO doDrill5;");
+            Assert.Single(File.ReadAllLines(RAPIDEventLibrary.UserDatabaseFile), line => line == "PROC p_Drill2()");
         }
     }
 }

@@ -157,9 +157,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
             }
 
             // An existing user event with the same name is removed first, so the append below acts
-            // as a replace. A name found only in the system library is left alone, because isSys
-            // is then true.
-            if (CheckNameIsDuplicateInSysAndUserLib(name, out var isSys) && isSys == false)
+            // as a replace, also when the system library holds the name too. A name found only in
+            // the system library leaves the user file as it is, as there is nothing to remove.
+            if (CheckNameIsDuplicateInSysAndUserLib(name, out _))
             {
                 DeleteOneEventInUserLib(name);
             }
