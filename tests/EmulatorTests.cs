@@ -99,6 +99,11 @@ namespace DRAVEVIO.Robotics.Tests
                     Assert.Equal(EmulatorState.Stopped, emulator.State);
                     Assert.Equal(SimulationState.Stopped, Simulator.State);
 
+                    // A second start leaves only its own copy of the workpiece in the storage.
+                    Button(panel, "Start").Execute();
+                    Assert.Same(emulator.Workpiece.KeyPart, Assert.Single(EmulatorHelper.CheckStorage().GraphicComponents));
+                    Button(panel, "Stop").Execute();
+
                     // A module that cannot be written: the program's speeds and paths stay as they were.
                     File.Delete(module);
                     Directory.CreateDirectory(module);

@@ -234,12 +234,22 @@ namespace DRAVEVIO.Robotics.Process.Emulator
         public EmulatorState State { get; set; }
 
         /// <summary>
-        /// Rebuilds both items on every call, so each start copies the chosen parts afresh.
+        /// Rebuilds both items on every call, so each start copies the chosen parts afresh; the
+        /// copies of the start before are removed first.
         /// </summary>
         public void ConfirmConfig(Part workpiece, Part tool,bool useMPPTool,DRAVEVIO.Robotics.MachiningApplication.CAMObject  data)
         {
             State = EmulatorState.Init;
             EmulatorHelper.CheckStorage();            
+            if (Workpiece != null && Workpiece.KeyPart != null)
+            {
+                EmulatorHelper.CheckStorage().GraphicComponents.Remove(Workpiece.KeyPart, true);
+                Workpiece.KeyPart.Delete();
+            }
+            if (Tool != null)
+            {
+                Tool.Dispose();
+            }
 
             Workpiece = new EmuWorkPieceItem(workpiece);
             Tool = new EmuToolItem(tool,useMPPTool, data);
