@@ -458,7 +458,7 @@ namespace DRAVEVIO.Robotics.MachiningPlus {
 
         private int findMidConnectedInCells(int x, out bool ok) {
             ok = true;
-            if (x < 0 || x >= TargetCount) { return -1; }
+            if (x < 0 || x >= TargetCount) { ok = false; return -1; }
             List<CellItem> cells = _errors[x];
             // Column index of the zero rotation. With min -45 and step 5 it is 9.
             int center = -(_zAngleMin / _step);
