@@ -60,8 +60,8 @@ namespace DRAVEVIO.Robotics.Tests
             Assert.True(turns > 32, msg);
 
             // The wrist-center check weighs joint 3 too: with its limits narrowed to -20..-10 degrees the pose is still reached.
-            ((double[])typeof(Mechanism).GetField("_min", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s.Robot))[2] = TestStation.Deg(-20);
-            ((double[])typeof(Mechanism).GetField("_max", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s.Robot))[2] = TestStation.Deg(-10);
+            min[2] = TestStation.Deg(-20);
+            max[2] = TestStation.Deg(-10);
             Assert.True(PrepareKin(s).ReachabilityToWristCenterPos(pose, out msg));
         }
 
