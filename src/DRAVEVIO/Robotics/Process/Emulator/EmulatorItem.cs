@@ -240,10 +240,10 @@ namespace DRAVEVIO.Robotics.Process.Emulator
         public void ConfirmConfig(Part workpiece, Part tool,bool useMPPTool,DRAVEVIO.Robotics.MachiningApplication.CAMObject  data)
         {
             State = EmulatorState.Init;
-            EmulatorHelper.CheckStorage();            
+            GraphicComponentGroup storage = EmulatorHelper.CheckStorage();            
             if (Workpiece != null && Workpiece.KeyPart != null)
             {
-                EmulatorHelper.CheckStorage().GraphicComponents.Remove(Workpiece.KeyPart, true);
+                storage.GraphicComponents.Remove(Workpiece.KeyPart, true);
                 Workpiece.KeyPart.Delete();
             }
             if (Tool != null)
